@@ -1,0 +1,7 @@
+public class Floor2Data : FloorData
+{
+    public override void LoadData()
+    {
+        SetData("2");
+    }
+}

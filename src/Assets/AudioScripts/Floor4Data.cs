@@ -1,0 +1,7 @@
+public class Floor4Data : FloorData
+{
+    public override void LoadData()
+    {
+        SetData("4");
+    }
+}

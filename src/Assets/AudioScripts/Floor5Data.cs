@@ -1,0 +1,7 @@
+public class Floor5Data : FloorData
+{
+    public override void LoadData()
+    {
+        SetData("5");
+    }
+}

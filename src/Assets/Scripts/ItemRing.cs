@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ItemRing : MonoBehaviour 
+{
+	//anim event
+	public void Fall()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LightToggle : MonoBehaviour 
+{
+	public Light light;
+	
+	void Awake ()
+	{
+		light = GetComponent<Light>();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TutorialOff : OgreBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.gameObject.tag == Tags.Tag.Player.ToString())
+        {
+        }
+    }
+}

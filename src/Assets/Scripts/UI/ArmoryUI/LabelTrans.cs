@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LabelTrans : OgreBehaviour
+{
+	[SerializeField] ScavengeDrop	scavengeDrop;
+	
+	public override void EnableMore ()
+	{
+		scavengeDrop.LabelTrans(transform);	
+	}
+}

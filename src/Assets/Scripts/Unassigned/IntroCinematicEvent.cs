@@ -1,0 +1,9 @@
+using UnityEngine;
+using MiteToStudio;
+
+public class IntroCinematciEvent : OgreBehaviour 
+{
+	public void CinematicEnd()
+	{
+	}
+}

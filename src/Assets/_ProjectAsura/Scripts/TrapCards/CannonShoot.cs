@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CannonShoot : MonoBehaviour
+{
+    public CannonTrap cannon;
+
+    public void CannonShot()
+    {
+        cannon.CannonShoot();
+    }
+}

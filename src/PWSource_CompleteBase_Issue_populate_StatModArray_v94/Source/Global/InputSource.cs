@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+namespace InputSources
+{
+	public enum InputSource 
+	{
+		Keyboard,
+		X360,
+		XBone,
+		PS3,
+		PS4,
+		None
+    }
+}
