@@ -1,0 +1,100 @@
+// The Unity player's part: loads the boot scene, then plays the player's script one command a line
+// (wait, press, hold, type, mouse, click, show) and runs the frames.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			string script = args.Length > 0 ? File.ReadAllText(args[0]) : Console.In.ReadToEnd();
+			Scenes.Register();
+			Engine.LoadScene("GameBoot");
+			foreach (string raw in script.Split('\n'))
+			{
+				string line = raw.Split('#')[0].Trim();
+				if (line.Length == 0) continue;
+				Console.WriteLine("> " + line);
+				if (!Run(line)) return 2;
+				if (Engine.quit) return 0;
+			}
+			return 0;
+		}
+
+		static bool Run(string line)
+		{
+			string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			string rest = line.Substring(words[0].Length).Trim();
+			KeyCode key;
+			switch (words[0])
+			{
+				case "wait":
+					Frames(Seconds(words[1]));
+					return true;
+				case "press":
+				case "hold":
+					if (!Enum.TryParse(words[1], out key)) return Fail("no such key: " + words[1]);
+					Input.Press(key);
+					Frames(words[0] == "hold" ? Seconds(words[2]) : 1);
+					Input.Release(key);
+					return true;
+				case "type":
+					Input.Type(rest);
+					Frames(1);
+					return true;
+				case "mouse":
+					Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0f);
+					Frames(1);
+					return true;
+				case "click":
+					GameObject target = Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == rest);
+					if (target == null) return Fail("nothing active is named " + rest);
+					foreach (MonoBehaviour mb in target.components.OfType<MonoBehaviour>().ToArray())
+						if (mb.enabled) Engine.Send(mb, "OnClick");
+					Frames(1);
+					return true;
+				case "show":
+					Show(rest);
+					return true;
+				default:
+					return Fail("unknown command: " + words[0]);
+			}
+		}
+
+		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		static int Seconds(string s) { return Math.Max(1, (int)Math.Round(Number(s) / Engine.FrameTime)); }
+
+		static bool Fail(string message)
+		{
+			Console.Error.WriteLine(message);
+			return false;
+		}
+
+		static void Frames(int count)
+		{
+			for (int i = 0; i < count && !Engine.quit; i++)
+			{
+				Engine.Frame();
+				Input.NextFrame();
+			}
+		}
+
+		// the screen, as text: each active object whose name holds the text, with its position and what it shows
+		static void Show(string text)
+		{
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "-- scene {0}, {1:0.00} s", Engine.sceneName, Time.realtimeSinceStartup));
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				if (!go.activeInHierarchy || go.name.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0) continue;
+				string what = string.Join("; ", go.components.OfType<Behaviour>().Where(b => b.enabled).Select(b => b.Describe()).Where(d => d != null));
+				Console.WriteLine(go.name + " " + go.transform.position + (what.Length > 0 ? " " + what : ""));
+			}
+		}
+	}
+}

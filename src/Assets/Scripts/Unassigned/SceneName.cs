@@ -1,0 +1,5 @@
+// The game's scenes, by the names that Application.LoadLevelAsync takes.
+public enum SceneName
+{
+	Asura
+}

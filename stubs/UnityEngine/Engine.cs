@@ -1,0 +1,304 @@
+// Stand-in for the Unity player's own loop (no public Unity API): the scene's objects, the message calls
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), coroutines, timed calls,
+// deferred destruction and scene loading. The host drives it one frame at a time.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Engine
+	{
+		internal const float FrameTime = 0.02f;
+
+		static readonly List<GameObject> objects = new List<GameObject>();
+		static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
+		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		internal static readonly List<Invocation> invokes = new List<Invocation>();
+		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static readonly HashSet<string> reported = new HashSet<string>();
+
+		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static string sceneName;
+		internal static AsyncOperation pendingLoad;
+		internal static bool quit;
+		static int building;
+		static double fixedClock;
+
+		internal static IEnumerable<GameObject> SceneObjects()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed) yield return go;
+		}
+
+		internal static void Register(GameObject go)
+		{
+			if (building < 0) go.isAsset = true;
+			else objects.Add(go);
+		}
+
+		// builds assets (prefabs): their objects live outside the scene and get no messages
+		internal static T BuildAsset<T>(Func<T> build)
+		{
+			int was = building;
+			building = -1;
+			try { return build(); }
+			finally { building = was; }
+		}
+
+		internal static void LoadScene(string name)
+		{
+			Action build;
+			if (!scenes.TryGetValue(name, out build))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
+			foreach (GameObject go in SceneObjects())
+				if (go.transform.parent == null) DestroyNow(go);
+			objects.RemoveAll(go => go.destroyed);
+			sceneName = name;
+			int first = objects.Count;
+			building = 1;
+			try { build(); }
+			finally { building = 0; }
+			foreach (GameObject go in objects.GetRange(first, objects.Count - first))
+				if (go.transform.parent == null) Activated(go);
+		}
+
+		// ---- messages
+
+		static MethodInfo Message(Type type, string name)
+		{
+			string key = type.FullName + "." + name;
+			MethodInfo m;
+			if (messages.TryGetValue(key, out m)) return m;
+			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (c.Name == name && (m == null || c.GetParameters().Length > 0)) m = c;
+			messages[key] = m;
+			return m;
+		}
+
+		internal static bool Has(MonoBehaviour mb, string name) { return Message(mb.GetType(), name) != null; }
+
+		internal static void Send(MonoBehaviour mb, string name, params object[] args)
+		{
+			MethodInfo m = Message(mb.GetType(), name);
+			if (m == null) return;
+			object[] pass = m.GetParameters().Length == 0 ? null : args;
+			object result;
+			try { result = m.Invoke(mb, pass); }
+			catch (TargetInvocationException e) { Report(e.InnerException); return; }
+			if (result is System.Collections.IEnumerator && !mb.destroyed && mb.gameObject.activeInHierarchy)
+				mb.StartCoroutine((System.Collections.IEnumerator)result);
+		}
+
+		// a script's exception is printed and the game goes on, as in Unity's player
+		internal static void Report(Exception e)
+		{
+			string text = e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
+			if (reported.Add(text)) Console.WriteLine(text);
+		}
+
+		// ---- activation
+
+		internal static void ComponentAdded(Component c)
+		{
+			if (building != 0 || c.gameObject.isAsset || !c.gameObject.activeInHierarchy) return;
+			var mb = c as MonoBehaviour;
+			if (mb != null) Wake(mb);
+		}
+
+		static void Wake(MonoBehaviour mb)
+		{
+			if (!mb.awoken)
+			{
+				mb.awoken = true;
+				Send(mb, "Awake");
+			}
+			if (mb.enabled && !mb.enableSent && !mb.destroyed && mb.gameObject.activeInHierarchy)
+			{
+				mb.enableSent = true;
+				Send(mb, "OnEnable");
+				if (!mb.started && !startQueue.Contains(mb)) startQueue.Add(mb);
+			}
+		}
+
+		static void Sleep(MonoBehaviour mb)
+		{
+			StopCoroutines(mb);
+			if (!mb.enableSent) return;
+			mb.enableSent = false;
+			Send(mb, "OnDisable");
+		}
+
+		internal static void Activated(GameObject go)
+		{
+			if (building != 0 || go.isAsset || !go.activeInHierarchy) return;
+			ActiveChanged(go, true);
+		}
+
+		internal static void ActiveChanged(GameObject go, bool active)
+		{
+			if (building != 0 || go.isAsset) return;
+			foreach (Component c in go.components.ToArray())
+			{
+				var mb = c as MonoBehaviour;
+				if (mb == null || mb.destroyed || go.activeInHierarchy != active) continue;
+				if (active) Wake(mb);
+				else Sleep(mb);
+			}
+			foreach (Transform child in go.transform.children.ToArray())
+				if (child.gameObject.activeSelf) ActiveChanged(child.gameObject, active);
+		}
+
+		internal static void EnabledChanged(Behaviour b)
+		{
+			var mb = b as MonoBehaviour;
+			if (mb == null || building != 0 || mb.gameObject.isAsset || !mb.awoken || !mb.gameObject.activeInHierarchy) return;
+			if (mb.enabled) Wake(mb);
+			else if (mb.enableSent)
+			{
+				mb.enableSent = false;
+				Send(mb, "OnDisable");
+			}
+		}
+
+		internal static void StopCoroutines(MonoBehaviour mb)
+		{
+			foreach (Coroutine co in coroutines)
+				if (co.owner == mb) co.done = true;
+		}
+
+		// ---- destruction
+
+		internal static void Destroy(Object obj, float delay)
+		{
+			if (obj == null) return;
+			doomed.Add(new KeyValuePair<Object, double>(obj, Time.clock + delay));
+		}
+
+		static void DestroyNow(Object obj)
+		{
+			if (obj == null) return;
+			var go = obj as GameObject;
+			if (go == null)
+			{
+				var c = (Component)obj;
+				if (c is Transform) return;
+				var mb = c as MonoBehaviour;
+				if (mb != null) Bury(mb);
+				c.destroyed = true;
+				c.gameObject.components.Remove(c);
+				return;
+			}
+			Unmake(go);
+			go.transform.SetParentRaw(null);
+		}
+
+		static void Unmake(GameObject go)
+		{
+			foreach (Component c in go.components)
+			{
+				var mb = c as MonoBehaviour;
+				if (mb != null) Bury(mb);
+			}
+			foreach (Transform child in go.transform.children.ToArray()) Unmake(child.gameObject);
+			foreach (Component c in go.components) c.destroyed = true;
+			go.destroyed = true;
+		}
+
+		static void Bury(MonoBehaviour mb)
+		{
+			if (mb.destroyed) return;
+			Sleep(mb);
+			CancelInvokes(mb);
+			if (mb.awoken) Send(mb, "OnDestroy");
+			mb.destroyed = true;
+		}
+
+		static void CancelInvokes(MonoBehaviour mb) { invokes.RemoveAll(i => i.owner == mb); }
+
+		// ---- the frame
+
+		static IEnumerable<MonoBehaviour> Live()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+					{
+						var mb = c as MonoBehaviour;
+						if (mb != null && mb.enabled && mb.enableSent && !mb.destroyed) yield return mb;
+					}
+		}
+
+		static void Each(string message)
+		{
+			foreach (MonoBehaviour mb in Live())
+				if (mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, message);
+		}
+
+		internal static void Frame()
+		{
+			Time.Advance(FrameTime);
+			fixedClock += Time.deltaTime;
+			while (fixedClock >= FrameTime - 1e-6)
+			{
+				fixedClock -= FrameTime;
+				Each("FixedUpdate");
+			}
+			foreach (MonoBehaviour mb in startQueue.ToArray())
+			{
+				startQueue.Remove(mb);
+				if (mb.destroyed || mb.started || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
+				mb.started = true;
+				Send(mb, "Start");
+			}
+			Each("Update");
+			foreach (Coroutine co in coroutines.ToArray())
+				if (co.Ready()) co.Step();
+			coroutines.RemoveAll(co => co.done);
+			foreach (Invocation i in invokes.ToArray())
+			{
+				if (Time.time + 1e-5 < i.due || !invokes.Contains(i) || !i.owner.gameObject.activeInHierarchy) continue;
+				if (i.repeat > 0f) i.due += i.repeat;
+				else invokes.Remove(i);
+				Send(i.owner, i.method);
+			}
+			Each("LateUpdate");
+			if (pendingLoad != null) pendingLoad.Advance();
+			foreach (var d in doomed.ToArray())
+				if (d.Value <= Time.clock + 1e-5)
+				{
+					doomed.Remove(d);
+					DestroyNow(d.Key);
+				}
+			objects.RemoveAll(go => go.destroyed);
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	// the project's assets that Resources.Load hands out, built by the host's builders on first use; a name with
+	// no builder gives a blank placeholder (missing art)
+	internal static class Prefabs
+	{
+		internal static readonly System.Collections.Generic.Dictionary<string, System.Func<Object>> builders =
+			new System.Collections.Generic.Dictionary<string, System.Func<Object>>();
+		static readonly System.Collections.Generic.Dictionary<string, Object> loaded =
+			new System.Collections.Generic.Dictionary<string, Object>();
+
+		internal static Object Load(string name)
+		{
+			Object asset;
+			if (loaded.TryGetValue(name, out asset)) return asset;
+			System.Func<Object> build;
+			asset = Engine.BuildAsset(builders.TryGetValue(name, out build) ? build : () => new GameObject(name));
+			loaded[name] = asset;
+			return asset;
+		}
+	}
+}

@@ -1,0 +1,58 @@
+// Runs the host as the player starts it: a new process on a script, with its own save folder.
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+	public sealed class HostRun
+	{
+		public readonly string Output;
+		public readonly int ExitCode;
+
+		HostRun(string output, int exitCode)
+		{
+			Output = output;
+			ExitCode = exitCode;
+		}
+
+		public static string NewSaveFolder()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "asura-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(path);
+			return path;
+		}
+
+		public static HostRun Play(string script, string saveFolder = null)
+		{
+			var start = new ProcessStartInfo("dotnet", "\"" + typeof(Host.Program).Assembly.Location + "\"")
+			{
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				UseShellExecute = false,
+			};
+			start.Environment["ASURA_DATA"] = saveFolder ?? NewSaveFolder();
+			using (Process p = Process.Start(start))
+			{
+				p.StandardInput.Write(script);
+				p.StandardInput.Close();
+				var error = p.StandardError.ReadToEndAsync();
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return new HostRun(output + error.Result, p.ExitCode);
+			}
+		}
+
+		// the text that "show" printed after the given command
+		public string After(string command)
+		{
+			int at = Output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
+			if (at >= 0) at += command.Length + 3;
+			Assert.True(at >= 0, "the script never ran: " + command + "\n" + Output);
+			int end = Output.IndexOf("\n> ", at, StringComparison.Ordinal);
+			return end < 0 ? Output.Substring(at) : Output.Substring(at, end - at);
+		}
+	}
+}
