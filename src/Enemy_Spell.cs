@@ -1,7 +1,5 @@
 using UnityEngine;
 using TelriTor;
-using WorldMap = WorldMapStrategyKit.WMSK;
-using WorldMapStrategyKit;
 #if XAsPlay
 using XboxCtrlrInput;
 #endif

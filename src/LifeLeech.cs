@@ -1,8 +1,6 @@
 using UnityEngine;
 using TelriTor;
 using System.Collections;
-using WorldMap = WorldMapStrategyKit.WMSK;
-using WorldMapStrategyKit;
 #if XAsPlay
 using XboxCtrlrInput;
 #endif

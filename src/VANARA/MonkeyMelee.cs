@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using TelriTor;
-using Utilities;
 
 
 public class MonkeyMelee : Enemy

@@ -69,27 +69,26 @@ namespace UnityEngine
 
 		// ---- messages
 
-		static MethodInfo Message(Type type, string name)
+		// the most derived method of that name that takes the message's arguments (or none)
+		static MethodInfo Message(Type type, string name, int argc)
 		{
-			string key = type.FullName + "." + name;
+			string key = type.FullName + "." + name + "/" + argc;
 			MethodInfo m;
 			if (messages.TryGetValue(key, out m)) return m;
-			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (c.Name == name && (m == null || c.GetParameters().Length > 0)) m = c;
+			for (int want = argc; m == null && want >= 0; want = want == 0 ? -1 : 0)
+				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (c.Name == name && c.GetParameters().Length == want) m = c;
 			messages[key] = m;
 			return m;
 		}
 
-		internal static bool Has(MonoBehaviour mb, string name) { return Message(mb.GetType(), name) != null; }
-
 		internal static void Send(MonoBehaviour mb, string name, params object[] args)
 		{
-			MethodInfo m = Message(mb.GetType(), name);
+			MethodInfo m = Message(mb.GetType(), name, args.Length);
 			if (m == null) return;
-			object[] pass = m.GetParameters().Length == 0 ? null : args;
 			object result;
-			try { result = m.Invoke(mb, pass); }
+			try { result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
 			catch (TargetInvocationException e) { Report(e.InnerException); return; }
 			if (result is System.Collections.IEnumerator && !mb.destroyed && mb.gameObject.activeInHierarchy)
 				mb.StartCoroutine((System.Collections.IEnumerator)result);

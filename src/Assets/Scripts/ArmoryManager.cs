@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml; //Needed for XML
-using UnityEngine.UI;
 using ItemEnums;
 using TelriTor;
 

@@ -2,7 +2,6 @@ using TelriTor;
 using System.Collections;
 using Tags;
 using UnityEngine;
-using UnityEngine.AI;
 
 public class Spike : TrapBase
 {

@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour
 
 
     //Events
-    public void SetCurrentSeed(bool genSeed)
+    public void SetCurrentSeed(bool genSeed = true)
     {
         if (genSeed)
         {

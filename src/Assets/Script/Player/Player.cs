@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using XInputDotNetPure;
-using EnemyEnums;
 using GameStates;
 using TelriTor;
 using Tags;

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using TelriTor;
-using Statuses;
 
 public class NagaBoss : Enemy
 {

@@ -28,7 +28,7 @@ public class RotateChar : OgreBehaviour
 	
 	public override void Update () 
 	{
-		if(GameManager.gManager == null || GameManager.gManager.GetGameState() == GameStates.GameState.Hub)
+		if(GameManager.gManager == null || GameManager.gManager.GetGameState() == GameStates.GameState.MainMenu)
 		{
 			RotReset();
 			

@@ -67,7 +67,7 @@ public class RotateCharCam : OgreBehaviour
 	
 	public override void Update() 
 	{
-		if(GameManager.gManager.GetGameState() == GameStates.GameState.Pause || GameManager.gManager.GetGameState() == GameStates.GameState.Hub)
+		if(GameManager.gManager.GetGameState() == GameStates.GameState.Pause || GameManager.gManager.GetGameState() == GameStates.GameState.MainMenu)
 		{
 			RotReset();
 

@@ -136,7 +136,7 @@ public class ItemDropManager : OgreBehaviour {
     }   
     
 	void FixedUpdate(){
-		if (GameManager.gManager.GetGameState() != GameStates.GameState.Hold) {
+		if (GameManager.gManager.GetGameState() != GameStates.GameState.Pause) {
             FindTheClosestScavenge();
 			RayCast ();
 		}
@@ -989,7 +989,7 @@ public class ItemTrans : OgreBehaviour
     }
     public override void Update()
     {
-        if (GameManager.gManager.GetGameState() == GameStates.GameState.Hold)
+        if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
         {
             t.localEulerAngles = menuTrans.rot;
             t.localPosition = menuTrans.pos;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ArmoryEnums;
 using TelriTor;
 
 public class FloorManager : OgreBehaviour 

@@ -5,7 +5,7 @@ public class ClickControl : OgreBehaviour {
 	private TweenAlpha alphaTween;
 	
 	public override void Update () {
-		if (GameManager.gManager.GetGameState () == GameStates.GameState.Menu) {
+		if (GameManager.gManager.GetGameState () == GameStates.GameState.MainMenu) {
 			if (!alphaTween.enabled) {
 				if (Input.anyKeyDown) {
 					GameManager.gManager.SlowMo (1f);

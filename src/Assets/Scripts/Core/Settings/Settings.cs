@@ -425,7 +425,7 @@ public class Settings : OgreBehaviour
 
 	public void EnableBloom(bool enable)
 	{
-		if(GameManager.gManager.GetGameState() != GameStates.GameState.Menu)
+		if(GameManager.gManager.GetGameState() != GameStates.GameState.MainMenu)
 		{
 			GameCam.cam.ApplyBloom(enable);
 		}
@@ -481,7 +481,7 @@ public class Settings : OgreBehaviour
 	public void ClosePartial()
 	{
 		inputTimer = 0;
-		if(GameManager.gManager.GetGameState() != GameStates.GameState.Menu)
+		if(GameManager.gManager.GetGameState() != GameStates.GameState.MainMenu)
 		{
 			CloseAll();
 			UIManager.manager.OpenPauseSettings();
@@ -552,7 +552,7 @@ public class Settings : OgreBehaviour
 	
 	public void CloseAll()
 	{
-		if(GameManager.gManager.GetGameState() == GameStates.GameState.Menu)
+		if(GameManager.gManager.GetGameState() == GameStates.GameState.MainMenu)
 		{
 			UIManager.manager.OpenFog(false);
 		}

@@ -2,15 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Stat;
 using Tags;
-using Layers;
-using Effects;
-using DamageHandling;
-using EnemyEffects;
-using ParticleEffect;
 using TelriTor;
-using GUIUX;
 
 public class InfantryBoss : Enemy {
 	[Header("InfantryBoss")]

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EnemyEffects;
-using Stat;
 using TelriTor;
 
 public class InfantryChamp : Infantry {

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using XInputDotNetPure;
 using UnityEngine;
-using UnityEngine.AI;
 using TelriTor;
 
 public class MonkeyMeleeBoss : Enemy

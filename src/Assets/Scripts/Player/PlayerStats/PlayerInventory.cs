@@ -146,7 +146,7 @@ public static PlayerInventory inventory;
         }
 
         /// Gamestate need for contol blocking for failure and cutscenes
-        if (GameManager.gManager.GetGameState() == GameStates.GameState.Start ||
+        if (GameManager.gManager.GetGameState() == GameStates.GameState.Loading ||
             GameManager.gManager.GetGameState() == GameStates.GameState.GameOver ||
             GameManager.gManager.GetGameState() == GameStates.GameState.CutScene)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using TelriTor;
-using XInputDotNetPure;
 
 public class ElephantRangedBoss : Enemy
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,7 +145,7 @@ public class InputManager : MonoBehaviour {
 	}
 
 	private void ShowControlChangeUI(){
-		if(GameManager.gManager.GetGameState() == GameStates.GameState.InGame 
+		if(GameManager.gManager.GetGameState() == GameStates.GameState.Running 
 			&& !PlayerProfile.profile.IsProfileSelectorOn()){
 			GameManager.gManager.SlowMo(0);
 			if(currentSource == InputSources.InputSource.Keyboard){

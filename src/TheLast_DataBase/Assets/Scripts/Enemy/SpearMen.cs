@@ -1,8 +1,6 @@
-using Player;
 using UnityEngine;
 using System.Collections;
 using TelriTor;
-using ObjectPooler;
 
 public class SpearMen : Enemy
 {
@@ -81,7 +79,7 @@ public class SpearMen : Enemy
             {
                 StartCoroutine(RakthorCD());
                 enemyParticles.BleedHit();
-                DepleteHP(RuneManager.RuneType.None, DamageType.Spell, 1f);
+                DepleteHP(RuneManager.RuneType.None, Player.DamageType.Spell, 1f);
             }
         }
 
@@ -94,7 +92,7 @@ public class SpearMen : Enemy
     {
         base.Init();
         enemyTrans = transform;
-        playerTrans = Player.Player.player.transform;
+        playerTrans = Player.player.transform;
         enemyAnim = GetComponent<Animation>();
 
         SetAttributes();
@@ -299,13 +297,13 @@ public class SpearMen : Enemy
     }
 
 
-    public override void DepleteHP(RuneManager.RuneType rune, DamageType dType, float damage = 0f, bool knockBack = true, bool isRange = false, bool explosionDeath = false, Hand hand = Hand.None)
+    public override void DepleteHP(RuneManager.RuneType rune, Player.DamageType dType, float damage = 0f, bool knockBack = true, bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Hand.None)
     {
         if (IgnoreDamage() || !IsReady())
             return;
 
         // evade
-        if (!IsSpecialBuff(rune) && !Player.Player.player.GetSpell().IsTrueStrike() && dType == DamageType.Physical && !isRange && GetEStats().EvadeChance())
+        if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike() && dType == Player.DamageType.Physical && !isRange && GetEStats().EvadeChance())
         {
             ShowMiss();
             return;
@@ -317,7 +315,7 @@ public class SpearMen : Enemy
         rangeAttack = isRange;
 
         if (GetEnemyParticles().IsIceArmorActive())
-            Player.Player.player.GetPlayerEffects().FrostSlowPlayer();
+            Player.player.GetPlayerEffects().FrostSlowPlayer();
 
         if (GetEnemyState() == EnemyState.None)
             return;

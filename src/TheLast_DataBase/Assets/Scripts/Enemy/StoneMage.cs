@@ -1,9 +1,7 @@
-using Player;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TelriTor;
-using ObjectPooler;
 
 public class StoneMage : Enemy {
 
@@ -21,7 +19,7 @@ public class StoneMage : Enemy {
         runCounter = OgreUltis.SystemRandValueMaxInclusive(2, 4);
         base.Init();
         enemyTrans = transform;
-        playerTrans = Player.Player.player.transform;
+        playerTrans = Player.player.transform;
         enemyAnim = GetComponent<Animation>();
         PlayAnimation("JumpIn");
         SetAttributes();
@@ -83,7 +81,7 @@ public class StoneMage : Enemy {
         if (!ValidAttack())
             return;
 
-        GameObject l = ObjectPooler.ObjectPooler.poolManager.LoadObject(ObjectPooler.ObjectPooler.PrefabName.MageWall, false);
+        GameObject l = ObjectPooler.poolManager.LoadObject(ObjectPooler.PrefabName.MageWall, false);
         l.transform.position = new Vector3(wallPos.x, 0f, wallPos.z);
 
         GameCam.cam.ShakeCam();
@@ -248,7 +246,7 @@ public class StoneMage : Enemy {
     }
 
 
-    public override void DepleteHP(RuneManager.RuneType rune, DamageType dType, float damage = 0f, bool knockBack = true, bool isRange = false, bool explosionDeath = false, Hand hand = Hand.None)
+    public override void DepleteHP(RuneManager.RuneType rune, Player.DamageType dType, float damage = 0f, bool knockBack = true, bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Hand.None)
     {
         if (IgnoreDamage() || !IsReady())
             return;
@@ -257,7 +255,7 @@ public class StoneMage : Enemy {
             damage = ResistanceReduction(damage, isRange, true);
 
         if (GetEnemyParticles().IsIceArmorActive())
-            Player.Player.player.GetPlayerEffects().FrostSlowPlayer();
+            Player.player.GetPlayerEffects().FrostSlowPlayer();
 
         if (!DestroyShield())
             return;
@@ -328,7 +326,7 @@ public class StoneMage : Enemy {
 
         StopRotation();
         wallPos = playerTrans.position;
-        stoneParticle = ParticlePooler.ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.ParticlePooler.PrefabName.StoneIndicator);
+        stoneParticle = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.StoneIndicator);
         stoneParticle.transform.position = wallPos + new Vector3(0f, 0.1f, 0f);
     }
 
