@@ -49,13 +49,11 @@ namespace Host
 					return true;
 				case "mouse":
 					Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0f);
+					UICamera.ProcessMouse();
 					Frames(1);
 					return true;
 				case "click":
-					GameObject target = Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == rest);
-					if (target == null) return Fail("nothing active is named " + rest);
-					foreach (MonoBehaviour mb in target.components.OfType<MonoBehaviour>().ToArray())
-						if (mb.enabled) Engine.Send(mb, "OnClick");
+					if (!UICamera.Click(rest)) return Fail("nothing active is named " + rest);
 					Frames(1);
 					return true;
 				case "show":

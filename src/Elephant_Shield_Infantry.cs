@@ -195,7 +195,7 @@ public class ElephantShieldInfantry : Enemy {
         if (GetEnemyParticles().IsIceArmorActive()) {
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         }
-        if (eState == EnemyState.Death) //already dead
+        if (eState == EnemyState.Dead) //already dead
             return;
 
         if (shieldHealth > 0) {
@@ -242,7 +242,7 @@ public class ElephantShieldInfantry : Enemy {
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if (attributes.health <= 0 && eState != EnemyState.Death) {
+        if (attributes.health <= 0 && eState != EnemyState.Dead) {
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }
     }
@@ -313,8 +313,8 @@ public class ElephantShieldInfantry : Enemy {
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
             return;
 
-        if (eState == EnemyState.Death || eState == EnemyState.InitDelay || !IsReady()) {
-            if (GetEnemyState() == EnemyState.Death && controller.enabled)
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady()) {
+            if (GetEnemyState() == EnemyState.Dead && controller.enabled)
                 controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
@@ -332,7 +332,7 @@ public class ElephantShieldInfantry : Enemy {
             return;
         }
 
-        if (sState == SpecialState.Frozen || sState == SpecialState.Death) {
+        if (sState == SpecialState.Frozen || sState == SpecialState.Stunned) {
             StopRotation();
             movementSpeed = 0;
             return;

@@ -139,7 +139,7 @@ public class ElephantWarrior : Enemy {
         if (GetEnemyParticles().IsIceArmorActive()) {
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         }
-        if (eState == EnemyState.Death) //already dead
+        if (eState == EnemyState.Dead) //already dead
             return;
 
         Blood(damage, isRange, dType);
@@ -151,7 +151,7 @@ public class ElephantWarrior : Enemy {
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if (attributes.health <= 0 && eState != EnemyState.Death) {
+        if (attributes.health <= 0 && eState != EnemyState.Dead) {
             DisableAllParticles();
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }
@@ -241,7 +241,7 @@ public class ElephantWarrior : Enemy {
         }
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
             return;
-        if (eState == EnemyState.Death && controller.enabled)
+        if (eState == EnemyState.Dead && controller.enabled)
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
 
         else if (VisionCheck() || ChaseCheck()) {
@@ -251,7 +251,7 @@ public class ElephantWarrior : Enemy {
                 if (IsChamp() || IsHero())
                     EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
             }
-            if (eState == EnemyState.Death || eState == EnemyState.InitDelay || !IsReady())
+            if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
                 return;
 
 
@@ -269,7 +269,7 @@ public class ElephantWarrior : Enemy {
                 return;
             }
 
-            if (eState == EnemyState.Death || eState == EnemyState.Charge)
+            if (eState == EnemyState.Dead || eState == EnemyState.Charge)
                 return;
 
             if (enemyAnim.IsPlaying("Stumble"))
@@ -277,7 +277,7 @@ public class ElephantWarrior : Enemy {
 
             StuckChecker();
 
-            if (sState == SpecialState.Death) {
+            if (sState == SpecialState.Stunned) {
                 movementSpeed = 0;
                 return;
             }
@@ -297,7 +297,7 @@ public class ElephantWarrior : Enemy {
             if (dist < eStats.attackRange * eStats.attackRange) {
                 AttepmtAttack();
             } else {
-                if (sState != SpecialState.Frozen && sState != SpecialState.Death)
+                if (sState != SpecialState.Frozen && sState != SpecialState.Stunned)
                     movementSpeed = GetMS();
                 eState = EnemyState.Chase;
                 PlayAnimation("Run");

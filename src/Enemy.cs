@@ -2858,7 +2858,7 @@ public class Enemy : MonoBehaviour
 		return true;
 	}
 
-	protected void NavMesh(bool enable)
+	protected void NavMesh(bool enable = true)
 	{
 		navMesh.enabled = enable;
 	}
@@ -3606,11 +3606,11 @@ public class Enemy : MonoBehaviour
 		{
 			return;
 		}
-		if (dType == Player.DamageType.Player && !rd)
+		if (dType == Player.DamageType.Physical && !rd)
 		{
 			GUIManager.gui.SetDamageLabel(((int)dmg).ToString(), enemyTrans, Color.red);
 		}
-		else if (dType == Player.DamageType.Player && rd)
+		else if (dType == Player.DamageType.Physical && rd)
 		{
 			if (ArmoryManager.aManager.IsMage())
 			{
@@ -4027,7 +4027,7 @@ public class Enemy : MonoBehaviour
 		enemyParticles.IceArmor(false);
 	}
 
-	public float ResistanceReduction(float damage, bool isRange, bool isMagic, bool isCrit = false)
+	public float ResistanceReduction(float damage, bool isRange = false, bool isMagic = true, bool isCrit = false)
 	{
 		float marked = ArmoryManager.aManager.GetWeaponBuff().Marked;
 		if (marked > 0f)
@@ -4641,7 +4641,7 @@ public class Enemy : MonoBehaviour
 		}
 	}
 
-	public void InflictDamage(RuneManager.RuneType runeType, Player.DamageType dType, bool isRange)
+	public void InflictDamage(RuneManager.RuneType runeType = RuneManager.RuneType.None, Player.DamageType dType = Player.DamageType.None, bool isRange = false)
 	{
 		if (!isRange)
 		{
@@ -4829,7 +4829,7 @@ public class Enemy : MonoBehaviour
 
 	public bool IsSpellDamage(Player.DamageType pType)
 	{
-		if (pType == Player.DamageType.None || pType == Player.DamageType.Double || pType == Player.DamageType.Player || pType == Player.DamageType.Buff)
+		if (pType == Player.DamageType.None || pType == Player.DamageType.Double || pType == Player.DamageType.Physical || pType == Player.DamageType.Buff)
 		{
 			return false;
 		}

@@ -509,7 +509,7 @@ public class MageBoss : Enemy
 		EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
 		if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
 			return;
-		if ((GetEnemyState() == EnemyState.None || GetEnemyState() == EnemyState.InitDelay || isDead)) 
+		if ((GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || isDead)) 
 		{
 			if (isDead) {
 				TurnOffParticles();
@@ -621,7 +621,7 @@ public class MageBoss : Enemy
 	public override void DepleteHP(RuneManager.RuneType rune, Player.DamageType dType, float damage = 0.0f, bool knockBack = true, bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Hand.None) {
 		if (IgnoreDamage() || !IsReady())
 			return;
-		if (GetEnemyState() == EnemyState.None)
+		if (GetEnemyState() == EnemyState.Dead)
 			return;
 		if (rune != RuneManager.RuneType.None) {
 			StartCoroutine(Status(rune, 3f));
@@ -633,7 +633,7 @@ public class MageBoss : Enemy
 			attributes.health -= damage;
 			ShowDamage(damage, isRange, dType);
 		}
-		if (attributes.health <= 0 && GetEnemyState() != EnemyState.None) {
+		if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead) {
 			DisableAllParticles();
 			movementSpeed = 0f;
 			navMesh.speed = 0;
@@ -690,7 +690,7 @@ public class MageBoss : Enemy
 				SteamManager.Instance.GetStats().AchivementTracker(AchivementState.Veggie);
 			if (GameSave.LoadIntData(GameSave.DataType.Coins) >= 500)
 				SteamManager.Instance.GetStats().AchivementTracker(AchivementState.Gold500);
-			if (GameManager.gManager.GetDifficulty() == GameStates.Difficulty.Normal)
+			if (GameManager.gManager.GetDifficulty() == GameStates.Difficulty.NoobLike)
 				SteamManager.Instance.GetStats().AchivementTracker(AchivementState.Shaitan);
 			else if (GameManager.gManager.GetDifficulty() == GameStates.Difficulty.RogueLike)
 				SteamManager.Instance.GetStats().AchivementTracker(AchivementState.Rakshas);

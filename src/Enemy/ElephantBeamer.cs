@@ -289,9 +289,9 @@ public class ElephantBeamer : Enemy
         }
         else
         {
-            if (eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady())
+            if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
             {
-                if (eState == EnemyState.None && controller.enabled)
+                if (eState == EnemyState.Dead && controller.enabled)
                 {
                     controller.SimpleMove(enemyTrans.forward * movementSpeed);
                 }
@@ -395,7 +395,7 @@ public class ElephantBeamer : Enemy
 
         Blood(damage, isRange, dType);
 
-        if (eState == EnemyState.None)
+        if (eState == EnemyState.Dead)
         {
             return;
         }
@@ -421,7 +421,7 @@ public class ElephantBeamer : Enemy
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0.0f && eState != EnemyState.None)
+        if (attributes.health <= 0.0f && eState != EnemyState.Dead)
         {
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }

@@ -181,7 +181,7 @@ public class PlayerEffects : OgreBehaviour
             {
                 slashRedEffect.Play();
             }
-            else if (e.IsBoss() || e.IsChamp() || e.IsHero() || e.GetEStats().enemyTier >= 1)
+            else if (e.IsBoss() || e.IsChamp() || e.IsHero() || e.GetEStats().enemyTier >= CharStats.Tier.Tier2)
             {
                 slashYellowEffect.Play();
             }

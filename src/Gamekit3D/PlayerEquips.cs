@@ -98,7 +98,7 @@ public class PlayerEquips
     public void EquipVisualGear()
     {
         string str = string.Empty;
-        if (Player.player.GetSwap().GetHeroType() == HeroSwap.HeroType.Melee)
+        if (Player.player.GetSwap().GetHeroType() == PlayerEnums.HeroType.Melee)
         {
             str = ArmoryManager.aManager.FetchItemData(ArmoryManager.aManager.GetCurrentRangedWeapon().ToString(), "meshName");
             foreach (GameObject w in rangeList)
@@ -141,7 +141,7 @@ public class PlayerEquips
                 b.SetActive(false);
             }
         }
-        if (Player.player.GetSwap().GetHeroType() == HeroSwap.HeroType.Melee)
+        if (Player.player.GetSwap().GetHeroType() == PlayerEnums.HeroType.Melee)
         {
             str = ArmoryManager.aManager.FetchItemData(ArmoryManager.aManager.GetCurrentWeapon().ToString(), "meshName");
         }

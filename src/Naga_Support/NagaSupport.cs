@@ -92,7 +92,7 @@ public class NagaSupport : Enemy
 			GetADecentTpSpot();
 			eState = EnemyState.Run;
 			EnemySFX.sfx.Teleport(enemyTrans);
-			ParticleSystem temp;
+			GameObject temp;
 			if(GetSpecial() == SpecialAttack.Pyro)
 				temp = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.NagaPyroTeleportOut);
 			else
@@ -300,9 +300,9 @@ public class NagaSupport : Enemy
 	{
 		if(sink)
 			enemyTrans.Translate(enemyTrans.up * Time.deltaTime * -0.5f);
-		else if(eState == EnemyState.Disabled || eState == EnemyState.InitDelay || !IsReady())
+		else if(eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
 		{
-			if(GetEnemyState() == EnemyState.Disabled)
+			if(GetEnemyState() == EnemyState.Dead)
 			{
 				if(controller.enabled)
 				{
@@ -322,7 +322,7 @@ public class NagaSupport : Enemy
 			if(distX < 9 && ForceTp())
 				return;
 
-			if(sState != SpecialState.Burn && sState != SpecialState.Frozen)
+			if(sState != SpecialState.Stunned && sState != SpecialState.Frozen)
 			{
 				StuckChecker();
 				
@@ -372,7 +372,7 @@ public class NagaSupport : Enemy
 				if(eState != EnemyState.Dead)
 				{
 					Reaction(rune, knockBack);
-					if(rune != RuneManager.RuneType.NoAffect)
+					if(rune != RuneManager.RuneType.None)
 					{
 						StartCoroutine(Status(rune, 3.0f));
 					}
@@ -492,7 +492,7 @@ public class NagaSupport : Enemy
 	#region MOVEMENT
 	public override void EnemyRotation()
 	{
-		if(GetEnemyState() == EnemyState.Attacking && sState != SpecialState.Burn && sState != SpecialState.Frozen)
+		if(GetEnemyState() == EnemyState.Attacking && sState != SpecialState.Stunned && sState != SpecialState.Frozen)
 		{
 			if(enemyAnim.IsPlaying("BloodLust") || enemyAnim.IsPlaying("IceLust"))
 			{

@@ -170,7 +170,7 @@ public class MonkeyMelee : Enemy
         PlayAnimation("Thump");
         yield return StartCoroutine(WaitForSecondsPausable(enemyAnim["Thump"].length));
         if(eState == EnemyState.Wait && ValidAttack()){
-            StunEffect();
+            StunEffect(false);
             eState = EnemyState.Chase;
         }
 
@@ -326,7 +326,7 @@ public class MonkeyMelee : Enemy
         }
         Blood(damage, isRange, dType);
 		Reaction(rune, knockBack);
-        if(rune != RuneManager.RuneType.NONE) {
+        if(rune != RuneManager.RuneType.None) {
             StartCoroutine (Status(rune, 3f));
         }
         InflictDamage(rune, dType, isRange);
@@ -523,7 +523,7 @@ public override bool CanDamagePlayer(){
             return;
         }
         StuckChecker();
-        if(sState == SpecialState.Stun){
+        if(sState == SpecialState.Stunned){
             movementSpeed = 0;
             return;
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player's own loop (no public Unity API): the scene's objects, the message calls
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), coroutines, timed calls,
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), coroutines, timed calls,
+// the physics step (bodies, trigger and collision messages), the animations and agents that advance each frame,
 // deferred destruction and scene loading. The host drives it one frame at a time.
 using System;
 using System.Collections.Generic;
@@ -7,6 +8,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+	// a Behaviour that Engine advances once a frame, after Update
+	internal interface IFrameTick
+	{
+		void FrameTick();
+	}
+
 	internal static class Engine
 	{
 		internal const float FrameTime = 0.02f;
@@ -70,7 +77,7 @@ namespace UnityEngine
 		// ---- messages
 
 		// the most derived method of that name that takes the message's arguments (or none)
-		static MethodInfo Message(Type type, string name, int argc)
+		internal static MethodInfo Message(Type type, string name, int argc)
 		{
 			string key = type.FullName + "." + name + "/" + argc;
 			MethodInfo m;
@@ -239,6 +246,18 @@ namespace UnityEngine
 				if (mb.started && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, message);
 		}
 
+		// the components that advance once a frame after Update (animations, navigation agents), while enabled and active
+		static void Tick()
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+					{
+						var t = c as IFrameTick;
+						if (t != null && !c.destroyed && ((Behaviour)c).enabled && go.activeInHierarchy) t.FrameTick();
+					}
+		}
+
 		internal static void Frame()
 		{
 			Time.Advance(FrameTime);
@@ -247,6 +266,7 @@ namespace UnityEngine
 			{
 				fixedClock -= FrameTime;
 				Each("FixedUpdate");
+				Physics.Simulate(FrameTime);
 			}
 			foreach (MonoBehaviour mb in startQueue.ToArray())
 			{
@@ -266,7 +286,11 @@ namespace UnityEngine
 				else invokes.Remove(i);
 				Send(i.owner, i.method);
 			}
+			Tick();
 			Each("LateUpdate");
+			GUILayout.BeginPass();
+			Each("OnGUI");
+			GUILayout.EndPass();
 			if (pendingLoad != null) pendingLoad.Advance();
 			foreach (var d in doomed.ToArray())
 				if (d.Value <= Time.clock + 1e-5)

@@ -142,9 +142,13 @@ namespace UnityEngine
 			{
 				if (m_Enabled == value) return;
 				m_Enabled = value;
+				EnabledSet();
 				Engine.EnabledChanged(this);
 			}
 		}
+
+		// a hook for the stand-in's own components that react to being switched on or off
+		internal virtual void EnabledSet() { }
 
 		// what the object is doing now, for the host's "show": the screen as text
 		internal virtual string Describe() { return null; }

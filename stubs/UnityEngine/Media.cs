@@ -20,6 +20,12 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; internal set; }
+
+		// a blank clip of lengthSamples / frequency seconds; it sounds nothing
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
 	}
 
 	public sealed class AudioSource : Behaviour

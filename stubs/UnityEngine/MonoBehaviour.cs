@@ -21,6 +21,29 @@ namespace UnityEngine
 			return co;
 		}
 
+		// the coroutine is the method of that name (it takes no argument); StopCoroutine(string) stops it by the name
+		public Coroutine StartCoroutine(string methodName)
+		{
+			System.Reflection.MethodInfo m = Engine.Message(GetType(), methodName, 0);
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			IEnumerator routine;
+			try { routine = (IEnumerator)m.Invoke(this, null); }
+			catch (System.Reflection.TargetInvocationException e) { Engine.Report(e.InnerException); return null; }
+			Coroutine co = StartCoroutine(routine);
+			if (co != null) co.method = methodName;
+			return co;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine co in Engine.coroutines)
+				if (co.owner == this && co.method == methodName) co.done = true;
+		}
+
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (Coroutine co in Engine.coroutines)
@@ -64,6 +87,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator root;
+		internal string method;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		object waitFor;

@@ -370,7 +370,7 @@ public class GrandMagi : Enemy {
 
 				if(isSpell){
 					movementSpeed = 0;
-				}else if(sState == SpecialState.Frozen || sState == SpecialState.Spirit || GameManager.gManager.GetGameState() == GameStates.GameState.CutScene){
+				}else if(sState == SpecialState.Frozen || sState == SpecialState.Stunned || GameManager.gManager.GetGameState() == GameStates.GameState.CutScene){
 					movementSpeed = 0;
 				}else if(GetEnemyState() == EnemyState.Taunt || GetEnemyState() == EnemyState.Idle || GetEnemyState() == EnemyState.Reaction 
 				         || GetEnemyState() == EnemyState.Run || GetEnemyState() == EnemyState.Frenzy || GetEnemyState() == EnemyState.Attacking 

@@ -79,7 +79,7 @@ public class IceRain : MonoBehaviour
 			{
 				poisonObj.SetActive(true);
 			}
-			else if(parent.IsBoss() || parent.IsChamp() || parent.GetTier() >= Enemy.Tier.Two)
+			else if(parent.IsBoss() || parent.IsChamp() || parent.GetTier() >= CharStats.Tier.Tier2)
 			{
 				bossObj.SetActive(true);
 			}
@@ -147,7 +147,7 @@ public class IceRain : MonoBehaviour
 			GameObject spellP = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.JavelinHitGreenParticle);
 			spellP.transform.position = new Vector3(trans.position.x, 0.6f, trans.position.z);
 		}
-		else if(parent.IsBoss() || parent.IsChamp() || parent.GetTier() >= Enemy.Tier.Two || parent.IsHero())
+		else if(parent.IsBoss() || parent.IsChamp() || parent.GetTier() >= CharStats.Tier.Tier2 || parent.IsHero())
 		{
 			GameObject spellP = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.JavelinYellowGroundHitParticle);
 			spellP.transform.position = new Vector3(trans.position.x, 0.6f, trans.position.z);

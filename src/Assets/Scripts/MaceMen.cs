@@ -255,7 +255,7 @@ public class MaceMen: Enemy {
 
         Tier2Reaction(rune, knockBack);
 
-        if (rune != RuneManager.RuneType.RUNE_NONE)
+        if (rune != RuneManager.RuneType.None)
             StartCoroutine(Status(rune));
 
         InflictDamage(rune, dType, isRange);
@@ -388,12 +388,12 @@ public class MaceMen: Enemy {
             return;
         }
 
-        if (eState == EnemyState.None && controller.enabled == true) {
+        if (eState == EnemyState.Dead && controller.enabled == true) {
             controller.SimpleMove(enemyTrans.forward * (movementSpeed));
             return;
         }
 
-        if (eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady())
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
             return;
 
         if (isSpell) {
@@ -422,7 +422,7 @@ public class MaceMen: Enemy {
         if ((GameManager.gManager.GetGameState() == GameStates.GameState.Pause))
             return;
         //Electrocute just came from phy Atk
-        if (sState == SpecialState.Electrocuted || sState == SpecialState.Electrocute) {
+        if (sState == SpecialState.Stunned || sState == SpecialState.Stunned) {
             StuckChecker();
             movementSpeed = 0;
             return;

@@ -94,7 +94,7 @@ public class PlayerBars {
         if (Player.player.GetAttribute().MaxStamina) { return; }
 
         float _usedStamina = 0;
-        if (Player.player.GetSwap().GetHeroType() == HeroType.Asura) {
+        if (Player.player.GetSwap().GetHeroType() == PlayerEnums.HeroType.Melee) {
             _usedStamina = ArmoryManager.aManager.GetMeleeStaminaRequired();    
         } else {
             _usedStamina = ArmoryManager.aManager.GetRangeStaminaRequired();   

@@ -1456,7 +1456,7 @@ public class PlayerAttributes
 	
 	///Critical code
 	private CountStat criticalStrike;
-	public void InitCrit(int min, int max, bool _isRune)
+	public void InitCrit(int min, int max, bool _isRune = false)
 	{
 		if(criticalStrike==null || _isRune || !criticalStrike.isRune)
 		{
@@ -1559,7 +1559,7 @@ public class PlayerAttributes
 	}
 	
 	private CountStat execute;
-	public void InitExecute(int min, int max, bool _isRune)
+	public void InitExecute(int min, int max, bool _isRune = false)
 	{
 		if(execute==null || _isRune || !execute.isRune)
 		{
@@ -1665,7 +1665,7 @@ public class PlayerAttributes
 	
 	///Poison code
 	private CountStat poisonChance;
-	public void InitPoison(int min, int max, bool isRune)
+	public void InitPoison(int min, int max, bool isRune = false)
 	{
 		if(poisonChance==null || isRune || !poisonChance.isRune)
 		{

@@ -129,7 +129,7 @@ public class NagaSupportBoss : Enemy {
 		value = attributes.maxHealth * (value / 100f);
 		
 		//If state is NOT invincible and health is greater than 0
-		if (GetEnemyState() != EnemyState.Invincible && attributes.health > 0){
+		if (GetEnemyState() != EnemyState.Dead && attributes.health > 0){
 			EnemySFX.sfx.MageCharge(enemyTrans, SpecialAttack.Heal);
 			attributes.health += value;
 			
@@ -299,7 +299,7 @@ public class NagaSupportBoss : Enemy {
 		if (sink)
 			return;
 		
-		if ((GetEnemyState() == EnemyState.Invincible || GetEnemyState() == EnemyState.InitDelay || !IsReady())) {
+		if ((GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || !IsReady())) {
 			if(!IsDead())
 				SlerpTowards(playerTrans.position, 15f);
 			return;
@@ -318,7 +318,7 @@ public class NagaSupportBoss : Enemy {
 		//Set distance
 		float distance = playerPos.sqrMagnitude;
 		
-		if (isSpell  || sState == SpecialState.Invincible || sState == SpecialState.Frozen) {
+		if (isSpell  || sState == SpecialState.Stunned || sState == SpecialState.Frozen) {
 			movementSpeed = 0f;
             navMesh.speed = 0;
             return;
@@ -369,7 +369,7 @@ public class NagaSupportBoss : Enemy {
 	//Naga Rotation
 	public override void EnemyRotation(){
 		
-		if (GetEnemyState() == EnemyState.Attacking && sState != SpecialState.Invincible && sState != SpecialState.Frozen) {
+		if (GetEnemyState() == EnemyState.Attacking && sState != SpecialState.Stunned && sState != SpecialState.Frozen) {
 			
 			if (enemyAnim.IsPlaying ("BloodLust") || enemyAnim.IsPlaying ("IceLust")) {
 				
@@ -486,7 +486,7 @@ public class NagaSupportBoss : Enemy {
 			return;
 		
 		//If enemy state is invincible do not react nor damage!
-		if (GetEnemyState() == EnemyState.Invincible) 
+		if (GetEnemyState() == EnemyState.Dead) 
 			return;
 		
 		
@@ -511,7 +511,7 @@ public class NagaSupportBoss : Enemy {
 		}
 		
 		//When boss is dead play death animation
-		if (attributes.health <= 0 && GetEnemyState() != EnemyState.Invincible) {
+		if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead) {
 			
 			//Juice
 			movementSpeed = 0;
@@ -599,9 +599,9 @@ public class NagaSupportBoss : Enemy {
             tiredFrequency++;
             
             if (bossStats != null && tiredFrequency % bossStats.tiredFrequency == 0)
-                StartCoroutine(RunAround(0, fleeMin: 1f, fleeMax: bossStats.tiredDuration));
+                StartCoroutine(RunAround(0, 1f, bossStats.tiredDuration));
             else
-                StartCoroutine(RunAround(0, fleeMin: 1f));
+                StartCoroutine(RunAround(0, 1f));
             
         }
     }
@@ -736,7 +736,7 @@ public class NagaSupportBoss : Enemy {
 
 	//Naga's target aquire
 	public override void TargetAquired(){
-		if (GetEnemyState() == EnemyState.Invincible || leech == true)
+		if (GetEnemyState() == EnemyState.Dead || leech == true)
 			return;
 		
 		if (!ValidAttack())

@@ -295,7 +295,7 @@ public class MonkeyRangeBoss : Enemy
 
         EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
 
-        if (eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady())
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
         {
             if (!IsDead())
             {
@@ -411,7 +411,7 @@ public class MonkeyRangeBoss : Enemy
 
         Blood(damage, isRange, dType);
 
-        if (eState == EnemyState.None)
+        if (eState == EnemyState.Dead)
         {
             return;
         }
@@ -431,7 +431,7 @@ public class MonkeyRangeBoss : Enemy
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && eState != EnemyState.None)
+        if (attributes.health <= 0 && eState != EnemyState.Dead)
         {
             movementSpeed = 0;
             navMesh.speed = 0;

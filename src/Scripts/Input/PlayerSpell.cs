@@ -1450,7 +1450,7 @@ public class PlayerSpell : OgreBehaviour
         }
 
         pSound.GhorImpact();
-        ParticleSystem temp = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.GroundHitParticleLarge);
+        GameObject temp = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.GroundHitParticleLarge);
         temp.transform.position = new Vector3(playerTrans.position.x, 0.6f, playerTrans.position.z);
 
         UIManager.manager.Flash(0.3f);

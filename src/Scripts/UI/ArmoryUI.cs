@@ -392,7 +392,7 @@ public class ArmoryUI : OgreBehaviour {
 			runeBurnLabel.text = string.Empty;
 			runePoisonLabel.text = string.Empty;
 		}
-		else if(rt.GetClassType() == RuneEnums.ClassType.Rogue)
+		else if(rt.GetClassType() == RuneEnums.ClassType.Ranger)
 		{
 			int secondVal = 0;
 			if(rt.GetRuneType() == RuneManager.RuneType.Vengeance || rt.GetRuneType() == RuneManager.RuneType.VengeanceUpgrade)

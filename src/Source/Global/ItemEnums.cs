@@ -260,7 +260,8 @@ namespace ItemEnums
 		Shop,
 		Loot,
 		BlackSmith,
-		Aukaad
+		Aukaad,
+		Inventory
 	}
 
 	public enum ChestOpenType

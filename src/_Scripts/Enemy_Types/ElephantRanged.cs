@@ -483,9 +483,9 @@ public class ElephantRanged : Enemy {
 			WaitIdleCheck();
 			return;
 		}
-		if(eState == EnemyState.WakingUp || eState == EnemyState.InitDelay || !IsReady())
+		if(eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
 		{
-			if(eState == EnemyState.WakingUp && controller.enabled)
+			if(eState == EnemyState.Dead && controller.enabled)
 			{
 				controller.SimpleMove(enemyTrans.forward * movementSpeed);
 			}

@@ -379,7 +379,7 @@ public class HammerInfantry : Enemy
       Player.player.GetPlayerEffects().FrostSlowPlayer();
     }
 
-    if (eState == EnemyState.None)
+    if (eState == EnemyState.Dead)
     {
       return;
     }
@@ -414,7 +414,7 @@ public class HammerInfantry : Enemy
       ShowDamage(damage, isRange, dType);
     }
 
-    if (attributes.health <= 0f && eState != EnemyState.None)
+    if (attributes.health <= 0f && eState != EnemyState.Dead)
     { 
       DisableAllParticles();        
       DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
@@ -485,7 +485,7 @@ public class HammerInfantry : Enemy
     chaseTimer = 0f;
     eState = EnemyState.Attacking;
     yield return StartCoroutine(WaitForSecondsPausable(eStats.delayBeforeAttack));
-    if (eState != EnemyState.None)
+    if (eState != EnemyState.Dead)
     {
       eState = EnemyState.Attacking;
       PlayAnimation("Attack");
@@ -561,13 +561,13 @@ public class HammerInfantry : Enemy
       return;
     }
 
-    if (eState == EnemyState.None && controller.enabled)
+    if (eState == EnemyState.Dead && controller.enabled)
     {
       controller.SimpleMove(enemyTrans.forward * movementSpeed);
       return;
     }
 
-    if (eState == EnemyState.None || eState == EnemyState.InitDelay || IsReady() == false)
+    if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || IsReady() == false)
     {
       return;
     }

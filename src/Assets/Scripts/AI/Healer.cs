@@ -220,7 +220,7 @@ public class Healer : Enemy
 
   public override void EnemyRotation()
   {
-    if (navMesh.speed != 0f || stopRotation || eState == EnemyState.None)
+    if (navMesh.speed != 0f || stopRotation || eState == EnemyState.Dead)
     {
       return;
     }
@@ -244,13 +244,13 @@ public class Healer : Enemy
       return;
     }
 
-    if (eState == EnemyState.None && controller.enabled)
+    if (eState == EnemyState.Dead && controller.enabled)
     {
       controller.SimpleMove(enemyTrans.forward * movementSpeed);
       return;
     }
 
-    if (eState == EnemyState.None || eState == EnemyState.InitDelay || IsReady() == false)
+    if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || IsReady() == false)
     {
       if (IsDead() == false)
       {
@@ -372,7 +372,7 @@ public class Healer : Enemy
 
     Blood(damage, isRange, dType);
 
-    if (eState == EnemyState.None)
+    if (eState == EnemyState.Dead)
     {
       return;
     }
@@ -396,7 +396,7 @@ public class Healer : Enemy
       ShowDamage(damage, isRange, dType);
     }    
 
-    if (attributes.health <= 0f && eState != EnemyState.None)
+    if (attributes.health <= 0f && eState != EnemyState.Dead)
     {   
       DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
     }    

@@ -123,7 +123,7 @@ public class NagaGlaiver : Enemy
 		
 		TargetSpotted();
 		
-		if (sState == SpecialState.Frozen || sState == SpecialState.Hallucinate)
+		if (sState == SpecialState.Frozen || sState == SpecialState.Stunned)
 			return;
 		
 		base.DisableAllParticles();
@@ -275,7 +275,7 @@ public class NagaGlaiver : Enemy
 			return;
 		}
 
-		if (sState == SpecialState.Frozen || sState == SpecialState.Hallucinate || isSpell)
+		if (sState == SpecialState.Frozen || sState == SpecialState.Stunned || isSpell)
 		{
 			movementSpeed = 0f;
 			navMesh.speed= 0f;
@@ -349,7 +349,7 @@ public class NagaGlaiver : Enemy
 		
 		if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike())
 		{
-			if (dType == Player.DamageType.Normal && !isRange)
+			if (dType == Player.DamageType.Physical && !isRange)
 			{
 				if (GetEStats().EvadeChance())
 				{

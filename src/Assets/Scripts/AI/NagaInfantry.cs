@@ -231,7 +231,7 @@ public class NagaInfantry : Enemy
 
 		if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike())
 		{
-			if (dType == Player.DamageType.Normal && !isRange)
+			if (dType == Player.DamageType.Physical && !isRange)
 			{
 				if (GetEStats().EvadeChance())
 				{
@@ -425,7 +425,7 @@ public class NagaInfantry : Enemy
 			return;
 		}
 
-		if (sState == SpecialState.Frozen || sState == SpecialState.Hallucinate)
+		if (sState == SpecialState.Frozen || sState == SpecialState.Stunned)
 			return;
 		
 		if (GetEnemyState()==EnemyState.Attacking)

@@ -252,7 +252,7 @@ public class ArcherBoss : Enemy {
             return;
         }
         Reaction(rune, knockBack);
-        if (rune != RuneManager.RuneType.Normal) {
+        if (rune != RuneManager.RuneType.None) {
             base.StartCoroutine(Status(rune, 3f));
         }
         InflictDamage(rune, dType, isRange);

@@ -180,7 +180,7 @@ public class CrossBow : Enemy {
             return;
         }
         Reaction(rune, knockBack);
-        if (rune != RuneManager.RuneType.Normal) {
+        if (rune != RuneManager.RuneType.None) {
             base.StartCoroutine(Status(rune, 3f));
         }
         InflictDamage(rune, dType, isRange);

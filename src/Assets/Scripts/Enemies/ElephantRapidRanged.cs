@@ -363,8 +363,8 @@ public class ElephantRapidRanged: Enemy
 			WaitIdleCheck();
 			return;
 		}
-        if(eState == EnemyState.Init || eState == EnemyState.InitDelay || !IsReady()){
-            if(eState == EnemyState.Init){
+        if(eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady()){
+            if(eState == EnemyState.Dead){
                 if(controller.enabled)
                     controller.SimpleMove(enemyTrans.forward * movementSpeed); 
             }
@@ -456,7 +456,7 @@ public class ElephantRapidRanged: Enemy
 
         Blood(damage, isRange, dType);
 
-        if(eState == EnemyState.Init)
+        if(eState == EnemyState.Dead)
             return;
         if(knockBack && !IsChamp() && !isRange){
             EnemyKB(6f);    
@@ -471,7 +471,7 @@ public class ElephantRapidRanged: Enemy
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if(attributes.health <= 0 && eState != EnemyState.Init){
+        if(attributes.health <= 0 && eState != EnemyState.Dead){
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }
     }

@@ -94,7 +94,7 @@ public class NagaBoss : Enemy
         var hit = ParticlePooler.poolManager.LoadParticleGo(ParticlePooler.PrefabName.NagaBossHealHit);
         hit.transform.parent = particlePostions.healParticleTriggerPos;
         hit.transform.localPosition = Vector3.zero;
-        GUIManager.gui.SetLabel(Status.EnemyHealed, enemyTrans);
+        GUIManager.gui.SetLabel(Statuses.Status.EnemyHealed, enemyTrans);
     }
 
     private void SuckOrb()

@@ -211,17 +211,17 @@ public class InputAxis
 			float _DpadY = Input.GetAxisRaw (InputSources.Axes.XboxPadY.ToString () + InputManager.input.GetSuffix ());
 			
 			if (lT > 0)
-				return (KeyCode)InputSources.XboxEnum.LT;
+				return (KeyCode)InputSources.X360Enum.LT;
 			else if (rT > 0)
-				return (KeyCode)InputSources.XboxEnum.RT;
+				return (KeyCode)InputSources.X360Enum.RT;
 			else if (_DpadX > 0)
-				return (KeyCode)InputSources.XboxEnum.DPadRight;
+				return (KeyCode)InputSources.X360Enum.DpadRight;
 			else if (_DpadX < 0)
-				return (KeyCode)InputSources.XboxEnum.DPadLeft;
+				return (KeyCode)InputSources.X360Enum.DpadLeft;
 			else if (_DpadY > 0)
-				return (KeyCode)InputSources.XboxEnum.DPadUp;
+				return (KeyCode)InputSources.X360Enum.DpadUp;
 			else if (_DpadY < 0)
-				return (KeyCode)InputSources.XboxEnum.DPadDown;
+				return (KeyCode)InputSources.X360Enum.DpadDown;
 		}
 		else if(InputManager.input.IsPS3())
 		{
@@ -230,19 +230,19 @@ public class InputAxis
 			
 			if(_DpadX > 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadRight;
+				return (KeyCode)InputSources.X360Enum.DpadRight;
 			}
 			else if(_DpadX < 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadLeft;
+				return (KeyCode)InputSources.X360Enum.DpadLeft;
 			}
 			else if(_DpadY > 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadUp;
+				return (KeyCode)InputSources.X360Enum.DpadUp;
 			}
 			else if(_DpadY < 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadDown;
+				return (KeyCode)InputSources.X360Enum.DpadDown;
 			}
 		}
 		else if(InputManager.input.IsPS4())
@@ -252,19 +252,19 @@ public class InputAxis
 
 			if(_DpadX > 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadRight;
+				return (KeyCode)InputSources.X360Enum.DpadRight;
 			}
 			else if(_DpadX < 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadLeft;
+				return (KeyCode)InputSources.X360Enum.DpadLeft;
 			}
 			else if(_DpadY > 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadUp;
+				return (KeyCode)InputSources.X360Enum.DpadUp;
 			}
 			else if(_DpadY < 0)
 			{
-				return (KeyCode)InputSources.XboxEnum.DPadDown;
+				return (KeyCode)InputSources.X360Enum.DpadDown;
 			}
 		}
 		return 0;

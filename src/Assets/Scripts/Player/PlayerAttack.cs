@@ -284,7 +284,7 @@ public class PlayerAttack : OgreBehaviour
         {
             return false;
         }
-        if (isMelee && TutorialManager.tManager.IsTutorial() && TutorialManager.tManager.GetState() < TutorialManager.TutorialState.Combat) 
+        if (isMelee && TutorialManager.tManager.IsTutorial() && TutorialManager.tManager.GetState() < TutorialManager.TutorialState.MeleeAttack) 
         {
             return false;
         }
@@ -498,7 +498,7 @@ public class PlayerAttack : OgreBehaviour
                 }
                 else
                 {
-                    variableDamage = enemy.ResistanceReduction(variableDamage);
+                    variableDamage = enemy.ResistanceReduction(variableDamage, false, false);
                     enemy.DepleteHP(rt, pDamageType, variableDamage, kb, false, true, handType);
                 }
 

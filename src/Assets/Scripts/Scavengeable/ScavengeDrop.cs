@@ -89,7 +89,7 @@ public class ScavengeDrop : ScavengeDropling
 		{
 			trans.position = new Vector3(pos.x,1.5f,pos.z);
 		}
-		else if (dropType == ItemEnums.DropType.Normal || dropType == ItemEnums.DropType.Chest || dropType == ItemEnums.DropType.Loot)
+		else if (dropType == ItemEnums.DropType.None || dropType == ItemEnums.DropType.Chest || dropType == ItemEnums.DropType.Loot)
 		{
 			DropLabels(true);
 			trans.position = pos;

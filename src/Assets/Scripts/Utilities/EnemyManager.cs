@@ -259,7 +259,7 @@ public class EnemyManager : MonoBehaviour {
 		champPowers.text = powers;
 	}
 	
-	public void UpdateBossName(string name, Transform e = null, string powers = ""){
+	public void UpdateBossName(string name = "", Transform e = null, string powers = ""){
 		if(name != string.Empty){
 			BarColor(OgreUltis.OgreColor(255f, 0, 0, 255f));
 			enemyHpBar.gameObject.SetActive(true);
@@ -274,7 +274,7 @@ public class EnemyManager : MonoBehaviour {
 		
 	}
 
-	public void UpdateBossName2(string name, Transform e = null, string powers = ""){
+	public void UpdateBossName2(string name = "", Transform e = null, string powers = ""){
 		if(name != string.Empty){
 			enemyHpBar2.gameObject.SetActive(true);
 		} else {
@@ -796,7 +796,7 @@ public class EnemyManager : MonoBehaviour {
 		champSpawnName =  FloorManager.fManager.GetChamp().ToString();
 		GameSave.SaveData(GameSave.DataType.ForceChamp, string.Empty); //this needs to be reset
 
-		if(HackManager.hack.GetChamp() != EnemyEnums.Champ._None){
+		if(HackManager.hack.GetChamp() != EnemyEnums.Champ.None){
 			 champSpawnName = HackManager.hack.GetChamp().ToString();
 		}
 	}

@@ -40,7 +40,7 @@ public class HotKeyPopUp : OgreBehaviour {
         else if(_key == HotKeys.HotKey.QuickQuiver){
             return "Refill Quivers";
         }
-        else if(_key == HotKeys.HotKey.QuickEat){
+        else if(_key == HotKeys.HotKey.QuickHeal){
             return "Eat Meat";
         }
 

@@ -88,7 +88,7 @@ public class Boomerang : Arrow
             ogPos = arrowTrans.position;
         }
 
-        if (parent != null && parent.GetEnemyState() == Enemy.State.Dead)
+        if (parent != null && parent.GetEnemyState() == Enemy.EnemyState.Dead)
             gameObject.SetActive(false);
 
         if (rotThis != null)

@@ -340,7 +340,7 @@ public class MonkeyBasher : Enemy
 			Player.player.GetPlayerEffects().FrostSlowPlayer();
 		}
 
-		if(GetEnemyState() == EnemyState.None)
+		if(GetEnemyState() == EnemyState.Dead)
 			return;
 
 		#region Knockback
@@ -375,7 +375,7 @@ public class MonkeyBasher : Enemy
 			ShowDamage(damage, isRange, dType);
 		}
 
-		if(attributes.health <= 0 && GetEnemyState() != EnemyState.None)
+		if(attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
 		{
 			DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
 		}
@@ -578,7 +578,7 @@ public class MonkeyBasher : Enemy
 		else
 			enemyHitRange = false;
 		#region Init Phase States
-		if(GetEnemyState() == EnemyState.None && controller.enabled)
+		if(GetEnemyState() == EnemyState.Dead && controller.enabled)
 		{
 			enemyTrans.LookAt(playerTrans);
 			controller.SimpleMove(enemyTrans.forward*movementSpeed);
@@ -586,7 +586,7 @@ public class MonkeyBasher : Enemy
 			return;
 		}
 		
-		if(GetEnemyState() != EnemyState.None && GetEnemyState() != EnemyState.InitDelay && IsReady())
+		if(GetEnemyState() != EnemyState.Dead && GetEnemyState() != EnemyState.InitDelay && IsReady())
 		{
 			#region Congrats no bugs commie
 			if(GameManager.gManager.GetGameState() == GameStates.GameState.Pause)

@@ -18,6 +18,7 @@ namespace Layers
         		Chest = 24,		
 		Dropling = 26,
 		RestrictCollider = 29,
-		Room = 31
+		Room = 31,
+		AirWall = 30
 	}
 }

@@ -270,8 +270,8 @@ public class EnemySFX : OgreBehaviour {
         return null;
     }
 
-    public void ArrowWallImpact(Transform t, Enemy e) {
-        if (e != null && e.GetUnitName() == Enemy.UnitName.Varjuna) {
+    public void ArrowWallImpact(Transform t, Enemy e = null) {
+        if (e != null && e.GetUnitName() == EnemyEnums.EnemyEnum.ArcherBoss) {
             int num = OgreUltis.SystemRandValueMaxInclusive(1, 2);
             if (num == 1) {
                 SFXHandler.sfx.PlaySound(SoundLibrary.SFX.Name.VarjunaArrowHit01, t.position, false);

@@ -77,6 +77,12 @@ namespace TelriTor
 			return new Color(c[0], c[1], c[2], c[3]);
 		}
 
+		// "RRGGBB", as NGUI's colour codes in a label's text take it
+		public static string ToHexStringRGB(this Color c)
+		{
+			return ((int)(c.r * 255f)).ToString("X2") + ((int)(c.g * 255f)).ToString("X2") + ((int)(c.b * 255f)).ToString("X2");
+		}
+
 		// breaks the text into lines of at most charCount characters, between words
 		public static string SpliceText(string text, int charCount)
 		{

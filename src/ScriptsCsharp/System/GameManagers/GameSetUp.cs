@@ -214,7 +214,7 @@ public class GameSetUp : OgreBehaviour
         else
             NextLevel();
 
-        PlayerProfile.profile.UpdateCoins();
+        PlayerProfile.profile.UpdateCoins(0);
 
         SFXHandler.sfx.FadeOut();
 

@@ -298,9 +298,9 @@ public class HackManager : OgreBehaviour
 
         Player.player.GetPlayerGUI().SetLabel(Statuses.Status.Tasty);
 
-        Player.player.GetPlayerEffects().Extinguish();
+        Player.player.GetPlayerEffects().Extinguish(false);
 
-        Player.player.GetPlayerEffects().AntiDote();
+        Player.player.GetPlayerEffects().AntiDote(false);
     }
 
     public void SetOpenType(ItemEnums.ChestOpenType opType)

@@ -358,7 +358,7 @@ public class Infantry : Enemy {
         }
         Blood (damage, isRange, dType);
         Reaction (rune, knockBack);
-        if (rune != RuneManager.RuneType.NoRune) {
+        if (rune != RuneManager.RuneType.None) {
             StartCoroutine (Status (rune, 3.0f));
         }
         InflictDamage (rune, dType, isRange);

@@ -290,7 +290,7 @@ public class ElephantInfantryBoss : Enemy {
         {
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         }
-        if (GetEnemyState() == EnemyState.Die)
+        if (GetEnemyState() == EnemyState.Dead)
             return;
 
 
@@ -309,7 +309,7 @@ public class ElephantInfantryBoss : Enemy {
             ShowDamage(damage, isRange, dType); 
         }
         
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Die)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             
             DisableAllParticles();
@@ -318,7 +318,7 @@ public class ElephantInfantryBoss : Enemy {
             NavMesh(false);
             EnemyManager.eManager.KillAll(this);
             CutSceneCamera.cutScene.DeathCam(this, true);          
-            DeathTrigger(RuneManager.RuneType.None, runOncePC: false, spellDeath:false, runOnce:false, showCrit:true, hand:hand);
+            DeathTrigger(RuneManager.RuneType.None, false, false, false, true, hand:hand);
             BossDeath();
         }
     }
@@ -585,7 +585,7 @@ public class ElephantInfantryBoss : Enemy {
             return;
         }
 
-        if (GetEnemyState() == EnemyState.Die || GetEnemyState() == EnemyState.InitDelay || IsDead())
+        if (GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || IsDead())
         {
             if (GetEnemyState() == EnemyState.InitDelay)
             {
@@ -631,7 +631,7 @@ public class ElephantInfantryBoss : Enemy {
         StuckChecker();
 
         if (sState == SpecialState.Frozen ||
-            sState == SpecialState.Bleed ||
+            sState == SpecialState.Stunned ||
             isSpell)
         {          
             movementSpeed = 0f;

@@ -734,7 +734,7 @@ public class InfantryBoss : Enemy {
 			NavMesh(false);
 		}
 
-		if (GetEnemyState() == EnemyState.Death || GameManager.gManager.GetGameState() == GameStates.GameState.CutScene || isDead) {
+		if (GetEnemyState() == EnemyState.Dead || GameManager.gManager.GetGameState() == GameStates.GameState.CutScene || isDead) {
 			return;
 		}
 

@@ -98,7 +98,7 @@ public class ElephantBoss : Enemy {
     }
 
     public override void EnemyRotation() {
-        if (navMesh.speed != 0f || stopRotation || eState == EnemyState.Dialogue || isDead) { return; }
+        if (navMesh.speed != 0f || stopRotation || eState == EnemyState.Dead || isDead) { return; }
         if (enemyAnim.IsPlaying("Stop")) {
             SlerpTowards(lookBack, 10f);
         } else if (eState == EnemyState.Wait || eState == EnemyState.Idle || eState == EnemyState.InitDelay) {
@@ -213,7 +213,7 @@ public class ElephantBoss : Enemy {
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         }
 
-        if (eState == EnemyState.Dialogue) { return; }
+        if (eState == EnemyState.Dead) { return; }
         Blood(damage, isRange, dType);
         Reaction(rune, knockBack);
         if (rune != RuneManager.RuneType.None) { StartCoroutine(Status(rune, 3f)); }
@@ -224,7 +224,7 @@ public class ElephantBoss : Enemy {
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0f && eState != EnemyState.Dialogue) {
+        if (attributes.health <= 0f && eState != EnemyState.Dead) {
             OffParticles();
             movementSpeed = 0f;
             EnemyManager.eManager.KillAll(this);
@@ -487,7 +487,7 @@ public class ElephantBoss : Enemy {
             return;
         }
 
-        if (sState == SpecialState.Frozen || sState == SpecialState.Stun || isSpell) {
+        if (sState == SpecialState.Frozen || sState == SpecialState.Stunned || isSpell) {
             movementSpeed = 0f;            
             return;
         }
@@ -532,7 +532,7 @@ public class ElephantBoss : Enemy {
 
         StuckChecker();
 
-        if (eState == EnemyState.Dialogue || eState == EnemyState.CutScene) { return; }
+        if (eState == EnemyState.Dead || eState == EnemyState.CutScene) { return; }
 
         if (eState == EnemyState.Charge || eState == EnemyState.Back || eState == EnemyState.Taunt || eState == EnemyState.Idle || eState == EnemyState.Reaction || eState == EnemyState.Run ||
             eState == EnemyState.Frenzy || eState == EnemyState.Attacking || eState == EnemyState.Wait || eState == EnemyState.Wait2 || eState == EnemyState.Stunned || eState == EnemyState.Ulti1 || eState == EnemyState.Ulti1Wait 

@@ -169,12 +169,12 @@ public class Javelin : Enemy
         if (IsChamp())
             EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
 
-        if (GetEnemyState() == EnemyState.Null && controller.enabled) {
+        if (GetEnemyState() == EnemyState.Dead && controller.enabled) {
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return; }
         if (VisionCheck() || ChaseCheck()) { WaitIdleCheck(); return; }
 
-        if ((GetEnemyState() == EnemyState.Null || GetEnemyState() == EnemyState.InitDelay) || !IsReady())
+        if ((GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay) || !IsReady())
             return;
         Vector3 rel = playerTrans.position - enemyTrans.position;
         float dist = rel.sqrMagnitude;
@@ -211,7 +211,7 @@ public class Javelin : Enemy
                 enemyLockOn.HideLockOn();
                 AttackParticleOff();
                 FleeCoolDown();
-                StartCoroutine(RunAround(fleeCoolDown: 1.25f));
+                StartCoroutine(RunAround(runDur: 1.25f));
             }
 
         StuckChecker();
@@ -258,14 +258,14 @@ public class Javelin : Enemy
         if (GetEnemyParticles().IsIceArmorActive())
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         if (!DestroyShield()) return;
-        if (GetEnemyState() == EnemyState.Null)
+        if (GetEnemyState() == EnemyState.Dead)
             return;
         Blood(damage, isRange, dType);
         if (knockBack)
             if (!isRange)
                 EnemyKB();
         Reaction(rune, knockBack);
-        if (rune != RuneManager.RuneType.Null)
+        if (rune != RuneManager.RuneType.None)
             StartCoroutine(Status(rune));
         InflictDamage(rune, dType, isRange);
         if (damage > 0)
@@ -273,7 +273,7 @@ public class Javelin : Enemy
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Null)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             enemyLockOn.StopMarker();
             enemyLockOn.HideLockOn();
@@ -340,7 +340,7 @@ public class Javelin : Enemy
         if ( GetEnemyState() != EnemyState.Wait)
         {
            if (IsChamp())
-                StartCoroutine(RunAround(fleeCoolDown: 1.25f));
+                StartCoroutine(RunAround(runDur: 1.25f));
             else
                 StartCoroutine(WaitBeforeNextAttack(true));
         }
@@ -350,7 +350,7 @@ public class Javelin : Enemy
     {
         RemoveStun();
         if (GetTier() != CharStats.Tier.Tier2 && OgreUltis.SystemRand(50))
-            StartCoroutine(RunAround(fleeCoolDown: 1.25f));
+            StartCoroutine(RunAround(runDur: 1.25f));
         else
             StartCoroutine(DelayChasePlayer());
     }
@@ -404,7 +404,7 @@ public class Javelin : Enemy
 
     public override void TargetAquired()
     {
-        if (GetEnemyState() == EnemyState.Null || enemyLockOn.lockOn)
+        if (GetEnemyState() == EnemyState.Dead || enemyLockOn.lockOn)
             return;
         if (!ValidAttack())
             return;

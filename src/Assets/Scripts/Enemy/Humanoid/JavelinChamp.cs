@@ -167,7 +167,7 @@ public class JavelinChamp : Enemy
 
         if (VisionCheck() || ChaseCheck() ) { return; }
 
-        if ((GetEnemyState() == EnemyState.Null || GetEnemyState() == EnemyState.InitDelay) || !IsReady()) {
+        if ((GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay) || !IsReady()) {
             if (!IsDead())
                 SlerpTowards(playerTrans.position);
             return;
@@ -246,13 +246,13 @@ public class JavelinChamp : Enemy
         if (GetEnemyParticles().IsIceArmorActive())
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         if (!DestroyShield()) return;
-        if (GetEnemyState() == EnemyState.Null) return;
+        if (GetEnemyState() == EnemyState.Dead) return;
         Blood(damage, isRange, dType);
         if (knockBack)
             if (!isRange)
                 EnemyKB();
         Reaction(rune, knockBack);
-        if (rune != RuneManager.RuneType.Null)
+        if (rune != RuneManager.RuneType.None)
             StartCoroutine(Status(rune));
         InflictDamage(rune, dType, isRange);
         if (damage > 0)
@@ -260,7 +260,7 @@ public class JavelinChamp : Enemy
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Null)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             enemyLockOn.StopMarker();
             enemyLockOn.HideLockOn();
@@ -319,14 +319,14 @@ public class JavelinChamp : Enemy
     {
         enemyLockOn.StopMarker();
         enemyLockOn.HideLockOn();
-        StartCoroutine(RunAround(fleeCoolDown: 1.25f));
+        StartCoroutine(RunAround(runDur: 1.25f));
     }
 
     public override void ReactionEnd()
     {
         RemoveStun();
         if (GetTier() != CharStats.Tier.Tier2 && OgreUltis.SystemRand(50))
-            StartCoroutine(RunAround(fleeCoolDown: 1.25f));
+            StartCoroutine(RunAround(runDur: 1.25f));
         else
             StartCoroutine(DelayChasePlayer());
     }
@@ -380,7 +380,7 @@ public class JavelinChamp : Enemy
 
     public override void TargetAquired()
     {
-        if (GetEnemyState() == EnemyState.Null || enemyLockOn.lockOn)
+        if (GetEnemyState() == EnemyState.Dead || enemyLockOn.lockOn)
             return;
         if (!ValidAttack())
             return;

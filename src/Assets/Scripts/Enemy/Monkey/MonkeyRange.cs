@@ -334,9 +334,9 @@ public class MonkeyRange : Enemy
             return;
         }
 
-        if (GetEnemyState() == EnemyState.Death || GetEnemyState() == EnemyState.InitDelay || !IsReady())
+        if (GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || !IsReady())
         {
-            if (GetEnemyState() == EnemyState.Death && controller.enabled)
+            if (GetEnemyState() == EnemyState.Dead && controller.enabled)
             {
                 // Look at player and move forward.
                 enemyTrans.LookAt(playerTrans);
@@ -425,7 +425,7 @@ public class MonkeyRange : Enemy
             return;
 
         if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike() && 
-            dType == Player.DamageType.Element && !isRange && GetEStats().EvadeChance())
+            dType == Player.DamageType.Physical && !isRange && GetEStats().EvadeChance())
         {//RANDOMEVADE.
             ShowMiss();
             return;
@@ -443,7 +443,7 @@ public class MonkeyRange : Enemy
             return;
 
         if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike() && 
-            dType == Player.DamageType.Element && !isRange && GetEStats().EvadeChance())
+            dType == Player.DamageType.Physical && !isRange && GetEStats().EvadeChance())
         {
             ShowMiss();
             return;
@@ -462,7 +462,7 @@ public class MonkeyRange : Enemy
         //Blood Effect only for non elements
         Blood(damage, isRange, dType);
 
-        if (GetEnemyState() == EnemyState.Death)
+        if (GetEnemyState() == EnemyState.Dead)
             return;
         //Status Effect
         if (rune != RuneManager.RuneType.None)
@@ -477,7 +477,7 @@ public class MonkeyRange : Enemy
         }
 
         //Check if reached zero HP or killed.
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Death)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             DisableAllParticles();
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);

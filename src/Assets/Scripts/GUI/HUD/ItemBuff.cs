@@ -471,7 +471,7 @@ public class ItemBuff
 		}
 	}
 
-	public void SetBuff(string itemName, bool isSwap, bool basicOnly = false)
+	public void SetBuff(string itemName, bool isSwap = false, bool basicOnly = false)
 	{
 		ResetAll ();
 		string buff1 = string.Empty, buff2 = string.Empty, buff3 = string.Empty, 

@@ -517,7 +517,7 @@ public static PlayerInventory inventory;
                 {
                     type = ArmoryManager.aManager.GetCurrentRangedWeapon().ToString();
                 }
-                else if (inventoryList[i].GetEquipType() == ItemEnums.EquipType.LeftArm)
+                else if (inventoryList[i].GetEquipType() == ItemEnums.EquipType.Hand)
                 {
                     type = ArmoryManager.aManager.GetCurrentHandArmor().ToString();
                 }
@@ -894,9 +894,9 @@ public static PlayerInventory inventory;
         }
 
         // Check for all equiped items
-        if (ArmoryManager.aManager.GetCurrentArmor() == ItemEnums.ItemName.Empty ||
-            ArmoryManager.aManager.GetCurrentHandArmor() == ItemEnums.ItemName.Empty ||
-            ArmoryManager.aManager.GetCurrentLegArmor() == ItemEnums.ItemName.Empty ||
+        if (ArmoryManager.aManager.GetCurrentArmor() == ArmoryEnums.ArmorType.None ||
+            ArmoryManager.aManager.GetCurrentHandArmor() == ArmoryEnums.HandArmorType.None ||
+            ArmoryManager.aManager.GetCurrentLegArmor() == ArmoryEnums.LegArmorType.None ||
             ArmoryManager.aManager.IsDefaultItem(ArmoryManager.aManager.GetCurrentWeapon().ToString()))
         {
             hasAll = false;
@@ -1070,7 +1070,7 @@ public class PlayerLockOn : OgreBehaviour
                 {
                     playerTrans.LookAt(new Vector3(lockON.position.x, playerTrans.position.y, lockON.position.z));
                 }
-                else if (Player.player.GetAsuraMove().GetCharState() == AsuraEnums.AsuraState.Grounded)
+                else if (Player.player.GetAsuraMove().GetCharState() == AsuraMove.CharacterState.Idle)
                 {
                     Vector3 direction = new Vector3(lockON.position.x, playerTrans.position.y, lockON.position.z) - playerTrans.position;
 

@@ -99,7 +99,7 @@ public class DesignCommander : OgreBehaviour
     {
         int tmpVal = damage;
 
-        if (AsuraStats.stats.GetSkin() == PlayerEnums.SkinType.Barbarian)
+        if (AsuraStats.stats.GetSkin() == PlayerEnums.SkinType.Warrior)
         {
             tmpVal += 1;
         }

@@ -64,7 +64,7 @@ public class ItemTab : OgreBehaviour
 	[SerializeField] 							List<GameObject> 	useLabels;
 	[SerializeField] 							List<GameObject> 	pickupLabels;
 	
-	public void InitItem(string _item, int count, ItemEnums.ItemType type, ItemEnums.EquipType eType, Transform _pos)
+	public void InitItem(string _item, int count, ItemEnums.ItemType type, ItemEnums.EquipType eType, Transform _pos = null)
 	{
 		item = _item;
 		

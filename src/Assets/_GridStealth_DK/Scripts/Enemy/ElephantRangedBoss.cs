@@ -254,7 +254,7 @@ public class ElephantRangedBoss : Enemy
             return;
         }
 
-        if (eState == EnemyState.Null || eState == EnemyState.InitDelay || isDead)
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || isDead)
         {
 
             if (eState == EnemyState.InitDelay)
@@ -275,7 +275,7 @@ public class ElephantRangedBoss : Enemy
         Vector3 diff = playerTrans.position - enemyTrans.position;
         float dSqr = diff.sqrMagnitude;
 
-        if (sState == SpecialState.Null || sState == SpecialState.Frozen || isSpell)
+        if (sState == SpecialState.Stunned || sState == SpecialState.Frozen || isSpell)
         {
             movementSpeed = 0f;
             return;
@@ -333,7 +333,7 @@ public class ElephantRangedBoss : Enemy
 
         Blood(damage, isRange, dType);
 
-        if (eState == EnemyState.Null)
+        if (eState == EnemyState.Dead)
             return;
 
         Reaction(rune, knockBack);
@@ -348,7 +348,7 @@ public class ElephantRangedBoss : Enemy
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Null)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             DisableAllParticles();
             EnemyManager.eManager.KillAll(this);
@@ -479,7 +479,7 @@ public class ElephantRangedBoss : Enemy
 
     public void AttackEnd()
     {
-        if (eState == EnemyState.Null)
+        if (eState == EnemyState.Dead)
             return;
 
         if(enemyAnim.IsPlaying("ChampAttack3"))

@@ -360,7 +360,7 @@ public class PathNode : MonoBehaviour {
             }
         }
 
-        if (totemBuff != null && totemBuff.GetBuffType() != AssetEnums.BuffGrant.None)
+        if (totemBuff != null && totemBuff.GetBuffType() != TrapBase.BuffType.None)
         {
             totemBuff.LoadTrap();
             for (int i = 0; i < enemiesOfThisRoom.Count; i++)

@@ -227,7 +227,7 @@ public class PlayerSkills : MonoBehaviour
         }
     }
 
-    public void SetBuffOnTrigger(RuneManager.RuneType rType, float duration)
+    public void SetBuffOnTrigger(RuneManager.RuneType rType, float duration = -1f)
     {
         if (rType == RuneManager.RuneType.None)
         {

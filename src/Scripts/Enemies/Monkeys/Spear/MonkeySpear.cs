@@ -223,9 +223,9 @@ public class MonkeySpear : Enemy
 		{
 			EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
 		}
-		if ((eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady()))
+		if ((eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady()))
 		{
-			if (eState == EnemyState.None && controller.enabled)
+			if (eState == EnemyState.Dead && controller.enabled)
 			{
 				enemyTrans.LookAt(playerTrans);
 				controller.SimpleMove(enemyTrans.forward * movementSpeed);
@@ -315,7 +315,7 @@ public class MonkeySpear : Enemy
 				EnemyKB(6);
 			}
 		}
-		if (eState == EnemyState.None)
+		if (eState == EnemyState.Dead)
 		{
 			return;
 		}
@@ -330,7 +330,7 @@ public class MonkeySpear : Enemy
 			attributes.health -= damage;
 			ShowDamage(damage, isRange, dType);
 		}
-		if (attributes.health <= 0 && eState != EnemyState.None)
+		if (attributes.health <= 0 && eState != EnemyState.Dead)
 		{
 			enemyLockOn.StopMarker();
 			enemyLockOn.HideLockOn();
@@ -496,7 +496,7 @@ public class MonkeySpear : Enemy
 
 	public override void TargetAquired()
 	{
-		if (eState == EnemyState.None || enemyLockOn.lockOn)
+		if (eState == EnemyState.Dead || enemyLockOn.lockOn)
 		{
 			return;
 		}

@@ -269,9 +269,9 @@ public class MonkeyTrapper : Enemy
 		}
 		Vector3 direction = playerTrans.position - enemyTrans.position; //Vectorized Player Distance
 		float distance = direction.sqrMagnitude;
-		if ((eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady()))
+		if ((eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady()))
 		{
-			if (eState == EnemyState.None && controller.enabled)
+			if (eState == EnemyState.Dead && controller.enabled)
 			{
 				enemyTrans.LookAt(playerTrans);
 				controller.SimpleMove(enemyTrans.forward * movementSpeed);
@@ -378,7 +378,7 @@ public class MonkeyTrapper : Enemy
 			}
 		}
 		Blood(damage, isRange, dType);
-		if (eState == EnemyState.None)
+		if (eState == EnemyState.Dead)
 		{
 			return;
 		}
@@ -393,7 +393,7 @@ public class MonkeyTrapper : Enemy
 			attributes.health -= damage;
 			ShowDamage(damage, isRange, dType);
 		}
-		if (attributes.health <= 0 && eState != EnemyState.None)
+		if (attributes.health <= 0 && eState != EnemyState.Dead)
 		{
 			DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
 		}

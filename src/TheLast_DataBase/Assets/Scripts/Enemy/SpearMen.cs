@@ -317,7 +317,7 @@ public class SpearMen : Enemy
         if (GetEnemyParticles().IsIceArmorActive())
             Player.player.GetPlayerEffects().FrostSlowPlayer();
 
-        if (GetEnemyState() == EnemyState.None)
+        if (GetEnemyState() == EnemyState.Dead)
             return;
 
         Blood(damage, isRange, dType);
@@ -344,7 +344,7 @@ public class SpearMen : Enemy
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.None)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             if (runDust != null)
                 runDust.SetActive(false);
@@ -479,13 +479,13 @@ public class SpearMen : Enemy
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause || attributes.bossSpell)
             return;
 
-        if (GetEnemyState() == EnemyState.None && controller.enabled)
+        if (GetEnemyState() == EnemyState.Dead && controller.enabled)
         {
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
 
-        if (GetEnemyState() == EnemyState.None || GetEnemyState() == EnemyState.InitDelay || !IsReady())
+        if (GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || !IsReady())
             return;
 
         // Override others while casting a tier 1+

@@ -179,13 +179,13 @@ public class StoneMage : Enemy {
         }
 
 
-        if (eState == EnemyState.None && controller.enabled)
+        if (eState == EnemyState.Dead && controller.enabled)
         {
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
 
-        if (eState == EnemyState.None || eState == EnemyState.InitDelay || !IsReady())
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady())
             return;
 
         // Override others while casting a tier 1+
@@ -233,7 +233,7 @@ public class StoneMage : Enemy {
                 movementSpeed = 0;
                 StateChanger(EnemyState.Attacking);
                 enemyAnim.Stop();
-                GetSound().AddSoundFile(EnemySFX.sfx.MageImpact(enemyTrans));
+                GetSound().AddSoundFile(EnemySFX.sfx.MageImpact(enemyTrans, Enemy.SpecialAttack.Earth, true));
                 PlayAnimation("RaiseWall");
             }
         }
@@ -270,7 +270,7 @@ public class StoneMage : Enemy {
 
         Blood(damage, isRange, dType);
 
-        if (eState == EnemyState.None)
+        if (eState == EnemyState.Dead)
             return;
 
         Reaction(rune, knockBack);
@@ -286,7 +286,7 @@ public class StoneMage : Enemy {
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && eState != EnemyState.None)
+        if (attributes.health <= 0 && eState != EnemyState.Dead)
         {
             DisableAllParticles();
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);

@@ -231,7 +231,7 @@ public class ElectricMagi : Enemy {
             
         if(IsChamp()) EnemyManager.eManager.UpdateBossHp(attributes.health / attributes.maxHealth);
 
-        if(eState == Enemy.EnemyState.Death && controller.enabled) {
+        if(eState == Enemy.EnemyState.Dead && controller.enabled) {
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
@@ -241,7 +241,7 @@ public class ElectricMagi : Enemy {
             return;
         }
         
-        if(eState == Enemy.EnemyState.Death || eState == Enemy.EnemyState.InitDelay || !IsReady())
+        if(eState == Enemy.EnemyState.Dead || eState == Enemy.EnemyState.InitDelay || !IsReady())
             return;
 
         if(isSpell) {
@@ -257,7 +257,7 @@ public class ElectricMagi : Enemy {
         Vector3 raycast = playerTrans.position - enemyTrans.position; 
         float sqrLength = raycast.sqrMagnitude;
 
-        if(sState == Enemy.SpecialState.Stun) {
+        if(sState == Enemy.SpecialState.Stunned) {
             StuckChecker();
             movementSpeed = 0;
             return;
@@ -373,7 +373,7 @@ public class ElectricMagi : Enemy {
             if(!isRange) EnemyKB(6);
         }
 
-        if(eState == Enemy.EnemyState.Death) return;
+        if(eState == Enemy.EnemyState.Dead) return;
         Blood(damage, isRange, dType);
         Reaction(rune, knockBack);
 
@@ -386,7 +386,7 @@ public class ElectricMagi : Enemy {
             ShowDamage(damage, isRange, dType);
         }
 
-        if(attributes.health <= 0 && eState != Enemy.EnemyState.Death) {
+        if(attributes.health <= 0 && eState != Enemy.EnemyState.Dead) {
             DisableAllParticles();
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }

@@ -13,6 +13,7 @@ public class TrapBase : OgreBehaviour
         ColdAuraBuff,
         RegenBuff,
         HealthBuff,
+        Mine
     }
     public BuffType bType;
 

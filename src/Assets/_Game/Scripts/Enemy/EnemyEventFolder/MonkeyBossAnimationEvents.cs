@@ -33,7 +33,7 @@ public class MonkeyBossAnimationEvents : OgreBehaviour {
     }
 
     public void Collision() {
-        boss.Collisions();
+        boss.Collisions(true);
     }
 
     public void Reinforce() {

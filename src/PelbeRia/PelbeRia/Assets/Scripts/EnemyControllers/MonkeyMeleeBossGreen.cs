@@ -231,7 +231,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
         if (GetEnemyParticles().IsIceArmorActive())
             Player.player.GetPlayerEffects().FrostSlowPlayer();
 
-        if (GetEnemyState() == EnemyState.Death)
+        if (GetEnemyState() == EnemyState.Dead)
             return;
         
         Reaction(rune, knockBack);
@@ -247,7 +247,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Death)
+        if (attributes.health <= 0 && GetEnemyState() != EnemyState.Dead)
         {
             DisableAllParticles();
             movementSpeed = 0f;
@@ -329,7 +329,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
 
     public void BolaThrow()
     {
-        EnemySFX.sfx.BolaThrow(enemyTrans);
+        EnemySFX.sfx.BolaThrow(enemyTrans, false);
     }
     public void BolaRotation()
     {
@@ -440,7 +440,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
             if (runDust != null)
                 runDust.SetActive(false);
         }
-        if (GetEnemyState() == EnemyState.Death || GetEnemyState() == EnemyState.InitDelay || !IsReady())
+        if (GetEnemyState() == EnemyState.Dead || GetEnemyState() == EnemyState.InitDelay || !IsReady())
         {
             if (!IsDead())
                 SlerpTowards(playerTrans.position, 15f);
@@ -457,7 +457,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
             return;
 
-        if(isSpell || sState == SpecialState.Frozen || sState == SpecialState.Stun)
+        if(isSpell || sState == SpecialState.Frozen || sState == SpecialState.Stunned)
         {
             navMesh.speed = 0f;
             movementSpeed = 0f;
@@ -516,7 +516,7 @@ bool isRange = false, bool explosionDeath = false, Player.Hand hand = Player.Han
     public override void TargetAquired()
     {
         enemyLockOn.StopMarker();
-        if (GetEnemyState() == EnemyState.Death || enemyLockOn.lockOn)
+        if (GetEnemyState() == EnemyState.Dead || enemyLockOn.lockOn)
             return;
 
         if (!ValidAttack()) return;

@@ -43,7 +43,7 @@ public class MonkeyMeleeChamp : MonkeyMelee
     #region Functions
     public override void EnemyRotation()
     {
-        if (stopRotation || GetEnemyState() == EnemyState.Death || isDead || enemyAnim.IsPlaying("Thump"))
+        if (stopRotation || GetEnemyState() == EnemyState.Dead || isDead || enemyAnim.IsPlaying("Thump"))
             return;
         if (navMesh.speed != 0f)
         {

@@ -274,7 +274,7 @@ public class Magi : Enemy
             }
         }
     
-        if (eState == EnemyState.None && controller.enabled){
+        if (eState == EnemyState.Dead && controller.enabled){
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
@@ -284,7 +284,7 @@ public class Magi : Enemy
             return;
         }
 
-        if (eState==EnemyState.None || eState==EnemyState.InitDelay || !IsReady())
+        if (eState==EnemyState.Dead || eState==EnemyState.InitDelay || !IsReady())
             return;
 
         if (isSpell) {
@@ -308,7 +308,7 @@ public class Magi : Enemy
             return;
         }
 
-        if (sState==SpecialState.Stun){
+        if (sState==SpecialState.Stunned){
             StuckChecker();
             movementSpeed = 0;
             return;
@@ -426,7 +426,7 @@ public class Magi : Enemy
             return;
 
         if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike()) {
-            if (dType == Player.DamageType.Melee && !isRange) {
+            if (dType == Player.DamageType.Physical && !isRange) {
                 if (GetEStats().EvadeChance()) {
                     ShowMiss();
                     return;
@@ -439,7 +439,7 @@ public class Magi : Enemy
                 EnemyKB();
         }
 
-        if (eState == EnemyState.None)
+        if (eState == EnemyState.Dead)
             return;
         
         Blood(damage, isRange, dType);
@@ -454,10 +454,10 @@ public class Magi : Enemy
             attributes.health -= damage;
             ShowDamage(damage, isRange, dType);
         }
-        if (attributes.health <= 0f && eState != EnemyState.None) {
+        if (attributes.health <= 0f && eState != EnemyState.Dead) {
             DisableAllParticles();
 
-            DeathTrigger(rune, impactEffect: true, explosionDeath: explosionDeath, lfunction: true, rfunction: true, lobject: true, robject: true, hand:hand);
+            DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
 
         }
     }
@@ -732,7 +732,7 @@ public class Magi : Enemy
     }
 
     public override void OnTriggerEnter(Collider other) {
-        if (eState == EnemyState.None)
+        if (eState == EnemyState.Dead)
             return;
 
         if (other.gameObject.tag == Tags.Tag.Wall.ToString() || other.gameObject.tag == Tags.Tag.Collision.ToString()) {

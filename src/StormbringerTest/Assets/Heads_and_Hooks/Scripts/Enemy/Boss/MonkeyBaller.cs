@@ -265,14 +265,14 @@ public class MonkeyBaller : Enemy {
 
         // SPELLS
         if (damage > 0 && IsSpellDamage(dType)) {
-            damage = ResistanceReduction(damage, isRange, spell: true);
+            damage = ResistanceReduction(damage, isRange, true);
         }
 
         if (GetEnemyParticles().IsIceArmorActive()) {
             Player.player.GetPlayerEffects().FrostSlowPlayer();
         }
 
-        if (eState == EnemyState.Default) {
+        if (eState == EnemyState.Dead) {
             return;
         }
 
@@ -299,7 +299,7 @@ public class MonkeyBaller : Enemy {
             ShowDamage(damage, isRange, dType);
         }
 
-        if (attributes.health <= 0 && eState != EnemyState.Default) {
+        if (attributes.health <= 0 && eState != EnemyState.Dead) {
             StopAudio();
             DeathTrigger(rune, true, explosionDeath, true, true, true, true, hand);
         }
@@ -451,13 +451,13 @@ public class MonkeyBaller : Enemy {
         }
 
 
-        if (eState == EnemyState.Default && controller.enabled) {
+        if (eState == EnemyState.Dead && controller.enabled) {
             enemyTrans.LookAt(playerTrans);
             controller.SimpleMove(enemyTrans.forward * movementSpeed);
             return;
         }
 
-        if (eState == EnemyState.Default || eState == EnemyState.InitDelay || !IsReady()) {
+        if (eState == EnemyState.Dead || eState == EnemyState.InitDelay || !IsReady()) {
             return;
         }
         else if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause) {
@@ -483,7 +483,7 @@ public class MonkeyBaller : Enemy {
 
         // Individual States Checker
 
-        if (sState == SpecialState.Knockback) {
+        if (sState == SpecialState.Stunned) {
             movementSpeed = 0;
             return;
         }

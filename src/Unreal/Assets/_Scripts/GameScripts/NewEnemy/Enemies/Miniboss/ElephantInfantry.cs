@@ -85,7 +85,7 @@ public class ElephantInfantry : Enemy{
 		}
 		EnemySFX.sfx.ElephantHammerSlam (enemyTrans);
 		if (CanDamagePlayer()) {
-			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,damageLevel: 2);	
+			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,shieldBreak: 2);	
 			Player.player.GetPlayerEffects().ArrowSlashHit (this);
 		}
 	}
@@ -132,7 +132,7 @@ public class ElephantInfantry : Enemy{
 		attackParticle.transform.position = new Vector3(hammerSmashPos.transform.position.x, 0.6f, hammerSmashPos.transform.position.z);
 		Shockwave ();
 		if (CanDamagePlayer()){
-			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,damageLevel: 2);	
+			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,shieldBreak: 2);	
 			Player.player.GetPlayerEffects().ArrowSlashHit (this);
 			EnemySFX.sfx.InfantryHit (enemyTrans);
 		}
@@ -410,7 +410,7 @@ public class ElephantInfantry : Enemy{
 		float sqrLen = dist.sqrMagnitude;
 
 		if (sqrLen < (4 * 4)) {
-			Player.player.GetPlayerEffects().Scare (isRange:false, attackType: this);
+			Player.player.GetPlayerEffects().Scare (false, this);
 		}
 	}
 
@@ -421,7 +421,7 @@ public class ElephantInfantry : Enemy{
 		EnemySFX.sfx.ElephantMeleeSwing (enemyTrans);
 		EnemySFX.sfx.HathiraAttack (enemyTrans, GetEStats ().minPitchLevel);
 		if (CanDamagePlayer()) {
-			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,damageLevel: 2);	
+			Player.player.HPLoss (this, GetDamage(), sAttack, enemyTrans.position - Player.player.transform.position,7 ,shieldBreak: 2);	
 			Player.player.GetPlayerEffects().ArrowSlashHit (this);
 			EnemySFX.sfx.InfantryHit (enemyTrans);
 		}
@@ -544,7 +544,7 @@ public class ElephantInfantry : Enemy{
 			}
 
 			if (sqrLen < (eStats.asuraAttackRange * eStats.asuraAttackRange)) {
-				Player.player.HPLoss (this, GetDamage(), SpecialAttack.None, enemyTrans.position - Player.player.transform.position, 10, damageLevel: 1);	
+				Player.player.HPLoss (this, GetDamage(), SpecialAttack.None, enemyTrans.position - Player.player.transform.position, 10, shieldBreak: 1);	
 				Player.player.GetPlayerEffects().ArrowSlashHit (this);
 			}
 			i++;

@@ -1,0 +1,8 @@
+namespace AnimEnums
+{
+	// the animation an enemy is in
+	public enum Anim
+	{
+		Idle
+	}
+}
