@@ -91,7 +91,7 @@ namespace Host
 			{
 				if (!go.activeInHierarchy || go.name.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0) continue;
 				string what = string.Join("; ", go.components.OfType<Behaviour>().Where(b => b.enabled).Select(b => b.Describe()).Where(d => d != null));
-				Console.WriteLine(go.name + " " + go.transform.position + (what.Length > 0 ? " " + what : ""));
+				Console.WriteLine(go.transform.Path() + " " + go.transform.position + (what.Length > 0 ? " " + what : ""));
 			}
 		}
 	}

@@ -1,5 +1,6 @@
-// Stand-in for NGUI's controls (UIProgressBar, UISlider, UIScrollBar, UIScrollView, UIInput, TypewriterEffect):
+// Stand-in for NGUI's controls (UIProgressBar, UISlider, UIScrollBar, UIScrollView, UIInput, TypewriterEffect, UIButton):
 // they keep their state (a bar's value, a field's text, how much of a label is revealed) and draw nothing.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
@@ -157,5 +158,16 @@ public class TypewriterEffect : MonoBehaviour
 		}
 		if (mLabel != null) mLabel.text = mFullText.Substring(0, mOffset);
 		if (mOffset >= mFullText.Length) mActive = false;
+	}
+}
+
+// a button whose clicks call what the scene wires to it
+public class UIButton : MonoBehaviour
+{
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick()
+	{
+		foreach (EventDelegate d in onClick.ToArray()) d.Execute();
 	}
 }

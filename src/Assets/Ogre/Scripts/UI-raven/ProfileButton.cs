@@ -41,6 +41,7 @@ public class ProfileButton : OgreButton {
 		}
 		if (profileCode == GameSave.GetCurrentProfile()) {
 			selectedProfile.SetActive (true);
+			PlayerProfile.profile.CurrentProfileSelection (true);
 			GameSave.SetProfile (profileCode);
 			InputManager.input.SaveAndLoad ();
 			profileBG.color = Color.white;
