@@ -76,6 +76,57 @@ namespace Host
 			light.highlight = Make("Highlight", label.transform, false);
 		}
 
+		// the character screen: the four heroes (a locked one says so), previous / next / start / back
+		static UIScreen Characters(Transform parent, MainMenuUI menu)
+		{
+			UIScreen screen = Screen("CharacterSelection", parent, false);
+			CharacterSelection select = screen.gameObject.AddComponent<CharacterSelection>();
+			Set(menu, "charSelect", select);
+			Set(select, "mainMenu", menu);
+			Set(select, "rotNode", Make("Pedestal", screen.transform).transform);
+			Set(select, "flash", Fade(Make("Flash", screen.transform), 1f, 0f));
+			Set(select, "screens", new List<GameObject> { Make("CharacterInfo", screen.transform) });
+			var characters = new List<Character>();
+			foreach (PlayerEnums.SkinType skin in new[] { PlayerEnums.SkinType.Warrior, PlayerEnums.SkinType.Ranger, PlayerEnums.SkinType.Paladin, PlayerEnums.SkinType.Mage })
+			{
+				GameObject go = Make(skin.ToString(), screen.transform, false);
+				Character c = go.AddComponent<Character>();
+				Set(c, "character", skin);
+				Set(c, "despGo", Label(skin + "Description", go.transform, skin.ToString(), 0f, 200f).gameObject);
+				Set(c, "unlockedGo", Make("Unlocked", go.transform));
+				Set(c, "lockedGo", Make("Locked", go.transform));
+				Set(c, "lockedState", Label(skin + "State", go.transform, "", 0f, -250f));
+				Set(c, "bg", Make("Background", go.transform));
+				characters.Add(c);
+			}
+			Set(select, "characters", characters);
+			var buttons = new List<CharacterSelectionButton>();
+			string[] names = { "StartRun", "PreviousCharacter", "NextCharacter", "CharacterBack" };
+			float[] x = { 0f, -300f, 300f, 0f };
+			float[] y = { -300f, 0f, 0f, -380f };
+			for (int i = 0; i < names.Length; i++)
+			{
+				CharacterSelectionButton b = Button<CharacterSelectionButton>(names[i], screen.transform, i, names[i], x[i], y[i]);
+				Set(b, "charSelect", select);
+				buttons.Add(b);
+			}
+			buttons[0].defaultFocus = true;
+			Set(select, "buttons", buttons);
+			return screen;
+		}
+
+		// a yes/no prompt, its answers by the ids the code gives them
+		static UIScreen Prompt(string name, Transform parent, string question, int yes, int no, MainMenuUI menu, List<MainMenuButton> all)
+		{
+			UIScreen prompt = Screen(name, parent, false);
+			Label("Question", prompt.transform, question, 0f, 60f);
+			MainMenuButton answer = MenuButton(name + "Yes", prompt.transform, yes, "Yes", 0f, menu, all);
+			answer.defaultFocus = true;
+			answer.transform.localPosition = new Vector3(-150f, 0f, 0f);
+			MenuButton(name + "No", prompt.transform, no, "No", 0f, menu, all).transform.localPosition = new Vector3(150f, 0f, 0f);
+			return prompt;
+		}
+
 		// a tab or window: it fades in and out as it opens and closes
 		static UIScreen Screen(string name, Transform parent, bool open)
 		{
@@ -146,6 +197,7 @@ namespace Host
 		static void UICameraObject(Transform ui)
 		{
 			GameObject go = Make("UI Camera", ui);
+			go.tag = "NGUIcam";
 			Camera cam = go.AddComponent<Camera>();
 			cam.orthographic = true;
 			cam.orthographicSize = UnityEngine.Screen.height / 2f;
@@ -207,6 +259,8 @@ namespace Host
 			UILabel warning = Label("PickAProfile", select.transform, "Pick a profile first", 0f, -320f);
 			warning.alpha = 0f;
 			Set(profile, "profileSelectPopUp", Fade(warning.gameObject, 0f, 1f));
+			Set(profile, "pcInput", Label("KeyboardHints", select.transform, "Enter: pick", 0f, -380f).gameObject);
+			Set(profile, "x360Input", Label("PadHints", select.transform, "A: pick", 0f, -380f).gameObject);
 			UILabel advice = Label("XboxAdvice", ui, "A pad plays best", 0f, 0f);
 			advice.alpha = 0f;
 			Set(profile, "xboxRecommend", Fade(advice.gameObject, 1f, 0f));
@@ -274,8 +328,10 @@ namespace Host
 
 			UIScreen controls = Screen("ControlModeButtons", root.transform, false);
 			Set(menu, "controlModeButtons", controls);
-			MenuButton("KeyboardControls", controls.transform, 30, "Keyboard", 200f, menu, all).defaultFocus = true;
-			MenuButton("PadControls", controls.transform, 32, "Pad", 130f, menu, all);
+			MainMenuButton keyboard = MenuButton("KeyboardControls", controls.transform, 30, "Keyboard", 200f, menu, all);
+			keyboard.defaultFocus = true;
+			Set(keyboard, "inputDetect", InputSources.InputSource.Keyboard);
+			Set(MenuButton("PadControls", controls.transform, 32, "Pad", 130f, menu, all), "detectController", true);
 			MenuButton("ControlsBack", controls.transform, 33, "Back", 60f, menu, all);
 			ControlsUI layouts = controls.gameObject.AddComponent<ControlsUI>();
 			Set(layouts, "pc", Label("KeyboardLayout", controls.transform, "Keyboard and mouse", 400f, 0f).gameObject);
@@ -305,11 +361,11 @@ namespace Host
 
 			Set(menu, "aukaad", Screen("Aukaad", root.transform, false));
 			Set(menu, "runeCodex", Screen("Shastra", root.transform, false));
-			Set(menu, "characterSelection", Screen("CharacterSelection", root.transform, false));
-			Set(menu, "newGamePrompt", Screen("NewGamePrompt", root.transform, false));
-			Set(menu, "tutorialPrompt", Screen("TutorialStartPrompt", root.transform, false));
-			Set(menu, "tutorialConfirm", Screen("TutorialPrompt", root.transform, false));
-			Set(menu, "tutorialConfirmAgain", Screen("TutorialConfirmPrompt", root.transform, false));
+			Set(menu, "characterSelection", Characters(root.transform, menu));
+			Set(menu, "newGamePrompt", Prompt("NewGamePrompt", root.transform, "Start a new run? The saved one ends.", 70, 71, menu, all));
+			Set(menu, "tutorialPrompt", Prompt("TutorialStartPrompt", root.transform, "Play the tutorial?", 72, 71, menu, all));
+			Set(menu, "tutorialConfirm", Prompt("TutorialPrompt", root.transform, "Play the tutorial first?", 24, 26, menu, all));
+			Set(menu, "tutorialConfirmAgain", Prompt("TutorialConfirmPrompt", root.transform, "Sure? It teaches the basics.", 25, 27, menu, all));
 			Set(menu, "buttonList", all);
 			return menu;
 		}

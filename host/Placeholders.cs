@@ -19,14 +19,46 @@ namespace Host
 		const int Depth = 3;
 
 		static readonly HashSet<string> empty = new HashSet<string>();
+		static readonly Dictionary<Type, Component> blanks = new Dictionary<Type, Component>();
 
 		internal static void Empty(UnityEngine.Object target, params string[] fields)
 		{
 			foreach (string field in fields) empty.Add(target.instanceId + "." + field);
 		}
 
+		// a prefab's scripts point at their own object's parts: each empty field whose type is a component of the
+		// object gets that component
+		internal static void WireParts(GameObject go)
+		{
+			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
+				for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(Fields))
+					{
+						if (!Copier.Serialized(f) || !typeof(Component).IsAssignableFrom(f.FieldType) || (UnityEngine.Object)f.GetValue(mb)) continue;
+						Component part = go.GetComponent(f.FieldType);
+						if (part != null && part != mb) f.SetValue(mb, part);
+					}
+		}
+
+		// a prefab's empty fields get blanks inside the prefab, as the scene's do
+		internal static void FillPrefab(GameObject root)
+		{
+			blanks.Clear();
+			foreach (Transform t in Tree(root.transform))
+				foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToArray())
+					FillFields(mb, mb.transform, Depth);
+		}
+
+		static IEnumerable<Transform> Tree(Transform t)
+		{
+			yield return t;
+			foreach (Transform child in t.children.ToArray())
+				foreach (Transform x in Tree(child)) yield return x;
+		}
+
 		internal static void Fill()
 		{
+			blanks.Clear();
 			foreach (GameObject go in Engine.SceneObjects().ToArray())
 				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
 					FillFields(mb, mb.transform, Depth);
@@ -60,8 +92,14 @@ namespace Host
 				if (type.IsAbstract || depth == 0) return null;
 				Component manager = Singleton(type);
 				if (manager != null) return manager;
+				// one blank per game script type and pass (the game's scripts reach far: a blank of each would
+				// make blanks of all they point at)
+				Component shared;
+				bool script = type.Assembly == typeof(GameManager).Assembly;
+				if (script && blanks.TryGetValue(type, out shared) && shared) return shared;
 				GameObject blank = Scenes.Make(name, owner, false);
 				Component c = type == typeof(Transform) ? blank.transform : blank.AddComponent(type);
+				if (script) blanks[type] = c;
 				if (c is MonoBehaviour) FillFields(c, c.transform, depth - 1);
 				return c;
 			}

@@ -1,5 +1,5 @@
 // The Unity player's part: loads the boot scene, then plays the player's script one command a line
-// (wait, press, hold, type, mouse, click, show) and runs the frames.
+// (wait, press, hold, type, mouse, click, pad, axis, show) and runs the frames.
 using System;
 using System.Globalization;
 using System.IO;
@@ -39,6 +39,7 @@ namespace Host
 				case "press":
 				case "hold":
 					if (!Enum.TryParse(words[1], out key)) return Fail("no such key: " + words[1]);
+					if (key >= KeyCode.JoystickButton0 && Input.GetJoystickNames().Length == 0) return Fail("no pad is plugged in");
 					Input.Press(key);
 					Frames(words[0] == "hold" ? Seconds(words[2]) : 1);
 					Input.Release(key);
@@ -54,6 +55,15 @@ namespace Host
 					return true;
 				case "click":
 					if (!UICamera.Click(rest)) return Fail("nothing active is named " + rest);
+					Frames(1);
+					return true;
+				case "pad":
+					Input.Plug(rest);
+					Frames(1);
+					return true;
+				case "axis":
+					if (Input.GetJoystickNames().Length == 0) return Fail("no pad is plugged in");
+					Input.SetAxis(words[1], Number(words[2]));
 					Frames(1);
 					return true;
 				case "show":
@@ -87,6 +97,9 @@ namespace Host
 		static void Show(string text)
 		{
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "-- scene {0}, {1:0.00} s", Engine.sceneName, Time.realtimeSinceStartup));
+			// the display and the quality it renders at, under the names the game sets them by
+			if ("Screen".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("Screen " + Screen.Describe());
+			if ("QualitySettings".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("QualitySettings " + QualitySettings.Describe());
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy || go.name.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0) continue;

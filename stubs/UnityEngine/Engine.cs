@@ -102,14 +102,14 @@ namespace UnityEngine
 		}
 
 		// a script's exception is printed and the game goes on, as in Unity's player
-		// (once per place it was thrown from, without the frames of the call machinery)
+		// (once per stack, without the frames of the call machinery)
 		internal static void Report(Exception e)
 		{
 			var frames = new List<string>();
 			foreach (string line in (e.StackTrace ?? "").Split('\n'))
 				if (!line.Contains("System.Reflection.") && !line.Contains("InvokeStub_")) frames.Add(line.TrimEnd());
 			string text = e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", frames);
-			if (reported.Add(e.GetType().Name + (frames.Count > 0 ? frames[0] : ""))) Console.WriteLine(text);
+			if (reported.Add(text)) Console.WriteLine(text);
 		}
 
 		// ---- activation

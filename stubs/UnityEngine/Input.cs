@@ -9,6 +9,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static readonly List<string> joysticks = new List<string>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -22,12 +23,13 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 
-		// the keyboard's axes, as the project's input settings name them
+		// the keyboard's axes, as the project's input settings name them; the pad's axes, where the pad is now
 		public static float GetAxisRaw(string axisName)
 		{
 			if (axisName == "Horizontal") return Pair(KeyCode.RightArrow, KeyCode.D) - Pair(KeyCode.LeftArrow, KeyCode.A);
 			if (axisName == "Vertical") return Pair(KeyCode.UpArrow, KeyCode.W) - Pair(KeyCode.DownArrow, KeyCode.S);
-			return 0f;
+			float value;
+			return axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
 		static float Pair(KeyCode a, KeyCode b) { return held.Contains(a) || held.Contains(b) ? 1f : 0f; }
@@ -45,6 +47,17 @@ namespace UnityEngine
 		{
 			if (held.Remove(key)) up.Add(key);
 		}
+
+		// a pad plugged in under its name; none (empty) unplugs it, which lets go of its axes
+		internal static void Plug(string pad)
+		{
+			joysticks.Clear();
+			axes.Clear();
+			if (pad.Length > 0) joysticks.Add(pad);
+		}
+
+		// an axis of the pad (a stick, the d-pad, a trigger) held at a value until it is set again
+		internal static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		// what the player typed this frame
 		internal static string typed = "";

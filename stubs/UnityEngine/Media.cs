@@ -45,7 +45,12 @@ namespace UnityEngine
 		public void Play() { startedAt = Time.realClock; }
 		public void Stop() { startedAt = -1; }
 
-		internal override string Describe() { return isPlaying ? "playing " + (clip != null ? clip.name : "") : null; }
+		// what plays, and its volume where it isn't full
+		internal override string Describe()
+		{
+			if (!isPlaying) return null;
+			return "playing " + (clip != null ? clip.name : "") + (volume < 1f ? " at volume " + volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "");
+		}
 	}
 
 	// a curve through (time, value) keys, straight between them

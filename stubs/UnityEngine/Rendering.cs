@@ -253,5 +253,12 @@ namespace UnityEngine
 		public static AnisotropicFiltering anisotropicFiltering { get; set; }
 		public static int antiAliasing { get; set; }
 		public static int vSyncCount { get; set; }
+
+		// the settings, and the frame rate the player is held to, for the host's "show"
+		internal static string Describe()
+		{
+			return "level " + level + ", pixelLightCount " + pixelLightCount + ", anisotropicFiltering " + anisotropicFiltering
+				+ ", antiAliasing " + antiAliasing + ", vSyncCount " + vSyncCount + ", Application.targetFrameRate " + Application.targetFrameRate;
+		}
 	}
 }

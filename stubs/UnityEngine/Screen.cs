@@ -37,6 +37,12 @@ namespace UnityEngine
 			m_Height = height;
 			fullScreen = fullscreen;
 		}
+
+		// the size and mode, for the host's "show"
+		internal static string Describe()
+		{
+			return m_Width + "x" + m_Height + (fullScreen ? " full screen" : " windowed");
+		}
 	}
 
 	// the player runs without a graphics device ("Null Device", as Unity names it then); the processor count is a

@@ -139,6 +139,9 @@ public class GameSave
 			SaveFile();
 		GameData()[DataType.CurrentProfile.ToString()] = profile;
 		profileData = Read(profile);
+		// a new profile plays the Warrior (Yodha), the skin the hero starts with; the others unlock with runes
+		if (profileData.Count == 0)
+			profileData[DataType.UnlockedSkins.ToString()] = PlayerEnums.SkinType.Warrior.ToString();
 		GamePlayInit(false);
 		SaveFile();
 	}
@@ -180,7 +183,7 @@ public class GameSave
 	// the gameplay settings a profile starts with; forced, they are set back to these
 	public static void GamePlayInit(bool force)
 	{
-		string[] defaults = { "Blood", "On", "CamShake", "On", "Vibration", "On", "FPS", "Off", "SFXVolume", "1", "BGMVolume", "1" };
+		string[] defaults = { "Blood", "On", "CamShake", "On", "Vibration", "On", "FPS", "Off", "SFXVolume", "1", "BGMVolume", "1", "ControlPreset", "Classic" };
 		for (int i = 0; i < defaults.Length; i += 2)
 			if (force || !profileData.ContainsKey(defaults[i]))
 				profileData[defaults[i]] = defaults[i + 1];
@@ -294,11 +297,12 @@ public class GameSave
 		SaveFile();
 	}
 
-	// a new run: NoobLike gives a second life
+	// a new run: the hero at level 1; NoobLike gives a second life
 	public static void FreshStart()
 	{
 		Clear(runData);
 		Clear(floorData);
+		SaveData(DataType.PlayerLevel, "1");
 		SaveData(DataType.Lives, GameManager.gManager.GetDifficulty() == GameStates.Difficulty.NoobLike ? "2" : "1");
 	}
 

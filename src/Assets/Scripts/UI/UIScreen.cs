@@ -91,9 +91,10 @@ public class UIScreen : OgreBehaviour
 		gameObject.SetActive(false);
 	}
 
+	// up, or still fading out
 	public bool IsActive()
 	{
-		return open && gameObject.activeInHierarchy;
+		return gameObject.activeInHierarchy;
 	}
 
 	public bool InTransit()

@@ -397,6 +397,8 @@ public class SettingsButton : OgreButton {
 
 	public override void Update ()
 	{
+		if (slider != null)
+			GameSave.SaveData (valueType, slider.value.ToString (System.Globalization.CultureInfo.InvariantCulture));
 		if (Settings.set.GetCurrentID () == buttonID) {
 			if (Settings.set.CanTakeInput () && InputManager.input.CanTakeInput ()) {
 				HorizontalScroll ();

@@ -238,6 +238,7 @@ public class LevelManager : MonoBehaviour
 
 	public GameStates.BossType RandBoss()
 	{
+		FloorManager.fManager.LoadFloorData();
 		if (GetBossesKilled() >= 4)
 			return GameStates.BossType.Hasirama;
 

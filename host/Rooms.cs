@@ -1,0 +1,141 @@
+// Scene "Asura"'s level: each floor's start (a pivot at the spawn base) and the rooms and corridors that the level
+// generator loads by name ("Floor1Small", "Floor1CorridorStraight", "Floor2Corridor", "ParentBase", ...). A room is
+// a 60 x 60 box (tagged Room) entered at its back edge, with a side on each other edge (Front, Left, Right) where a
+// corridor can leave; behind each side a wall, opened to a door when a corridor leaves there. A corridor is a box 40
+// long (tagged Path) whose far end is where the next room begins. So rooms sit on a grid 100 apart, and the
+// generator's 80-long side rays (on the Room layer, where rooms and corridors are) see exactly the neighbouring
+// cell. The art is blank.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	static partial class Scenes
+	{
+		const float RoomWidth = 60f, CorridorLength = 40f;
+
+		static readonly RoomEnums.RoomSize[] roomSizes =
+		{
+			RoomEnums.RoomSize.Small, RoomEnums.RoomSize.Medium, RoomEnums.RoomSize.Big, RoomEnums.RoomSize.Boss,
+			RoomEnums.RoomSize.Shop, RoomEnums.RoomSize.BlackSmith, RoomEnums.RoomSize.Item, RoomEnums.RoomSize.ItemKey,
+			RoomEnums.RoomSize.Loot, RoomEnums.RoomSize.ChestEnemy, RoomEnums.RoomSize.Champion, RoomEnums.RoomSize.Arena,
+			RoomEnums.RoomSize.Guardian, RoomEnums.RoomSize.RedCrate,
+		};
+
+		internal static void RegisterRooms()
+		{
+			Prefabs.builders["ParentBase"] = () => new GameObject("ParentBase");
+			for (int floor = 1; floor <= 5; floor++)
+			{
+				string corridor = floor == 1 ? "Floor1CorridorStraight" : "Floor" + floor + "Corridor";
+				Prefabs.builders[corridor] = () => Corridor(corridor);
+				foreach (RoomEnums.RoomSize size in roomSizes)
+				{
+					string name = "Floor" + floor + size;
+					RoomEnums.RoomSize s = size;
+					Prefabs.builders[name] = () => Room(name, s);
+				}
+			}
+		}
+
+		static GameObject Point(string name, Transform parent, float x, float z, Vector3 facing, bool active = true)
+		{
+			GameObject go = Make(name, parent, active);
+			go.transform.localPosition = new Vector3(x, 0f, z);
+			go.transform.forward = facing;
+			return go;
+		}
+
+		static BoxCollider Area(GameObject go, float length, float width, float back = 0f)
+		{
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, 5f, length / 2f - back);
+			box.size = new Vector3(width, 10f, length);
+			return box;
+		}
+
+		static GameObject Room(string name, RoomEnums.RoomSize size)
+		{
+			GameObject room = new GameObject(name);
+			room.tag = "Room";
+			room.layer = (int)Layers.Layer.Room;
+			Area(room, RoomWidth, RoomWidth);
+			PathNode node = room.AddComponent<PathNode>();
+			Set(node, "isRoom", true);
+			Set(node, "roomSize", size);
+			float h = RoomWidth / 2f;
+			Transform sides = Make("Sides", room.transform).transform, walls = Make("Walls", room.transform).transform, doors = Make("Doors", room.transform).transform;
+			var sideList = new List<GameObject>();
+			var wallList = new List<GameObject>();
+			var doorList = new List<GameObject>();
+			string[] names = { "Front", "Left", "Right" };
+			Vector3[] at = { new Vector3(0f, 0f, RoomWidth), new Vector3(-h, 0f, h), new Vector3(h, 0f, h) };
+			Vector3[] facing = { Vector3.forward, Vector3.left, Vector3.right };
+			for (int i = 0; i < names.Length; i++)
+			{
+				sideList.Add(Point(names[i], sides, at[i].x, at[i].z, facing[i]));
+				wallList.Add(Point(names[i], walls, at[i].x, at[i].z, facing[i]));
+				doorList.Add(Point(names[i], doors, at[i].x, at[i].z, facing[i], false));
+			}
+			Set(node, "sides", sideList);
+			Set(node, "walls", wallList);
+			Set(node, "doors", doorList);
+			var spawns = new List<GameObject>();
+			for (int i = 0; i < 6; i++)
+				spawns.Add(Point("Spawn" + i, room.transform, -20f + 8f * i, h + (i % 2 == 0 ? 10f : -10f), Vector3.back));
+			Set(node, "spawnPoints", spawns);
+			Set(node, "defaultSpawns", new List<GameObject>(spawns));
+			var pots = new List<GameObject>();
+			var traps = new List<GameObject>();
+			for (int i = 0; i < 4; i++)
+			{
+				pots.Add(Point("Pot" + i, room.transform, i < 2 ? -25f : 25f, i % 2 == 0 ? 5f : RoomWidth - 5f, Vector3.forward));
+				traps.Add(Point("Trap" + i, room.transform, i < 2 ? -12f : 12f, i % 2 == 0 ? 18f : RoomWidth - 18f, Vector3.forward));
+			}
+			Set(node, "potSpawns", pots);
+			Set(node, "trapSpawns", traps);
+			Set(node, "chestSpawn", Point("ChestSpawn", room.transform, 0f, h, Vector3.back).transform);
+			Set(node, "guardChestSpawn", Point("GuardChestSpawn", room.transform, 0f, h + 10f, Vector3.back).transform);
+			Set(node, "midPoint", Point("MidPoint", room.transform, 0f, h, Vector3.forward).transform);
+			Set(node, "roomPresets", new List<GameObject> { Make("Preset", room.transform, false) });
+			Set(node, "emptyRoomPresets", new List<GameObject> { Make("EmptyPreset", room.transform, false) });
+			Placeholders.FillPrefab(room);
+			return room;
+		}
+
+		static GameObject Corridor(string name)
+		{
+			GameObject corridor = new GameObject(name);
+			corridor.tag = "Path";
+			corridor.layer = (int)Layers.Layer.Room;
+			Area(corridor, CorridorLength, 10f);
+			PathNode node = corridor.AddComponent<PathNode>();
+			Set(node, "roomSize", RoomEnums.RoomSize.Pathway);
+			Set(node, "sides", new List<GameObject> { Point("End", corridor.transform, 0f, CorridorLength, Vector3.forward) });
+			Placeholders.FillPrefab(corridor);
+			return corridor;
+		}
+
+		// each floor's start: the spawn base (a room-sized area behind the pivot, tagged Room so that no corridor runs
+		// back into it) and the pivot at its front edge, where the first corridor leaves
+		static void Level(LevelGenerator generator)
+		{
+			Set(generator, "parent", Make("Level", generator.transform).transform);
+			var bases = new List<GameObject>();
+			for (int floor = 1; floor <= 5; floor++)
+			{
+				GameObject pivot = Make("Pivot" + floor, generator.transform);
+				PathNode node = pivot.AddComponent<PathNode>();
+				Set(node, "roomSize", RoomEnums.RoomSize.BasePivot);
+				Set(node, "sides", new List<GameObject> { Point("Exit", pivot.transform, 0f, 0f, Vector3.forward) });
+				Set(generator, "floor" + floor + "Pivots", new List<PathNode> { node });
+				GameObject spawnBase = Make("Base" + floor, generator.transform, false);
+				spawnBase.tag = "Room";
+				spawnBase.layer = (int)Layers.Layer.Room;
+				Area(spawnBase, RoomWidth, RoomWidth, RoomWidth);
+				bases.Add(spawnBase);
+			}
+			Set(generator, "baseMesh", bases);
+		}
+	}
+}
