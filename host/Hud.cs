@@ -5,6 +5,7 @@
 // Positions are screen pixels from the centre; pools of labels and slots are as large as the code fills them.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -43,7 +44,9 @@ namespace Host
 			HeroLabels(labels, player, atlases);
 			FloatingLabels(labels, (GUIManager)made[typeof(GUIManager)], atlases);
 
-			GameObject spells = SpellSlots(hud.transform, player.GetComponent<PlayerSkills>());
+			// the dial's slots show their rune's card: the rune screen's one pop-up
+			var runePop = (RuneScreenPopUp)typeof(StatsScreen).GetField("popUp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(made[typeof(StatsScreen)]);
+			GameObject spells = SpellSlots(hud.transform, player.GetComponent<PlayerSkills>(), runePop);
 			GameObject hotKeys = Make("HotKeys", hud.transform);
 			hotKeys.transform.localPosition = new Vector3(500f, -440f, 0f);
 			var stock = new List<HUDHotKey>
@@ -200,7 +203,7 @@ namespace Host
 
 		// the four spell slots at the bottom (cast with their pad hot keys, or a click) and the spell dial in the middle
 		// (opened with the spell key, picked with the right stick or a click); the buff rows at the top left
-		static GameObject SpellSlots(Transform hud, PlayerSkills skills)
+		static GameObject SpellSlots(Transform hud, PlayerSkills skills, RuneScreenPopUp runePop)
 		{
 			GameObject row = Make("Spells", hud);
 			row.transform.localPosition = new Vector3(0f, -440f, 0f);
@@ -217,7 +220,11 @@ namespace Host
 			Vector3[] around = { new Vector3(-200f, 0f, 0f), new Vector3(0f, 200f, 0f), new Vector3(200f, 0f, 0f), new Vector3(0f, -200f, 0f) };
 			var dialSlots = new List<ActiveSpellButton>();
 			for (int i = 0; i < 4; i++)
-				dialSlots.Add(SpellSlot("DialSpell" + i, dialWidget.transform, false, around[i]));
+			{
+				ActiveSpellButton slot = SpellSlot("DialSpell" + i, dialWidget.transform, false, around[i]);
+				Set(slot, "runePop", runePop);
+				dialSlots.Add(slot);
+			}
 
 			Set(skills, "spellUI", dial);
 			Set(skills, "spellButtons", dialSlots);
@@ -296,7 +303,7 @@ namespace Host
 			flash.alpha = 0f;
 			Set(slot, "flash", Fade(flash.gameObject, 1f, 0f));
 			Set(slot, "popPos", go.transform);
-			// the dial's slots show the rune's description over them; the HUD's show none
+			// the HUD's slots show no rune card
 			if (hud) Placeholders.Empty(slot, "runePop");
 			return slot;
 		}
@@ -465,8 +472,8 @@ namespace Host
 			Set(armory, "equippedTab", Tab("EquippedTab", tabs));
 			Set(armory, "shopObject", shopTween);
 			shopFade.alpha = 0f;
-			Set(armory, "shopPopUp", Closed(Label("ShopPrompt", ui, "Trade", 0f, -300f).gameObject));
-			Set(armory, "blackSmithPopUp", Closed(Label("ForgePrompt", ui, "Forge", 0f, -300f).gameObject));
+			Set(armory, "shopPopUp", Closed(Label("ShopTrade", ui, "Trade", 0f, -300f).gameObject));
+			Set(armory, "blackSmithPopUp", Closed(Label("SmithForge", ui, "Forge", 0f, -300f).gameObject));
 			Set(armory, "openShop", shop);
 			Set(armory, "shopList1", shopList);
 			Set(armory, "blackSmithList", smithList);
@@ -579,7 +586,7 @@ namespace Host
 			Set(popUp, "popUps", popUps);
 			Set(manager, "chestPopUp", popUp);
 
-			Transform screen = Make("ScreenFlashes", ui).transform;
+			Transform screen = Make("Flashes", ui).transform;
 			Set(manager, "flashUI", Overlay("Flash", screen, 1f, 0f, 0.3f));
 			Set(manager, "whiteFadeIn", Overlay("WhiteFadeIn", screen, 0f, 1f, 1f));
 			Set(manager, "redFlashUI", Overlay("RedFlash", screen, 0.6f, 0f, 0.3f));

@@ -1,17 +1,18 @@
 // Scene "Asura", the rune web (the Shastra screen that a level-up opens): StatsScreen with its screen, the rune
 // pattern and its nodes (RuneTween), the rune pop-up, the astra points; RuneManager's drop list; the class rune
-// scripts beside RuneStatManager; the hero's rune auras.
+// scripts beside RuneStatManager; the hero's rune auras. A button on the screen ("CloseRuneWeb") calls
+// StatsScreen.OpenRuneWeb again, which zooms the open web out: the code has no other way back to the game.
 //
 // The pattern is a star of four arms, one per class (Warrior up, Ranger right, Mage down, Paladin left), four
 // nodes an arm: the start (Common slot, the four that RuneAnim opens), two branches (Common and Rare) and the tip
 // (Rare); each of them has an upgrade node beside it that takes its rune's upgrade ("<rune>Upgrade") and opens
 // two levels after it. Indices 0-15 are the arms' nodes (class by class: 0 Warrior, 4 Ranger, 8 Mage, 12 Paladin
 // start, as RuneRNG expects them), 16-31 their upgrades. An upgrade comes before its parent in parentPool1: the
-// tree gives every node a rune in that order, and the parent then sets its upgrade node's rune.
+// tree gives every node a rune in that order (an upgrade node draws a rune of its class first, from a Rare slot),
+// and the parent then sets its upgrade node's rune; on a continued run each node's saved rune comes back.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml;
 using UnityEngine;
 
@@ -65,6 +66,9 @@ namespace Host
 			GameObject pan = Make("PanNode", web.transform);
 			Set(stats, "panNode", pan);
 			Set(stats, "statPoints2", Label("AstraPointsLeft", screen.transform, "0", 0f, 480f));
+			UILabel close = Label("CloseRuneWeb", screen.transform, "Continue", 0f, -480f);
+			close.gameObject.AddComponent<BoxCollider>();
+			close.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(stats, "OpenRuneWeb"));
 			Set(stats, "pc", Make("PCPrompts", screen.transform, false));
 			Set(stats, "x360", Make("X360Prompts", screen.transform, false));
 			Set(stats, "ps3", Make("PS3Prompts", screen.transform, false));
@@ -76,7 +80,6 @@ namespace Host
 			Set(stats, "pattern1", pattern);
 			var pool = new List<RuneTween>();
 			var starts = new RuneTween[runeClasses.Length];
-			var all = new List<RuneTween>();
 			var positions = new Dictionary<RuneTween, Vector3>();
 			for (int c = 0; c < runeClasses.Length; c++)
 			{
@@ -225,8 +228,13 @@ namespace Host
 			pulse.style = UITweener.Style.PingPong;
 			pulse.enabled = false;
 			Set(rt, "runeScale", new List<TweenScale> { pulse });
-			TweenAlpha fadeIn = Fade(ring.gameObject, 0f, 1f);
-			Set(rt, "runeAlpha", new List<TweenAlpha> { fadeIn });
+			TweenAlpha glowing = ring.gameObject.AddComponent<TweenAlpha>();
+			glowing.from = 1f;
+			glowing.to = 0.4f;
+			glowing.duration = 0.6f;
+			glowing.style = UITweener.Style.PingPong;
+			glowing.enabled = false;
+			Set(rt, "runeAlpha", new List<TweenAlpha> { glowing });
 			Set(rt, "spellList", new List<GameObject> { Make("SpellFrame", star.transform, false) });
 			Set(rt, "nonspellList", new List<GameObject> { Make("PassiveFrame", star.transform, false) });
 			Set(rt, "runePanOffset", pos);

@@ -27,10 +27,24 @@ namespace Tests
 			Engine.LoadScene("Test");
 		}
 
-		// what a new start of the program reads: the save as its files hold it
+		// the game's own scene, as the host builds it, on an empty save folder with a profile
+		public static void Asura()
+		{
+			Environment.SetEnvironmentVariable("ASURA_DATA", HostRun.NewSaveFolder());
+			Restart();
+			Host.Scenes.Register();
+			Engine.LoadScene("Asura");
+			Frames(0.2f);
+			GameSave.SetProfile("Profile1");
+		}
+
+		// what a new start of the program reads: the save as its files hold it, and no handler of an earlier
+		// scene still listening to the game's events
 		public static void Restart()
 		{
 			typeof(GameSave).GetField("gameData", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			foreach (FieldInfo f in typeof(EventManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		}
 
 		public static void Frames(float seconds)

@@ -11,7 +11,13 @@ namespace UnityEngine
 		static readonly List<string> joysticks = new List<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-		public static Vector3 mousePosition { get; internal set; }
+		static Vector3 mouse, lastMouse;
+
+		public static Vector3 mousePosition
+		{
+			get { return mouse; }
+			internal set { mouse = value; }
+		}
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -23,11 +29,14 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 
-		// the keyboard's axes, as the project's input settings name them; the pad's axes, where the pad is now
+		// the keyboard's and the mouse's axes, as the project's input settings name them; the pad's axes, where the pad is now
 		public static float GetAxisRaw(string axisName)
 		{
 			if (axisName == "Horizontal") return Pair(KeyCode.RightArrow, KeyCode.D) - Pair(KeyCode.LeftArrow, KeyCode.A);
 			if (axisName == "Vertical") return Pair(KeyCode.UpArrow, KeyCode.W) - Pair(KeyCode.DownArrow, KeyCode.S);
+			// the mouse's move this frame
+			if (axisName == "MouseX") return (mouse.x - lastMouse.x) * 0.1f;
+			if (axisName == "MouseY") return (mouse.y - lastMouse.y) * 0.1f;
 			float value;
 			return axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
@@ -66,6 +75,7 @@ namespace UnityEngine
 
 		internal static void NextFrame()
 		{
+			lastMouse = mouse;
 			typed = "";
 			down.Clear();
 			up.Clear();

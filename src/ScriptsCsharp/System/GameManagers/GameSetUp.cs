@@ -210,6 +210,8 @@ public class GameSetUp : OgreBehaviour
             Player.player.StartPlayer();
 
             Player.player.LoadPlayerData();
+
+            PlayerInventory.inventory.ResetInvent();
         }
         else
             NextLevel();

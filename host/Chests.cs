@@ -1,0 +1,41 @@
+// The chest prefabs that a room loads by name (NormalChest, DemonChest, ChestEnemy, GuardianChest): a holder with the
+// chest itself, "Reward_Chest2", carrying ChestDrop of its kind, a box on the Chest layer that the mouse's ray finds
+// (ChestHover), its "ChestOpen" clip and the marks that the minimap shows. The art is blank.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	static partial class Scenes
+	{
+		internal static void RegisterChests()
+		{
+			Prefabs.builders["NormalChest"] = () => Chest("NormalChest", ChestDrop.ChestType.Normal);
+			Prefabs.builders["DemonChest"] = () => Chest("DemonChest", ChestDrop.ChestType.Demon);
+			Prefabs.builders["ChestEnemy"] = () => Chest("ChestEnemy", ChestDrop.ChestType.ChestEnemy);
+			Prefabs.builders["GuardianChest"] = () => Chest("GuardianChest", ChestDrop.ChestType.Guardian);
+		}
+
+		static GameObject Chest(string name, ChestDrop.ChestType type)
+		{
+			GameObject holder = new GameObject(name);
+			GameObject chest = Make("Reward_Chest2", holder.transform);
+			chest.layer = (int)Layers.Layer.Chest;
+			chest.tag = "Chest";
+			BoxCollider box = chest.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, 0.5f, 0f);
+			box.size = new Vector3(1.5f, 1f, 1f);
+			Animation anim = chest.AddComponent<Animation>();
+			anim.AddClip("ChestOpen", 1f, false);
+			ChestDrop drop = chest.AddComponent<ChestDrop>();
+			Set(drop, "cType", type);
+			Set(drop, "chestAnim", anim);
+			Set(drop, "dropPos", Make("DropPos", chest.transform).transform);
+			Set(drop, "renderList", new List<Renderer> { chest.AddComponent<Renderer>() });
+			ChestHover hover = chest.AddComponent<ChestHover>();
+			Set(hover, "chest", drop);
+			Placeholders.FillPrefab(holder);
+			return holder;
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Scene "Asura", the loading screen: the progress bar, the level map with the hero's marker, a screen per floor,
+// "Loading..." and then "Press to start" (wired to LoadManager.FinishLoading, as the scene wires its button).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	static partial class Scenes
+	{
+		static void LoadingScreen(Transform ui, LoadManager load)
+		{
+			GameObject screen = Make("LoadingScreen", ui, false);
+			Set(load, "loadingScreen", screen);
+			Set(load, "loading", Make("Loading", screen.transform, false));
+			Set(load, "levelEndScreen", Make("LevelEndScreen", ui, false));
+			Set(load, "noobLike", Make("NoobLikeEnd", ui, false));
+			Set(load, "otherLike", Make("OtherLikeEnd", ui, false));
+			UISlider bar = Bar("LoadingBar", screen.transform, 0f, -400f);
+			bar.value = 0f;
+			Set(load, "loadingBar", bar);
+			Set(load, "tween", Fade(screen, 0f, 1f));
+			Set(load, "endTween", Fade(Make("LevelEndFade", ui, false), 0f, 1f));
+			Set(load, "loadingText", Label("LoadingText", screen.transform, "Loading...", 0f, -350f).gameObject);
+			UILabel start = Label("PressToStart", screen.transform, "Press to start", 0f, -350f);
+			start.gameObject.AddComponent<BoxCollider>();
+			start.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(load, "FinishLoading"));
+			start.gameObject.SetActive(false);
+			Set(load, "finishedLoadingText", start.gameObject);
+
+			var map = new List<Vector3>();
+			var screens = new List<GameObject>();
+			for (int floor = 1; floor <= 6; floor++)
+			{
+				map.Add(new Vector3(-500f + 200f * (floor - 1), 200f, 0f));
+				if (floor <= 5)
+					screens.Add(Label("Floor" + floor + "Screen", screen.transform, "Floor " + floor, 0f, 300f).gameObject);
+			}
+			TweenPosition marker = Widget<UISprite>("HeroMarker", screen.transform, map[0].x, map[0].y, 40, 40).gameObject.AddComponent<TweenPosition>();
+			marker.enabled = false;
+			Set(load, "levelMap", map);
+			Set(load, "asuraLevelPos", new List<TweenPosition> { marker });
+			Set(load, "levelScreens", screens);
+		}
+	}
+}

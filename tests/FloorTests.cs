@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// JOBS #10: the level generator lays out a floor from the floor's data and the run's seed
+	[Collection("Game")]
+	public class FloorTests
+	{
+		// a NoobLike run that starts from its saved seed, as a continued run does
+		static List<PathNode> Generate(int seed)
+		{
+			Game.Asura();
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, seed.ToString());
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			return Engine.SceneObjects().Select(go => go.GetComponent<PathNode>()).Where(p => p != null && p.IsUsed()).ToList();
+		}
+
+		static string Layout(List<PathNode> nodes)
+		{
+			return string.Join(" ", nodes.Select(n => n.name + n.transform.position + n.GetRoomType()));
+		}
+
+		[Fact]
+		public void TheSeedDecidesTheFloor()
+		{
+			string first = Layout(Generate(11));
+			Assert.Equal(first, Layout(Generate(11)));
+			Assert.NotEqual(first, Layout(Generate(12)));
+		}
+
+		[Fact]
+		public void AFloorHasTheRoomsItsDataAsksForJoinedByCorridors()
+		{
+			List<PathNode> nodes = Generate(5);
+			List<PathNode> rooms = nodes.Where(n => n.IsRoom()).ToList();
+
+			Assert.Single(rooms, r => r.GetRoomSize() == RoomEnums.RoomSize.Boss && r.GetRoomType() == RoomEnums.RoomType.Boss);
+			Assert.Equal(LevelGenerator.levelGen.GetShops().Count, rooms.Count(r => r.GetRoomSize() == RoomEnums.RoomSize.Shop));
+			Assert.Equal(LevelGenerator.levelGen.GetBlackSmith().Count, rooms.Count(r => r.GetRoomSize() == RoomEnums.RoomSize.BlackSmith));
+			Assert.Contains(rooms, r => r.GetRoomType() == RoomEnums.RoomType.Enemy);
+			// a corridor joins exactly two nodes, a room is joined to each node next to it, and no two rooms overlap
+			Assert.All(nodes.Where(n => !n.IsRoom()), c => Assert.Equal(2, c.GetNeighbours().Count));
+			Assert.All(rooms, r => Assert.All(r.GetNeighbours(), n => Assert.Contains(r, n.GetNeighbours())));
+			Assert.Equal(rooms.Count, rooms.Select(r => r.transform.position + r.transform.forward).Distinct().Count());
+		}
+	}
+}
