@@ -81,7 +81,7 @@ namespace Host
 			U("DevaJavelin", typeof(Javelin), Deva, Tier.Tier1, Ranged, 4, 1, 3.5f),
 			U("DevaEliteJavelin", typeof(Javelin), Deva, Tier.Tier2, Ranged, 6, 2, 3.5f),
 			U("DevaJavelinChamp", typeof(JavelinChamp), Deva, Tier.Champ, Ranged, 25, 2, 4f),
-			U("DevaHealer", typeof(Healer), Deva, Tier.Tier1, Magic, 4, 1, 3.5f, "", Enemy.SpecialAttack.Heal),
+			U("DevaHealer", typeof(Healer), Deva, Tier.Tier1, Magic, 4, 1, 3.5f),
 			U("DevaPyro", typeof(Magi), Deva, Tier.Tier1, Magic, 4, 1, 3f, "", Pyro),
 			U("DevaFlyPyro", typeof(Magi), Deva, Tier.Tier2, Magic, 5, 2, 3f, "", Pyro),
 			U("DevaSpreadPyro", typeof(Magi), Deva, Tier.Tier2, Magic, 5, 1, 3f, "isSpreadShooter", Pyro),
@@ -107,8 +107,8 @@ namespace Host
 			U("NagaWraith", typeof(NagaInfantry), Naga, Tier.Tier1, Melee, 3, 1, 4.5f),
 			U("NagaGlaiver", typeof(NagaGlaiver), Naga, Tier.Tier1, Ranged, 8, 2, 3.5f),
 			U("NagaGlaiverChamp", typeof(NagaGlaiverChamp), Naga, Tier.Champ, Ranged, 45, 3, 4f),
-			U("NagaFrostSupport", typeof(NagaSupport), Naga, Tier.Tier2, Magic, 8, 2, 3.5f, "", Enemy.SpecialAttack.IceArmor),
-			U("NagaPyroSupport", typeof(NagaSupport), Naga, Tier.Tier2, Magic, 8, 2, 3.5f, "", Enemy.SpecialAttack.Blood),
+			U("NagaFrostSupport", typeof(NagaSupport), Naga, Tier.Tier2, Magic, 8, 2, 3.5f, "", Cold),
+			U("NagaPyroSupport", typeof(NagaSupport), Naga, Tier.Tier2, Magic, 8, 2, 3.5f, "", Pyro),
 			// Vanara
 			U("MonkeyClaw", typeof(MonkeyMelee), Vanara, Tier.Tier1, Melee, 5, 1, 4.5f),
 			U("MonkeyClawPoison", typeof(MonkeyMelee), Vanara, Tier.Tier1, Melee, 5, 1, 4.5f, "", Poison),
@@ -495,18 +495,14 @@ namespace Host
 			e.body = Make("Body", go.transform).AddComponent<Renderer>();
 			e.particlePostions = new ParticlePositions
 			{
-				chestPos = Point("Chest", go.transform, 0f, 0f, Vector3.forward).transform,
-				healParticleTriggerPos = Point("HealTrigger", go.transform, 0f, 0f, Vector3.forward).transform,
-				healParticlePos = Point("Heal", go.transform, 0f, 0f, Vector3.forward).transform,
-				teleportParticlePos = Point("Teleport", go.transform, 0f, 0f, Vector3.forward).transform,
-				bloodLustParticle = Point("BloodLust", go.transform, 0f, 0f, Vector3.forward).transform,
-				iceArmorParticle = Point("IceArmor", go.transform, 0f, 0f, Vector3.forward).transform,
+				chestPos = Spot("Chest", go.transform, 1.2f, 0f),
+				healParticleTriggerPos = Spot("HealTrigger", go.transform, 0f, 0f),
+				healParticlePos = Spot("Heal", go.transform, 2.2f, 0f),
+				teleportParticlePos = Spot("Teleport", go.transform, 0f, 0f),
+				bloodLustParticle = Spot("BloodLust", go.transform, 1.2f, 0f),
+				iceArmorParticle = Spot("IceArmor", go.transform, 1f, 0f),
 			};
-			e.particlePostions.chestPos.localPosition = new Vector3(0f, 1.2f, 0f);
-			e.particlePostions.healParticlePos.localPosition = new Vector3(0f, 2.2f, 0f);
-			e.particlePostions.bloodLustParticle.localPosition = new Vector3(0f, 1.2f, 0f);
-			e.particlePostions.iceArmorParticle.localPosition = new Vector3(0f, 1f, 0f);
-			e.enemyLockOn = new EnemyLockon { markerStartPos = Point("MarkerStart", go.transform, 0f, 0.6f, Vector3.forward).transform };
+			e.enemyLockOn = new EnemyLockon { markerStartPos = Spot("MarkerStart", go.transform, 0f, 0.6f) };
 			// the GUI offsets, particles, sounds and shader lists come as the prefab's defaults (FillPrefab)
 			Placeholders.Empty(e, "buffType", "heroAura");
 			foreach (string flag in u.flags) Flag(go, flag);
@@ -609,10 +605,16 @@ namespace Host
 				foreach (FieldInfo f in t.GetFields(AnyField | BindingFlags.DeclaredOnly))
 				{
 					if (f.FieldType != typeof(Transform) || !Copier.Serialized(f) || f.GetValue(e) != null) continue;
-					GameObject p = Point(f.Name, e.transform, 0f, 0.6f, Vector3.forward);
-					p.transform.localPosition = new Vector3(0f, 0.8f, 0.6f);
-					f.SetValue(e, p.transform);
+					f.SetValue(e, Spot(f.Name, e.transform, 0.8f, 0.6f));
 				}
+		}
+
+		// a point of the creature: so high, so far in front
+		static Transform Spot(string name, Transform parent, float height, float ahead)
+		{
+			GameObject go = Make(name, parent);
+			go.transform.localPosition = new Vector3(0f, height, ahead);
+			return go.transform;
 		}
 
 		// a unit's switch: a bool field on one of its scripts
@@ -812,7 +814,7 @@ namespace Host
 			foreach (string spec in specs.Values) AddClip(anim, spec);
 		}
 
-		// "Name length [loop][: time Method, ...]"
+		// "Name length [loop][: time Method[(Argument)], ...]"
 		internal static void AddClip(Animation anim, string spec)
 		{
 			string head = spec, tail = null;
@@ -827,8 +829,9 @@ namespace Host
 			if (tail == null) return;
 			foreach (string ev in tail.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				string[] pair = ev.Trim().Split(' ');
-				state.AddEvent(float.Parse(pair[0], CultureInfo.InvariantCulture), pair[1]);
+				// "time Method" or "time Method(Argument)"
+				string[] pair = ev.Trim().Split(' ', '(', ')');
+				state.AddEvent(float.Parse(pair[0], CultureInfo.InvariantCulture), pair[1], pair.Length > 2 ? pair[2] : null);
 			}
 		}
 

@@ -4,7 +4,10 @@
 // corridor can leave; behind each side a wall, opened to a door when a corridor leaves there. A corridor is a box 40
 // long (tagged Path) whose far end is where the next room begins. So rooms sit on a grid 100 apart, and the
 // generator's 80-long side rays (on the Room layer, where rooms and corridors are) see exactly the neighbouring
-// cell. The art is blank.
+// cell. Their boxes are triggers that one walks through; what one walks on is a floor (on the Floor layer, where the
+// mouse's ray finds the ground) and what stops one is a wall: a door is a wall with a 10-wide gap, and the room's
+// portals close the gaps while a fight lasts. Inside, the room's trigger starts it (WaveTriggerBox) and peeks at its
+// neighbours (RoomPeeked); its tile on the minimap's layer shows once the room is revealed. The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,7 +54,35 @@ namespace Host
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.center = new Vector3(0f, 5f, length / 2f - back);
 			box.size = new Vector3(width, 10f, length);
+			box.isTrigger = true;
+			// the ground under it, its top below the feet of one who stands at the floor's height
+			Box("Floor", go.transform, new Vector3(0f, -1f, length / 2f - back), new Vector3(width, 1f, length), Layers.Layer.Floor);
 			return box;
+		}
+
+		static BoxCollider Box(string name, Transform parent, Vector3 center, Vector3 size, Layers.Layer layer, bool trigger = false)
+		{
+			GameObject go = Make(name, parent);
+			go.transform.localRotation = Quaternion.identity;
+			go.layer = (int)layer;
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			box.center = center;
+			box.size = size;
+			box.isTrigger = trigger;
+			return box;
+		}
+
+		// a wall across a side (along the point's right), whole or with the door's gap in its middle
+		static void Wall(Transform side, float width, bool door)
+		{
+			if (!door)
+			{
+				Box("Wall", side, new Vector3(0f, 5f, 0f), new Vector3(width, 10f, 1f), Layers.Layer.Wall);
+				return;
+			}
+			float part = (width - 10f) / 2f;
+			Box("WallLeft", side, new Vector3(-(5f + part / 2f), 5f, 0f), new Vector3(part, 10f, 1f), Layers.Layer.Wall);
+			Box("WallRight", side, new Vector3(5f + part / 2f, 5f, 0f), new Vector3(part, 10f, 1f), Layers.Layer.Wall);
 		}
 
 		static GameObject Room(string name, RoomEnums.RoomSize size)
@@ -71,15 +102,32 @@ namespace Host
 			string[] names = { "Front", "Left", "Right" };
 			Vector3[] at = { new Vector3(0f, 0f, RoomWidth), new Vector3(-h, 0f, h), new Vector3(h, 0f, h) };
 			Vector3[] facing = { Vector3.forward, Vector3.left, Vector3.right };
+			GameObject portals = Make("Portals", room.transform, false);
+			Wall(Point("Back", walls, 0f, 0f, Vector3.back).transform, RoomWidth, true);
+			Box("Back", portals.transform, new Vector3(0f, 5f, 0f), new Vector3(10f, 10f, 1f), Layers.Layer.Wall);
 			for (int i = 0; i < names.Length; i++)
 			{
 				sideList.Add(Point(names[i], sides, at[i].x, at[i].z, facing[i]));
 				wallList.Add(Point(names[i], walls, at[i].x, at[i].z, facing[i]));
 				doorList.Add(Point(names[i], doors, at[i].x, at[i].z, facing[i], false));
+				Wall(wallList[i].transform, RoomWidth, false);
+				Wall(doorList[i].transform, RoomWidth, true);
+				Box(names[i], portals.transform, at[i] + new Vector3(0f, 5f, 0f), facing[i].x == 0f ? new Vector3(10f, 10f, 1f) : new Vector3(1f, 10f, 10f), Layers.Layer.Wall);
 			}
 			Set(node, "sides", sideList);
 			Set(node, "walls", wallList);
 			Set(node, "doors", doorList);
+			Set(node, "portals", new List<GameObject> { portals });
+
+			GameObject trigger = Box("WaveTrigger", room.transform, new Vector3(0f, 5f, h), new Vector3(RoomWidth - 12f, 10f, RoomWidth - 12f), Layers.Layer.Default, true).gameObject;
+			WaveTriggerBox wave = trigger.AddComponent<WaveTriggerBox>();
+			Set(wave, "pNode", node);
+			Set(wave, "portals", new List<GameObject>());
+			Set(wave, "triggers", new List<GameObject> { trigger });
+			Placeholders.Empty(wave, "tpPoints");
+			Set(node, "triggers", new List<GameObject> { trigger });
+			Set(trigger.AddComponent<RoomPeeked>(), "pNode", node);
+			Set(node, "roomMiniMap", new List<GameObject> { MiniMapTile(room.transform, node, RoomWidth, RoomWidth) });
 			var spawns = new List<GameObject>();
 			for (int i = 0; i < 6; i++)
 				spawns.Add(Point("Spawn" + i, room.transform, -20f + 8f * i, h + (i % 2 == 0 ? 10f : -10f), Vector3.back));
@@ -103,6 +151,20 @@ namespace Host
 			return room;
 		}
 
+		// the room's tile as the minimap's camera sees it, hidden until the room is revealed or peeked
+		static GameObject MiniMapTile(Transform room, PathNode node, float width, float length)
+		{
+			GameObject tile = Make("MiniMapTile", room, false);
+			tile.layer = (int)Layers.Layer.MiniMap;
+			tile.transform.localPosition = new Vector3(0f, 0f, length / 2f);
+			tile.transform.localScale = new Vector3(width, 1f, length);
+			Renderer render = tile.AddComponent<Renderer>();
+			render.sharedMaterial = new Material((Shader)null) { color = new Color(0.6f, 0.6f, 0.6f, 1f) };
+			RoomMinimap map = tile.AddComponent<RoomMinimap>();
+			map.SetUp(node);
+			return tile;
+		}
+
 		static GameObject Corridor(string name)
 		{
 			GameObject corridor = new GameObject(name);
@@ -111,6 +173,9 @@ namespace Host
 			Area(corridor, CorridorLength, 10f);
 			PathNode node = corridor.AddComponent<PathNode>();
 			Set(node, "roomSize", RoomEnums.RoomSize.Pathway);
+			Set(node, "roomMiniMap", new List<GameObject> { MiniMapTile(corridor.transform, node, 10f, CorridorLength) });
+			Wall(Point("LeftWall", corridor.transform, -5f, CorridorLength / 2f, Vector3.left).transform, CorridorLength, false);
+			Wall(Point("RightWall", corridor.transform, 5f, CorridorLength / 2f, Vector3.right).transform, CorridorLength, false);
 			Set(node, "sides", new List<GameObject> { Point("End", corridor.transform, 0f, CorridorLength, Vector3.forward) });
 			Placeholders.FillPrefab(corridor);
 			return corridor;
@@ -133,6 +198,10 @@ namespace Host
 				spawnBase.tag = "Room";
 				spawnBase.layer = (int)Layers.Layer.Room;
 				Area(spawnBase, RoomWidth, RoomWidth, RoomWidth);
+				Wall(Point("Front", spawnBase.transform, 0f, 0f, Vector3.forward).transform, RoomWidth, true);
+				Wall(Point("Back", spawnBase.transform, 0f, -RoomWidth, Vector3.back).transform, RoomWidth, false);
+				Wall(Point("Left", spawnBase.transform, -RoomWidth / 2f, -RoomWidth / 2f, Vector3.left).transform, RoomWidth, false);
+				Wall(Point("Right", spawnBase.transform, RoomWidth / 2f, -RoomWidth / 2f, Vector3.right).transform, RoomWidth, false);
 				bases.Add(spawnBase);
 			}
 			Set(generator, "baseMesh", bases);

@@ -41,9 +41,19 @@ namespace Host
 				floor.baseRoom = RoomEnums.RoomSize.Small;
 		}
 
+		// each class's starting stats: the Warrior strikes hardest, the Ranger shoots, the Mage casts, the Paladin lasts
+		static void StartingStats(AsuraStats stats)
+		{
+			Set(stats, "warrior", new StartingStats { meleeDamage = 2, rangeDamage = 1, magicDamage = 1, health = 10, stamina = 10, quivers = 3 });
+			Set(stats, "ranger", new StartingStats { meleeDamage = 1, rangeDamage = 2, magicDamage = 1, health = 8, stamina = 12, quivers = 5 });
+			Set(stats, "mage", new StartingStats { meleeDamage = 1, rangeDamage = 1, magicDamage = 2, spellBonus = 1, health = 8, stamina = 10, quivers = 3 });
+			Set(stats, "paladin", new StartingStats { meleeDamage = 2, rangeDamage = 1, magicDamage = 1, health = 14, stamina = 8, quivers = 3 });
+		}
+
 		// the hero: Player with its parts; AsuraStats, the manager of the hero's stats, sits on it too
 		static Player Hero(AsuraStats stats)
 		{
+			StartingStats(stats);
 			GameObject go = stats.gameObject;
 			go.name = "Asura";
 			go.tag = "Player";
@@ -52,6 +62,7 @@ namespace Host
 				go.AddComponent(part);
 			Player player = go.AddComponent<Player>();
 			Placeholders.WireParts(go);
+			HeroBody(player);
 			Make("Cursor");
 			return player;
 		}

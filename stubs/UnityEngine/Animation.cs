@@ -18,6 +18,9 @@ namespace UnityEngine
 		internal float time;
 		[SerializeField]
 		internal string function;
+		// the event's one argument (a number, a text or an enum member's name), if it has one
+		[SerializeField]
+		internal object parameter;
 	}
 
 	[Serializable]
@@ -51,9 +54,9 @@ namespace UnityEngine
 		public float length { get { return clipLength; } }
 
 		// an animation event: at that time of the clip, the method of that name is called on the object's behaviours
-		internal AnimationState AddEvent(float at, string function)
+		internal AnimationState AddEvent(float at, string function, object parameter = null)
 		{
-			events.Add(new AnimationEventMark { time = at, function = function });
+			events.Add(new AnimationEventMark { time = at, function = function, parameter = parameter });
 			events.Sort((x, y) => x.time.CompareTo(y.time));
 			return this;
 		}
@@ -226,19 +229,19 @@ namespace UnityEngine
 		void IFrameTick.FrameTick()
 		{
 			float dt = Time.deltaTime;
-			var due = new List<string>();
+			var due = new List<AnimationEventMark>();
 			foreach (AnimationState s in m_States.ToArray())
 				if (s.playing) Advance(s, dt, due);
 			StartQueued();
-			foreach (string function in due)
+			foreach (AnimationEventMark e in due)
 			{
 				if (destroyed || !gameObject.activeInHierarchy) return;
-				Call(function);
+				Call(e);
 			}
 		}
 
 		// moves the clip's time on, gathering the events it passes, and ends a clip that plays once at its end
-		static void Advance(AnimationState s, float dt, List<string> due)
+		static void Advance(AnimationState s, float dt, List<AnimationEventMark> due)
 		{
 			if (s.fadeLeft >= 0f)
 			{
@@ -293,28 +296,30 @@ namespace UnityEngine
 
 		// the events between the two times; forward playing gathers them in time order, backward in reverse. An event
 		// counts a hair (Near) early, so that the frames' sum of float steps doesn't carry it a frame late.
-		static void Passed(AnimationState s, float a, float b, bool withA, bool withB, List<string> due)
+		static void Passed(AnimationState s, float a, float b, bool withA, bool withB, List<AnimationEventMark> due)
 		{
-			var hit = new List<string>();
+			var hit = new List<AnimationEventMark>();
 			foreach (AnimationEventMark e in s.events)
 			{
 				float t = s.speed < 0f ? e.time + Near : Math.Max(0f, e.time - Near);
-				if ((t > a || (withA && t == a)) && (t < b || (withB && t == b))) hit.Add(e.function);
+				if ((t > a || (withA && t == a)) && (t < b || (withB && t == b))) hit.Add(e);
 			}
 			if (s.speed < 0f) hit.Reverse();
 			due.AddRange(hit);
 		}
 
 		// as Unity does, the event goes to every behaviour on the object that has the method; none is an error
-		void Call(string function)
+		void Call(AnimationEventMark e)
 		{
+			string function = e.function;
+			object[] args = e.parameter == null ? new object[0] : new[] { e.parameter };
 			bool heard = false;
 			foreach (Component c in gameObject.components.ToArray())
 			{
 				var mb = c as MonoBehaviour;
-				if (mb == null || mb.destroyed || Engine.Message(mb.GetType(), function, 0) == null) continue;
+				if (mb == null || mb.destroyed || Engine.Message(mb.GetType(), function, args.Length) == null) continue;
 				heard = true;
-				Engine.Send(mb, function);
+				Engine.Send(mb, function, args);
 			}
 			if (!heard && unheard.Add(name + "/" + function))
 				Debug.LogError("AnimationEvent '" + function + "' on '" + name + "' has no receiver! Are you missing a component?");

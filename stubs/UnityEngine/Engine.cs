@@ -85,17 +85,36 @@ namespace UnityEngine
 			for (int want = argc; m == null && want >= 0; want = want == 0 ? -1 : 0)
 				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (c.Name == name && c.GetParameters().Length == want) m = c;
+						if (c.Name == name && Takes(c.GetParameters(), want)) m = c;
 			messages[key] = m;
 			return m;
+		}
+
+		// the method takes that many arguments, the rest of its parameters being optional
+		static bool Takes(ParameterInfo[] parameters, int argc)
+		{
+			if (parameters.Length < argc) return false;
+			for (int i = argc; i < parameters.Length; i++)
+				if (!parameters[i].IsOptional) return false;
+			return true;
 		}
 
 		internal static void Send(MonoBehaviour mb, string name, params object[] args)
 		{
 			MethodInfo m = Message(mb.GetType(), name, args.Length);
 			if (m == null) return;
+			ParameterInfo[] parameters = m.GetParameters();
+			object[] call = null;
+			if (parameters.Length > 0)
+			{
+				// an argument given by name fits an enum parameter; a parameter left out takes its default
+				call = new object[parameters.Length];
+				for (int i = 0; i < call.Length; i++)
+					call[i] = i >= args.Length ? parameters[i].DefaultValue
+						: args[i] is string && parameters[i].ParameterType.IsEnum ? Enum.Parse(parameters[i].ParameterType, (string)args[i]) : args[i];
+			}
 			object result;
-			try { result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
+			try { result = m.Invoke(mb, call); }
 			catch (TargetInvocationException e) { Report(e.InnerException); return; }
 			if (result is System.Collections.IEnumerator && !mb.destroyed && mb.gameObject.activeInHierarchy)
 				mb.StartCoroutine((System.Collections.IEnumerator)result);
