@@ -54,7 +54,8 @@ namespace Host
 					Frames(1);
 					return true;
 				case "click":
-					if (!UICamera.Click(rest)) return Fail("nothing active is named " + rest);
+					// a button of the debug panel (IMGUI, drawn over everything) with that text, else an NGUI widget
+					if (!GUILayout.Click(rest) && !UICamera.Click(rest)) return Fail("nothing active is named " + rest);
 					Frames(1);
 					return true;
 				case "pad":
@@ -100,10 +101,13 @@ namespace Host
 			// the display and the quality it renders at, under the names the game sets them by
 			if ("Screen".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("Screen " + Screen.Describe());
 			if ("QualitySettings".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("QualitySettings " + QualitySettings.Describe());
+			// the debug panel's controls (IMGUI), as its last OnGUI pass drew them
+			if ("GUILayout".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+				foreach (GUIControl control in GUILayout.controls) Console.WriteLine("GUILayout " + control);
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (!go.activeInHierarchy || go.name.IndexOf(text, StringComparison.OrdinalIgnoreCase) < 0) continue;
-				string what = string.Join("; ", go.components.OfType<Behaviour>().Where(b => b.enabled).Select(b => b.Describe()).Where(d => d != null));
+				string what = string.Join("; ", go.components.Where(c => !(c is Behaviour) || ((Behaviour)c).enabled).Select(c => c.Describe()).Where(d => d != null));
 				Console.WriteLine(go.transform.Path() + " " + go.transform.position + (what.Length > 0 ? " " + what : ""));
 			}
 		}

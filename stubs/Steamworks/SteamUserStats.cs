@@ -1,7 +1,7 @@
 // Stand-in for Steamworks.NET's SteamUserStats and the answers it gives (UserStatsReceived_t, UserStatsStored_t,
 // UserAchievementStored_t): the Steam service's record of the user's stats and achievements, kept in memory for
 // the run. A stat or achievement that was never set is 0 or not achieved. No display attributes (names,
-// descriptions) are configured for the app here, so they read as empty.
+// descriptions) are configured for the app here, so they read as empty. The leaderboard calls are in Leaderboards.cs.
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -26,7 +26,7 @@ namespace Steamworks
 		public uint m_nMaxProgress;
 	}
 
-	public static class SteamUserStats
+	public static partial class SteamUserStats
 	{
 		static readonly Dictionary<string, int> stats = new Dictionary<string, int>();
 		static readonly Dictionary<string, bool> achievements = new Dictionary<string, bool>();

@@ -113,6 +113,8 @@ namespace UnityEngine
 			return s;
 		}
 
+		internal bool Has(string name) { return Find(name) != null; }
+
 		AnimationState Find(string name)
 		{
 			foreach (AnimationState s in m_States)

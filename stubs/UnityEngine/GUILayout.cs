@@ -45,10 +45,13 @@ namespace UnityEngine
 		// last pass showed no such control.
 		internal static bool Click(string text)
 		{
-			click = text;
-			clickUsed = false;
 			foreach (GUIControl c in controls)
-				if (c.kind != "label" && System.Array.IndexOf(c.texts, text) >= 0) return true;
+				if (c.kind != "label" && System.Array.IndexOf(c.texts, text) >= 0)
+				{
+					click = text;
+					clickUsed = false;
+					return true;
+				}
 			return false;
 		}
 

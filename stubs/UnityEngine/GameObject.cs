@@ -128,6 +128,9 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
+
+		// what the object is doing now, for the host's "show": the screen as text
+		internal virtual string Describe() { return null; }
 	}
 
 	public class Behaviour : Component
@@ -149,8 +152,5 @@ namespace UnityEngine
 
 		// a hook for the stand-in's own components that react to being switched on or off
 		internal virtual void EnabledSet() { }
-
-		// what the object is doing now, for the host's "show": the screen as text
-		internal virtual string Describe() { return null; }
 	}
 }

@@ -202,6 +202,8 @@ namespace UnityEngine
 			foreach (ParticleSystem ps in Family(this)) ps.startedAt = -1;
 		}
 
+		internal override string Describe() { return isPlaying ? "particles playing" : null; }
+
 		static IEnumerable<ParticleSystem> Family(ParticleSystem root)
 		{
 			var all = new List<ParticleSystem>();
@@ -217,12 +219,18 @@ namespace UnityEngine
 		}
 	}
 
-	// the Mecanim animator: only the state it was told to play is kept
+	// the Mecanim animator: the state it was told to play is kept; the state's clip, where the object's Animation
+	// holds one of that name (its length and events), plays, so that its events reach the object's scripts
 	public sealed class Animator : Behaviour
 	{
 		internal string state;
 
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName)
+		{
+			state = stateName;
+			Animation clips = gameObject.GetComponent<Animation>();
+			if (clips != null && clips.Has(stateName)) clips.Play(stateName);
+		}
 
 		internal override string Describe() { return state != null ? "state " + state : null; }
 	}
