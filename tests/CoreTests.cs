@@ -49,12 +49,12 @@ namespace Tests
 		[Fact]
 		public void ARunEndsWithItsLivesAndANewFloorForgetsTheOldOne()
 		{
-			Game.Load();
-			GameSave.SetProfile("Profile1");
+			Game.Asura();
 			GameSave.FreshStart();
 			Assert.Equal(2, GameSave.LoadIntData(GameSave.DataType.Lives));
 			GameSave.SaveData(GameSave.DataType.Coins, "30");
 			GameSave.SaveData(GameSave.DataType.InventSlot + "3", "BigMeat:2");
+			PlayerInventory.inventory.ResetInvent();
 			GameSave.SaveData(GameSave.DataType.RoomsCleared, "4:5");
 			GameSave.IncrementData(GameSave.DataType.Stats_TotalEnemies, 9);
 

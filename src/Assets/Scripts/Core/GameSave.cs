@@ -326,6 +326,17 @@ public class GameSave
 		SaveData(DataType.Time, now.ToString("HH:mm"));
 		SaveData(DataType.Seed, GameManager.gManager.GetSeed().ToString());
 		SaveData(DataType.SavedBossName, GameManager.gManager.GetBoss().ToString());
+		SaveData(DataType.BossKilled, LevelManager.levelManager.GetBossesKilled().ToString());
+		// what the run's objects hold: the hero's hearts (none at a death: he comes back whole), progression, inventory,
+		// chakras (emptied at a death), the items left on the floor, the run's time, and where he stands (not at a death)
+		Player.player.SavePlayerData();
+		PlayerProgression.progress.SaveProgress();
+		PlayerInventory.inventory.SaveInventory();
+		Player.player.GetSkills().SaveChakras(death);
+		ItemDropManager.idManager.SaveItems();
+		PlayerProfile.profile.SaveSessionTime();
+		Vector3 pos = Player.player.transform.position;
+		SaveData(DataType.CharPos, death ? string.Empty : pos.x + ":" + pos.y + ":" + pos.z);
 	}
 
 	public static void LoadProgress()
