@@ -2,8 +2,10 @@
 // class's own Idle and attacks prefixed with the class), each with its length and the animation events that call what
 // only animation events call: the flight in ends by AsuraEntry, a swing dashes and lands (Dash, PlayerAttackEnemy
 // with the striking hand), a shot leaves (RangeShoot, after the mage's RangeShootParticle), a combo not carried on
-// within a moment of standing or running ends (ChainStateOff), the footsteps and the roll sound. And the points its
-// shots leave from, before the hero at chest height. The art is blank.
+// within a moment of standing or running ends (ChainStateOff), the footsteps and the roll sound. The points its
+// shots leave from, before the hero at chest height; its minimap mark; its ears, turned as the camera looks. Under
+// the HUD, the ground that the mouse presses: a full-screen widget drawn beneath the rest, whose press and release
+// reach the hero (Player.Input, Player.Release), and the cursor's mark. The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,6 +39,13 @@ namespace Host
 			foreach (string weapon in weaponClasses) AddClip(anim, weapon + "Idle 2 loop: 0.4 ChainStateOff");
 
 			Transform t = hero.transform;
+			// its mark on the minimap, turned to the camera, and the ears that look where the camera looks
+			GameObject icon = Make("HeroMapIcon", t);
+			icon.layer = (int)Layers.Layer.MiniMap;
+			icon.AddComponent<MiniMapIcon>();
+			AsuraAudioListener ears = hero.gameObject.AddComponent<AsuraAudioListener>();
+			Set(ears, "listenerTrans", Make("AudioListener", t).transform);
+			Set(ears, "camTrans", Camera.main.transform);
 			Transform bow = ShotPoint("BowShootPos", t, 0f);
 			PlayerAttack attack = hero.GetComponent<PlayerAttack>();
 			Set(attack, "bowShootPos", bow);
@@ -46,6 +55,25 @@ namespace Host
 				spearShootPos = ShotPoint("SpearShootPos", t, 0f), spearParticlePos = ShotPoint("SpearParticlePos", t, 0f),
 				mageParticlePos = new List<Transform> { ShotPoint("MageLeftHand", t, -0.4f), ShotPoint("MageRightHand", t, 0.4f) },
 			});
+		}
+
+		// the cursor marks where a click sends the hero and lights over what can be clicked (chests, creatures, items)
+		static void Cursor(OgreCursor cursor)
+		{
+			Set(cursor, "click", Make("ClickMark", cursor.transform).AddComponent<ParticleSystem>());
+			LayerMask clickable = (1 << (int)Layers.Layer.Chest) | (1 << (int)Layers.Layer.Enemy) | (1 << (int)Layers.Layer.Dropling);
+			Set(cursor, "cursorMask", clickable);
+			Set(cursor, "hoverMask", clickable);
+		}
+
+		static void ClickArea(Transform hud, Player hero)
+		{
+			UIWidget ground = Widget<UIWidget>("ClickArea", hud, 0f, 0f, UnityEngine.Screen.width, UnityEngine.Screen.height);
+			ground.mDepth = -100;
+			ground.gameObject.AddComponent<BoxCollider>();
+			UIEventTrigger trigger = ground.gameObject.AddComponent<UIEventTrigger>();
+			trigger.onPress.Add(new EventDelegate(hero, "Input"));
+			trigger.onRelease.Add(new EventDelegate(hero, "Release"));
 		}
 
 		static Transform ShotPoint(string name, Transform hero, float side)

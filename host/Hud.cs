@@ -37,6 +37,7 @@ namespace Host
 			GameObject hud = Make("HUD", ui, false);
 			Set(enemies, "hud", hud);
 			Set(enemies, "miniMap", MiniMapCameras());
+			ClickArea(hud.transform, player);
 
 			var atlases = new[] { Make("RuneAtlas", ui).AddComponent<UIAtlas>(), Make("ItemAtlas", ui).AddComponent<UIAtlas>() };
 			Transform labels = Make("Labels", ui).transform;

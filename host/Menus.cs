@@ -160,14 +160,19 @@ namespace Host
 		}
 
 		// the input manager's parts and its pop-ups: "keyboard" or "pad" detected, "press a key" while binding
-		static void Controls(Transform ui, InputManager input)
+		static void Controls(Transform ui, InputManager input, GameManager game)
 		{
 			UILabel keyboard = Label("KeyboardDetected", ui, "Keyboard", 0f, -450f);
 			UILabel pad = Label("PadDetected", ui, "Pad", 0f, -450f);
 			keyboard.alpha = 0f;
 			pad.alpha = 0f;
-			Set(input, "keyboardTween", Fade(keyboard.gameObject, 1f, 0f));
-			Set(input, "joystickTween", Fade(pad.gameObject, 1f, 0f));
+			// the game holds still while the new scheme's note fades in (InputManager.ShowControlChangeUI), then goes on
+			foreach (UILabel note in new[] { keyboard, pad })
+			{
+				TweenAlpha fade = Fade(note.gameObject, 0f, 1f);
+				fade.onFinished.Add(new EventDelegate(game, "SlowMo", 1f));
+				Set(input, note == keyboard ? "keyboardTween" : "joystickTween", fade);
+			}
 			UILabel keyboardWarning = Label("KeyboardWarning", ui, "Keyboard", 0f, -450f);
 			UILabel padWarning = Label("PadWarning", ui, "Pad", 0f, -450f);
 			keyboardWarning.alpha = 0f;

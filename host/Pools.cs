@@ -27,7 +27,8 @@ namespace Host
 			{ typeof(IceShells), new[] { P.SpearUp, P.MonkeyBossSpearUp } },
 			{ typeof(IceRain), new[] { P.SpearDown, P.MonkeyBossSpearDown, P.IceMineDown, P.FireMineDown } },
 			{ typeof(FireRain), new[] { P.Arrowrain, P.HasiramaFirerain, P.ElectricBall, P.BolderRain } },
-			{ typeof(RangeAttack), new[] { P.AsuraArrow, P.AsuraSpear } },
+			{ typeof(RangeAttack), new[] { P.AsuraArrow, P.AsuraSpear, P.Ricochet, P.AsuraRotRang, P.AgniShastra, P.Jwala,
+				P.Tusharakashastra, P.Vayushastra, P.Vidhyushastra, P.Khalbali, P.Anathema } },
 			{ typeof(Bola), new[] { P.Bola, P.BossBola } },
 			{ typeof(DeflectProjectile), new[] { P.DeflectProjectile } },
 			{ typeof(Trap), new[] { P.Trap } },
@@ -47,6 +48,17 @@ namespace Host
 			{ P.Mine, EnemyFireBall.projectTile.Mine }, { P.Pyronade, EnemyFireBall.projectTile.FireBall },
 			{ P.frostnade, EnemyFireBall.projectTile.Frost }, { P.Rock, EnemyFireBall.projectTile.Stun },
 			{ P.NagaSupportBossPyroNade, EnemyFireBall.projectTile.FireBall },
+		};
+
+		// the Asura's boomerangs, and the element of each mage weapon's bolt (and of the blazing balls a kill releases
+		// with the Anathema rune: the dark arts)
+		static readonly P[] boomerangs = { P.Ricochet, P.AsuraRotRang };
+		static readonly Dictionary<P, RangeAttack.AttackType> mageBolts = new Dictionary<P, RangeAttack.AttackType>
+		{
+			{ P.AgniShastra, RangeAttack.AttackType.Fire }, { P.Jwala, RangeAttack.AttackType.Fire },
+			{ P.Tusharakashastra, RangeAttack.AttackType.Cold }, { P.Vayushastra, RangeAttack.AttackType.Wind },
+			{ P.Vidhyushastra, RangeAttack.AttackType.Electric }, { P.Khalbali, RangeAttack.AttackType.Electric },
+			{ P.Anathema, RangeAttack.AttackType.Fire },
 		};
 
 		// the ground markers an aiming enemy slides towards the Asura: the marker with its Indicator
@@ -127,6 +139,12 @@ namespace Host
 			{
 				Component c = go.AddComponent(t);
 				if (c is EnemyFireBall) Set(c, "pType", grenades[name]);
+				if (c is RangeAttack && Array.IndexOf(boomerangs, name) >= 0) Set(c, "isBoomerang", true);
+				if (c is RangeAttack && mageBolts.ContainsKey(name))
+				{
+					Set(c, name == P.Anathema ? "darkArts" : "isMageBall", true);
+					Set(c, "attackProjectile", mageBolts[name]);
+				}
 				if (c is IceRain)
 				{
 					Set(c, "pType", name == P.IceMineDown || name == P.FireMineDown ? IceRain.ProjectileType.Mine : IceRain.ProjectileType.Spear);
@@ -135,7 +153,7 @@ namespace Host
 			}
 			if (name == P.Arrow || name == P.ChampArrow || name == P.BossArrow || name == P.MonkeyBossArrow || name == P.TrapArrow)
 				go.tag = Tags.Tag.Arrow.ToString();
-			if (name == P.AsuraArrow || name == P.AsuraSpear)
+			if (Array.IndexOf(shotClasses[typeof(RangeAttack)], name) >= 0)
 				go.tag = Tags.Tag.PlayerArrow.ToString();
 			Placeholders.FillPrefab(go);
 			return go;

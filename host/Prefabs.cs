@@ -468,6 +468,8 @@ namespace Host
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.center = new Vector3(0f, 1f, 0f);
 			box.size = new Vector3(0.8f, 2f, 0.8f);
+			// what the Asura's shots meet (RangeAttack takes a creature's trigger)
+			box.isTrigger = true;
 			Animation anim = go.AddComponent<Animation>();
 			CharStats stats = u.boss ? go.AddComponent<BossCharStats>() : go.AddComponent<CharStats>();
 			Stats(stats, u);

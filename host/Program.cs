@@ -1,5 +1,5 @@
 // The Unity player's part: loads the boot scene, then plays the player's script one command a line
-// (wait, press, hold, type, mouse, click, pad, axis, show) and runs the frames.
+// (wait, press, hold, down, up, type, mouse, scroll, click, pad, axis, show) and runs the frames.
 using System;
 using System.Globalization;
 using System.IO;
@@ -44,6 +44,13 @@ namespace Host
 					Frames(words[0] == "hold" ? Seconds(words[2]) : 1);
 					Input.Release(key);
 					return true;
+				case "down":
+				case "up":
+					if (!Enum.TryParse(words[1], out key)) return Fail("no such key: " + words[1]);
+					if (words[0] == "down") Input.Press(key);
+					else Input.Release(key);
+					Frames(1);
+					return true;
 				case "type":
 					Input.Type(rest);
 					Frames(1);
@@ -51,6 +58,10 @@ namespace Host
 				case "mouse":
 					Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0f);
 					UICamera.ProcessMouse();
+					Frames(1);
+					return true;
+				case "scroll":
+					Input.Scroll(Number(words[1]));
 					Frames(1);
 					return true;
 				case "click":

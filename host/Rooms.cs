@@ -65,6 +65,7 @@ namespace Host
 			GameObject go = Make(name, parent);
 			go.transform.localRotation = Quaternion.identity;
 			go.layer = (int)layer;
+			if (layer == Layers.Layer.Wall) go.tag = Tags.Tag.Wall.ToString();
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.center = center;
 			box.size = size;
@@ -174,6 +175,13 @@ namespace Host
 			PathNode node = corridor.AddComponent<PathNode>();
 			Set(node, "roomSize", RoomEnums.RoomSize.Pathway);
 			Set(node, "roomMiniMap", new List<GameObject> { MiniMapTile(corridor.transform, node, 10f, CorridorLength) });
+			// the minimap's mark of a way not yet taken, gone once the hero walks it
+			GameObject mark = Make("UnexploredMark", corridor.transform, false);
+			mark.layer = (int)Layers.Layer.MiniMap;
+			mark.transform.localPosition = new Vector3(0f, 0f, CorridorLength);
+			RoomReveal reveal = corridor.AddComponent<RoomReveal>();
+			Set(reveal, "pNode", node);
+			Set(reveal, "markers", new List<GameObject> { mark });
 			Wall(Point("LeftWall", corridor.transform, -5f, CorridorLength / 2f, Vector3.left).transform, CorridorLength, false);
 			Wall(Point("RightWall", corridor.transform, 5f, CorridorLength / 2f, Vector3.right).transform, CorridorLength, false);
 			Set(node, "sides", new List<GameObject> { Point("End", corridor.transform, 0f, CorridorLength, Vector3.forward) });

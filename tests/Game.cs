@@ -38,6 +38,26 @@ namespace Tests
 			GameSave.SetProfile("Profile1");
 		}
 
+		// a new NoobLike run in the game's own scene, started as "press to start" starts it
+		public static void NewRun()
+		{
+			Asura();
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSetUp.setUp.Setup();
+			Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Frames(4f);
+		}
+
+		// a key pressed for one frame, then the frames of that much time
+		public static void Press(KeyCode key, float seconds = 0.5f)
+		{
+			Input.Press(key);
+			Frames(0.02f);
+			Input.Release(key);
+			Frames(seconds);
+		}
+
 		// what a new start of the program reads: the save as its files hold it, and no handler of an earlier
 		// scene still listening to the game's events
 		public static void Restart()

@@ -17,6 +17,14 @@ namespace Tests
 			ExitCode = exitCode;
 		}
 
+		// a new profile, a new NoobLike campaign as the Warrior, the loading screen, and "press to start"
+		public static readonly string NewCampaign = string.Join("\n",
+			"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
+			"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
+			"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
+			"click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5", "click StartRun", "wait 12",
+			"click PressToStart", "wait 2", "");
+
 		public static string NewSaveFolder()
 		{
 			string path = Path.Combine(Path.GetTempPath(), "asura-test-" + Guid.NewGuid().ToString("N"));

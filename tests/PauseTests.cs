@@ -7,20 +7,13 @@ namespace Tests
 {
 	public class PauseTests
 	{
-		static readonly string newRun = string.Join("\n",
-			"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
-			"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
-			"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
-			"click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5", "click StartRun", "wait 12",
-			"click PressToStart", "wait 2", "");
-
 		// JOBS #27: the pause key stops the run and brings up the pause menu over the fog, and takes it away; its
 		// settings page; quit to the menu abandons the run (nothing left to continue) and clears the floor away, and a
 		// new run starts on a floor of its own; quit to desktop ends the program
 		[Fact]
 		public void ThePauseMenuResumesQuitsToTheMenuAndToTheDesktop()
 		{
-			HostRun run = HostRun.Play(newRun + string.Join("\n",
+			HostRun run = HostRun.Play(HostRun.NewCampaign + string.Join("\n",
 				"press Escape", "wait 0.5", "show Pause", "show BlackFog", "press Escape", "wait 0.5", "show PauseScreen",
 				"press Escape", "wait 0.5", "click PauseSettings", "wait 0.5", "show PauseSound", "click PauseReturn", "wait 0.5",
 				"click PauseQuitToMenu", "wait 0.5", "click QuitPromptYes", "wait 2", "show PlayModeButtons", "show Floor1Boss",
@@ -49,7 +42,7 @@ namespace Tests
 		public void ASavedRunContinuesInANewRunOfTheProgram()
 		{
 			string save = HostRun.NewSaveFolder();
-			HostRun first = HostRun.Play(newRun + string.Join("\n",
+			HostRun first = HostRun.Play(HostRun.NewCampaign + string.Join("\n",
 				"show Floor1", "press Escape", "wait 0.5", "click PauseSaveQuit", "wait 0.5", "click SaveQuitPromptYes", "wait 2",
 				"show PlayModeButtons"), save);
 			HostRun second = HostRun.Play(string.Join("\n",
@@ -73,30 +66,12 @@ namespace Tests
 	[Collection("Game")]
 	public class PauseRuleTests
 	{
-		static void StartRun()
-		{
-			Game.Asura();
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSetUp.setUp.Setup();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-		}
-
-		static void Press(KeyCode key)
-		{
-			Input.Press(key);
-			Game.Frames(0.02f);
-			Input.Release(key);
-			Game.Frames(0.5f);
-		}
-
 		// the pause holds the run's time; with a creature alive save & quit resumes the run instead, and saves nothing
 		[Fact]
 		public void SaveAndQuitIsRefusedWhileCreaturesAreAlive()
 		{
-			StartRun();
-			Press(KeyCode.Escape);
+			Game.NewRun();
+			Game.Press(KeyCode.Escape);
 			float session = PlayerProfile.profile.GetSessionTimer();
 			Game.Frames(1f);
 			Assert.Equal(GameStates.GameState.Pause, GameManager.gManager.GetGameState());
@@ -116,7 +91,7 @@ namespace Tests
 		[Fact]
 		public void AContinuedRunComesBackAsSaved()
 		{
-			StartRun();
+			Game.NewRun();
 			Player.player.transform.position = new Vector3(30f, 0.6f, 40f);
 			PlayerProgression.progress.ForceLevelUp();
 			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.SmallMeat, 2);

@@ -1,8 +1,9 @@
-// Stand-in for NGUI's UICamera (the UI's mouse events) and UIAnchor. The UI is laid out in screen pixels from the
-// screen's centre, so the mouse finds the widget under it by plain rectangles: a widget's rect is its position
-// plus or minus half its width and height. Only active objects with a widget and an enabled collider take the
-// mouse; the topmost is the one drawn last (higher panel depth, then higher widget depth, then made later).
-// It sends OnHover(bool) as the mouse enters and leaves them, and OnSelect(bool) and OnClick on a click.
+// Stand-in for NGUI's UICamera (the UI's mouse events), UIEventTrigger and UIAnchor. The UI is laid out in screen
+// pixels from the screen's centre, so the mouse finds the widget under it by plain rectangles: a widget's rect is
+// its position plus or minus half its width and height. Only active objects with a widget and an enabled collider
+// take the mouse; the topmost is the one drawn last (higher panel depth, then higher widget depth, then made later).
+// It sends OnHover(bool) as the mouse enters and leaves them, OnPress(true) to the one under the mouse as the left
+// button goes down and OnPress(false) to it as the button comes up, and OnSelect(bool) and OnClick on a click.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +11,7 @@ public class UICamera : MonoBehaviour
 {
 	static GameObject mHover;
 	static GameObject mSelected;
+	static GameObject mPressed;
 
 	// the object the last click (or the game) selected; it gets OnSelect(false) when it loses the selection
 	public static GameObject selectedObject
@@ -38,7 +40,21 @@ public class UICamera : MonoBehaviour
 	}
 
 	// the mouse is looked for again every frame, as the UI under it changes
-	void Update() { ProcessMouse(); }
+	void Update()
+	{
+		ProcessMouse();
+		if (Input.GetMouseButtonDown(0))
+		{
+			mPressed = mHover;
+			Notify(mPressed, "OnPress", true);
+		}
+		else if (mPressed != null && !Input.GetMouseButton(0))
+		{
+			GameObject was = mPressed;
+			mPressed = null;
+			Notify(was, "OnPress", false);
+		}
+	}
 
 	// hovers the object under the mouse: OnHover(false) to the one it left, OnHover(true) to the new one
 	internal static void ProcessMouse()
@@ -127,3 +143,15 @@ public class UICamera : MonoBehaviour
 
 // keeps an object at a side or corner of the screen; the UI camera's own anchor holds the screen's HUD
 public class UIAnchor : MonoBehaviour { }
+
+// the event delegates a widget calls as the mouse presses it and lets it go
+public class UIEventTrigger : MonoBehaviour
+{
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+	public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+	void OnPress(bool pressed)
+	{
+		foreach (EventDelegate d in pressed ? onPress : onRelease) d.Execute();
+	}
+}

@@ -195,7 +195,7 @@ public class TweenRotation : UITweener
 	}
 }
 
-// a call that the scene wires to a widget's event
+// a call that the scene wires to a widget's event, with the arguments the scene gives it
 [System.Serializable]
 public class EventDelegate
 {
@@ -203,12 +203,20 @@ public class EventDelegate
 	MonoBehaviour mTarget;
 	[SerializeField]
 	string mMethodName;
+	[SerializeField]
+	object[] mParameters;
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
 		mMethodName = methodName;
+		mParameters = new object[0];
 	}
 
-	public void Execute() { if (mTarget != null) Engine.Send(mTarget, mMethodName); }
+	internal EventDelegate(MonoBehaviour target, string methodName, params object[] parameters) : this(target, methodName)
+	{
+		mParameters = parameters;
+	}
+
+	public void Execute() { if (mTarget != null) Engine.Send(mTarget, mMethodName, mParameters); }
 }

@@ -39,6 +39,12 @@ namespace UnityEngine
 			set { m_OrthographicSize = value; }
 		}
 
+		// what an orthographic view takes in, for the host's "show" (a map's zoom)
+		internal override string Describe()
+		{
+			return orthographic ? "size " + m_OrthographicSize.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) : null;
+		}
+
 		// the viewport, as fractions of the screen
 		public Rect rect
 		{

@@ -12,6 +12,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		static Vector3 mouse, lastMouse;
+		static float scroll;
 
 		public static Vector3 mousePosition
 		{
@@ -37,6 +38,7 @@ namespace UnityEngine
 			// the mouse's move this frame
 			if (axisName == "MouseX") return (mouse.x - lastMouse.x) * 0.1f;
 			if (axisName == "MouseY") return (mouse.y - lastMouse.y) * 0.1f;
+			if (axisName == "Mouse ScrollWheel") return scroll;
 			float value;
 			return axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
@@ -68,6 +70,9 @@ namespace UnityEngine
 		// an axis of the pad (a stick, the d-pad, a trigger) held at a value until it is set again
 		internal static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
+		// the mouse wheel turned this frame
+		internal static void Scroll(float amount) { scroll = amount; }
+
 		// what the player typed this frame
 		internal static string typed = "";
 
@@ -76,6 +81,7 @@ namespace UnityEngine
 		internal static void NextFrame()
 		{
 			lastMouse = mouse;
+			scroll = 0f;
 			typed = "";
 			down.Clear();
 			up.Clear();
