@@ -1,5 +1,7 @@
 // Scene "Asura", the loading screen: the progress bar, the level map with the hero's marker, a screen per floor,
-// "Loading..." and then "Press to start" (wired to LoadManager.FinishLoading, as the scene wires its button).
+// "Loading..." and then "Press to start" (wired to LoadManager.FinishLoading, as the scene wires its button). The
+// exit portal's pop-up (on to the next floor, or stay), and the level-end screen between floors, whose "Next floor"
+// loads the next one (GameSetUp.StartCampaignSetUp for the next level, as the scene wires its button).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,12 +9,13 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static void LoadingScreen(Transform ui, LoadManager load)
+		static void LoadingScreen(Transform ui, LoadManager load, GameSetUp setUp)
 		{
 			GameObject screen = Make("LoadingScreen", ui, false);
 			Set(load, "loadingScreen", screen);
 			Set(load, "loading", Make("Loading", screen.transform, false));
-			Set(load, "levelEndScreen", Make("LevelEndScreen", ui, false));
+			GameObject end = Make("LevelEndScreen", ui, false);
+			Set(load, "levelEndScreen", end);
 			Set(load, "noobLike", Make("NoobLikeEnd", ui, false));
 			Set(load, "otherLike", Make("OtherLikeEnd", ui, false));
 			UISlider bar = Bar("LoadingBar", screen.transform, 0f, -400f);
@@ -40,6 +43,22 @@ namespace Host
 			Set(load, "levelMap", map);
 			Set(load, "asuraLevelPos", new List<TweenPosition> { marker });
 			Set(load, "levelScreens", screens);
+
+			UILabel next = Label("NextFloor", end.transform, "Next floor", 0f, -350f);
+			next.gameObject.AddComponent<BoxCollider>();
+			next.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(setUp, "StartCampaignSetUp", true));
+		}
+
+		static void LevelPopUp(Transform ui, GameSetUp setUp)
+		{
+			GameObject popUp = Make("LevelPopUp", ui, false);
+			Label("LevelPopUpText", popUp.transform, "Descend to the next floor?", 0f, 100f);
+			Set(setUp, "levelExit", popUp);
+			Set(setUp, "levels", new List<LevelButton>
+			{
+				Button<LevelButton>("LevelPopUpYes", popUp.transform, 0, "Yes", -150f, 0f),
+				Button<LevelButton>("LevelPopUpNo", popUp.transform, 1, "No", 150f, 0f),
+			});
 		}
 	}
 }

@@ -7,7 +7,8 @@
 // cell. Their boxes are triggers that one walks through; what one walks on is a floor (on the Floor layer, where the
 // mouse's ray finds the ground) and what stops one is a wall: a door is a wall with a 10-wide gap, and the room's
 // portals close the gaps while a fight lasts. Inside, the room's trigger starts it (WaveTriggerBox) and peeks at its
-// neighbours (RoomPeeked); its tile on the minimap's layer shows once the room is revealed. The art is blank.
+// neighbours (RoomPeeked); its tile on the minimap's layer shows once the room is revealed. A boss's room has its
+// spawn and cut-scene points and the exit portal; the points that the code finds by tag are tagged. The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -129,6 +130,9 @@ namespace Host
 			Set(node, "triggers", new List<GameObject> { trigger });
 			Set(trigger.AddComponent<RoomPeeked>(), "pNode", node);
 			Set(node, "roomMiniMap", new List<GameObject> { MiniMapTile(room.transform, node, RoomWidth, RoomWidth) });
+			if (size == RoomEnums.RoomSize.Boss) BossRoom(room.transform, node);
+			Tagged(size == RoomEnums.RoomSize.Champion ? "ChampionSpawnPoint" : size == RoomEnums.RoomSize.Shop ? "ShopPoint"
+				: size == RoomEnums.RoomSize.BlackSmith ? "BlackSmithPoint" : null, room.transform, 0f, h);
 			var spawns = new List<GameObject>();
 			for (int i = 0; i < 6; i++)
 				spawns.Add(Point("Spawn" + i, room.transform, -20f + 8f * i, h + (i % 2 == 0 ? 10f : -10f), Vector3.back));
@@ -150,6 +154,28 @@ namespace Host
 			Set(node, "emptyRoomPresets", new List<GameObject> { Make("EmptyPreset", room.transform, false) });
 			Placeholders.FillPrefab(room);
 			return room;
+		}
+
+		// a point the code finds by its tag (where a boss or champion comes, a developer's teleport lands, a camera looks)
+		static void Tagged(string tag, Transform room, float x, float z)
+		{
+			if (tag != null) Point(tag, room, x, z, Vector3.back).tag = tag;
+		}
+
+		// the boss's room: where the boss comes and the cut-scenes stand the two, the gate at its far wall that the
+		// boss's death opens into the exit portal (LevelExit, a trigger), and the points the cameras look at then
+		static void BossRoom(Transform room, PathNode node)
+		{
+			Tagged("BossSpawnPoint", room, 0f, 45f);
+			Tagged("BossKilled", room, 0f, 30f);
+			Tagged("PortalCutScene", room, 0f, 55f);
+			Tagged("GameFinishPoint", room, 0f, 50f);
+			Set(node, "bossCutScenePoint", Point("BossCutScenePoint", room, 0f, 40f, Vector3.back).transform);
+			Set(node, "asuraCutScenePoint", Point("AsuraCutScenePoint", room, 0f, 20f, Vector3.forward).transform);
+			Set(node, "closedGate", Point("ClosedGate", room, 0f, 57f, Vector3.back));
+			GameObject exit = Point("ExitPortal", room, 0f, 57f, Vector3.back, false);
+			Box("Portal", exit.transform, new Vector3(0f, 1f, 0f), new Vector3(6f, 2f, 2f), Layers.Layer.Default, true).gameObject.AddComponent<LevelExit>();
+			Set(node, "exitGate", exit);
 		}
 
 		// the room's tile as the minimap's camera sees it, hidden until the room is revealed or peeked
