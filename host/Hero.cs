@@ -18,7 +18,7 @@ namespace Host
 			"Hover 2 loop", "TakeOff 1.5", "Entry 2.5: 0 Entrance, 2.4 AsuraEntry",
 			"Run 0.8 loop: 0.1 ChainStateOff, 0.2 PlayLeftFootStep, 0.6 PlayRightFootStep",
 			"Roll 0.6: 0 BodyRoll, 0.05 RollForward", "Reaction 0.5", "Stun 1 loop", "Charge 1", "Chest 1.2: 1.15 CloseChest",
-			"Death 2: 0.8 AsuraBodyThud", "FirstDeath 2: 0.8 AsuraBodyThud",
+			"Death 2: 0.8 AsuraBodyThud, 1.9 Reincarnate", "FirstDeath 2: 0.8 AsuraBodyThud",
 			// bare-handed, then each weapon class
 			"Attack 0.6: 0.1 Dash, 0.3 PlayerAttackEnemy(Right)", "Attack2 0.7: 0.1 Dash, 0.35 PlayerAttackEnemy(Left)",
 			"StunAttack 1: 0.5 PlayerAttackEnemy(All)",

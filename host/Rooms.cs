@@ -6,9 +6,11 @@
 // generator's 80-long side rays (on the Room layer, where rooms and corridors are) see exactly the neighbouring
 // cell. Their boxes are triggers that one walks through; what one walks on is a floor (on the Floor layer, where the
 // mouse's ray finds the ground) and what stops one is a wall: a door is a wall with a 10-wide gap, and the room's
-// portals close the gaps while a fight lasts. Inside, the room's trigger starts it (WaveTriggerBox) and peeks at its
-// neighbours (RoomPeeked); its tile on the minimap's layer shows once the room is revealed. A boss's room has its
-// spawn and cut-scene points and the exit portal; the points that the code finds by tag are tagged. The art is blank.
+// portals close the gaps while a fight lasts (walls and portals are tagged Wall, which a charge or a knock-back stops
+// at). Inside, the room's trigger starts it (WaveTriggerBox) and peeks at its neighbours (RoomPeeked); its tile on the
+// minimap's layer shows once the room is revealed; points tagged FleePoint ring its middle for creatures that back off,
+// and a champion room has the point its champion enters at (CutScenePoint). A boss's room has its spawn and cut-scene
+// points and the exit portal; the other points that the code finds by tag are tagged. The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -150,6 +152,8 @@ namespace Host
 			Set(node, "chestSpawn", Point("ChestSpawn", room.transform, 0f, h, Vector3.back).transform);
 			Set(node, "guardChestSpawn", Point("GuardChestSpawn", room.transform, 0f, h + 10f, Vector3.back).transform);
 			Set(node, "midPoint", Point("MidPoint", room.transform, 0f, h, Vector3.forward).transform);
+			FleePoints(room.transform, node);
+			if (size == RoomEnums.RoomSize.Champion) Point("CutScenePoint", room.transform, 0f, h + 15f, Vector3.back);
 			Set(node, "roomPresets", new List<GameObject> { Make("Preset", room.transform, false) });
 			Set(node, "emptyRoomPresets", new List<GameObject> { Make("EmptyPreset", room.transform, false) });
 			Placeholders.FillPrefab(room);
@@ -176,6 +180,23 @@ namespace Host
 			GameObject exit = Point("ExitPortal", room, 0f, 57f, Vector3.back, false);
 			Box("Portal", exit.transform, new Vector3(0f, 1f, 0f), new Vector3(6f, 2f, 2f), Layers.Layer.Default, true).gameObject.AddComponent<LevelExit>();
 			Set(node, "exitGate", exit);
+		}
+
+		// the points a creature runs to when it backs off or teleports (tagged FleePoint): a ring around the room's
+		// middle, inside the room's interior that shows while the hero is near (toggled by distance from the room's
+		// entrance, so the whole room counts)
+		static void FleePoints(Transform room, PathNode node)
+		{
+			GameObject interior = Make("Interior", room);
+			GameObject points = Make("FleePoints", interior.transform);
+			for (int i = 0; i < 8; i++)
+			{
+				float angle = i * Mathf.PI / 4f;
+				Point("FleePoint" + i, points.transform, 18f * Mathf.Sin(angle), RoomWidth / 2f + 18f * Mathf.Cos(angle), Vector3.forward).tag = Tags.Tag.FleePoint.ToString();
+			}
+			Set(node, "toggleMeshes", new List<GameObject> { interior });
+			Set(node, "fleePointParents", new List<GameObject> { points });
+			Set(node, "distanceToRender", 70f);
 		}
 
 		// the room's tile as the minimap's camera sees it, hidden until the room is revealed or peeked

@@ -121,7 +121,7 @@ namespace Tests
 		}
 
 		// a swing in a started room wounds the creature before the hero (DepleteHP); each ranged weapon's shot flies
-		// to a creature and wounds it (a creature may evade: up to three shots each)
+		// to a creature and wounds it (a creature may evade: up to three swings or shots each)
 		[Fact]
 		public void BlowsAndShotsWoundACreature()
 		{
@@ -131,8 +131,11 @@ namespace Tests
 			Stand(room.GetMidPoint().position, room.GetMidPoint().position + Vector3.forward);
 			Game.Frames(2f);
 			Enemy foe = room.FilteredEnemies()[0];
-			Stand(foe.transform.position - new Vector3(1.5f, 0f, 0f), foe.transform.position);
-			Game.Press(KeyCode.Space, 0.6f);
+			for (int swing = 0; swing < 3 && foe.GetHPValue() == 1f; swing++)
+			{
+				Stand(foe.transform.position - new Vector3(1.5f, 0f, 0f), foe.transform.position);
+				Game.Press(KeyCode.Space, 0.6f);
+			}
 			Assert.True(foe.GetHPValue() < 1f, "the swing wounded the " + foe.name);
 
 			foreach (string weapon in new[] { "RW_Dhanush", "JW_Bhala", "BW_Golmanda", "MW_Jwala" })

@@ -604,7 +604,7 @@ public class HammerInfantry : Enemy
       return;
     }
 
-    if (sState == SpecialState.None)
+    if (sState == SpecialState.Stunned)
     {      
       StuckChecker();
       movementSpeed = GameConst.ZERO;

@@ -515,7 +515,7 @@ public class Infantry : Enemy {
                                     }
                                     if (GameManager.gManager.GetGameState () != GameStates.GameState.Pause) {
 
-                                        if (sState != SpecialState.None) {
+                                        if (sState != SpecialState.Stunned) {
                                             if (sState == SpecialState.Frozen) {
                                                 movementSpeed = 0;
                                             } else {

@@ -524,7 +524,7 @@ public class SpearMen : Enemy
         }
 
         // stop if not attacking
-        if (sState == SpecialState.None)
+        if (sState == SpecialState.Stunned)
         {
             StuckChecker();
             movementSpeed = 0f;

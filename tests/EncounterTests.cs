@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// JOBS #16, #17 (the Deva infantry, floor 1's first creature) and #14, played through the host on a run saved
+	// from a known seed: a new run takes its seed from the clock, so the room ahead of a new run's start differs
+	[Collection("Game")]
+	public class EncounterTests
+	{
+		// a NoobLike run saved at floor 1's start from seed 4: its first room, straight ahead, holds three Deva infantry
+		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
+		{
+			Game.Asura();
+			GameSave.SaveGameData("Profile1", "Arjun");
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, "4");
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(1f);
+			UIManager.manager.SaveQuit();
+			Game.Frames(1f);
+			return Environment.GetEnvironmentVariable("ASURA_DATA");
+		});
+
+		static string SavedRun()
+		{
+			string folder = HostRun.NewSaveFolder();
+			foreach (string file in Directory.GetFiles(savedRun.Value))
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			return folder;
+		}
+
+		const string Continue = "click Continue\nwait 10\nclick PressToStart\nwait 3\n";
+		// round the chest before the start and up the corridor into the room
+		const string IntoTheRoom = "hold A 0.3\nhold W 8\n";
+
+		static HostRun Play(string script)
+		{
+			return HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\nclick Play\nwait 0.5\n"
+				+ Continue + script, SavedRun());
+		}
+
+		// JOBS #16, #17: walking in locks the room; its infantry run at the hero and strike him; struck down (the hero
+		// swings to each side in turn) they lie dead, and the room opens
+		[Fact]
+		public void TheFirstRoomLocksItsInfantryFightAndItOpensWhenTheyDie()
+		{
+			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
+				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 4));
+			HostRun run = Play(IntoTheRoom + "show Portals\nshow DevaInfantry\nwait 4\nshow HP\n" + swings + "wait 2\nshow Portals\nshow Static\n");
+
+			Assert.Contains("/Floor1Medium/Portals (", run.After("show Portals"));
+			Assert.Equal(3, Regex.Matches(run.After("show DevaInfantry"), @"DevaInfantry\(Clone\) \([^)]*\) walking to \([^)]*\); playing Run").Count);
+			int hp = int.Parse(Regex.Match(run.After("show HP"), "HP .* text \"(\\d+)/10\"").Groups[1].Value);
+			Assert.InRange(hp, 1, 9);
+			string end = run.Output.Substring(run.Output.LastIndexOf("> show Portals"));
+			Assert.DoesNotContain("/Floor1Medium/Portals (", end);
+			Assert.Equal(3, Regex.Matches(end, "text \"Dead Deva Infantry\"").Count);
+			Assert.Contains("Achievement 'CLEAR_A_ROOM' unlocked!", run.Output);
+		}
+
+		// JOBS #14: the hero who stands among them dies; the notice counts his lives down and the end screen names his
+		// killer; continued, he dies again, the run is over and the killer stands in the portrait
+		[Fact]
+		public void TheHeroDiesTheEndScreenNamesTheKillerAndTheLastDeathEndsTheRun()
+		{
+			HostRun run = Play(IntoTheRoom + "wait 14\nshow Lives\nshow Killer\n"
+				+ "click EndScreenMenu\nwait 2\n" + Continue + IntoTheRoom + "wait 14\nshow RunOver\nshow Killer\nshow DevaInfantry\n");
+
+			string lives = run.After("show Lives");
+			Assert.Contains("LivesLeft/LivesBefore (-60.0, 20.0, 0.0) text \"2\"", lives);
+			Assert.Contains("LivesLeft/Lives (60.0, 20.0, 0.0) text \"1\"", lives);
+			string killer = run.After("show Killer");
+			Assert.Matches("LivesLeft/Killer .* text \".*\\(Deva Infantry\\)\"", killer);
+			Assert.Matches("EndScreen/Killer .* text \".*\\(Deva Infantry\\)\"", killer);
+			Assert.Contains("UI Root/RunOver (", run.After("show RunOver"));
+			Assert.Matches("RunOver/Killer .* text \".*\\(Deva Infantry\\)\"", run.Output.Substring(run.Output.LastIndexOf("> show Killer")));
+			Assert.Contains("EnemyCam/EnemyCamera/Models/DevaInfantry (", run.After("show DevaInfantry"));
+		}
+	}
+}
+
+namespace Tests
+{
+	// the rules of a blow, in the game's own scene: what armour takes off, when the hero is hurt, what a blow leaves
+	// on him, and the way back from death
+	[Collection("Game")]
+	public class EncounterRuleTests
+	{
+		static void StartRun()
+		{
+			Game.Asura();
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSetUp.setUp.Setup();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(1f);
+		}
+
+		// a creature of that name out of the pool, beside the hero
+		static Enemy Unit(string name)
+		{
+			return EnemyPoolManager.poolManager.LoadUnitReturn(name, Player.player.transform.position + Vector3.forward * 2f, null);
+		}
+
+		// JOBS #17: armour takes its share off the kind of blow it stands against (plate a swing, a shield a shot, a
+		// mage's ward a spell); another kind of blow passes whole
+		[Fact]
+		public void ArmourTakesItsShareOffTheBlowItStandsAgainst()
+		{
+			Game.Asura();
+			Enemy hammer = Unit("DevaHammerInfantry"), shield = Unit("ElephantShieldInfantry"), pyro = Unit("DevaPyro");
+
+			Assert.Equal(4f, hammer.ResistanceReduction(5f, false, false));
+			Assert.Equal(5f, hammer.ResistanceReduction(5f, true, false));
+			Assert.Equal(3f, shield.ResistanceReduction(5f, true, false));
+			Assert.Equal(4f, pyro.ResistanceReduction(5f, false, true));
+			Assert.Equal(5f, pyro.ResistanceReduction(5f, false, false));
+		}
+
+		// JOBS #14: a blow takes its damage off the hero's health, shown on the HUD, and leaves him untouchable a
+		// moment; a blow he dodges does nothing, but a shot can't be dodged
+		[Fact]
+		public void ABlowHurtsUnlessTheHeroWasJustHitOrDodgesIt()
+		{
+			StartRun();
+			Enemy infantry = Unit("DevaInfantry"), archer = Unit("DevaArcher");
+
+			Player.player.HPLoss(infantry, 2f, Enemy.SpecialAttack.None, Vector3.forward);
+			Player.player.HPLoss(infantry, 2f, Enemy.SpecialAttack.None, Vector3.forward);
+			Assert.Equal(8f, Player.player.GetHP());
+			Assert.Equal("8/10", GameObject.Find("HP").GetComponent<UILabel>().text);
+
+			Game.Frames(1f);
+			Player.player.GetAttribute().InitEvasion(1, 1);
+			Player.player.HPLoss(infantry, 2f, Enemy.SpecialAttack.None, Vector3.forward);
+			Assert.Equal(8f, Player.player.GetHP());
+			Player.player.HPLoss(archer, 2f, Enemy.SpecialAttack.None, Vector3.forward);
+			Assert.Equal(6f, Player.player.GetHP());
+		}
+
+		// JOBS #14: a venom blow poisons the hero and a flame blow sets him burning, each for its unit's time
+		[Fact]
+		public void AVenomBlowPoisonsAndAFlameBlowBurnsForAWhile()
+		{
+			StartRun();
+			PlayerEffects effects = Player.player.GetPlayerEffects();
+
+			Unit("DevaInfantry").StatusEffectCheck();
+			Assert.False(effects.IsPoisonned() || effects.IsBurning());
+			Unit("DevaInfantryPoison").StatusEffectCheck();
+			Unit("DevaFlameInfantry").StatusEffectCheck();
+			Game.Frames(2f);
+			Assert.True(effects.IsPoisonned());
+			Assert.True(effects.IsBurning());
+			Game.Frames(2f);
+			Assert.False(effects.IsPoisonned());
+			Assert.False(effects.IsBurning());
+		}
+
+		// JOBS #14: a deadly blow with a Nakshatra in the bag costs the Nakshatra instead of a life: the hero falls,
+		// rises whole, and no end screen comes
+		[Fact]
+		public void ANakshatraInTheBagBringsTheHeroBack()
+		{
+			StartRun();
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.Nakshatra, 1);
+
+			Player.player.HPLoss(Unit("DevaInfantry"), 20f, Enemy.SpecialAttack.None, Vector3.forward);
+			Assert.Equal(0f, Player.player.GetHP());
+			Game.Frames(3f);
+
+			Assert.Equal(10f, Player.player.GetHP());
+			Assert.False(Player.player.IsDead());
+			Assert.False(PlayerInventory.inventory.CanReincarnate());
+			Assert.Equal(2, GameSave.LoadIntData(GameSave.DataType.Lives));
+			Assert.Null(GameObject.Find("EndScreen"));
+		}
+	}
+}
