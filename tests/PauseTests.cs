@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -66,19 +67,27 @@ namespace Tests
 	[Collection("Game")]
 	public class PauseRuleTests
 	{
-		// the pause holds the run's time; with a creature alive save & quit resumes the run instead, and saves nothing
+		// the pause holds the run's time and a fight (the creature beside the hero stays and strikes no blow); with a
+		// creature alive save & quit resumes the run instead, and saves nothing
 		[Fact]
 		public void SaveAndQuitIsRefusedWhileCreaturesAreAlive()
 		{
 			Game.NewRun();
+			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
+				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Count > 0 && !p.IsEnemySpecialRoom());
+			Player.player.transform.position = room.GetMidPoint().position;
+			Game.Frames(1f);
+			Enemy foe = room.FilteredEnemies()[0];
 			Game.Press(KeyCode.Escape);
 			float session = PlayerProfile.profile.GetSessionTimer();
-			Game.Frames(1f);
+			Vector3 at = foe.transform.position;
+			Game.Frames(3f);
 			Assert.Equal(GameStates.GameState.Pause, GameManager.gManager.GetGameState());
 			Assert.Equal(0f, Time.timeScale);
 			Assert.Equal(session, PlayerProfile.profile.GetSessionTimer());
+			Assert.Equal(at, foe.transform.position);
+			Assert.Equal(10f, Player.player.GetHP());
 
-			EnemyManager.eManager.AddCreatureCount();
 			UICamera.Click("PauseSaveQuit");
 			Game.Frames(0.5f);
 
