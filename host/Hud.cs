@@ -1,7 +1,8 @@
 // Scene "Asura", the in-game UI as the scene file lays it out: the HUD (hidden in the menus; EnemyManager turns it on
 // when a floor starts) with the hero's health and stamina, the spell slots and the spell dial, the buff rows, the hot
 // keys and the event log; the floating labels and bars over the hero, the enemies and the traps; the inventory and
-// shop screens with their slots and the item tabs; the chest pop-up, the screen flashes and the minimap cameras.
+// shop screens with their slots and the item tabs; the chest pop-up, the screen flashes and the minimap cameras; the
+// frost ground's pooled prefab with its hums (PlaySound).
 // Positions are screen pixels from the centre; pools of labels and slots are as large as the code fills them.
 using System;
 using System.Collections.Generic;
@@ -44,29 +45,51 @@ namespace Host
 			HeroBars(hud.transform, labels, player, atlases);
 			HeroLabels(labels, player, atlases);
 			FloatingLabels(labels, (GUIManager)made[typeof(GUIManager)], atlases);
+			// the numbers and the status words over the creatures are on
+			Set(made[typeof(DesignCommander)], "showEnemyDamage", true);
+			Set(made[typeof(DesignCommander)], "showEnemyStatus", true);
 
 			// the dial's slots show their rune's card: the rune screen's one pop-up
 			var runePop = (RuneScreenPopUp)typeof(StatsScreen).GetField("popUp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(made[typeof(StatsScreen)]);
 			GameObject spells = SpellSlots(hud.transform, player.GetComponent<PlayerSkills>(), runePop);
 			GameObject hotKeys = Make("HotKeys", hud.transform);
 			hotKeys.transform.localPosition = new Vector3(500f, -440f, 0f);
-			var stock = new List<HUDHotKey>
-			{
-				HotKey("QuickHeal", hotKeys.transform, HotKeys.HotKey.QuickHeal, InputSources.Key.QuickHeal, "Eat Meat", 0f),
-				HotKey("QuickQuiver", hotKeys.transform, HotKeys.HotKey.QuickQuiver, InputSources.Key.QuickQuiver, "Refill Quivers", 90f),
-				HotKey("Inventory", hotKeys.transform, HotKeys.HotKey.Inventory, InputSources.Key.Inventory, "Inventory", 180f),
-				HotKey("RuneScreen", hotKeys.transform, HotKeys.HotKey.RuneScreen, InputSources.Key.RuneSelection, "Rune Screen", 270f),
-			};
 			UILabel popName = Label("HotKeyPopUp", hotKeys.transform, "", 0f, 65f);
 			HotKeyPopUp pop = popName.gameObject.AddComponent<HotKeyPopUp>();
 			Set(pop, "popUp", Closed(pop.gameObject));
 			Set(pop, "nameLabel", popName);
+			var stock = new List<HUDHotKey>
+			{
+				HotKey("QuickHeal", hotKeys.transform, HotKeys.HotKey.QuickHeal, InputSources.Key.QuickHeal, "Eat Meat", 0f, pop),
+				HotKey("QuickQuiver", hotKeys.transform, HotKeys.HotKey.QuickQuiver, InputSources.Key.QuickQuiver, "Refill Quivers", 90f, pop),
+				HotKey("Inventory", hotKeys.transform, HotKeys.HotKey.Inventory, InputSources.Key.Inventory, "Inventory", 180f, pop),
+				HotKey("RuneScreen", hotKeys.transform, HotKeys.HotKey.RuneScreen, InputSources.Key.RuneSelection, "Rune Screen", 270f, pop),
+			};
 
 			Transform events = EventLog(hud.transform, (EventList)made[typeof(EventList)]);
 			HudUpdate(hud, events);
 
 			Inventory(ui, (PlayerInventory)made[typeof(PlayerInventory)], (ArmoryUI)made[typeof(ArmoryUI)], stock, new List<GameObject> { spells, hotKeys });
 			ScreenOverlays(ui, (UIManager)made[typeof(UIManager)]);
+			Prefabs.builders[ParticlePooler.PrefabName.frostground.ToString()] = FrostGround;
+		}
+
+		// the frost that a Naga cold support's frost grenade leaves on the floor hums while it lies, one of its two hums
+		// picked at random each time (PlaySound switches that source on, and it plays)
+		static GameObject FrostGround()
+		{
+			GameObject go = Particle(ParticlePooler.PrefabName.frostground.ToString(), 1f);
+			var hums = new List<AudioSource>();
+			foreach (SoundLibrary.SFX.Name hum in new[] { SoundLibrary.SFX.Name.NagaColdSupportColdGroundAmbience01, SoundLibrary.SFX.Name.NagaColdSupportColdGroundAmbience02 })
+			{
+				AudioSource source = go.AddComponent<AudioSource>();
+				source.clip = AudioClip.Create(hum.ToString(), 44100, 1, 44100, false);
+				source.loop = true;
+				source.enabled = false;
+				hums.Add(source);
+			}
+			Set(go.AddComponent<PlaySound>(), "randPlay", hums);
+			return go;
 		}
 
 		// the hero's health bar and hp count (top left), the stamina bar in pieces, and the bars over the hero's head
@@ -332,10 +355,15 @@ namespace Host
 			return buff;
 		}
 
-		// a hot key of the HUD: its icon, its stock, the key that works it
-		static HUDHotKey HotKey(string name, Transform parent, HotKeys.HotKey key, InputSources.Key input, string caption, float x)
+		// a hot key of the HUD: its icon, its stock, the key that works it; the mouse over it opens the pop-up with its
+		// name above it
+		static HUDHotKey HotKey(string name, Transform parent, HotKeys.HotKey key, InputSources.Key input, string caption, float x, HotKeyPopUp pop)
 		{
 			UISprite icon = Widget<UISprite>(name, parent, x, 0f, 60, 60);
+			icon.gameObject.AddComponent<BoxCollider>();
+			UIEventTrigger hover = icon.gameObject.AddComponent<UIEventTrigger>();
+			hover.onHoverOver.Add(new EventDelegate(pop, "Open", key, icon.transform));
+			hover.onHoverOut.Add(new EventDelegate(pop, "Close"));
 			HUDHotKey hotKey = icon.gameObject.AddComponent<HUDHotKey>();
 			Set(hotKey, "key", key);
 			Set(hotKey, "stock", Label("Stock", icon.transform, "", 20f, -20f));

@@ -144,11 +144,18 @@ public class UICamera : MonoBehaviour
 // keeps an object at a side or corner of the screen; the UI camera's own anchor holds the screen's HUD
 public class UIAnchor : MonoBehaviour { }
 
-// the event delegates a widget calls as the mouse presses it and lets it go
+// the event delegates a widget calls as the mouse comes over it and leaves it, presses it and lets it go
 public class UIEventTrigger : MonoBehaviour
 {
+	public List<EventDelegate> onHoverOver = new List<EventDelegate>();
+	public List<EventDelegate> onHoverOut = new List<EventDelegate>();
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+	void OnHover(bool over)
+	{
+		foreach (EventDelegate d in over ? onHoverOver : onHoverOut) d.Execute();
+	}
 
 	void OnPress(bool pressed)
 	{

@@ -45,6 +45,13 @@ namespace UnityEngine
 		public void Play() { startedAt = Time.realClock; }
 		public void Stop() { startedAt = -1; }
 
+		// switched on, a source with a clip plays it (Play On Awake, as Unity sets it by default); switched off, it stops
+		internal override void EnabledSet()
+		{
+			if (!enabled) Stop();
+			else if (clip != null && gameObject.activeInHierarchy) Play();
+		}
+
 		// what plays, and its volume where it isn't full
 		internal override string Describe()
 		{
