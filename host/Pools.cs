@@ -139,6 +139,7 @@ namespace Host
 			{
 				Component c = go.AddComponent(t);
 				if (c is EnemyFireBall) Set(c, "pType", grenades[name]);
+				if (c is LevelTrapBall) ((LevelTrapBall)c).damage = 1f;
 				if (c is RangeAttack && Array.IndexOf(boomerangs, name) >= 0) Set(c, "isBoomerang", true);
 				if (c is RangeAttack && mageBolts.ContainsKey(name))
 				{
@@ -149,6 +150,10 @@ namespace Host
 				{
 					Set(c, "pType", name == P.IceMineDown || name == P.FireMineDown ? IceRain.ProjectileType.Mine : IceRain.ProjectileType.Spear);
 					Placeholders.Empty((UnityEngine.Object)c, "parent");
+					// a mine carries no javelin; the fire mine burns, the ice mine freezes
+					if (name == P.IceMineDown || name == P.FireMineDown) Placeholders.Empty((UnityEngine.Object)c, "defaultObj", "poisonObj", "bossObj");
+					((IceRain)c).isFreeze = name != P.FireMineDown;
+					body.useGravity = true;
 				}
 			}
 			if (name == P.Arrow || name == P.ChampArrow || name == P.BossArrow || name == P.MonkeyBossArrow || name == P.TrapArrow)

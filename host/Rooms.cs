@@ -154,7 +154,7 @@ namespace Host
 			Set(node, "midPoint", Point("MidPoint", room.transform, 0f, h, Vector3.forward).transform);
 			FleePoints(room.transform, node);
 			if (size == RoomEnums.RoomSize.Champion) Point("CutScenePoint", room.transform, 0f, h + 15f, Vector3.back);
-			Set(node, "roomPresets", new List<GameObject> { Make("Preset", room.transform, false) });
+			Set(node, "roomPresets", RoomPresets(room.transform, node, size));
 			Set(node, "emptyRoomPresets", new List<GameObject> { Make("EmptyPreset", room.transform, false) });
 			Placeholders.FillPrefab(room);
 			return room;

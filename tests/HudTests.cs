@@ -10,14 +10,14 @@ namespace Tests
 	// JOBS #28 and #29 through the host, on a run saved from a known seed (a new run takes its seed from the clock)
 	public class HudTests
 	{
-		// a NoobLike campaign saved and quit at floor 1's start, its seed set to 6: up the corridor ahead of the start
-		// lies a room of Deva archers
+		// a NoobLike campaign saved and quit at floor 1's start, its seed set to 10: up the corridor ahead of the start
+		// lies a room of Deva bowmen and infantry
 		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
 		{
 			string save = HostRun.NewSaveFolder();
 			HostRun.Play(HostRun.NewCampaign + "press Escape\nwait 0.5\nclick PauseSaveQuit\nwait 0.5\nclick SaveQuitPromptYes\nwait 2\n", save);
 			string profile = Path.Combine(save, "Profile1.sav");
-			File.WriteAllText(profile, Regex.Replace(File.ReadAllText(profile), "\nSeed\t[^\n]*", "\nSeed\t6"));
+			File.WriteAllText(profile, Regex.Replace(File.ReadAllText(profile), "\nSeed\t[^\n]*", "\nSeed\t10"));
 			return save;
 		});
 
@@ -42,7 +42,7 @@ namespace Tests
 			HostRun run = Play(Continue + "show Stock\nmouse 1460 100\nwait 0.2\nshow HotKeyPopUp\n" + IntoTheRoom
 				+ string.Concat(Enumerable.Repeat(blow, 30)));
 
-			Assert.Contains("Level Generated: 6\n", run.Output);
+			Assert.Contains("Level Generated: 10\n", run.Output);
 			Assert.Contains("HotKeys/QuickHeal/Stock (520.0, -460.0, 0.0) text \"0\"", run.After("show Stock"));
 			Assert.Contains("HotKeys/QuickHeal/HotKeyPopUp (500.0, -375.0, 0.0) text \"Eat Meat\"", run.After("show HotKeyPopUp"));
 			Assert.Matches("Labels/EnemyDamage\\d+ \\(.*\\) text \"\\d+\"", run.Output);

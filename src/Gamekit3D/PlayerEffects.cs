@@ -531,7 +531,7 @@ public class PlayerEffects : OgreBehaviour
             return;
         }
 
-        if (!isSlowed && enable)
+        if (isSlowed && enable)
         {
             return;
         }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's legacy Animation component and AnimationState: named clips with a length, a wrap (loop or
 // once) and animation events. Clips advance each frame by Time.deltaTime * speed; an event calls its method by name
-// on the object's MonoBehaviours when the clip's time passes it. Nothing is posed or drawn.
+// on the object's MonoBehaviours when the clip's time passes it; the default clip of one that plays automatically
+// starts over each time the object comes on. Nothing is posed or drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,6 +99,11 @@ namespace UnityEngine
 
 		readonly List<Queued> queue = new List<Queued>();
 		static readonly HashSet<string> unheard = new HashSet<string>();
+
+		// the clip it plays from its start each time it comes on (Unity's playAutomatically with its default clip)
+		[SerializeField]
+		internal string automatic;
+		int lastTick = -1;
 
 		// registers a clip (the host's part, as the imported model would hold it)
 		internal AnimationState AddClip(string name, float length, bool loop)
@@ -230,6 +236,8 @@ namespace UnityEngine
 
 		void IFrameTick.FrameTick()
 		{
+			if (automatic != null && lastTick != Time.frameCount - 1) Start(State(automatic), 0f, true);
+			lastTick = Time.frameCount;
 			float dt = Time.deltaTime;
 			var due = new List<AnimationEventMark>();
 			foreach (AnimationState s in m_States.ToArray())
