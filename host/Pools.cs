@@ -156,6 +156,7 @@ namespace Host
 					body.useGravity = true;
 				}
 			}
+			DevaShot(name, go);
 			if (name == P.Arrow || name == P.ChampArrow || name == P.BossArrow || name == P.MonkeyBossArrow || name == P.TrapArrow)
 				go.tag = Tags.Tag.Arrow.ToString();
 			if (Array.IndexOf(shotClasses[typeof(RangeAttack)], name) >= 0)

@@ -190,7 +190,7 @@ namespace Host
 			{ typeof(JavelinChamp), new[] {
 				"SpearAttackStart 0.8: .4 InitMarker, .75 LoopEvent", "SpearAttackLoop 1 loop",
 				"SpearAttackEnd 0.9: .3 SpearThrow, .85 AttackEnd",
-				"SpearMultiAttack 1.2: .3 SpearThrow, .5 MoveBehind, .9 StopMove, 1.15 AttackEnd",
+				"SpearMultiAttack 1.2: .3 SpearThrow, .5 MoveBehind, 1.15 AttackEnd",
 				"Attack2 1.0", "Death 2.0", "JumpIn 1.2: .6 ReachedGround", "Taunt 1.5" } },
 			{ typeof(Healer), new[] {
 				"HealStart 1.0: .6 PlayAttackSound", "HealEnd 0.6: .55 AttackEnd",

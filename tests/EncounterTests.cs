@@ -30,7 +30,7 @@ namespace Tests
 			return Environment.GetEnvironmentVariable("ASURA_DATA");
 		});
 
-		static string SavedRun()
+		internal static string SavedRun()
 		{
 			string folder = HostRun.NewSaveFolder();
 			foreach (string file in Directory.GetFiles(savedRun.Value))

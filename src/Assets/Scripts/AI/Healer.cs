@@ -271,7 +271,7 @@ public class Healer : Enemy
       return;
     }
 
-    if (sState == SpecialState.None || sState == SpecialState.Frozen)
+    if (sState == SpecialState.Stunned || sState == SpecialState.Frozen)
     {
       return;
     }

@@ -193,7 +193,7 @@ public class Javelin : Enemy
 
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause) return;
 
-        if (sState == SpecialState.None)
+        if (sState == SpecialState.Stunned)
         {
             StuckChecker();
             movementSpeed = 0;

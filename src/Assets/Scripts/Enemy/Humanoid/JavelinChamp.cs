@@ -191,7 +191,7 @@ public class JavelinChamp : Enemy
 
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause || TutorialManager.tManager.IsWait()) return;
 
-        if (sState == SpecialState.None)
+        if (sState == SpecialState.Stunned)
         {
             StuckChecker();
             movementSpeed = 0;

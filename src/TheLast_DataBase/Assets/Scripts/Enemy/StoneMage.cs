@@ -207,7 +207,7 @@ public class StoneMage : Enemy {
         float sqrLen = distanceVector.sqrMagnitude;
 
         // stop if not attacking
-        if (sState == SpecialState.None)
+        if (sState == SpecialState.Stunned)
         {
             StuckChecker();
             movementSpeed = 0f;
