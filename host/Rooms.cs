@@ -69,6 +69,7 @@ namespace Host
 			go.transform.localRotation = Quaternion.identity;
 			go.layer = (int)layer;
 			if (layer == Layers.Layer.Wall) go.tag = Tags.Tag.Wall.ToString();
+			else if (layer == Layers.Layer.Floor) go.tag = Tags.Tag.Floor.ToString();
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.center = center;
 			box.size = size;
