@@ -274,7 +274,7 @@ namespace Host
 				"JumpIn 1.2: .6 MonkeyReachedGround", "Taunt1 1.5", "Taunt2 1.5", "Absorb 1.5",
 				"IdleLook1 2.5", "IdleLook2 2.5", "IdleLook3 2.5", "IdleLook4 2.5" } },
 			{ typeof(MonkeyMage), new[] {
-				"PortalExit 1.0: .1 InvulOn, .3 XRayOff, .9 TPOut", "PortalEntry 1.0: .2 XRayOn, .5 PlayAttackSound, .95 AttackEnd",
+				"PortalExit 1.0: .1 InvulOn, .3 XRayOff, .9 TPOut", "PortalEntry 1.0: .1 InvulOff, .2 XRayOn, .5 PlayAttackSound, .95 AttackEnd",
 				"Reaction 0.6: .55 ReactionEnd", "SpawnTaunt 2.0", "JumpIn 1.2: .6 MonkeyReachedGround", "Absorb 1.5",
 				"IdleLook1 2.5", "IdleLook2 2.5", "IdleLook3 2.5", "IdleLook4 2.5" } },
 			{ typeof(MonkeyRange), new[] {
@@ -524,7 +524,13 @@ namespace Host
 		{
 			if (e is GrandMagi) Set(e, "shieldPrefab", HudBar("ShieldBar", e.transform));
 			if (e is ElephantRanged || e is ElephantRapidRanged) Set(e, "rapidPrefab", HudBar("RapidBar", e.transform));
-			if (e is Rat) Set(e, "lifeTime", 8f);
+			if (e is Rat)
+			{
+				Set(e, "lifeTime", 8f);
+				// a rat is small: it meets the Asura close enough to bite before it bursts
+				e.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.5f, 0.4f);
+				e.controller.radius = 0.2f;
+			}
 			if (e is MonkeyBasher) Set(e, "damageRange", 2.5f);
 			// what hurts the Asura that a charge runs into: the spearman's spear, the flying pyro's body, a boss's dash
 			if (e is SpearMen) Set(e, "spearCollider", Hitbox("Spear", e, typeof(DashDamage), true).GetComponent<BoxCollider>());

@@ -357,7 +357,7 @@ public class MonkeyRange : Enemy
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Pause)
             return;
 
-        if (sState == SpecialState.None || sState == SpecialState.Frozen)
+        if (sState == SpecialState.Stunned || sState == SpecialState.Frozen)
             return;
 
         if (GetEnemyState() == EnemyState.Back)

@@ -251,7 +251,7 @@ public class MonkeySpear : Enemy
 		{
 			return;
 		}
-		if (sState == SpecialState.None || sState == SpecialState.Frozen)
+		if (sState == SpecialState.Stunned || sState == SpecialState.Frozen)
 		{
 			return;
 		}

@@ -294,7 +294,7 @@ public class MonkeyTrapper : Enemy
 		{
 			return;
 		}
-		if (sState == SpecialState.None || sState == SpecialState.Frozen)
+		if (sState == SpecialState.Stunned || sState == SpecialState.Frozen)
 		{
 			return;
 		}
