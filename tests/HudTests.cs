@@ -30,7 +30,7 @@ namespace Tests
 		}
 
 		const string Continue = "click Play\nwait 0.5\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n";
-		const string IntoTheRoom = "wait 1.5\nhold W 11\nmouse 960 700\n";
+		const string IntoTheRoom = "wait 1.5\nhold W 11\nmouse 960 380\n";
 
 		// JOBS #28: a fight in the first room floats the damage numbers over the creatures and the hero, the status
 		// words over the hero, the name over the dead; the hero's health bar and count and the stamina bar fall, the
