@@ -357,10 +357,12 @@ public class GameSave
 		SaveProgress(true);
 	}
 
-	// the items that dropped this run may drop again
+	// the items that dropped this run, and their kinds, may drop again
 	public static void ResetDrops()
 	{
 		SaveData(DataType.IgnoreItemList, string.Empty);
+		foreach (DataType kind in new[] { DataType.meleeChance, DataType.rangeChance, DataType.mageChance, DataType.shoulderChance, DataType.handChance, DataType.legChance })
+			SaveData(kind, "0");
 	}
 
 	// the first completion opens the true ending

@@ -564,6 +564,8 @@ public class LevelGenerator : MonoBehaviour {
     EnemyPoolManager.poolManager.LoadSpecialSpawns(championRoom.Count > 0,
                                                    chestEnemy.Count > 0);
     ArmoryManager.aManager.ReloadItems();
+    if (GameSave.LoadIntData(GameSave.DataType.LootSpawned) == 1)
+      ItemDropManager.idManager.LoadItems();
     GameSave.SaveData(GameSave.DataType.LootSpawned, "1");
     GameManager.gManager.ShowSeed("Load Finished");
     LoadManager.manager.LoadProgress(1f);

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// JOBS #19, #20, #21 played through the host on NoobLike runs saved at floor 1's start from known seeds
+	[Collection("Game")]
+	public class LootTests
+	{
+		// the run from that seed, saved with that much xp: seed 4's first room, straight ahead, holds three Deva
+		// infantry; seed 7's is empty, and the room west of it holds an item chest
+		static string SavedRun(string seed, float xp)
+		{
+			Game.Asura();
+			GameSave.SaveGameData("Profile1", "Arjun");
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, seed);
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(1f);
+			PlayerProgression.progress.currentXP = xp;
+			UIManager.manager.SaveQuit();
+			Game.Frames(1f);
+			return Environment.GetEnvironmentVariable("ASURA_DATA");
+		}
+
+		const string Continue = "click Continue\nwait 10\nclick PressToStart\nwait 3\n";
+
+		static HostRun Play(string seed, float xp, string script)
+		{
+			return HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\nclick Play\nwait 0.5\n"
+				+ Continue + script, SavedRun(seed, xp));
+		}
+
+		// a step aside, up the corridor into seed 4's first room, and its infantry struck down (the hero swings to each side)
+		static readonly string FirstRoomFight = "hold A 0.3\nhold W 8\nwait 4\n" + string.Concat(Enumerable.Repeat(
+			"mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
+			+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 4)) + "wait 2\n";
+
+		// JOBS #19: the window over the corpse at hand names it; Q consumes it (its orbs fly in: xp), E scavenges the
+		// next one: its loot falls with its names over it, and walking over it picks it up; a pot struck breaks
+		// and lets its xp out
+		[Fact]
+		public void ACorpseIsConsumedForXpAnotherScavengedAndItsLootPickedUp()
+		{
+			HostRun run = Play("4", 0f, FirstRoomFight + "show CorpseName\npress Q\nwait 3\nshow XP\npress E\nwait 3\nshow StaticLabel\n"
+				+ "hold D 0.2\nhold W 0.2\nwait 1\nshow Label\n" + "hold S 1.4\nhold A 4.5\nmouse 500 540\npress Space\nwait 2\nshow Floor1Pot\nshow PotBreak\nshow XP\n");
+
+			Assert.Contains("DeathWindow/CorpseName (0.0, -140.0, 0.0) text \"Deva Infantry\"", run.After("show CorpseName"));
+			Assert.Contains("XPBar/XP (0.0, -475.0, 0.0) text \"2/10\"", run.After("show XP"));
+			string loot = run.After("show StaticLabel");
+			Assert.Contains("text \"Gold Coins\"", loot);
+			string picked = run.After("show Label");
+			Assert.Contains("text \"Gold!\"", picked);
+			Assert.DoesNotContain("text \"Gold Coins\"", picked);
+			// the room's pot, struck, breaks and lets out its xp
+			Assert.DoesNotContain("Floor1Medium/Pot0/Floor1Pot1 (", run.After("show Floor1Pot"));
+			Assert.Contains("ParticlePooler/PotBreak (-25.0, 0.0, 45.0)", run.After("show PotBreak"));
+			Assert.Contains("XPBar/XP (0.0, -475.0, 0.0) text \"5/10\"", run.Output.Substring(run.Output.LastIndexOf("> show XP")));
+		}
+
+		// JOBS #20: seed 7's item room, west of the empty first room: the mouse over its chest brings the pop-up up;
+		// opened (the pad's A), it drops an item, as the room's kind says, and gold; A again equips the item (shoulder
+		// armour): its health is the hero's
+		[Fact]
+		public void AnItemRoomsChestOpensDropsAnItemThatIsTakenUp()
+		{
+			HostRun run = Play("7", 0f, "hold A 0.3\nhold W 11.9\nhold A 16.3\nmouse 960 520\nwait 0.1\nshow Normal\n"
+				+ "pad Xbox 360 Controller\nwait 1.1\npress JoystickButton0\nwait 3\nshow StaticLabel\npress JoystickButton0\nwait 1\nshow Label\nshow HP\n");
+
+			Assert.Contains("UI Root/ChestPopUp/Normal (0.0, -300.0, 0.0) text \"Open the chest\"", run.After("show Normal"));
+			string drops = run.After("show StaticLabel");
+			Assert.Contains("text \"Dhanushyavan Shoulder\"", drops);
+			Assert.Contains("text \"Gold Coin\"", drops);
+			string taken = run.After("show Label");
+			Assert.DoesNotContain("Dhanushyavan Shoulder", taken);
+			Assert.Contains("text \"Equipped!\"", taken);
+			Assert.Contains("Health/HP (-700.0, 420.0, 0.0) text \"10/11\"", run.After("show HP"));
+		}
+
+		// JOBS #21: the corpse's xp brings the level up: the rune web opens with an astra point; a Paladin's rune taken
+		// raises the hero's health; a continued run keeps it, and the loot left on the floor
+		[Fact]
+		public void ALevelUpOpensTheRuneWebAndThePickedRuneRaisesAStatThatTheSaveKeeps()
+		{
+			HostRun run = Play("4", 9f, FirstRoomFight + "show HP\npress Q\nwait 4\nshow AstraPoints\nclick PaladinRune1\nwait 2\n"
+				+ "click CloseRuneWeb\nwait 2\nshow XP\nshow Level\nshow HP\npress E\nwait 3\n"
+				+ "press Escape\nwait 0.5\nclick PauseSaveQuit\nwait 0.5\nclick SaveQuitPromptYes\nwait 2\n" + Continue + "show HP\nshow StaticLabel\n");
+
+			Assert.Contains("RuneScreen/AstraPointsLeft (0.0, 480.0, 0.0) text \"1\"", run.After("show AstraPoints"));
+			Assert.Matches("Analytics: RunePicked \\w+", run.Output);
+			Assert.Contains("XPBar/XP (0.0, -475.0, 0.0) text \"0/24\"", run.After("show XP"));
+			Assert.Contains("XPBar/Level (-180.0, -500.0, 0.0) text \"1\"", run.After("show Level"));
+			// the health before the rune, after it, and on the continued run: the rune raised it, the save kept it
+			var hp = Regex.Matches(run.Output, "Health/HP \\(-700.0, 420.0, 0.0\\) text \"(\\d+)/(\\d+)\"")
+				.Select(m => new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) }).ToList();
+			Assert.Equal(3, hp.Count);
+			Assert.Equal(10, hp[0][1]);
+			Assert.True(hp[1][1] > 10);
+			Assert.Equal(hp[1][1] - 10, hp[1][0] - hp[0][0]);
+			Assert.Equal(hp[1][1], hp[2][1]);
+			// the loot of the corpse scavenged before the save lies where it fell
+			Assert.Contains("text \"Gold Coin\"", run.After("show StaticLabel"));
+		}
+	}
+}
+
+namespace Tests
+{
+	// the rules of the loot rolls and of the runes, in the game's own scene
+	[Collection("Game")]
+	public class LootRuleTests
+	{
+		static string Kind(string item)
+		{
+			ArmoryManager a = ArmoryManager.aManager;
+			return a.IsMeleeWeapon(item) ? "Melee" : a.IsRangeWeapon(item) ? "Range" : a.IsMageWeapon(item) ? "Mage"
+				: a.IsHandArmor(item) ? "Hand" : a.IsLegArmor(item) ? "Leg" : a.IsShoulderArmor(item) ? "Shoulder" : item;
+		}
+
+		static List<ScavengeDrop> Drops()
+		{
+			return Engine.SceneObjects().Select(go => go.GetComponent<ScavengeDrop>()).Where(d => d != null && d.gameObject.activeInHierarchy).ToList();
+		}
+
+		// JOBS #19, #20: an item chest's roll skips the kinds of item (melee, ranged, mage weapon, hand, leg, shoulder
+		// armour) that already dropped this run; once every kind has dropped, the record clears and the roll starts over
+		[Fact]
+		public void ChestItemsSkipTheKindsThatAlreadyDroppedThenStartOver()
+		{
+			Game.NewRun();
+			var kinds = new List<string>();
+			for (int i = 0; i < 7; i++)
+			{
+				List<ScavengeDrop> before = Drops();
+				ItemDropManager.idManager.ChestDrop(ChestDrop.ChestType.Normal, Player.player.transform.position, ItemEnums.ChestOpenType.Item);
+				kinds.Add(Kind(Drops().Except(before).Single().GetScavengeItem().item.ToString()));
+			}
+
+			Assert.Equal(new[] { "Hand", "Leg", "Mage", "Melee", "Range", "Shoulder" }, kinds.Take(6).OrderBy(k => k));
+			Assert.Contains(kinds[6], kinds.Take(6));
+		}
+
+		// a chest of that kind set down just ahead of the hero (a demon chest falls to its spot first)
+		static ChestDrop ChestAhead(string kind)
+		{
+			var holder = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind));
+			Game.Frames(1f);
+			holder.transform.position = Player.player.transform.position + Vector3.forward * 1.2f;
+			Game.Frames(0.1f);
+			return holder.transform.Find("Reward_Chest2").GetComponent<ChestDrop>();
+		}
+
+		// JOBS #20: a demon chest takes a point of health as it opens and won't open on the hero's last point
+		[Fact]
+		public void ADemonChestCostsAHealthPointAndWontOpenOnTheLast()
+		{
+			Game.NewRun();
+			int lying = Drops().Count;
+			ChestDrop chest = ChestAhead("DemonChest");
+			Assert.True(chest.CanOpenChest());
+			chest.ChestInteract();
+			Game.Frames(2.5f);
+			Assert.Equal(9f, Player.player.GetHP());
+			Assert.False(chest.transform.parent.gameObject.activeSelf);
+			Assert.True(Drops().Count > lying);
+
+			Player.player.HPLoss(null, 8f, Enemy.SpecialAttack.None, Vector3.zero, -1, 1);
+			Game.Frames(2f);
+			Assert.Equal(1f, Player.player.GetHP());
+			chest = ChestAhead("DemonChest");
+			Assert.False(chest.CanOpenChest());
+			chest.ChestInteract();
+			Game.Frames(2.5f);
+			Assert.Equal(1f, Player.player.GetHP());
+			Assert.True(chest.transform.parent.gameObject.activeSelf);
+		}
+
+		// JOBS #21: a class's rune gives the hero that class's stat (a Paladin's health, a Warrior's damage: two for the
+		// Warrior himself) besides its own; its upgrade adds no class stat
+		[Fact]
+		public void AClassRuneAddsItsClassStatAndItsUpgradeDoesNot()
+		{
+			Game.NewRun();
+			PlayerAttributes stats = Player.player.GetAttribute();
+			float melee = stats.MeleeDamage;
+
+			StatsScreen.stats.RuneSelected(RuneManager.RuneType.BlastShield, false, true);
+			Assert.Equal(11f, stats.Health);
+			Assert.Equal(11f, Player.player.GetHP());
+			StatsScreen.stats.RuneSelected(RuneManager.RuneType.BlastShieldUpgrade, false, true);
+			Assert.Equal(11f, stats.Health);
+			StatsScreen.stats.RuneSelected(RuneManager.RuneType.DmgIncreaseForMissingHP, false, true);
+			Assert.Equal(melee + 2f, stats.MeleeDamage);
+			Assert.Equal(11f, stats.Health);
+		}
+	}
+}
