@@ -127,10 +127,10 @@ namespace Tests
 		{
 			Game.NewRun();
 			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
-				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Count > 0 && !p.IsEnemySpecialRoom());
+				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Any(e => !(e is Healer)) && !p.IsEnemySpecialRoom());
 			Stand(room.GetMidPoint().position, room.GetMidPoint().position + Vector3.forward);
 			Game.Frames(2f);
-			Enemy foe = room.FilteredEnemies()[0];
+			Enemy foe = room.FilteredEnemies().First(e => !(e is Healer)); // a healer runs far off between heals
 			for (int swing = 0; swing < 3 && foe.GetHPValue() == 1f; swing++)
 			{
 				Stand(foe.transform.position - new Vector3(1.5f, 0f, 0f), foe.transform.position);
@@ -142,7 +142,7 @@ namespace Tests
 			{
 				ArmoryManager.aManager.EquipRangedWeapon((ArmoryEnums.WeaponType)System.Enum.Parse(typeof(ArmoryEnums.WeaponType), weapon), true);
 				Player.player.SetBaseAttributes();
-				foe = room.FilteredEnemies().FirstOrDefault();
+				foe = room.FilteredEnemies().FirstOrDefault(e => !(e is Healer));
 				if (foe == null) break;
 				float hp = foe.GetHPValue();
 				for (int shot = 0; shot < 3 && foe.GetHPValue() == hp; shot++)
