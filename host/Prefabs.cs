@@ -98,7 +98,7 @@ namespace Host
 			U("ElephantBeamRanged", typeof(ElephantBeamer), Hathira, Tier.Tier2, Ranged, 10, 3, 2.5f),
 			U("ElephantRangedFrost", typeof(ElephantRanged), Hathira, Tier.Tier1, Ranged, 8, 2, 2.5f, "", Cold),
 			U("ElephantRangedPyro", typeof(ElephantRanged), Hathira, Tier.Tier1, Ranged, 8, 2, 2.5f, "", Pyro),
-			U("ElephantRangedChamp", typeof(ElephantRangedChamp), Hathira, Tier.Champ, Ranged, 40, 3, 3f, "", Pyro),
+			U("ElephantRangedChamp", typeof(ElephantRangedChamp), Hathira, Tier.Champ, Ranged, 40, 3, 3f, "", Cold),
 			U("ElephantRapidRanged", typeof(ElephantRapidRanged), Hathira, Tier.Tier1, Ranged, 8, 2, 2.5f),
 			// Naga
 			U("NagaInfantry", typeof(NagaInfantry), Naga, Tier.Tier1, Melee, 8, 2, 4f),
@@ -242,7 +242,7 @@ namespace Host
 			{ typeof(NagaSupport), new[] {
 				"Attack 1.0: .5 PlayAttackSound, .95 AttackEnd", "BloodLust 1.2: .6 BloodLustOnOne, 1.15 AttackEnd",
 				"IceLust 1.2: .6 IceAmorOnOne, 1.15 AttackEnd", "Heal 1.0: .5 HealEveryone", "HealEnd 0.6: .55 AttackEnd",
-				"Reaction 0.6: .55 NagaReact", "TP 1.0: .95 ReactionEnd", "SpawnTaunt 2.0", "Taunt 1.5", "Absorb 1.5", "IdleLook 2.5" } },
+				"Reaction 0.6: .55 NagaReact", "TP 1.0: .5 Teleport, .95 ReactionEnd", "SpawnTaunt 2.0", "Taunt 1.5", "Absorb 1.5", "IdleLook 2.5" } },
 			{ typeof(MonkeyMelee), new[] {
 				"Attack 1.0: .05 AttackStarted, .1 ActivateTailTrail, .45 PlayAttackSound, .5 TailParticle, .8 DeactivateTailTrail, .95 AttackEnd",
 				"Attack2 1.0: .05 AttackStarted, .1 ActivateTailTrail, .45 PlayAttackSound, .5 SwordParticle, .8 DeactivateTailTrail, .95 AttackEnd",
@@ -672,6 +672,8 @@ namespace Host
 			// what part of a blow, a shot or a spell its armour takes off, in percent
 			s.heavyArmor = s.isArmoredUnit ? 20f : 0f;
 			s.lightArmor = u.type == typeof(ElephantShieldInfantry) ? 40f : 0f;
+			// the blows a shield bearer's shield takes before it shatters
+			s.shieldValue = u.type == typeof(ElephantShieldInfantry) ? 3 : 0;
 			s.magicArmor = u.role == Role.Magic ? 20f : 0f;
 			s.moveSpeed = u.moveSpeed;
 			s.tiredFrequency = 3f;

@@ -313,7 +313,7 @@ public class ElephantBeamer : Enemy
                 }
                 else
                 {
-                    if (sState == SpecialState.None || sState == SpecialState.Frozen)
+                    if (sState == SpecialState.Stunned || sState == SpecialState.Frozen)
                     {
                         return;
                     }

@@ -508,7 +508,7 @@ public class ElephantRanged : Enemy {
 		
 		switch(sState)
 		{
-		case SpecialState.None:
+		case SpecialState.Stunned:
 			StuckChecker();
 			movementSpeed = 0;
 			break;

@@ -384,7 +384,7 @@ public class ElephantRapidRanged: Enemy
             movementSpeed = 0f;
             return;
         }
-        if(sState == SpecialState.None){
+        if(sState == SpecialState.Stunned){
             StuckChecker();
             movementSpeed = 0f;       
             return;                 

@@ -624,7 +624,7 @@ public class ElephantInfantry : Enemy{
 			return;
 		}
 
-		if (sState == SpecialState.Frozen || sState == SpecialState.None) {
+		if (sState == SpecialState.Frozen || sState == SpecialState.Stunned) {
 			return;
 		}
 

@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// JOBS #17, the Hathira and the Naga: each creature out of the pool beside the hero, woken as its room wakes it
+	[Collection("Game")]
+	public class BeastTests
+	{
+		static readonly FieldInfo heroHP = typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		// a NoobLike run saved at floor 1's start from seed 4: the room straight ahead spawns three of the floor's
+		// common creatures (which the developers' panel may pick)
+		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
+		{
+			Game.Asura();
+			GameSave.SaveGameData("Profile1", "Arjun");
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, "4");
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(1f);
+			UIManager.manager.SaveQuit();
+			Game.Frames(1f);
+			return Environment.GetEnvironmentVariable("ASURA_DATA");
+		});
+
+		// JOBS #17, #31: the developers' panel puts a glaive thrower, a rapid shooter and a Hathira warrior on the
+		// floor's list (the seed draws the list's third for each of the room's three places); the saved run continued,
+		// the warriors spawn in the room ahead, run at the hero and hurt him; with the panel's god mode and weapon
+		// power his blows kill them, and they lie dead
+		[Fact]
+		public void PickedHathiraSpawnHurtTheHeroAndDie()
+		{
+			string folder = HostRun.NewSaveFolder();
+			foreach (string file in Directory.GetFiles(savedRun.Value))
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
+				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 6));
+			HostRun run = HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
+				+ "click Off\nclick Enemies\nwait 0.1\nclick Naga\nwait 0.1\nclick NagaGlaiver\nclick Hathira\nwait 0.1\n"
+				+ "click ElephantRapidRanged\nclick ElephantWarrior\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
+				+ "hold A 0.3\nhold W 8\nshow Elephant\nhold W 0.8\nwait 5\nshow HP\nclick God Mode\nclick Weapon DPS\nwait 0.1\n" + swings
+				+ "wait 2\nshow Static\n", folder);
+
+			Assert.Equal(3, Regex.Matches(run.After("show Elephant"), @"ElephantWarrior\(Clone\) \([^)]*\) walking to \([^)]*\); playing Run").Count);
+			int hp = int.Parse(Regex.Match(run.After("show HP"), "HP .* text \"(\\d+)/10\"").Groups[1].Value);
+			Assert.InRange(hp, 1, 9);
+			Assert.Equal(3, Regex.Matches(run.After("show Static"), "text \"Dead Hathira Warrior\"").Count);
+		}
+
+		static Enemy Wake(string name, float ahead)
+		{
+			Enemy e = EnemyPoolManager.poolManager.LoadUnitReturn(name, Player.player.transform.position + Vector3.forward * ahead, null);
+			e.MarkReady();
+			return e;
+		}
+
+		// each type runs at the hero or keeps its range, strikes him with its own move (a blow, a cannon shot, a
+		// beam, a tornado, a glaive, a grenade) and hurts him; struck down in turn, it dies
+		[Fact]
+		public void EachHathiraAndNagaStrikesTheHeroAndDies()
+		{
+			Game.NewRun();
+			Vector3 start = Player.player.transform.position;
+			foreach (string name in new[] { "ElephantWarrior", "ElephantShieldInfantry", "ElephantInfantry", "ElephantInfantryChamp",
+				"ElephantTornadoInfantry", "ElephantBeamRanged", "ElephantRangedFrost", "ElephantRangedPyro", "ElephantRangedChamp",
+				"ElephantRapidRanged", "NagaInfantry", "NagaInfantryChamp", "NagaGlaiver", "NagaGlaiverChamp", "NagaFrostSupport",
+				"NagaPyroSupport" })
+			{
+				heroHP.SetValue(Player.player, 10f);
+				Player.player.transform.position = start;
+				Enemy e = Wake(name, 4f);
+				for (int i = 0; i < 300 && Player.player.GetHP() == 10f; i++) Game.Frames(0.05f);
+				Assert.True(Player.player.GetHP() < 10f, name + " never hurt the hero");
+
+				// the hero, kept on his feet, strikes it down
+				for (int i = 0; i < 40 && !e.IsDead(); i++)
+				{
+					heroHP.SetValue(Player.player, 10f);
+					e.DepleteHP(RuneManager.RuneType.None, Player.DamageType.Physical, 5f, false);
+					Game.Frames(0.3f);
+				}
+				Assert.True(e.IsDead(), name + " never died");
+				Game.Frames(2f);
+				// the corpse goes back to the pool, as it does when it has decayed
+				e.HideIt();
+			}
+		}
+
+		// JOBS #17: the shield bearer's shield turns a shot back and he takes no harm; blows shatter it (he stumbles), and
+		// then they wound him
+		[Fact]
+		public void TheShieldTurnsShotsBackUntilBlowsShatterIt()
+		{
+			Game.NewRun();
+			Enemy e = Wake("ElephantShieldInfantry", 6f);
+			Game.Frames(0.2f);
+			float whole = e.GetHp();
+
+			e.DepleteHP(RuneManager.RuneType.None, Player.DamageType.Physical, 2f, false, true);
+			Assert.Equal(whole, e.GetHp());
+			Assert.NotNull(GameObject.Find("DeflectProjectile"));
+
+			for (int i = 0; i < 3; i++)
+			{
+				Game.Frames(0.1f);
+				e.DepleteHP(RuneManager.RuneType.None, Player.DamageType.Physical, 2f, false);
+			}
+			Assert.False(e.IsShieldActive());
+			Assert.True(e.GetComponent<Animation>().IsPlaying("Stumble"));
+			Assert.Equal(whole, e.GetHp());
+			Game.Frames(1f);
+			e.DepleteHP(RuneManager.RuneType.None, Player.DamageType.Physical, 2f, false);
+			Assert.True(e.GetHp() < whole);
+		}
+
+		// JOBS #17: a Naga support that the hero walks up to in its room teleports away
+		[Fact]
+		public void ANagaSupportTeleportsAwayFromTheHero()
+		{
+			// floor 1 from seed 4: the room straight ahead of the start holds Deva infantry and flee points
+			Game.Asura();
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, "4");
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(4f);
+			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
+				.First(p => p != null && p.IsUsed() && p.GetRoomType() == RoomEnums.RoomType.Enemy);
+			Player.player.transform.position = new Vector3(room.GetMidPoint().position.x, 0.6f, room.GetMidPoint().position.z);
+			Game.Frames(2f);
+			Enemy e = EnemyPoolManager.poolManager.LoadUnitReturn("NagaFrostSupport", Player.player.transform.position + Vector3.forward * 2f, room);
+			e.MarkReady();
+			Game.Frames(1.5f);
+
+			Assert.True((e.transform.position - Player.player.transform.position).magnitude > 4f, e.transform.position.ToString());
+		}
+	}
+}
