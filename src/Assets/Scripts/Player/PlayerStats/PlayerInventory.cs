@@ -159,6 +159,10 @@ public static PlayerInventory inventory;
             return;
         }
 
+        if (InputManager.input.GetProcess().Inventory()) { InventoryInteract(); }
+        if (InputManager.input.GetProcess().QuickHeal() && !inventOpen) { QuickHeal(); }
+        if (InputManager.input.GetProcess().QuickQuiver() && !inventOpen) { QuickArrow(); }
+
         /// Manage events when inventory is active
         if (inventOpen || ArmoryUI.armory.IsShopOpen())
         {

@@ -1,0 +1,111 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class ShopTests
+	{
+		// a new campaign with the cheat panel on (its teleport and its coins), the hero put in the shop room before the
+		// keeper: the mouse on the keeper and a right click open the shop, the mouse on the water's slot shows its tab
+		static readonly string AtTheShop = HostRun.NewCampaign.Replace("click Play", "click Off\nwait 0.1\nclick Play")
+			+ "wait 2\nclick Shop Room\nwait 1\nmouse 960 540\nwait 0.1\npress Mouse1\nwait 0.5\nmouse 560 640\nwait 0.3\n";
+
+		// JOBS #23: walking up to the keeper and clicking him opens the shop; with no coins the water is refused, with
+		// the profile's coins it is bought: the coins go down by its price and the shop's stock by one
+		[Fact]
+		public void TheShopSellsForTheProfilesCoinsAndRefusesWhenShort()
+		{
+			HostRun run = HostRun.Play(AtTheShop + "show ShopScreen\nshow Cost\nshow Name\npress F\nwait 1\nshow PlayerLabel\n"
+				+ "click CloseShop\nwait 0.5\nclick Keys & Coins\nclick Shop Room\nwait 0.5\nshow Coins\n"
+				+ "mouse 960 540\nwait 0.1\npress Mouse1\nwait 0.5\nmouse 560 640\nwait 0.3\npress F\nwait 0.5\nshow Coin\nshow Count\n");
+
+			Assert.Contains("UI Root/ShopScreen (", run.After("show ShopScreen"));
+			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Water\"", run.After("show Name"));
+			Assert.Contains("ItemTab/Cost (700.0, 190.0, 0.0) text \"2\"", run.After("show Cost"));
+			Assert.Contains("text \"Not enough gold!\"", run.After("show PlayerLabel"));
+			Assert.Contains("Coins (-800.0, 450.0, 0.0) text \"1000\"", run.After("show Coins"));
+			Assert.Contains("Coins (-800.0, 450.0, 0.0) text \"998\"", run.After("show Coin"));
+			Assert.Contains("Shop1/Goods5/Count (-375.0, 75.0, 0.0) text \"1\"", run.After("show Count"));
+		}
+
+		// JOBS #24: what is bought fills the inventory's slots; the inventory key opens the inventory, the mouse on a slot
+		// and the confirm key use its item (the log tells, the slot empties), the inventory key closes it
+		[Fact]
+		public void AnInventoryItemIsUsed()
+		{
+			HostRun run = HostRun.Play(AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
+				+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\npress I\nwait 0.5\nshow InventoryScreen\n"
+				+ "mouse 660 440\nwait 0.3\nshow Icon\npress F\nwait 0.5\nshow Event\nshow icon\n"
+				+ "press I\nwait 0.5\nshow Inventory\n");
+
+			Assert.Contains("UI Root/InventoryScreen (", run.After("show InventoryScreen"));
+			string bought = run.After("show Icon");
+			Assert.Contains("Slot0/Icon (-300.0, -100.0, 0.0) sprite WaterTex", bought);
+			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", bought);
+			Assert.Contains("Events/Event0 (-1050.0, 760.0, 0.0) text \"Arjun has [00FF00]put out the flames[-] from Water\"", run.After("show Event"));
+			string used = run.After("show icon");
+			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", used);
+			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", used);
+			Assert.DoesNotContain("InventoryScreen (", run.After("show Inventory"));
+		}
+	}
+}
+
+namespace Tests
+{
+	[Collection("Game")]
+	public class ShopRuleTests
+	{
+		// an equipped weapon's stats reach the hero (the inventory's melee damage), it is saved with the run, and the
+		// swap key takes up the ranged weapon and back
+		[Fact]
+		public void AnEquippedWeaponChangesTheAttackDamageAndTheSwapKeySwaps()
+		{
+			Game.NewRun();
+			Assert.Equal("3-4", Melee());
+			Assert.True(ArmoryManager.aManager.EquipItem("W_MautMaul", Player.player.transform.position));
+			Assert.Equal("4-6", Melee());
+			Assert.Equal("W_MautMaul", GameSave.LoadStrData(GameSave.DataType.curWeapon));
+			Game.Press(KeyCode.R);
+			Assert.Equal(PlayerEnums.HeroType.Range, Player.player.GetSwap().GetHeroType());
+			Game.Press(KeyCode.R);
+			Assert.Equal(PlayerEnums.HeroType.Melee, Player.player.GetSwap().GetHeroType());
+		}
+
+		static string Melee()
+		{
+			Game.Press(KeyCode.I, 0.2f);
+			string shown = GameObject.Find("melee").GetComponent<UILabel>().text;
+			Game.Press(KeyCode.I, 0.2f);
+			return shown;
+		}
+
+		// an ankh used from the inventory boosts the damage while its buff's timer runs on the HUD, and both end after
+		// its 10 seconds; the quick-heal key eats a meat from the inventory
+		[Fact]
+		public void AnAnkhsBuffRunsOutAndTheQuickHealKeyEatsMeat()
+		{
+			Game.NewRun();
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.AnkhOfHathira, 1);
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.SmallMeat, 1);
+			Game.Press(KeyCode.I, 0.2f);
+			Input.mousePosition = new Vector3(660f, 440f, 0f);
+			Game.Frames(0.3f);
+			Game.Press(KeyCode.F, 0.2f);
+			Game.Press(KeyCode.I, 5f);
+			UISprite timer = GameObject.Find("Consumable0").transform.Find("Duration").GetComponent<UISprite>();
+			Assert.Equal(2f, Player.player.GetAttribute().AnkhDmgBoost);
+			Assert.True(timer.enabled && timer.fillAmount < 0.6f && timer.fillAmount > 0.4f, timer.fillAmount.ToString());
+			Game.Frames(5.5f);
+			Assert.Equal(0f, Player.player.GetAttribute().AnkhDmgBoost);
+			Assert.False(timer.enabled);
+
+			typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.player, Player.player.GetHP() - 2f);
+			float hurt = Player.player.GetHP();
+			Game.Press(KeyCode.H);
+			Assert.Equal(hurt + 2f, Player.player.GetHP());
+			Assert.Equal(0, PlayerInventory.inventory.HealCount());
+		}
+	}
+}
