@@ -293,7 +293,7 @@ namespace Host
 				"SwordDash 1.4: .2 ChargeDash, .5 SwordDashTrigger, .6 DashForward, 1.35 AttackFinished",
 				"HammerStart 0.8: .3 HammerChargeOn, .7 InitMarker", "HammerLoop 1 loop", "HammerEnd 1.0: .3 HammerThrow, .95 AttackFinished",
 				"Shockwave 1.4: .7 Land, 1.35 AttackFinished",
-				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
+				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ArcherBoss), new[] {
 				"SpawnTaunt 2.5: 2.4 OffFogOfWar",
 				"ChargeAttack 1.2: .1 Draw, .3 Pull, .6 PlayAttackSound, 1.15 AttackEnd",

@@ -317,7 +317,7 @@ public class MonkeyRangeBoss : Enemy
             enemyHitRange = false;
         }
 
-        if (isSpell || sState == SpecialState.None || sState == SpecialState.Frozen)
+        if (isSpell || sState == SpecialState.Stunned || sState == SpecialState.Frozen)
         {
             movementSpeed = 0f;
             navMesh.speed = 0;

@@ -555,7 +555,7 @@ public class NagaBoss : Enemy
         {
             return; //Freeze
         }
-        if (isSpell || sState == SpecialState.None || sState == SpecialState.Frozen)
+        if (isSpell || sState == SpecialState.Stunned || sState == SpecialState.Frozen)
         {
             movementSpeed = 0;
             navMesh.speed = 0;

@@ -701,7 +701,7 @@ public class InfantryBoss : Enemy {
 
 
 
-		if (sState == SpecialState.Frozen || sState == SpecialState.None) {
+		if (sState == SpecialState.Frozen || sState == SpecialState.Stunned) {
 			movementSpeed = 0;
 			return;
 		}

@@ -100,7 +100,12 @@ public class GameCam : OgreBehaviour
 	private Transform Focus()
 	{
 		if (cutScene != null && cutSceneEnd >= 0f && Time.realtimeSinceStartup >= cutSceneEnd)
+		{
+			// a timed shot (the portal a boss's death opens) ends its cut-scene: the player has the game back
 			cutScene = null;
+			if (GameManager.gManager.GetGameState() == GameStates.GameState.CutScene)
+				CutSceneCamera.cutScene.DeactivateEntranceCam();
+		}
 		if (cutScene != null)
 			return cutScene;
 		if (target != null)

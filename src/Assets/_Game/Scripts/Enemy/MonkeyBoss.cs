@@ -523,7 +523,7 @@ public class MonkeyBoss : Enemy {
         if(GameManager.gManager.GetGameState() == GameStates.GameState.Pause) {
             return;
         }
-        if(isSpell || sState == SpecialState.None || sState == SpecialState.Frozen) {
+        if(isSpell || sState == SpecialState.Stunned || sState == SpecialState.Frozen) {
             navMesh.speed = 0;
             movementSpeed = 0;
             return;

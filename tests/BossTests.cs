@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	// JOBS #18, played through the host on a run saved from a known seed (floor 1 of seed 4: the boss's room lies due
+	// east of the first room, three rooms on), its rooms on the way cleared, with the boss the test names
+	[Collection("Game")]
+	public class BossTests
+	{
+		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
+		{
+			Game.Asura();
+			GameSave.SaveGameData("Profile1", "Arjun");
+			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, "4");
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
+			Game.Frames(8f);
+			LoadManager.manager.FinishLoading();
+			Game.Frames(1f);
+			FieldInfo id = typeof(PathNode).GetField("uniqueID", BindingFlags.Instance | BindingFlags.NonPublic);
+			foreach (PathNode room in Engine.SceneObjects().Select(g => g.GetComponent<PathNode>()).Where(p => p != null && p.IsUsed()
+				&& p.GetRoomType() == RoomEnums.RoomType.Enemy))
+				FloorManager.fManager.SetFloorData((int)id.GetValue(room), GameSave.DataType.RoomsCleared);
+			UIManager.manager.SaveQuit();
+			Game.Frames(1f);
+			return Environment.GetEnvironmentVariable("ASURA_DATA");
+		});
+
+		// a copy of the saved run, its boss the one named
+		public static string SavedRun(string boss)
+		{
+			string folder = HostRun.NewSaveFolder();
+			foreach (string file in Directory.GetFiles(savedRun.Value))
+				File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)),
+					Regex.Replace(File.ReadAllText(file), "^SavedBossName\t.*$", "SavedBossName\t" + boss, RegexOptions.Multiline));
+			return folder;
+		}
+
+		// the main menu with hack mode on (the cheat panel's button), Continue, and the walk: up to the first room, then
+		// east through the cleared rooms into the boss's room
+		const string ToTheBoss = "wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
+			+ "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
+			+ "hold A 0.3\nhold W 11.66\nhold D 48\nwait 1\nshow Boss\n";
+		// the intro: the boss's line typed out, a key finishes it, the next key brings the hero's answer, finished and
+		// passed on in turn
+		const string Intro = "wait 3\nshow Dialog\nshow Health\npress F\nwait 0.5\npress F\nwait 3\nshow Hero\npress F\nwait 1\nshow Dialogues\n";
+		// then the portal opens and the hero walks into it (the boss's death leaves the camera at its fixed point,
+		// which looks back along the room: S walks on into the room)
+		const string ToThePortal = "show Exit\nhold S 7\nshow LevelPopUp\n";
+
+		// swings at the boss, who comes from the right
+		static readonly string Swings = string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", 6));
+
+		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
+		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
+		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
+		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
+		// leads to the next floor, and the kill is saved for the run
+		[Theory]
+		[InlineData("InfantryBoss", "Mahabala")]
+		[InlineData("ElephantInfantryBoss", "Heramba")]
+		[InlineData("NagaBoss", "Jagdamba")]
+		[InlineData("ElephantBoss", "Ganza")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name)
+		{
+			string save = SavedRun(boss);
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings + "wait 1\nshow Boss\nwait 12\n" + ToThePortal, save);
+
+			string entry = run.After("show Boss");
+			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"" + name + "\"", entry);
+			Assert.Contains("UI Root/HUD/BossBar (0.0, 420.0, 0.0) value 1.00", entry);
+			Assert.Contains("EnemyPoolManager/" + boss + "(Clone) (", entry);
+			string said = run.After("show Dialog");
+			Assert.Contains("UI Root/DialogueBars (", said);
+			Assert.Matches("Dialogues/" + boss + "Dialog .* text \"" + name + ".+\\.\"", said);
+			Assert.DoesNotContain("UI Root/HUD/Health (", run.After("show Health"));
+			Assert.Contains("Dialogues/HeroDialog (0.0, 49.2, 0.0) text \"Nothing stands between Asura and his vengeance.\"", run.After("show Hero"));
+			Assert.DoesNotContain("Dialog (", run.After("show Dialogues"));
+			string fought = run.Output.Substring(run.Output.LastIndexOf("> show Boss"));
+			Assert.DoesNotContain("HUD/BossBar (", fought);
+			Assert.Contains("EnemyPoolManager/" + boss + "(Clone) (310.0, 0.0, 70.0)", fought);
+			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
+			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
+			Assert.Contains("CurrentBossKilledList\t:" + boss, File.ReadAllText(Path.Combine(save, "Profile1.sav")));
+		}
+	}
+}
