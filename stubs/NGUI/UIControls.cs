@@ -112,6 +112,9 @@ public class TypewriterEffect : MonoBehaviour
 	bool mReset = true;
 	bool mActive;
 
+	// what the scene wires to the end of the typing
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
 	// still revealing
 	public bool isActive { get { return mActive; } }
 
@@ -157,7 +160,9 @@ public class TypewriterEffect : MonoBehaviour
 			mNextChar += 1f / Mathf.Max(1f, charsPerSecond);
 		}
 		if (mLabel != null) mLabel.text = mFullText.Substring(0, mOffset);
-		if (mOffset >= mFullText.Length) mActive = false;
+		if (mOffset < mFullText.Length) return;
+		mActive = false;
+		foreach (EventDelegate d in onFinished.ToArray()) d.Execute();
 	}
 }
 
