@@ -63,16 +63,20 @@ namespace Tests
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
 		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
 		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
-		// leads to the next floor, and the kill is saved for the run
+		// leads to the next floor, and the kill is saved for the run (the Hathira's Ghorayak and the Vanara's Zelnad, met
+		// at range, come up to the hero too; their experience lifts the hero a level, and the rune web that opens is
+		// closed before the walk)
 		[Theory]
-		[InlineData("InfantryBoss", "Mahabala")]
-		[InlineData("ElephantInfantryBoss", "Heramba")]
-		[InlineData("NagaBoss", "Jagdamba")]
-		[InlineData("ElephantBoss", "Ganza")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name)
+		[InlineData("InfantryBoss", "Mahabala", "")]
+		[InlineData("ElephantInfantryBoss", "Heramba", "")]
+		[InlineData("NagaBoss", "Jagdamba", "")]
+		[InlineData("ElephantBoss", "Ganza", "")]
+		[InlineData("ElephantRangedBoss", "Ghorayak", "click CloseRuneWeb\nwait 2\n")]
+		[InlineData("MonkeyRangeBoss", "Zelnad", "click CloseRuneWeb\nwait 2\n")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, string levelUp)
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings + "wait 1\nshow Boss\nwait 12\n" + ToThePortal, save);
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings + "wait 1\nshow Boss\nwait 12\n" + levelUp + ToThePortal, save);
 
 			string entry = run.After("show Boss");
 			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"" + name + "\"", entry);

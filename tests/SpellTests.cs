@@ -68,7 +68,8 @@ namespace Tests
 		{
 			Game.NewRun();
 			room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
-				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Count > 1 && !p.IsEnemySpecialRoom());
+				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Count > 1 && !p.IsEnemySpecialRoom()
+					&& !p.FilteredEnemies().Any(e => e is Healer)); // a healer would heal the struck back up
 			Vector3 mid = room.GetMidPoint().position;
 			Player.player.transform.position = new Vector3(mid.x, 0.6f, mid.z);
 			Player.player.LookAt(mid + Vector3.forward);
