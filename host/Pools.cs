@@ -34,7 +34,7 @@ namespace Host
 			{ typeof(Trap), new[] { P.Trap } },
 			{ typeof(Shout), new[] { P.FearMissile } },
 			{ typeof(SuckHealthOrb), new[] { P.NagaBossSuckHealthOrb, P.NagaBossSupportSuckHealthOrb } },
-			{ typeof(HomingShot), new[] { P.AgniPrana, P.NarakKavachParticle, P.AsuraHammerThrow, P.AsuraDamageStealDaggerThrow } },
+			{ typeof(HomingShot), new[] { P.AgniPrana } },
 			{ typeof(LevelTrapBall), new[] { P.FireTotemBall, P.ColdTotemBall } },
 			{ typeof(FrostWard), new[] { P.Abhizitta } },
 			{ typeof(StunMeteor), new[] { P.StunMeteor } },

@@ -14,25 +14,6 @@ namespace Tests
 	{
 		static readonly FieldInfo heroHP = typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		// a NoobLike run saved at floor 1's start from seed 4: the room straight ahead spawns three of the floor's
-		// common creatures (which the developers' panel may pick)
-		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		});
-
 		// JOBS #17, #31: the developers' panel puts a glaive thrower, a rapid shooter and a Hathira warrior on the
 		// floor's list (the seed draws the list's third for each of the room's three places); the saved run continued,
 		// the warriors spawn in the room ahead, run at the hero and hurt him; with the panel's god mode and weapon
@@ -40,16 +21,10 @@ namespace Tests
 		[Fact]
 		public void PickedHathiraSpawnHurtTheHeroAndDie()
 		{
-			string folder = HostRun.NewSaveFolder();
-			foreach (string file in Directory.GetFiles(savedRun.Value))
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
-				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 6));
-			HostRun run = HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
-				+ "click Off\nclick Enemies\nwait 0.1\nclick Naga\nwait 0.1\nclick NagaGlaiver\nclick Hathira\nwait 0.1\n"
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Off\nclick Enemies\nwait 0.1\nclick Naga\nwait 0.1\nclick NagaGlaiver\nclick Hathira\nwait 0.1\n"
 				+ "click ElephantRapidRanged\nclick ElephantWarrior\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
-				+ "hold A 0.3\nhold W 8\nshow Elephant\nhold W 0.8\nwait 5\nshow HP\nclick God Mode\nclick Weapon DPS\nwait 0.1\n" + swings
-				+ "wait 2\nshow Static\n", folder);
+				+ "hold A 0.3\nhold W 8\nshow Elephant\nhold W 0.8\nwait 5\nshow HP\nclick God Mode\nclick Weapon DPS\nwait 0.1\n" + HostRun.Swings(4)
+				+ "wait 2\nshow Static\n", Game.SavedRun());
 
 			Assert.Equal(3, Regex.Matches(run.After("show Elephant"), @"ElephantWarrior\(Clone\) \([^)]*\) walking to \([^)]*\); playing Run").Count);
 			int hp = int.Parse(Regex.Match(run.After("show HP"), "HP .* text \"(\\d+)/10\"").Groups[1].Value);
@@ -128,15 +103,7 @@ namespace Tests
 		public void ANagaSupportTeleportsAwayFromTheHero()
 		{
 			// floor 1 from seed 4: the room straight ahead of the start holds Deva infantry and flee points
-			Game.Asura();
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(4f);
+			Game.NewRun();
 			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
 				.First(p => p != null && p.IsUsed() && p.GetRoomType() == RoomEnums.RoomType.Enemy);
 			Player.player.transform.position = new Vector3(room.GetMidPoint().position.x, 0.6f, room.GetMidPoint().position.z);

@@ -13,41 +13,27 @@ namespace Tests
 	[Collection("Game")]
 	public class BossTests
 	{
-		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
+		// a copy of the saved run, its boss the one named
+		public static string SavedRun(string boss)
 		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
+			string folder = Game.SavedRun("4", ClearRooms);
+			foreach (string file in Directory.GetFiles(folder))
+				File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "^SavedBossName\t.*$", "SavedBossName\t" + boss, RegexOptions.Multiline));
+			return folder;
+		}
+
+		// the floor's creatures' rooms marked cleared
+		static void ClearRooms()
+		{
 			FieldInfo id = typeof(PathNode).GetField("uniqueID", BindingFlags.Instance | BindingFlags.NonPublic);
 			foreach (PathNode room in Engine.SceneObjects().Select(g => g.GetComponent<PathNode>()).Where(p => p != null && p.IsUsed()
 				&& p.GetRoomType() == RoomEnums.RoomType.Enemy))
 				FloorManager.fManager.SetFloorData((int)id.GetValue(room), GameSave.DataType.RoomsCleared);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		});
-
-		// a copy of the saved run, its boss the one named
-		public static string SavedRun(string boss)
-		{
-			string folder = HostRun.NewSaveFolder();
-			foreach (string file in Directory.GetFiles(savedRun.Value))
-				File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)),
-					Regex.Replace(File.ReadAllText(file), "^SavedBossName\t.*$", "SavedBossName\t" + boss, RegexOptions.Multiline));
-			return folder;
 		}
 
 		// the main menu with hack mode on (the cheat panel's button), Continue, and the walk: up to the first room, then
 		// east through the cleared rooms into the boss's room
-		const string ToTheBoss = "wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
-			+ "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
+		const string ToTheBoss = HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
 			+ "hold A 0.3\nhold W 11.66\nhold D 48\nwait 1\nshow Boss\n";
 		// the intro: the boss's line typed out, a key finishes it, the next key brings the hero's answer, finished and
 		// passed on in turn
@@ -63,20 +49,21 @@ namespace Tests
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
 		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
 		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
-		// leads to the next floor, and the kill is saved for the run (the Hathira's Ghorayak and the Vanara's Zelnad, met
-		// at range, come up to the hero too; their experience lifts the hero a level, and the rune web that opens is
-		// closed before the walk)
+		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
+		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
+		// come up to the hero too)
 		[Theory]
-		[InlineData("InfantryBoss", "Mahabala", "")]
-		[InlineData("ElephantInfantryBoss", "Heramba", "")]
-		[InlineData("NagaBoss", "Jagdamba", "")]
-		[InlineData("ElephantBoss", "Ganza", "")]
-		[InlineData("ElephantRangedBoss", "Ghorayak", "click CloseRuneWeb\nwait 2\n")]
-		[InlineData("MonkeyRangeBoss", "Zelnad", "click CloseRuneWeb\nwait 2\n")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, string levelUp)
+		[InlineData("InfantryBoss", "Mahabala")]
+		[InlineData("ElephantInfantryBoss", "Heramba")]
+		[InlineData("NagaBoss", "Jagdamba")]
+		[InlineData("ElephantBoss", "Ganza")]
+		[InlineData("ElephantRangedBoss", "Ghorayak")]
+		[InlineData("MonkeyRangeBoss", "Zelnad")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name)
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings + "wait 1\nshow Boss\nwait 12\n" + levelUp + ToThePortal, save);
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings
+				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
 			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"" + name + "\"", entry);

@@ -11,16 +11,6 @@ namespace Tests
 	[Collection("Game")]
 	public class DevaTests
 	{
-		static void StartRun()
-		{
-			Game.Asura();
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSetUp.setUp.Setup();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(2f);
-		}
-
 		// a creature of that name out of the pool, a few steps before the hero, readied (in its room: PathNode.StartRoom)
 		static Enemy Ready(string name, PathNode room = null, float ahead = 5f)
 		{
@@ -47,6 +37,14 @@ namespace Tests
 			}
 			Run(5f, () => e.IsDeathLabelAssigned() || e.IsLooted());
 			Assert.True(e.IsDead() && (e.IsDeathLabelAssigned() || e.IsLooted()), e.name + " lies dead");
+			// the kills' xp may bring a level up: its rune web opens once no creature is left (and holds the game), and
+			// is closed as its button closes it
+			Run(2.5f, () => GameManager.gManager.GetGameState() == GameStates.GameState.InGameMenu);
+			if (GameManager.gManager.GetGameState() == GameStates.GameState.InGameMenu)
+			{
+				StatsScreen.stats.OpenRuneWeb();
+				Run(2f);
+			}
 		}
 
 		// melee (blows through the clips' events: the infantry and its flame variant, the hammer, mace and spear men,
@@ -59,7 +57,7 @@ namespace Tests
 		[InlineData("DevaPyro DevaFlyPyro DevaSpreadPyro DevaFrostWraith DevaElectric DevaMageHero")]
 		public void EachStrikesTheHeroAndDiesUnderBlows(string names)
 		{
-			StartRun();
+			Game.NewRun("4", 2f);
 			foreach (string name in names.Split(' '))
 			{
 				Player.player.BloodHeal(20f);
@@ -87,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void AHeroBuffsItsRoomTheStoneMageRaisesAWallAndTheHealerHeals()
 		{
-			StartRun();
+			Game.NewRun("4", 2f);
 			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
 				.First(p => p != null && p.IsUsed() && p.FilteredEnemies().Count > 0 && !p.IsEnemySpecialRoom());
 			Enemy hero = EnemyPoolManager.poolManager.LoadUnitReturn("DevaArcherHero", room.GetMidPoint().position + Vector3.forward * 4f, room);
@@ -130,13 +128,10 @@ namespace Tests
 		[Fact]
 		public void TheRoomsDevaSpawnStrikeTheHeroAndFall()
 		{
-			string round = "mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
-				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\npress F3\n";
-			HostRun run = HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
-				+ "click Off\nwait 0.1\nclick Enemies\nwait 0.1\nclick DevaMace\nclick DevaHammerInfantry\nclick DevaSpearmen\nwait 0.1\n"
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Enemies\nwait 0.1\nclick DevaMace\nclick DevaHammerInfantry\nclick DevaSpearmen\nwait 0.1\n"
 				+ "click Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\nhold A 0.3\nhold W 8\n"
-				+ "show Deva\nwait 4\nshow HP\n" + string.Concat(Enumerable.Repeat(round, 8)) + "wait 2\nshow Static\nshow Deva\n",
-				EncounterTests.SavedRun());
+				+ "show Deva\nwait 4\nshow HP\n" + string.Concat(Enumerable.Repeat(HostRun.Swings(1) + "press F3\n", 4))
+				+ "wait 2\nshow Static\nshow Deva\n", Game.SavedRun());
 
 			string spawned = run.After("show Deva");
 			Assert.Equal(3, Regex.Matches(spawned, @"Deva(Mace|HammerInfantry|Spearmen)\(Clone\) \(").Count);

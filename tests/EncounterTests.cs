@@ -12,50 +12,21 @@ namespace Tests
 	[Collection("Game")]
 	public class EncounterTests
 	{
-		// a NoobLike run saved at floor 1's start from seed 4: its first room, straight ahead, holds three Deva infantry
-		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		});
-
-		internal static string SavedRun()
-		{
-			string folder = HostRun.NewSaveFolder();
-			foreach (string file in Directory.GetFiles(savedRun.Value))
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			return folder;
-		}
-
 		const string Continue = "click Continue\nwait 10\nclick PressToStart\nwait 3\n";
 		// round the chest before the start and up the corridor into the room
 		const string IntoTheRoom = "hold A 0.3\nhold W 8\n";
 
 		static HostRun Play(string script)
 		{
-			return HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\nclick Play\nwait 0.5\n"
-				+ Continue + script, SavedRun());
+			return HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + script, Game.SavedRun());
 		}
 
 		// JOBS #16, #17: walking in locks the room; its infantry run at the hero and strike him; struck down (the hero
-		// swings to each side in turn) they lie dead, and the room opens
+		// swings all around) they lie dead, and the room opens
 		[Fact]
 		public void TheFirstRoomLocksItsInfantryFightAndItOpensWhenTheyDie()
 		{
-			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
-				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 4));
-			HostRun run = Play(IntoTheRoom + "show Portals\nshow DevaInfantry\nwait 4\nshow HP\n" + swings + "wait 2\nshow Portals\nshow Static\n");
+			HostRun run = Play(IntoTheRoom + "show Portals\nshow DevaInfantry\nwait 4\nshow HP\n" + HostRun.Swings(3) + "wait 2\nshow Portals\nshow Static\n");
 
 			Assert.Contains("/Floor1Medium/Portals (", run.After("show Portals"));
 			Assert.Equal(3, Regex.Matches(run.After("show DevaInfantry"), @"DevaInfantry\(Clone\) \([^)]*\) walking to \([^)]*\); playing Run").Count);
@@ -95,16 +66,6 @@ namespace Tests
 	[Collection("Game")]
 	public class EncounterRuleTests
 	{
-		static void StartRun()
-		{
-			Game.Asura();
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSetUp.setUp.Setup();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-		}
-
 		// a creature of that name out of the pool, beside the hero
 		static Enemy Unit(string name)
 		{
@@ -131,7 +92,7 @@ namespace Tests
 		[Fact]
 		public void ABlowHurtsUnlessTheHeroWasJustHitOrDodgesIt()
 		{
-			StartRun();
+			Game.NewRun("4", 1f);
 			Enemy infantry = Unit("DevaInfantry"), archer = Unit("DevaArcher");
 
 			Player.player.HPLoss(infantry, 2f, Enemy.SpecialAttack.None, Vector3.forward);
@@ -151,7 +112,7 @@ namespace Tests
 		[Fact]
 		public void AVenomBlowPoisonsAndAFlameBlowBurnsForAWhile()
 		{
-			StartRun();
+			Game.NewRun("4", 1f);
 			PlayerEffects effects = Player.player.GetPlayerEffects();
 
 			Unit("DevaInfantry").StatusEffectCheck();
@@ -171,7 +132,7 @@ namespace Tests
 		[Fact]
 		public void ANakshatraInTheBagBringsTheHeroBack()
 		{
-			StartRun();
+			Game.NewRun("4", 1f);
 			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.Nakshatra, 1);
 
 			Player.player.HPLoss(Unit("DevaInfantry"), 20f, Enemy.SpecialAttack.None, Vector3.forward);

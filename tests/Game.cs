@@ -1,6 +1,7 @@
 // Runs the game's code in this process, on the engine stand-in, for the rules that no script can reach yet.
 // The tests that use it share the engine and the save, so they run one at a time (collection "Game").
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -38,15 +39,42 @@ namespace Tests
 			GameSave.SetProfile("Profile1");
 		}
 
-		// a new NoobLike run in the game's own scene, started as "press to start" starts it
-		public static void NewRun()
+		// a new NoobLike run in the game's own scene from that seed (a new campaign takes its seed from the clock),
+		// started as "press to start" starts it: floor 1 of seed 4 has three Deva infantry in the room straight ahead
+		public static void NewRun(string seed = "4", float settle = 4f)
 		{
 			Asura();
+			GameSave.SaveGameData("Profile1", "Arjun");
 			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSetUp.setUp.Setup();
+			GameSave.FreshStart();
+			GameSave.SaveData(GameSave.DataType.Seed, seed);
+			GameSave.LoadProgress();
+			GameSetUp.setUp.StartGame();
 			Frames(8f);
 			LoadManager.manager.FinishLoading();
-			Frames(4f);
+			Frames(settle);
+		}
+
+		static readonly Dictionary<string, string> saved = new Dictionary<string, string>();
+
+		// a copy in a fresh save folder of that run, saved and quit at floor 1's start; what the change does to the
+		// run before it is saved is kept too (the unchanged run of a seed is saved once)
+		public static string SavedRun(string seed = "4", Action change = null)
+		{
+			string save;
+			if (change != null || !saved.TryGetValue(seed, out save))
+			{
+				NewRun(seed, 1f);
+				if (change != null) change();
+				UIManager.manager.SaveQuit();
+				Frames(1f);
+				save = Environment.GetEnvironmentVariable("ASURA_DATA");
+				if (change == null) saved[seed] = save;
+			}
+			string folder = HostRun.NewSaveFolder();
+			foreach (string file in Directory.GetFiles(save))
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+			return folder;
 		}
 
 		// a key pressed for one frame, then the frames of that much time

@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -24,6 +25,17 @@ namespace Tests
 			"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
 			"click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5", "click StartRun", "wait 12",
 			"click PressToStart", "wait 2", "");
+
+		// the logo and the movie skipped, the saved profile picked: the main menu
+		public const string ToTheMenu = "wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n";
+
+		// the hero swings all around him, with the mouse at each of the eight points in turn, that many rounds
+		public static string Swings(int rounds)
+		{
+			string round = string.Concat(new[] { "960 800", "1400 800", "1400 540", "1400 280", "960 280", "500 280", "500 540", "500 800" }
+				.Select(at => "mouse " + at + "\npress Space\nwait 0.6\n"));
+			return string.Concat(Enumerable.Repeat(round, rounds));
+		}
 
 		public static string NewSaveFolder()
 		{

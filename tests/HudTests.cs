@@ -26,7 +26,7 @@ namespace Tests
 			string folder = HostRun.NewSaveFolder();
 			foreach (string file in Directory.GetFiles(savedRun.Value))
 				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			return HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n" + script, folder);
+			return HostRun.Play(HostRun.ToTheMenu + script, folder);
 		}
 
 		const string Continue = "click Play\nwait 0.5\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n";

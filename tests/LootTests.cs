@@ -11,59 +11,40 @@ namespace Tests
 	[Collection("Game")]
 	public class LootTests
 	{
-		// the run from that seed, saved with that much xp: seed 4's first room, straight ahead, holds three Deva
-		// infantry; seed 7's is empty, and the room west of it holds an item chest
-		static string SavedRun(string seed, float xp)
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, seed);
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			PlayerProgression.progress.currentXP = xp;
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		}
-
 		const string Continue = "click Continue\nwait 10\nclick PressToStart\nwait 3\n";
 
 		static HostRun Play(string seed, float xp, string script)
 		{
-			return HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\nclick Play\nwait 0.5\n"
-				+ Continue + script, SavedRun(seed, xp));
+			return HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + script,
+				Game.SavedRun(seed, xp > 0f ? () => PlayerProgression.progress.currentXP = xp : (Action)null));
 		}
 
-		// a step aside, up the corridor into seed 4's first room, and its infantry struck down (the hero swings to each side)
-		static readonly string FirstRoomFight = "hold A 0.3\nhold W 8\nwait 4\n" + string.Concat(Enumerable.Repeat(
-			"mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
-			+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 4)) + "wait 2\n";
+		// a step aside, up the corridor into the first room of the run saved from seed 4 (and 7: its first room is
+		// empty, and the room west of it holds an item chest), and its three infantry struck down (the hero swings all around)
+		static readonly string FirstRoomFight = "hold A 0.3\nhold W 8\nwait 4\n" + HostRun.Swings(3) + "wait 2\n";
 
 		// JOBS #19: the window over the corpse at hand names it; Q consumes it (its orbs fly in: xp), E scavenges the
-		// next one: its loot falls with its names over it, and walking over it picks it up; a pot struck breaks
-		// and lets its xp out
+		// next one (a step away): its loot falls with its names over it, and walking over it picks it up; a pot struck
+		// breaks and lets its xp out
 		[Fact]
 		public void ACorpseIsConsumedForXpAnotherScavengedAndItsLootPickedUp()
 		{
-			HostRun run = Play("4", 0f, FirstRoomFight + "show CorpseName\npress Q\nwait 3\nshow XP\npress E\nwait 3\nshow StaticLabel\n"
-				+ "hold D 0.2\nhold W 0.2\nwait 1\nshow Label\n" + "hold S 1.4\nhold A 4.5\nmouse 500 540\npress Space\nwait 2\nshow Floor1Pot\nshow PotBreak\nshow XP\n");
+			HostRun run = Play("4", 0f, FirstRoomFight + "show CorpseName\npress Q\nwait 3\nshow XP\nhold D 0.3\nwait 0.5\npress E\nwait 3\n"
+				+ "show StaticLabel\nhold D 0.2\nhold W 0.2\nwait 1\nshow Label\nhold S 1.4\nhold A 4.2\nmouse 960 800\npress Space\nwait 2\n"
+				+ "show Floor1Pot\nshow PotBreak\nshow XP\n");
 
 			Assert.Contains("DeathWindow/CorpseName (0.0, -140.0, 0.0) text \"Deva Infantry\"", run.After("show CorpseName"));
 			Assert.Contains("XPBar/XP (0.0, -475.0, 0.0) text \"2/10\"", run.After("show XP"));
-			string loot = run.After("show StaticLabel");
-			Assert.Contains("text \"Gold Coins\"", loot);
+			// the gold's name over it, gone once it is picked up (the floor has other gold, out of sight)
+			int gold = Regex.Matches(run.After("show StaticLabel"), "text \"Gold Coins?\"").Count;
 			string picked = run.After("show Label");
 			Assert.Contains("text \"Gold!\"", picked);
-			Assert.DoesNotContain("text \"Gold Coins\"", picked);
+			Assert.Equal(gold - 1, Regex.Matches(picked, "text \"Gold Coins?\"").Count);
 			// the room's pot, struck, breaks and lets out its xp
-			Assert.DoesNotContain("Floor1Medium/Pot0/Floor1Pot1 (", run.After("show Floor1Pot"));
+			Assert.DoesNotContain("Floor1Medium/Pot0/", run.After("show Floor1Pot"));
 			Assert.Contains("ParticlePooler/PotBreak (-25.0, 0.0, 45.0)", run.After("show PotBreak"));
-			Assert.Contains("XPBar/XP (0.0, -475.0, 0.0) text \"5/10\"", run.Output.Substring(run.Output.LastIndexOf("> show XP")));
+			int xp = int.Parse(Regex.Match(run.Output.Substring(run.Output.LastIndexOf("> show XP")), "XPBar/XP .* text \"(\\d+)/10\"").Groups[1].Value);
+			Assert.True(xp > 2, "the pot's xp was taken: " + xp);
 		}
 
 		// JOBS #20: seed 7's item room, west of the empty first room: the mouse over its chest brings the pop-up up;

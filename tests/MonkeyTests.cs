@@ -59,36 +59,14 @@ namespace Tests
 			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
-		// a NoobLike run saved at floor 1's start from seed 4 (as EncounterTests saves it): its first room is straight ahead
-		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		});
-
 		// JOBS #17, #31: the cheat panel's spawn list (three demon monkeys) fills the first room; walking in wakes its demon
 		// monkeys, who run at the hero, step out through a portal, come in at a flee point and their fire balls hurt him
 		[Fact]
 		public void TheDemonMonkeysOfTheRoomPortInAndBurnTheHero()
 		{
-			string folder = HostRun.NewSaveFolder();
-			foreach (string file in System.IO.Directory.GetFiles(savedRun.Value))
-				System.IO.File.Copy(file, System.IO.Path.Combine(folder, System.IO.Path.GetFileName(file)));
-			HostRun run = HostRun.Play("wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\npress Return\nwait 1.5\n"
-				+ "click Off\nwait 0.1\nclick Enemies\nwait 0.1\nclick Vanara\nwait 0.1\nclick MonkeyDemon\nwait 0.1\nclick MonkeyDemon\n"
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Enemies\nwait 0.1\nclick Vanara\nwait 0.1\nclick MonkeyDemon\nwait 0.1\nclick MonkeyDemon\n"
 				+ "wait 0.1\nclick MonkeyDemon\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\nclick PressToStart\nwait 3\n"
-				+ "hold A 0.3\nhold W 8\nshow Monkey\n" + string.Concat(Enumerable.Repeat("wait 0.5\nshow MonkeyDemon\n", 10)) + "show HP\n", folder);
+				+ "hold A 0.3\nhold W 8\nshow Monkey\n" + string.Concat(Enumerable.Repeat("wait 0.5\nshow MonkeyDemon\n", 10)) + "show HP\n", Game.SavedRun());
 
 			Assert.Matches(@"EnemyPoolManager/MonkeyDemon\(Clone\) \(.*\) walking to .*; playing Run", run.After("show Monkey"));
 			string later = run.Output.Substring(run.Output.IndexOf("> show MonkeyDemon"));

@@ -20,24 +20,6 @@ namespace Tests
 	{
 		static PathNode room;
 
-		// a NoobLike run saved at floor 1's start from seed 4: its first room, straight ahead, holds three Deva infantry
-		static readonly Lazy<string> savedRun = new Lazy<string>(() =>
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "4");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		});
-
 		// the panel's Mage rune is Bhukampa; the saved run continues, a level up opens the web and the Mage's first node
 		// is taken; the hero walks into the room, his chakras are filled (the panel's Cooldown Refresh), the spell key
 		// opens the dial and confirm casts: the room's infantry stand stunned. A second cast at once is refused; filled
@@ -45,16 +27,12 @@ namespace Tests
 		[Fact]
 		public void AScriptTakesTheStompOnTheRuneWebAndCastsItFromTheDial()
 		{
-			string folder = HostRun.NewSaveFolder();
-			foreach (string file in Directory.GetFiles(savedRun.Value))
-				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-			HostRun run = HostRun.Play(string.Join("\n", "wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1", "press Return",
-				"wait 1.5", "click Off", "wait 0.1", "click Runes", "wait 0.1", "click Mage", "wait 0.1", "click Bhukampa", "wait 0.1",
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + string.Join("\n", "click Off", "wait 0.1", "click Runes", "wait 0.1", "click Mage", "wait 0.1", "click Bhukampa", "wait 0.1",
 				"click Play", "wait 0.5", "click Continue", "wait 10", "click PressToStart", "wait 3",
 				"click Level Up", "wait 3", "click MageRune1", "wait 1", "click CloseRuneWeb", "wait 2", "hold A 0.3", "hold W 8",
 				"click Cooldown Refresh", "wait 0.2", "show Spell0", "press C", "wait 0.3", "show SpellDial", "press F", "wait 1.5",
 				"show DevaInfantry", "wait 1", "press C", "wait 0.3", "press F", "wait 0.3", "show PlayerLabel",
-				"click Cooldown Refresh", "wait 0.2", "press C", "wait 0.3", "press F", "wait 0.3", "show Asura", ""), folder);
+				"click Cooldown Refresh", "wait 0.2", "press C", "wait 0.3", "press F", "wait 0.3", "show Asura", ""), Game.SavedRun());
 
 			Assert.Contains("HUD/Spells/Spell0 (-135.0, -440.0, 0.0) sprite GroundStompTex", run.After("show Spell0"));
 			Assert.Matches(@"UI Root/HUD/SpellDial \(0\.0, 0\.0, 0\.0\)(\n|$)", run.After("show SpellDial"));
@@ -229,6 +207,7 @@ namespace Tests
 		public void ArdharRaisesTheHerosDamageForItsTime()
 		{
 			Fight(RuneManager.RuneType.DmgBuffSpell);
+			HackManager.hack.GodMode(); // the room's creatures would kill the hero before the buff's time is out
 			Player.player.GetSpell().ChakraIncrease(100, RuneManager.RuneType.None);
 			CastFromDial(2f);
 			Assert.True(Player.player.GetAttribute().Ardhar > 0f);

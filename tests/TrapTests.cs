@@ -11,30 +11,12 @@ namespace Tests
 	[Collection("Game")]
 	public class TrapRunTests
 	{
-		static string SavedRun()
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			GameManager.gManager.SetDifficulty(GameStates.Difficulty.NoobLike);
-			GameSave.FreshStart();
-			GameSave.SaveData(GameSave.DataType.Seed, "5");
-			GameSave.LoadProgress();
-			GameSetUp.setUp.StartGame();
-			Game.Frames(8f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(1f);
-			UIManager.manager.SaveQuit();
-			Game.Frames(1f);
-			return Environment.GetEnvironmentVariable("ASURA_DATA");
-		}
-
 		[Fact]
 		public void TheSpikeRoomCutsSlowsAndKillsTheHero()
 		{
-			HostRun run = HostRun.Play(string.Join("\n", "wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
-				"press Return", "wait 1.5", "click Play", "wait 0.5", "click Continue", "wait 10", "click PressToStart", "wait 3",
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + string.Join("\n", "click Play", "wait 0.5", "click Continue", "wait 10", "click PressToStart", "wait 3",
 				"hold A 0.3", "hold W 10", "show HP", "hold W 0.7", "show Slow", "hold W 1.2", "show Slow", "hold A 1.4", "wait 3",
-				"show HP", "show Spikes", "hold D 12", "show Killer", ""), SavedRun());
+				"show HP", "show Spikes", "hold D 12", "show Killer", ""), Game.SavedRun("5"));
 
 			Assert.Contains("text \"8/10\"", run.After("show HP"));
 			Assert.Contains("Asura/coldSlowEffect (", run.After("show Slow"));

@@ -19,6 +19,8 @@ namespace UnityEngine
 		internal const float FrameTime = 0.02f;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
+		static readonly List<GameObject> solids = new List<GameObject>();
+		static readonly Comparer<GameObject> sceneOrder = Comparer<GameObject>.Create((a, b) => a.instanceId.CompareTo(b.instanceId));
 		static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
@@ -33,10 +35,24 @@ namespace UnityEngine
 		static int building;
 		static double fixedClock;
 
-		internal static IEnumerable<GameObject> SceneObjects()
+		internal static IEnumerable<GameObject> SceneObjects() { return Undestroyed(objects); }
+
+		// the scene's objects that hold a collider or a body, in the scene's order: what the physics looks through
+		internal static IEnumerable<GameObject> Solids() { return Undestroyed(solids); }
+
+		// the list's objects as it stands when the walk begins (objects made meanwhile are left out), but destroyed ones
+		static IEnumerable<GameObject> Undestroyed(List<GameObject> list)
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (!go.destroyed) yield return go;
+			int count = list.Count;
+			for (int i = 0; i < count && i < list.Count; i++)
+				if (!list[i].destroyed) yield return list[i];
+		}
+
+		internal static void Solid(GameObject go)
+		{
+			if (go.isAsset || go.solid) return;
+			go.solid = true;
+			solids.Insert(~solids.BinarySearch(go, sceneOrder), go);
 		}
 
 		internal static void Register(GameObject go)
@@ -65,6 +81,7 @@ namespace UnityEngine
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.parent == null) DestroyNow(go);
 			objects.RemoveAll(go => go.destroyed);
+			solids.RemoveAll(go => go.destroyed);
 			sceneName = name;
 			int first = objects.Count;
 			building = 1;
@@ -237,6 +254,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) Unmake(child.gameObject);
 			foreach (Component c in go.components) c.destroyed = true;
 			go.destroyed = true;
+			GameObject.hierarchyEpoch++;
 		}
 
 		static void Bury(MonoBehaviour mb)
@@ -322,6 +340,7 @@ namespace UnityEngine
 					DestroyNow(d.Key);
 				}
 			objects.RemoveAll(go => go.destroyed);
+			solids.RemoveAll(go => go.destroyed);
 		}
 	}
 }

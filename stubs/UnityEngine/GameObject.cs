@@ -9,6 +9,11 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isAsset;
 		bool m_Active = true;
+		// activeInHierarchy as last worked out, kept while no object's activity, parent or destruction changes
+		internal static int hierarchyEpoch = 1;
+		int activeEpoch;
+		bool activeCached;
+		internal bool solid;
 		readonly Transform m_Transform;
 
 		public string tag = "Untagged";
@@ -30,12 +35,14 @@ namespace UnityEngine
 			tag = source.tag;
 			layer = source.layer;
 			m_Active = source.m_Active;
+			hierarchyEpoch++;
 		}
 
 		internal void Attach(Component c)
 		{
 			c.owner = this;
 			components.Add(c);
+			if (c is Collider || c is Rigidbody) Engine.Solid(this);
 		}
 
 		public Transform transform { get { return m_Transform; } }
@@ -47,9 +54,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!m_Active || destroyed) return false;
+				if (activeEpoch == hierarchyEpoch) return activeCached;
 				Transform p = m_Transform.parent;
-				return p == null || p.gameObject.activeInHierarchy;
+				activeCached = m_Active && !destroyed && (p == null || p.gameObject.activeInHierarchy);
+				activeEpoch = hierarchyEpoch;
+				return activeCached;
 			}
 		}
 
@@ -58,6 +67,7 @@ namespace UnityEngine
 			if (m_Active == value) return;
 			bool was = activeInHierarchy;
 			m_Active = value;
+			hierarchyEpoch++;
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
 		}
 

@@ -149,7 +149,7 @@ namespace UnityEngine
 		internal static List<Collider> LiveColliders()
 		{
 			var list = new List<Collider>();
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (GameObject go in Engine.Solids())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 					{
@@ -171,7 +171,7 @@ namespace UnityEngine
 
 		internal static void Simulate(float dt)
 		{
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (GameObject go in Engine.Solids())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 					{

@@ -37,6 +37,7 @@ namespace UnityEngine
 		{
 			if (m_Parent != null) m_Parent.children.Remove(this);
 			m_Parent = p;
+			GameObject.hierarchyEpoch++;
 			if (p != null) p.children.Add(this);
 		}
 
