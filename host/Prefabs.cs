@@ -244,7 +244,7 @@ namespace Host
 				"IceLust 1.2: .6 IceAmorOnOne, 1.15 AttackEnd", "Heal 1.0: .5 HealEveryone", "HealEnd 0.6: .55 AttackEnd",
 				"Reaction 0.6: .55 NagaReact", "TP 1.0: .5 Teleport, .95 ReactionEnd", "SpawnTaunt 2.0", "Taunt 1.5", "Absorb 1.5", "IdleLook 2.5" } },
 			{ typeof(MonkeyMelee), new[] {
-				"Attack 1.0: .05 AttackStarted, .1 ActivateTailTrail, .45 PlayAttackSound, .5 TailParticle, .8 DeactivateTailTrail, .95 AttackEnd",
+				"Attack 1.0: .05 AttackStarted, .1 ActivateTailTrail, .2 Charge, .45 PlayAttackSound, .5 TailParticle, .8 DeactivateTailTrail, .95 AttackEnd",
 				"Attack2 1.0: .05 AttackStarted, .1 ActivateTailTrail, .45 PlayAttackSound, .5 SwordParticle, .8 DeactivateTailTrail, .95 AttackEnd",
 				"BackFlip 0.8: .75 FlipFinished", "Thump 1.2: .3 BodyThud, .6 Cry", "RollEnd 0.6: .55 AttackEnd",
 				"JumpIn 1.2: .6 MonkeyReachedGround, .65 Thud", "Taunt1 1.5", "Taunt2 1.5", "Absorb 1.5",

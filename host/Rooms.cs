@@ -60,6 +60,9 @@ namespace Host
 			box.isTrigger = true;
 			// the ground under it, its top below the feet of one who stands at the floor's height
 			Box("Floor", go.transform, new Vector3(0f, -1f, length / 2f - back), new Vector3(width, 1f, length), Layers.Layer.Floor);
+			// the cover over it at the walls' top, on TransparentFX: a spot that sees it overhead is one a spear may
+			// fall on (MonkeySpear looks up to it)
+			Box("Cover", go.transform, new Vector3(0f, 10f, length / 2f - back), new Vector3(width, 1f, length), Layers.Layer.TransparentFX, true);
 			return box;
 		}
 

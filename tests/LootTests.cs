@@ -90,6 +90,23 @@ namespace Tests
 			// the loot of the corpse scavenged before the save lies where it fell
 			Assert.Contains("text \"Gold Coin\"", run.After("show StaticLabel"));
 		}
+
+		// JOBS #21: five level-ups (the cheat panel's button) and the Paladin's four runes picked in the rune web: the
+		// fourth unlocks the Paladin's skin, its pop-up names it and the profile keeps it
+		[Fact]
+		public void EveryRuneOfAClassPickedUnlocksItsSkin()
+		{
+			string save = Game.SavedRun();
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Play\nwait 0.5\n" + Continue
+				+ string.Concat(Enumerable.Repeat("click Level Up\nwait 0.1\n", 5)) + "wait 3\nshow AstraPoints\n"
+				+ "click PaladinRune1\nwait 2\nclick PaladinRune2\nwait 2\nclick PaladinRune3\nwait 2\nshow Skin\nclick PaladinRune4\nwait 2\nshow Skin\n", save);
+
+			Assert.Contains("RuneScreen/AstraPointsLeft (0.0, 480.0, 0.0) text \"5\"", run.After("show AstraPoints"));
+			Assert.DoesNotContain("SkinUnlockPopUp", run.After("show Skin"));
+			string unlocked = run.Output.Substring(run.Output.IndexOf("> click PaladinRune4"));
+			Assert.Contains("SkinUnlockPopUp/SkinName (0.0, 0.0, 0.0) text \"Paladin\"", unlocked);
+			Assert.Contains("UnlockedSkins\tWarrior:Paladin", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "Profile1.sav")));
+		}
 	}
 }
 
@@ -162,6 +179,43 @@ namespace Tests
 			Game.Frames(2.5f);
 			Assert.Equal(1f, Player.player.GetHP());
 			Assert.True(chest.transform.parent.gameObject.activeSelf);
+		}
+
+		// JOBS #20: seed 15's guardian room (the second up the corridor): its chest stays locked while the room's
+		// guardians live; once they all lie dead (and two seconds more) it opens and drops its loot
+		[Fact]
+		public void AGuardianChestStaysLockedWhileItsGuardiansLive()
+		{
+			Game.NewRun("15");
+			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
+				.First(p => p != null && p.IsUsed() && p.GetRoomType() == RoomEnums.RoomType.Guardian);
+			ChestDrop chest = Engine.SceneObjects().Select(g => g.GetComponent<ChestDrop>())
+				.First(c => c != null && c.GetChestType() == ChestDrop.ChestType.Guardian);
+			Player.player.transform.position = room.transform.position + room.transform.forward * 8f + Vector3.up * 0.6f;
+			Game.Frames(3f);
+			Player.player.transform.position = chest.transform.position + Vector3.back * 1.2f + Vector3.up * 0.6f;
+			Game.Frames(1f);
+			Assert.NotEmpty(room.FilteredEnemies());
+			Assert.True(chest.IsReached());
+			Assert.False(chest.CanOpenChest());
+			chest.ChestInteract();
+			Game.Frames(2.5f);
+			Assert.True(chest.transform.parent.gameObject.activeSelf);
+
+			for (int i = 0; i < 10 && room.FilteredEnemies().Count > 0; i++)
+			{
+				foreach (Enemy e in room.FilteredEnemies())
+					e.DepleteHP(RuneManager.RuneType.None, Player.DamageType.None, 999f, true, false, false, Player.Hand.None);
+				Game.Frames(0.1f);
+			}
+			Assert.Empty(room.FilteredEnemies());
+			Game.Frames(2.5f);
+			int lying = Drops().Count;
+			Assert.True(chest.CanOpenChest());
+			chest.ChestInteract();
+			Game.Frames(2.5f);
+			Assert.False(chest.transform.parent.gameObject.activeSelf);
+			Assert.True(Drops().Count > lying);
 		}
 
 		// JOBS #21: a class's rune gives the hero that class's stat (a Paladin's health, a Warrior's damage: two for the

@@ -79,12 +79,14 @@ namespace Tests
 		public void EachVanaraGoesAtTheHeroHurtsHimAndDies()
 		{
 			Game.NewRun();
-			// up close: claws (and their champion's jump-in), the basher who waits for the hero, the baller's roll; the
-			// ranged monkeys' arrows and bolas; the fire monkey's burning claws
+			// up close: claws (and their champion's jump-in) that charge in, the basher who waits for the hero, the
+			// baller's roll; the ranged monkeys' arrows and bolas; the fire monkey's burning claws
 			foreach (string name in new[] { "MonkeyClaw", "MonkeyClawChamp", "MonkeyBasher", "MonkeyBaller", "MonkeyRange", "MonkeyEliteRange", "MonkeyFire" })
 			{
 				Enemy e = Beside(name, name == "MonkeyBasher" || name == "MonkeyBaller" ? 1.5f : 5f);
 				Assert.True(Hurts(8f), name + " hurt the hero");
+				// the claws' blow lands as their attack charges them in
+				if (name.StartsWith("MonkeyClaw")) Assert.Equal(Enemy.EnemyState.Charge, e.GetEnemyState());
 				StrikeDead(e);
 			}
 
@@ -99,10 +101,11 @@ namespace Tests
 			Assert.False(trap.activeInHierarchy);
 			StrikeDead(trapper);
 
-			// the spearman throws his spears up into the sky
+			// the spearman throws his spears up into the sky, and they fall on the hero
 			Enemy spear = Beside("MonkeySpear", 5f);
 			for (float t = 0f; t < 4f && Active("SpearUp") == null; t += 0.1f) Game.Frames(0.1f);
 			Assert.NotNull(Active("SpearUp"));
+			Assert.True(Hurts(4f), "a falling spear hurt the hero");
 			StrikeDead(spear);
 
 			// the demon monkey, before the first room's door, steps out through a portal, comes in at the flee point

@@ -417,7 +417,7 @@ public class MonkeySpear : Enemy
 	{
 		RaycastHit hit;
 		int layerMask = 2;
-		if (Physics.Raycast(_shoot, _shoot + (Vector3.up * 5f), out hit, 10f, layerMask)) 
+		if (Physics.Raycast(_shoot, (Vector3.up * 5f), out hit, 10f, layerMask)) 
 		{
 			return true;
 		}
