@@ -109,3 +109,77 @@ namespace Tests
 		}
 	}
 }
+
+namespace Tests
+{
+	// the blacksmith of the run saved at floor 1's start from seed 1 (its floor has one), reached by the cheat panel
+	[Collection("Game")]
+	public class BlackSmithShopTests
+	{
+		// the panel on, the saved run continued, coins given, the hero put before the smith: the mouse on him and a
+		// right click open the forge; then a forge order (the mouse on its slot) and the confirm key; the forge closed,
+		// a step toward the smith (the hero stood off 3 from him) lets go of his shop, as Shop does between 2 and 3 away
+		static HostRun Forge(string order, string script)
+		{
+			return HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\n"
+				+ "click PressToStart\nwait 3\nclick Keys & Coins\nclick BlackSmith Room\nwait 1\nmouse 960 540\nwait 0.1\n"
+				+ "press Mouse1\nwait 0.5\nshow BlackSmith\nmouse " + order + "\nwait 0.3\nshow Name\nshow Cost\npress F\nwait 1\n"
+				+ "show Coins\nshow Event0\nshow Label\nclick CloseShop\nwait 0.5\nhold A 0.1\nwait 0.3\n" + script, Game.SavedRun("1"));
+		}
+
+		// the hero walks onto what was forged
+		const string ToTheForged = "hold D 0.4\nhold S 0.45\nwait 0.5\n";
+
+		// JOBS #23, #22: the forge's order is paid in coins; the smith's weapon lands on the floor before him (its name over
+		// it); the hero walks onto it: its tab and the equipped weapon's are shown side by side, the confirm key equips
+		// it and the melee damage grows
+		[Fact]
+		public void TheSmithForgesAWeaponThatIsComparedAndEquippedFromTheFloor()
+		{
+			HostRun run = Forge("560 740", "press I\nwait 0.3\nshow melee\npress I\nwait 0.3\nshow Drop1\n" + ToTheForged
+				+ "show Name\nshow Compare\npress F\nwait 1\nshow Label\npress I\nwait 0.3\nshow melee\n");
+
+			Assert.Contains("UI Root/ShopScreen/BlackSmith (", run.After("show BlackSmith"));
+			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Forge a Weapon\"", run.After("show Name"));
+			Assert.Contains("ItemTab/Cost (700.0, 190.0, 0.0) text \"8\"", run.After("show Cost"));
+			Assert.Contains("Coins (-800.0, 450.0, 0.0) text \"992\"", run.After("show Coins"));
+			Assert.Contains("text \"Arjun has bought [00FF00]Gajodhar[-]\"", run.After("show Event0"));
+			Assert.Contains("text \"Gajodhar\"", run.After("show Label"));
+			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"3-4\"", run.After("show melee"));
+			Assert.Contains("ItemDropManager/Drop1 (-196.5, 0.5, 166.0)", run.After("show Drop1"));
+			string near = Last(run, "show Name");
+			Assert.Contains("ItemTab/Name (600.0, -20.0, 0.0) text \"Gajodhar\"", near);
+			Assert.Contains("EquippedTab/Name (600.0, -20.0, 0.0) text \"Warrior's Mace\"", near);
+			Assert.Contains("ItemTab/StatsTab/Stat0/Compare (700.0, -170.0, 0.0) text \"+2\"", run.After("show Compare"));
+			string taken = Last(run, "show Label");
+			Assert.Contains("text \"Equipped!\"", taken);
+			Assert.DoesNotContain("Gajodhar", taken);
+			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", Last(run, "show melee"));
+		}
+
+		// what "show" printed after the last one of that command
+		static string Last(HostRun run, string command)
+		{
+			string after = run.Output.Substring(run.Output.LastIndexOf("> " + command + "\n", System.StringComparison.Ordinal) + 1);
+			int end = after.IndexOf("\n> ", System.StringComparison.Ordinal);
+			return end < 0 ? after : after.Substring(0, end);
+		}
+
+		// JOBS #22: a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
+		// save & quit and Continue keep both
+		[Fact]
+		public void AForgedArmourIsWornAndKeptBySaveAndContinue()
+		{
+			HostRun run = Forge("860 740", ToTheForged + "press F\nwait 1\nshow Label\npress I\nwait 0.3\nshow health\nshow Icon\n"
+				+ "press I\nwait 0.3\npress Escape\nwait 0.5\nclick PauseSaveQuit\nwait 0.5\nclick SaveQuitPromptYes\nwait 2\n"
+				+ "click Continue\nwait 12\nclick PressToStart\nwait 3\npress I\nwait 0.3\nshow Health\nshow icon\n");
+
+			Assert.Contains("text \"Arjun has bought [00FF00]Deva Leg Kavach[-]\"", run.After("show Event0"));
+			Assert.Contains("text \"Equipped!\"", Last(run, "show Label"));
+			foreach (string shown in new[] { "show health", "show Health" })
+				Assert.Contains("Stats/health (400.0, 80.0, 0.0) text \"10/11\"", run.After(shown));
+			foreach (string shown in new[] { "show Icon", "show icon" })
+				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_DevaLegKavachTex", run.After(shown));
+		}
+	}
+}
