@@ -112,19 +112,33 @@ namespace Tests
 
 namespace Tests
 {
-	// the blacksmith of the run saved at floor 1's start from seed 1 (its floor has one), reached by the cheat panel
+	// the shop and the blacksmith of the run saved at floor 1's start from seed 1 (its floor has both), reached by the
+	// cheat panel
 	[Collection("Game")]
-	public class BlackSmithShopTests
+	public class SavedRunShopTests
 	{
-		// the panel on, the saved run continued, coins given, the hero put before the smith: the mouse on him and a
-		// right click open the forge; then a forge order (the mouse on its slot) and the confirm key; the forge closed,
-		// a step toward the smith (the hero stood off 3 from him) lets go of his shop, as Shop does between 2 and 3 away
-		static HostRun Forge(string order, string script)
+		// the panel on, the saved run continued, coins given, the hero put before the keeper (or smith): the mouse on him
+		// and a right click open the shop; then an item (the mouse on its slot) and the confirm key; the shop closed,
+		// a step toward the keeper (the hero stood off 3 from him) lets go of his shop, as Shop does between 2 and 3 away
+		static HostRun Buy(string room, string slot, string step, string script)
 		{
 			return HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\n"
-				+ "click PressToStart\nwait 3\nclick Keys & Coins\nclick BlackSmith Room\nwait 1\nmouse 960 540\nwait 0.1\n"
-				+ "press Mouse1\nwait 0.5\nshow BlackSmith\nmouse " + order + "\nwait 0.3\nshow Name\nshow Cost\npress F\nwait 1\n"
-				+ "show Coins\nshow Event0\nshow Label\nclick CloseShop\nwait 0.5\nhold A 0.1\nwait 0.3\n" + script, Game.SavedRun("1"));
+				+ "click PressToStart\nwait 3\nclick Keys & Coins\nclick " + room + "\nwait 1\nmouse 960 540\nwait 0.1\n"
+				+ "press Mouse1\nwait 0.5\nshow BlackSmith\nmouse " + slot + "\nwait 0.3\nshow Name\nshow Cost\npress F\nwait 1\n"
+				+ "show Coins\nshow Event0\nshow Label\nclick CloseShop\nwait 0.5\n" + step + "\nwait 0.3\n" + script, Game.SavedRun("1"));
+		}
+
+		static HostRun Forge(string order, string script)
+		{
+			return Buy("BlackSmith Room", order, "hold A 0.1", script);
+		}
+
+		// what "show" printed after the last one of that command
+		static string Last(HostRun run, string command)
+		{
+			string after = run.Output.Substring(run.Output.LastIndexOf("> " + command + "\n", System.StringComparison.Ordinal) + 1);
+			int end = after.IndexOf("\n> ", System.StringComparison.Ordinal);
+			return end < 0 ? after : after.Substring(0, end);
 		}
 
 		// the hero walks onto what was forged
@@ -157,14 +171,6 @@ namespace Tests
 			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", Last(run, "show melee"));
 		}
 
-		// what "show" printed after the last one of that command
-		static string Last(HostRun run, string command)
-		{
-			string after = run.Output.Substring(run.Output.LastIndexOf("> " + command + "\n", System.StringComparison.Ordinal) + 1);
-			int end = after.IndexOf("\n> ", System.StringComparison.Ordinal);
-			return end < 0 ? after : after.Substring(0, end);
-		}
-
 		// JOBS #22: a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
 		// save & quit and Continue keep both
 		[Fact]
@@ -180,6 +186,24 @@ namespace Tests
 				Assert.Contains("Stats/health (400.0, 80.0, 0.0) text \"10/11\"", run.After(shown));
 			foreach (string shown in new[] { "show Icon", "show icon" })
 				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_DevaLegKavachTex", run.After(shown));
+		}
+
+		// JOBS #24: a quiver bought at the shop waits in the inventory; the quick-quiver key with the quivers full says so
+		// and keeps it; two arrows shot, the key uses it: the arrows come back and its slot empties
+		[Fact]
+		public void TheQuickQuiverKeyRefillsTheArrowsFromTheInventory()
+		{
+			HostRun run = Buy("Shop Room", "960 740", "hold W 0.1", "press I\nwait 0.3\nshow Icon\npress I\nwait 0.3\npress G\nwait 0.5\n"
+				+ "show PlayerLabel\npress R\nwait 0.5\nmouse 960 300\npress Space\nwait 1\npress Space\nwait 1\npress G\nwait 0.5\n"
+				+ "show Label\npress I\nwait 0.3\nshow icon\n");
+
+			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Quiver\"", run.After("show Name"));
+			Assert.Contains("InventoryScreen/Slot0/Icon (-300.0, -100.0, 0.0) sprite ShopQuiverTex", run.After("show Icon"));
+			Assert.Contains("text \"Quivers are full!\"", run.After("show PlayerLabel"));
+			string used = Last(run, "show Label");
+			Assert.Contains("text \"Arrows restored!\"", used);
+			Assert.DoesNotContain("Quivers are full!", used);
+			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", run.After("show icon"));
 		}
 	}
 }
