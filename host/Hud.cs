@@ -344,7 +344,10 @@ namespace Host
 			Set(buff, "duration", Widget<UISprite>("Duration", go.transform, 0f, 0f, 50, 50));
 			UISprite flash = Widget<UISprite>("Flash", go.transform, 0f, 0f, 50, 50);
 			flash.alpha = 0f;
-			Set(buff, "flash", Fade(flash.gameObject, 1f, 0f));
+			// the flash at the end of a timed buff takes its icon off as it fades (a passive one's stays)
+			TweenAlpha end = Fade(flash.gameObject, 1f, 0f);
+			end.onFinished.Add(new EventDelegate(buff, "ResetUI"));
+			Set(buff, "flash", end);
 			UISprite glow = Widget<UISprite>("Glow", go.transform, 0f, 0f, 50, 50);
 			glow.alpha = 0f;
 			Set(buff, "basicFlash", Fade(glow.gameObject, 1f, 0f));

@@ -82,7 +82,7 @@ namespace Tests
 		}
 
 		// an ankh used from the inventory boosts the damage while its buff's timer runs on the HUD, and both end after
-		// its 10 seconds; the quick-heal key eats a meat from the inventory
+		// its 10 seconds (its icon goes); the quick-heal key eats a meat from the inventory
 		[Fact]
 		public void AnAnkhsBuffRunsOutAndTheQuickHealKeyEatsMeat()
 		{
@@ -100,6 +100,7 @@ namespace Tests
 			Game.Frames(5.5f);
 			Assert.Equal(0f, Player.player.GetAttribute().AnkhDmgBoost);
 			Assert.False(timer.enabled);
+			Assert.False(timer.transform.parent.gameObject.activeSelf);
 
 			typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.player, Player.player.GetHP() - 2f);
 			float hurt = Player.player.GetHP();
