@@ -82,7 +82,7 @@ namespace Tests
 		}
 
 		// an ankh used from the inventory boosts the damage while its buff's timer runs on the HUD, and both end after
-		// its 10 seconds; the quick-heal key eats a meat from the inventory
+		// its 10 seconds (its icon goes); the quick-heal key eats a meat from the inventory
 		[Fact]
 		public void AnAnkhsBuffRunsOutAndTheQuickHealKeyEatsMeat()
 		{
@@ -100,12 +100,111 @@ namespace Tests
 			Game.Frames(5.5f);
 			Assert.Equal(0f, Player.player.GetAttribute().AnkhDmgBoost);
 			Assert.False(timer.enabled);
+			Assert.False(timer.transform.parent.gameObject.activeSelf);
 
 			typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.player, Player.player.GetHP() - 2f);
 			float hurt = Player.player.GetHP();
 			Game.Press(KeyCode.H);
 			Assert.Equal(hurt + 2f, Player.player.GetHP());
 			Assert.Equal(0, PlayerInventory.inventory.HealCount());
+		}
+	}
+}
+
+namespace Tests
+{
+	// the shop and the blacksmith of the run saved at floor 1's start from seed 1 (its floor has both), reached by the
+	// cheat panel
+	[Collection("Game")]
+	public class SavedRunShopTests
+	{
+		// the panel on, the saved run continued, coins given, the hero put before the keeper (or smith): the mouse on him
+		// and a right click open the shop; then an item (the mouse on its slot) and the confirm key; the shop closed,
+		// a step toward the keeper (the hero stood off 3 from him) lets go of his shop, as Shop does between 2 and 3 away
+		static HostRun Buy(string room, string slot, string step, string script)
+		{
+			return HostRun.Play(HostRun.ToTheMenu + "click Off\nwait 0.1\nclick Play\nwait 0.5\nclick Continue\nwait 10\n"
+				+ "click PressToStart\nwait 3\nclick Keys & Coins\nclick " + room + "\nwait 1\nmouse 960 540\nwait 0.1\n"
+				+ "press Mouse1\nwait 0.5\nshow BlackSmith\nmouse " + slot + "\nwait 0.3\nshow Name\nshow Cost\npress F\nwait 1\n"
+				+ "show Coins\nshow Event0\nshow Label\nclick CloseShop\nwait 0.5\n" + step + "\nwait 0.3\n" + script, Game.SavedRun("1"));
+		}
+
+		static HostRun Forge(string order, string script)
+		{
+			return Buy("BlackSmith Room", order, "hold A 0.1", script);
+		}
+
+		// what "show" printed after the last one of that command
+		static string Last(HostRun run, string command)
+		{
+			string after = run.Output.Substring(run.Output.LastIndexOf("> " + command + "\n", System.StringComparison.Ordinal) + 1);
+			int end = after.IndexOf("\n> ", System.StringComparison.Ordinal);
+			return end < 0 ? after : after.Substring(0, end);
+		}
+
+		// the hero walks onto what was forged
+		const string ToTheForged = "hold D 0.4\nhold S 0.45\nwait 0.5\n";
+
+		// JOBS #23, #22: the forge's order is paid in coins; the smith's weapon lands on the floor before him (its name over
+		// it); the hero walks onto it: its tab and the equipped weapon's are shown side by side, the confirm key equips
+		// it and the melee damage grows
+		[Fact]
+		public void TheSmithForgesAWeaponThatIsComparedAndEquippedFromTheFloor()
+		{
+			HostRun run = Forge("560 740", "press I\nwait 0.3\nshow melee\npress I\nwait 0.3\nshow Drop1\n" + ToTheForged
+				+ "show Name\nshow Compare\npress F\nwait 1\nshow Label\npress I\nwait 0.3\nshow melee\n");
+
+			Assert.Contains("UI Root/ShopScreen/BlackSmith (", run.After("show BlackSmith"));
+			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Forge a Weapon\"", run.After("show Name"));
+			Assert.Contains("ItemTab/Cost (700.0, 190.0, 0.0) text \"8\"", run.After("show Cost"));
+			Assert.Contains("Coins (-800.0, 450.0, 0.0) text \"992\"", run.After("show Coins"));
+			Assert.Contains("text \"Arjun has bought [00FF00]Gajodhar[-]\"", run.After("show Event0"));
+			Assert.Contains("text \"Gajodhar\"", run.After("show Label"));
+			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"3-4\"", run.After("show melee"));
+			Assert.Contains("ItemDropManager/Drop1 (-196.5, 0.5, 166.0)", run.After("show Drop1"));
+			string near = Last(run, "show Name");
+			Assert.Contains("ItemTab/Name (600.0, -20.0, 0.0) text \"Gajodhar\"", near);
+			Assert.Contains("EquippedTab/Name (600.0, -20.0, 0.0) text \"Warrior's Mace\"", near);
+			Assert.Contains("ItemTab/StatsTab/Stat0/Compare (700.0, -170.0, 0.0) text \"+2\"", run.After("show Compare"));
+			string taken = Last(run, "show Label");
+			Assert.Contains("text \"Equipped!\"", taken);
+			Assert.DoesNotContain("Gajodhar", taken);
+			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", Last(run, "show melee"));
+		}
+
+		// JOBS #22: a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
+		// save & quit and Continue keep both
+		[Fact]
+		public void AForgedArmourIsWornAndKeptBySaveAndContinue()
+		{
+			HostRun run = Forge("860 740", ToTheForged + "press F\nwait 1\nshow Label\npress I\nwait 0.3\nshow health\nshow Icon\n"
+				+ "press I\nwait 0.3\npress Escape\nwait 0.5\nclick PauseSaveQuit\nwait 0.5\nclick SaveQuitPromptYes\nwait 2\n"
+				+ "click Continue\nwait 12\nclick PressToStart\nwait 3\npress I\nwait 0.3\nshow Health\nshow icon\n");
+
+			Assert.Contains("text \"Arjun has bought [00FF00]Deva Leg Kavach[-]\"", run.After("show Event0"));
+			Assert.Contains("text \"Equipped!\"", Last(run, "show Label"));
+			foreach (string shown in new[] { "show health", "show Health" })
+				Assert.Contains("Stats/health (400.0, 80.0, 0.0) text \"10/11\"", run.After(shown));
+			foreach (string shown in new[] { "show Icon", "show icon" })
+				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_DevaLegKavachTex", run.After(shown));
+		}
+
+		// JOBS #24: a quiver bought at the shop waits in the inventory; the quick-quiver key with the quivers full says so
+		// and keeps it; two arrows shot, the key uses it: the arrows come back and its slot empties
+		[Fact]
+		public void TheQuickQuiverKeyRefillsTheArrowsFromTheInventory()
+		{
+			HostRun run = Buy("Shop Room", "960 740", "hold W 0.1", "press I\nwait 0.3\nshow Icon\npress I\nwait 0.3\npress G\nwait 0.5\n"
+				+ "show PlayerLabel\npress R\nwait 0.5\nmouse 960 300\npress Space\nwait 1\npress Space\nwait 1\npress G\nwait 0.5\n"
+				+ "show Label\npress I\nwait 0.3\nshow icon\n");
+
+			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Quiver\"", run.After("show Name"));
+			Assert.Contains("InventoryScreen/Slot0/Icon (-300.0, -100.0, 0.0) sprite ShopQuiverTex", run.After("show Icon"));
+			Assert.Contains("text \"Quivers are full!\"", run.After("show PlayerLabel"));
+			string used = Last(run, "show Label");
+			Assert.Contains("text \"Arrows restored!\"", used);
+			Assert.DoesNotContain("Quivers are full!", used);
+			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", run.After("show icon"));
 		}
 	}
 }
