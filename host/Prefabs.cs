@@ -318,7 +318,7 @@ namespace Host
 				"FireRain 1.5: .7 MeteorRain, 1.45 AttackEnd", "Meteor 1.5: .7 MeteorRain, 1.45 AttackEnd",
 				"TwinFlareStart 1.0: .2 LeftCharge, .4 RightCharge", "TwinFlareLoop 1 loop", "TwinFlareEnd 1.0: .95 AttackEnd",
 				"BeamCannonStart 1.0: .95 Kamehamehaaaaa", "BeamCannonLoop 1 loop", "BeamCannonEnd 1.0: .95 AttackEnd",
-				"Death 3.0: 1.0 DeathSFX, 2.8 ExplodeBoss" } },
+				"Death 3.0: 1.0 DeathSFX, 2.0 DeathParticle, 2.8 Deactivate" } },
 			{ typeof(MonkeyRangeBoss), new[] {
 				"SpawnTaunt 2.5: .5 MonkeyReachedGround, 1.0 BodyThud, 1.5 Cry",
 				"Attack 1.2: .05 AttackStarted, .1 Anti, .3 ActivateTailTrail, .5 AttackSFX, .55 PlayAttackSound, 1.15 AttackFinished",

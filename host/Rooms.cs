@@ -181,6 +181,7 @@ namespace Host
 			GameObject exit = Point("ExitPortal", room, 0f, 57f, Vector3.back, false);
 			Box("Portal", exit.transform, new Vector3(0f, 1f, 0f), new Vector3(6f, 2f, 2f), Layers.Layer.Default, true).gameObject.AddComponent<LevelExit>();
 			Set(node, "exitGate", exit);
+			if (room.name == "Floor5Boss") FinalSetPieces(room, node);
 		}
 
 		// the points a creature runs to when it backs off or teleports (tagged FleePoint): a ring around the room's

@@ -535,7 +535,7 @@ public class MageBoss : Enemy
 			else
 				enemyHitRange = false;
 		}
-		if (isSpell || sState == SpecialState.Frozen || sState == SpecialState.None) {
+		if (isSpell || sState == SpecialState.Frozen || sState == SpecialState.Stunned) {
 			movementSpeed = 0f;
 			navMesh.speed = 0f;
 			return;
