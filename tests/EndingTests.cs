@@ -67,19 +67,20 @@ namespace Tests
 
 		// the rule where the ending branches: a profile with the true ending open (a completion before) sees no kneeling
 		// and no talk: the screen fades white and the ending movie plays (in hack mode Space skips it), then the end
-		// screen's "game won" page; the completions count on
+		// screen's "game won" page, whose button leads back to the main menu; the completions count on
 		[Fact]
 		public void WithTheTrueEndingOpenTheMoviePlaysThenTheGameIsWon()
 		{
 			string save = SavedRun("TrueEnding\t1\nStats_Completions\t1\n");
 			HostRun run = HostRun.Play(ToTheFight + HostRun.Swings(1) + "wait 4\nshow Ending\nshow Dialog\nwait 5\nshow Movie\n"
-				+ "press Space\nwait 1\nshow GameWon\nshow EndingMovie\n", save);
+				+ "press Space\nwait 1\nshow GameWon\nshow EndingMovie\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
 
 			Assert.Contains("UI Root/EndingMovie (0.0, 0.0, 0.0) playing Ending; texture Ending (playing)", run.After("show Ending"));
 			Assert.DoesNotContain("EndDialog0", run.After("show Dialog"));
 			Assert.Contains("UI Root/EndingMovie (0.0, 0.0, 0.0) playing Ending", run.After("show Movie"));
 			Assert.Contains("UI Root/EndScreen/GameWon (0.0, 0.0, 0.0)", run.After("show GameWon"));
 			Assert.DoesNotContain("EndingMovie (", run.After("show EndingMovie"));
+			Assert.Contains("UI Root/MainMenu/PlayModeButtons (0.0, 0.0, 0.0)", run.After("show PlayModeButtons"));
 			Assert.Contains("Achievement 'TRUE_ENDING' unlocked!", run.Output);
 			string profile = File.ReadAllText(Path.Combine(save, "Profile1.sav"));
 			Assert.Contains("Stats_Completions\t2", profile);
