@@ -432,7 +432,7 @@ namespace Host
 			return hints;
 		}
 
-		// the inventory screen (the hero's slots, what is worn, the stats, the cannot-drop pop-up) and the shop screen
+		// the inventory screen (the hero's slots, what is worn, the stats, the cannot-drop pop-up, the use and drop keys as bound) and the shop screen
 		// (the shop's goods, the blacksmith's orders, the hero's items beside them), the item tabs and the shop prompts
 		static void Inventory(Transform ui, PlayerInventory inventory, ArmoryUI armory, List<HUDHotKey> stock, List<GameObject> hudObjects)
 		{
@@ -488,8 +488,13 @@ namespace Host
 			Set(inventory, "inventoryGo", screen);
 			Set(inventory, "inventoryCam", camera);
 			Set(inventory, "inventoryButtons", Label("SlotActions", screen.transform, "Use   Drop", 0f, -350f).gameObject);
-			Set(inventory, "pcInput", Label("KeyboardActions", screen.transform, "Click: use   Right click: drop", 0f, -400f).gameObject);
-			Set(inventory, "x360Input", Label("PadActions", screen.transform, "A: use   X: drop", 0f, -400f).gameObject);
+			UILabel keyboardActions = Label("KeyboardActions", screen.transform, "Click: use   Drop:", 0f, -400f);
+			KeyCaption(keyboardActions.transform, InputSources.Key.Delete, 150f, 0f);
+			UILabel padActions = Label("PadActions", screen.transform, "Use:      Drop:", 0f, -400f);
+			KeyCaption(padActions.transform, InputSources.Key.Confirm, -30f, 0f);
+			KeyCaption(padActions.transform, InputSources.Key.Delete, 150f, 0f);
+			Set(inventory, "pcInput", keyboardActions.gameObject);
+			Set(inventory, "x360Input", padActions.gameObject);
 			Set(inventory, "updateStock", stock);
 
 			Transform stats = Make("Stats", screen.transform).transform;

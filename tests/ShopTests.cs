@@ -49,6 +49,28 @@ namespace Tests
 			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", used);
 			Assert.DoesNotContain("InventoryScreen (", run.After("show Inventory"));
 		}
+
+		// JOBS #24: the drop key (X, as bound) on an inventory slot throws its item beside the hero: the log tells, the slot
+		// empties, and with the inventory closed the item lies on the floor under its name; on the class's own weapon the
+		// key is refused by the cannot-drop pop-up. The game has no other way to be rid of an item (nothing destroys one)
+		[Fact]
+		public void AnInventoryItemIsDroppedAndTheClassWeaponIsNot()
+		{
+			HostRun run = HostRun.Play(AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
+				+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\nshow Label\npress I\nwait 0.5\nshow Key\n"
+				+ "mouse 660 440\nwait 0.3\npress X\nwait 0.5\nshow Event0\nshow Icon\n"
+				+ "mouse 660 640\nwait 0.3\npress X\nwait 2\nshow CannotDrop\nshow icon\npress I\nwait 1\nshow StaticLabel\n");
+
+			Assert.Contains("KeyboardActions/Key (150.0, -400.0, 0.0) text \"X\"", run.After("show Key"));
+			Assert.Contains("Event0 (-1050.0, 760.0, 0.0) text \"Arjun has dropped [00FF00]Water[-]\"", run.After("show Event0"));
+			string dropped = run.After("show Icon");
+			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", dropped);
+			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", dropped);
+			Assert.Contains("InventoryScreen/CannotDrop (-300.0, 100.0, 0.0) text \"Cannot drop this item\"", run.After("show CannotDrop"));
+			Assert.Contains("Melee/Icon (-300.0, 100.0, 0.0) sprite W_WarriorMaceTex", run.After("show icon"));
+			System.Func<string, int> waters = shown => shown.Split("text \"Water\"").Length - 1;
+			Assert.Equal(waters(run.After("show Label")) + 1, waters(run.After("show StaticLabel")));
+		}
 	}
 }
 
