@@ -1,7 +1,7 @@
 // Scene "Asura", the rune web (the Shastra screen that a level-up opens): StatsScreen with its screen, the rune
 // pattern and its nodes (RuneTween), the rune pop-up, the astra points; RuneManager's drop list; the class rune
 // scripts beside RuneStatManager; the hero's rune auras. A button on the screen ("CloseRuneWeb") calls
-// StatsScreen.OpenRuneWeb again, which zooms the open web out: the code has no other way back to the game.
+// StatsScreen.OpenRuneWeb again, which zooms the open web out, as the rune key (Tab) does.
 //
 // The pattern is a star of four arms, one per class (Warrior up, Ranger right, Mage down, Paladin left), four
 // nodes an arm: the start (Common slot, the four that RuneAnim opens), two branches (Common and Rare) and the tip

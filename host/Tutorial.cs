@@ -127,6 +127,9 @@ namespace Host
 				Set(node, "rType", RoomEnums.RoomType.Tutorial);
 				Set(node, "tutorialRoomSpawn", spawns[i]);
 				Set(node, "uniqueID", -(i + 1));
+				// the gates that close the room while it is fought are the tutorial's room walls, which it opens when the
+				// room's lessons are done (EnemyManager.DisableSpawns)
+				room.transform.Find("Portals").gameObject.tag = Tags.Tag.RoomWall.ToString();
 				// the way on: the front's door instead of its wall
 				foreach (string part in new[] { "Walls", "Doors" })
 					foreach (Transform side in room.transform.Find(part).children)

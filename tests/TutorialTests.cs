@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -6,15 +7,30 @@ namespace Tests
 	// JOBS #9: the tutorial run from the main menu, each lesson's pop-up as the player does what it asks
 	public class TutorialTests
 	{
+		// the lessons in the order they come, each with the start of its text
+		static readonly string[,] lessons =
+		{
+			{ "Intro1", "Welcome, Asura." }, { "Intro2", "Each floor is a maze" }, { "Move1", "Walk with W A S D" },
+			{ "RangeEnemies", "Creatures ahead." }, { "MeleeAttack", "Attack with Space" }, { "Stamina", "Attacks tire you" },
+			{ "Investigate", "The fallen" }, { "Corpse", "A corpse can be absorbed" }, { "Absorb1", "Absorb the corpse" },
+			{ "Absorb2", "Absorb the other one" }, { "LevelUp", "You levelled up!" }, { "ShastraScreen", "The shastra screen" },
+			{ "ShastraTypes", "Runes come in four schools" }, { "Yodha", "Yodha:" }, { "Chalak", "Chalak:" }, { "Bal", "Bal:" },
+			{ "Mantra", "Mantra:" }, { "ActivePassive", "Some runes are spells" }, { "Unlock", "Runes unlock" },
+			{ "Death", "When you die" }, { "SelectVidyut", "Take Vidyut" }, { "VidyutSelected", "Vidyut is yours." },
+			{ "Move2", "Hold M to see the map" }, { "Evasion", "Roll with Left Shift" }, { "EvadeThrice", "Dodge three times." },
+			{ "CastVidyut", "Cast Vidyut" },
+		};
+
 		[Fact]
 		public void TheTutorialStartsFromTheMenuAndStepsThroughItsLessons()
 		{
 			// swings all around, as the first room's two creatures come at the hero
 			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
 				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 10));
-			// a widening square walk around the fight, taking (Q) the corpse whose window comes up on the way
-			string search = string.Concat(Enumerable.Range(0, 14).Select(i => "down " + "SDWA"[i % 4] + "\n"
-				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
+			// a widening square walk around the fight: the window of a corpse on the way comes up, Q absorbs it, F passes
+			// the lessons that wait for it; the lesson up is shown at each step
+			string search = string.Concat(Enumerable.Range(0, 20).Select(i => "down " + "SDWA"[i % 4] + "\n"
+				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
 			HostRun run = HostRun.Play(string.Join("\n",
 				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
 				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
@@ -26,30 +42,37 @@ namespace Tests
 				"hold D 0.5", "hold W 4", "wait 2", "show Lesson",
 				"press F", "wait 2", "show Lesson",
 				"hold W 4", "wait 1", swings + "wait 2", "show Lesson", "show TutorialCounter",
-				// the next lesson sends the hero to a corpse: its window (the loot's part) shows the next, absorbing it the next
-				"press F", "wait 0.8", "show Lesson", "wait 2", "show Lesson", "press Q", "wait 2", "show Lesson",
-				// the other corpse absorbed too, the hero levels up; the shastra screen's lesson follows
-				"press F", "wait 2", "show Lesson", search + "wait 3", "show Lesson", "show RuneLevel",
-				"press F", "wait 2", "show Lesson", ""));
+				// both corpses absorbed, the hero levels up; then the shastra screen's lesson
+				"press F", "wait 0.8", "show Lesson", search + "wait 1", "show Lesson", "show RuneLevel",
+				// the rune key opens the web; the lessons on it, each passed by confirm; the Mage's first node takes Vidyut,
+				// and the web closes
+				"press Tab", "wait 2", "show Lesson", "show RuneScreen",
+				string.Concat(Enumerable.Repeat("press F\nwait 2\nshow Lesson\n", 8)) + "click MageRune1", "wait 0.5", "show Lesson",
+				"wait 2", "show Lesson", "show RuneScreen",
+				// the map, then to the room's back left corner, across to the middle and north to the next room
+				"hold M 1", "wait 1", "show Lesson", "hold A 10", "hold S 10", "hold D 4.85", "hold W 18", "wait 1", "show Lesson",
+				"press F", "wait 2", "show Lesson",
+				"press LeftShift", "wait 1", "press LeftShift", "wait 1", "press LeftShift", "wait 1", "show TutorialCounter",
+				"wait 1", "show Lesson", ""));
 
-			// each "show Lesson" shows the one lesson up then
-			string[] shown = run.Output.Split("> show Lesson\n");
-			Assert.True(shown.Length == 13, run.Output);
-			string[] lessons = { "Intro1", "Intro2", "Move1", "RangeEnemies", "MeleeAttack", "Stamina", "Investigate",
-				"Corpse", "Absorb1", "Absorb2", "LevelUp", "ShastraScreen" };
-			string[] texts = { "Welcome, Asura.", "Each floor is a maze", "Walk with W A S D", "Creatures ahead.", "Attack with Space",
-				"Attacks tire you", "The fallen", "A corpse can be absorbed", "Absorb the corpse", "Absorb the other one",
-				"You levelled up!", "The shastra screen" };
-			for (int i = 0; i < lessons.Length; i++)
-			{
-				string screen = shown[i + 1].Split("\n> ")[0];
-				Assert.Contains("UI Root/Tutorial/" + lessons[i] + "/Lesson (0.0, -300.0, 0.0) text \"" + texts[i], screen);
-				Assert.Single(screen.Split('\n'), l => l.Contains("/Lesson "));
-			}
+			// the lessons that "show Lesson" showed, one after the other: each in its turn, none left out
+			var seen = Regex.Matches(run.Output, @"UI Root/Tutorial/(\w+)/Lesson \(0\.0, -300\.0, 0\.0\) text ""([^""]*)""")
+				.Select(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).ToList();
+			// (a lesson's text as far as it had typed in: the furthest)
+			var order = seen.Where((s, i) => i == seen.Count - 1 || s[0] != seen[i + 1][0]).Select(s => s[0] + ": " + s[1]).ToList();
+			Assert.True(order.Count == lessons.GetLength(0), string.Join("\n", order));
+			for (int i = 0; i < order.Count; i++)
+				Assert.StartsWith(lessons[i, 0] + ": " + lessons[i, 1], order[i]);
 			// both creatures beaten: none left to beat
 			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", run.After("show TutorialCounter"));
 			// both corpses absorbed: a level up
 			Assert.Contains("HUD/RuneLevel (700.0, 450.0, 0.0) text \"1\"", run.After("show RuneLevel"));
+			// the web open on its lessons, closed once Vidyut is taken
+			Assert.Contains("UI Root/StatsScreen/RuneScreen (", run.After("show RuneScreen"));
+			Assert.DoesNotContain("StatsScreen/RuneScreen", run.Output.Substring(run.Output.LastIndexOf("> show RuneScreen")));
+			// three rolls: none left to do
+			string rolls = run.Output.Substring(run.Output.LastIndexOf("> show TutorialCounter"));
+			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", rolls.Split("\n> ")[0]);
 		}
 	}
 }

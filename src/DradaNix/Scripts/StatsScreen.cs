@@ -538,6 +538,7 @@ public class StatsScreen : OgreBehaviour
             EnemyManager.eManager.PauseHUD(false);
             EnemyManager.eManager.DeathFog(true);
             showRunes.SetActive(true);
+            TutorialManager.tManager.UpdateState(TutorialManager.TutorialState.ShastraTypes, -1f);
             ArmoryUI.armory.Close();
 
             runeScreen.ResetToBeginning();
@@ -728,6 +729,12 @@ public class StatsScreen : OgreBehaviour
             {
                 delay = -1;
             }
+        }
+
+        if (InputManager.input.GetProcess().Rune() && (showRunes.activeInHierarchy || GameManager.gManager.GetGameState() == GameStates.GameState.Running)
+            && !TutorialManager.tManager.IsStateLessThan(TutorialManager.TutorialState.ShastraScreen))
+        {
+            OpenRuneWeb();
         }
 
         if (showRunes.activeInHierarchy)
