@@ -74,5 +74,31 @@ namespace Tests
 			string rolls = run.Output.Substring(run.Output.LastIndexOf("> show TutorialCounter"));
 			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", rolls.Split("\n> ")[0]);
 		}
+
+		// the menu's ways into the tutorial: Start's prompt declined, then "Sure?" answered yes (ids 21, 26, 25); the
+		// tutorial button with no run saved (22); Start again goes straight to the difficulty, the prompt offered once; with
+		// a run saved, the tutorial button asks first (72). A normal run has no lessons
+		[Fact]
+		public void TheMenuOffersTheTutorialOnStartAndOnItsButton()
+		{
+			string quit = "press Escape\nwait 0.5\nclick PauseQuitToMenu\nwait 0.5\nclick QuitPromptYes\nwait 2\n";
+			string start = "wait 12\nclick PressToStart\nwait 3\nshow Lesson\n";
+			HostRun run = HostRun.Play(string.Join("\n",
+				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
+				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
+				"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
+				"click TutorialConfirmPromptYes", start + quit + "click Tutorial", start + quit + "click NewGame", "wait 0.5",
+				"show Prompt", "click NoobLike", "wait 0.5", "click StartRun", start + "press Escape", "wait 0.5", "click PauseSaveQuit",
+				"wait 0.5", "click SaveQuitPromptYes", "wait 2", "click Tutorial", "wait 0.5", "show Prompt",
+				"click TutorialStartPromptYes", start));
+
+			string[] shown = run.Output.Split("> show Lesson\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+			Assert.True(shown.Length == 4, run.Output);
+			foreach (int i in new[] { 0, 1, 3 })
+				Assert.Contains("UI Root/Tutorial/Intro1/Lesson (0.0, -300.0, 0.0) text \"Welcome, Asura.", shown[i]);
+			Assert.DoesNotContain("/Lesson ", shown[2]);
+			Assert.DoesNotContain("Prompt (", run.After("show Prompt"));
+			Assert.Contains("MainMenu/TutorialStartPrompt (", run.Output.Substring(run.Output.LastIndexOf("> show Prompt")));
+		}
 	}
 }
