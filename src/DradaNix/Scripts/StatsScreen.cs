@@ -731,8 +731,8 @@ public class StatsScreen : OgreBehaviour
             }
         }
 
-        if (InputManager.input.GetProcess().Rune() && (showRunes.activeInHierarchy || GameManager.gManager.GetGameState() == GameStates.GameState.Running)
-            && !TutorialManager.tManager.IsStateLessThan(TutorialManager.TutorialState.ShastraScreen))
+        if ((showRunes.activeInHierarchy || GameManager.gManager.GetGameState() == GameStates.GameState.Running)
+            && !TutorialManager.tManager.IsStateLessThan(TutorialManager.TutorialState.ShastraScreen) && InputManager.input.GetProcess().Rune())
         {
             OpenRuneWeb();
         }
