@@ -43,7 +43,7 @@ namespace Tests
 		const string ToThePortal = "show Exit\nhold S 7\nshow LevelPopUp\n";
 
 		// swings at the boss, who comes from the right
-		static readonly string Swings = string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", 6));
+		static string Swings(int count) { return string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", count)); }
 
 		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
@@ -51,7 +51,7 @@ namespace Tests
 		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
 		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
-		// come up to the hero too)
+		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -59,10 +59,11 @@ namespace Tests
 		[InlineData("ElephantBoss", "Ganza")]
 		[InlineData("ElephantRangedBoss", "Ghorayak")]
 		[InlineData("MonkeyRangeBoss", "Zelnad")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name)
+		[InlineData("ArcherBoss", "Dhanvira", 10)]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6)
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings(swings)
 				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
