@@ -46,6 +46,8 @@ namespace Host
 			killer.Add(Label("Killer", screen.transform, "", 0f, 300f));
 			portraits.Add(Widget<UITexture>("KillerPortrait", screen.transform, 0f, 150f, 256, 256));
 			var popUp = (RuneScreenPopUp)typeof(StatsScreen).GetField("popUp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stats);
+			// the rune's card shows on the end screen while the mouse is over one of its runes
+			Set(popUp, "endScreenParent", screen.transform);
 			Set(end, "runes", RuneRow("Runes", screen.transform, popUp));
 			Set(end, "runeText", Label("RuneCount", screen.transform, "", -200f, -150f));
 			Set(end, "newRunes", Label("NewRunes", screen.transform, "", 200f, -150f));

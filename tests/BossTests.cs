@@ -51,7 +51,8 @@ namespace Tests
 		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
 		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
-		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings)
+		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
+		// RokLar falls to a blow that would have woken his demon form)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -60,6 +61,7 @@ namespace Tests
 		[InlineData("ElephantRangedBoss", "Ghorayak")]
 		[InlineData("MonkeyRangeBoss", "Zelnad")]
 		[InlineData("ArcherBoss", "Dhanvira", 10)]
+		[InlineData("MonkeyBoss", "RokLar")]
 		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6)
 		{
 			string save = SavedRun(boss);
@@ -72,7 +74,7 @@ namespace Tests
 			Assert.Contains("EnemyPoolManager/" + boss + "(Clone) (", entry);
 			string said = run.After("show Dialog");
 			Assert.Contains("UI Root/DialogueBars (", said);
-			Assert.Matches("Dialogues/" + boss + "Dialog .* text \"" + name + ".+\\.\"", said);
+			Assert.Matches("Dialogues/" + boss + "Dialog .* text \"" + name + ".+[.!]\"", said);
 			Assert.DoesNotContain("UI Root/HUD/Health (", run.After("show Health"));
 			Assert.Contains("Dialogues/HeroDialog (0.0, 49.2, 0.0) text \"Nothing stands between Asura and his vengeance.\"", run.After("show Hero"));
 			Assert.DoesNotContain("Dialog (", run.After("show Dialogues"));

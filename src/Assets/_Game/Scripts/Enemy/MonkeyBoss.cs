@@ -375,7 +375,7 @@ public class MonkeyBoss : Enemy {
             ShowDamage(damage, isRange, dType);
         }
 
-        if(attributes.health <= attributes.maxHealth * .6f && sForm == SpecialForm.None) {
+        if(attributes.health <= attributes.maxHealth * .6f && attributes.health > 0 && sForm == SpecialForm.None) {
             PlayAnimation("Transform");
             AttackParticleOff();
             return;
@@ -387,7 +387,7 @@ public class MonkeyBoss : Enemy {
             navMesh.speed = 0;
             NavMesh(false);
             EnemyManager.eManager.KillAll(this);
-            CutSceneCamera.cutScene.DeathCam(this);
+            CutSceneCamera.cutScene.DeathCam(this, true);
             DeathTrigger(RuneManager.RuneType.None, false, false, true, true, false, true, hand);
             BossDeath();
         }
