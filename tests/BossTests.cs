@@ -42,8 +42,8 @@ namespace Tests
 		// which looks back along the room: S walks on into the room)
 		const string ToThePortal = "show Exit\nhold S 7\nshow LevelPopUp\n";
 
-		// swings at the boss, who comes from the right
-		static string Swings(int count) { return string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", count)); }
+		// swings at the boss, toward the mouse at that point of the screen (the boss comes from the right, east)
+		static string Swings(int count, string aim) { return "mouse " + aim + "\n" + string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", count)); }
 
 		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
@@ -52,7 +52,8 @@ namespace Tests
 		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
 		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
-		// RokLar falls to a blow that would have woken his demon form)
+		// RokLar falls to a blow that would have woken his demon form; the Naga's Badra, who keeps away south of the
+		// hero, is met there)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -62,10 +63,11 @@ namespace Tests
 		[InlineData("MonkeyRangeBoss", "Zelnad")]
 		[InlineData("ArcherBoss", "Dhanvira", 10)]
 		[InlineData("MonkeyBoss", "RokLar")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6)
+		[InlineData("NagaSupportBoss", "Badra", 6, "960 280")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6, string aim = "1400 540")
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings(swings)
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\n" + Swings(swings, aim)
 				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
