@@ -87,5 +87,35 @@ namespace Tests
 			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
 			Assert.Contains("CurrentBossKilledList\t:" + boss, File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
+
+		// JOBS #18, the Vanara twins (the saved run's MonkeyMeleeBoss): both enter under one name with a bar each, Yodimba
+		// speaks; the fight (F2, and F1: the cheat's god mode, as the two press the hero hard) swings at the nearer twin
+		// each time: Yodimba, who stands on the hero, falls first, then Kodimba, who falls last; his death's cut-scene
+		// ends on the open portal and the twins' kill is saved for the run
+		[Fact]
+		public void TheTwinsEnterTogetherAndFallOneAfterTheOther()
+		{
+			string save = SavedRun("MonkeyMeleeBoss");
+			string swings = string.Concat(new[] { "960 540", "960 540", "960 290", "960 290", "960 790", "960 290", "1112 341", "1063 312",
+				"1070 315", "1076 318" }.Select(at => "mouse " + at + "\npress Space\nwait 0.6\nshow BossBar\n"));
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\npress F1\nwait 0.1\n" + swings
+				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
+
+			string entry = run.After("show Boss");
+			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"Yodimba & Kodimba\"", entry);
+			Assert.Contains("UI Root/HUD/BossBar (0.0, 420.0, 0.0) value 1.00", entry);
+			Assert.Contains("UI Root/HUD/BossBar2 (0.0, 390.0, 0.0) value 1.00", entry);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossGreen(Clone) (", entry);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossRed(Clone) (", entry);
+			Assert.Contains("Dialogues/MonkeyMeleeBossRedDialog (197.9, 50.1, 0.0) text \"Yodimba and Kodimba fight as one!\"", run.After("show Dialog"));
+			Assert.DoesNotContain("Dialog (", run.After("show Dialogues"));
+			Assert.Matches("> show BossBar\n-- scene Asura, [\\d.]+ s\nUI Root/HUD/BossBar2 \\(", run.Output);
+			string fought = run.Output.Substring(run.Output.LastIndexOf("> show Boss\n"));
+			Assert.DoesNotContain("HUD/BossBar", fought);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossGreen(Clone) (310.0, 0.0, 70.0)", fought);
+			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
+			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
+			Assert.Contains("CurrentBossKilledList\t:MonkeyMeleeBoss", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
+		}
 	}
 }
