@@ -42,8 +42,8 @@ namespace Tests
 		// which looks back along the room: S walks on into the room)
 		const string ToThePortal = "show Exit\nhold S 7\nshow LevelPopUp\n";
 
-		// swings at the boss, who comes from the right
-		static readonly string Swings = string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", 6));
+		// swings at the boss, toward the mouse at that point of the screen (the boss comes from the right, east)
+		static string Swings(int count, string aim) { return "mouse " + aim + "\n" + string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", count)); }
 
 		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
@@ -51,7 +51,9 @@ namespace Tests
 		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
 		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
-		// come up to the hero too)
+		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
+		// RokLar falls to a blow that would have woken his demon form; the Naga's Badra, who keeps away south of the
+		// hero, is met there)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -59,10 +61,13 @@ namespace Tests
 		[InlineData("ElephantBoss", "Ganza")]
 		[InlineData("ElephantRangedBoss", "Ghorayak")]
 		[InlineData("MonkeyRangeBoss", "Zelnad")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name)
+		[InlineData("ArcherBoss", "Dhanvira", 10)]
+		[InlineData("MonkeyBoss", "RokLar")]
+		[InlineData("NagaSupportBoss", "Badra", 6, "960 280")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6, string aim = "1400 540")
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\nmouse 1400 540\n" + Swings
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\n" + Swings(swings, aim)
 				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
@@ -71,7 +76,7 @@ namespace Tests
 			Assert.Contains("EnemyPoolManager/" + boss + "(Clone) (", entry);
 			string said = run.After("show Dialog");
 			Assert.Contains("UI Root/DialogueBars (", said);
-			Assert.Matches("Dialogues/" + boss + "Dialog .* text \"" + name + ".+\\.\"", said);
+			Assert.Matches("Dialogues/" + boss + "Dialog .* text \"" + name + ".+[.!]\"", said);
 			Assert.DoesNotContain("UI Root/HUD/Health (", run.After("show Health"));
 			Assert.Contains("Dialogues/HeroDialog (0.0, 49.2, 0.0) text \"Nothing stands between Asura and his vengeance.\"", run.After("show Hero"));
 			Assert.DoesNotContain("Dialog (", run.After("show Dialogues"));
@@ -81,6 +86,36 @@ namespace Tests
 			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
 			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
 			Assert.Contains("CurrentBossKilledList\t:" + boss, File.ReadAllText(Path.Combine(save, "Profile1.sav")));
+		}
+
+		// JOBS #18, the Vanara twins (the saved run's MonkeyMeleeBoss): both enter under one name with a bar each, Yodimba
+		// speaks; the fight (F2, and F1: the cheat's god mode, as the two press the hero hard) swings at the nearer twin
+		// each time: Yodimba, who stands on the hero, falls first, then Kodimba, who falls last; his death's cut-scene
+		// ends on the open portal and the twins' kill is saved for the run
+		[Fact]
+		public void TheTwinsEnterTogetherAndFallOneAfterTheOther()
+		{
+			string save = SavedRun("MonkeyMeleeBoss");
+			string swings = string.Concat(new[] { "960 540", "960 540", "960 290", "960 290", "960 790", "960 290", "1112 341", "1063 312",
+				"1070 315", "1076 318" }.Select(at => "mouse " + at + "\npress Space\nwait 0.6\nshow BossBar\n"));
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\npress F1\nwait 0.1\n" + swings
+				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
+
+			string entry = run.After("show Boss");
+			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"Yodimba & Kodimba\"", entry);
+			Assert.Contains("UI Root/HUD/BossBar (0.0, 420.0, 0.0) value 1.00", entry);
+			Assert.Contains("UI Root/HUD/BossBar2 (0.0, 390.0, 0.0) value 1.00", entry);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossGreen(Clone) (", entry);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossRed(Clone) (", entry);
+			Assert.Contains("Dialogues/MonkeyMeleeBossRedDialog (197.9, 50.1, 0.0) text \"Yodimba and Kodimba fight as one!\"", run.After("show Dialog"));
+			Assert.DoesNotContain("Dialog (", run.After("show Dialogues"));
+			Assert.Matches("> show BossBar\n-- scene Asura, [\\d.]+ s\nUI Root/HUD/BossBar2 \\(", run.Output);
+			string fought = run.Output.Substring(run.Output.LastIndexOf("> show Boss\n"));
+			Assert.DoesNotContain("HUD/BossBar", fought);
+			Assert.Contains("EnemyPoolManager/MonkeyMeleeBossGreen(Clone) (310.0, 0.0, 70.0)", fought);
+			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
+			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
+			Assert.Contains("CurrentBossKilledList\t:MonkeyMeleeBoss", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
 	}
 }
