@@ -86,11 +86,12 @@ namespace Tests
 			Frames(seconds);
 		}
 
-		// what a new start of the program reads: the save as its files hold it, and no handler of an earlier
-		// scene still listening to the game's events
+		// what a new start of the program reads: the save as its files hold it, no handler of an earlier scene still
+		// listening to the game's events, and the fights' own random draws from their start
 		public static void Restart()
 		{
 			typeof(GameSave).GetField("gameData", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(TelriTor.OgreUltis).GetField("system", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random(0));
 			foreach (FieldInfo f in typeof(EventManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		}

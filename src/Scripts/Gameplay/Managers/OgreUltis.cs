@@ -8,7 +8,7 @@ namespace TelriTor
 	// generator of their own, so they don't shift the floor's sequence. A chance is a percentage.
 	public static class OgreUltis
 	{
-		private static readonly System.Random system = new System.Random(0);
+		private static System.Random system = new System.Random(0);
 
 		public static bool OgreRand(float chance)
 		{
