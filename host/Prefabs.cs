@@ -307,6 +307,7 @@ namespace Host
 				"MageCast2 1.0: .2 ChargeParticles, .3 IceShotParticle, .55 FrostAttack, .95 TiredEnd",
 				"FastCast1 0.6: .3 PyroAttack", "FastCast2 0.6: .3 FrostAttack", "FastCast3 0.6: .3 PyroAttack",
 				"SuperCastStart 1.0: .3 ChargeOn", "SuperCastLoop 1 loop", "SuperCast 1.5: .8 UltiCast", "SuperCastEnd 1.0: .95 TiredEnd",
+				"ShieldShatter 2.5: 2.45 TiredEnd",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast", "DeathFall 3.0: 2.5 DeathBlast" } },
 			{ typeof(MageBoss), new[] {
 				"SpawnTaunt 2.5: 1.5 Land", "Point 1.5", "KneelLoop 2 loop", "GetBackUp 1.5",
