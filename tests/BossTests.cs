@@ -117,5 +117,46 @@ namespace Tests
 			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
 			Assert.Contains("CurrentBossKilledList\t:MonkeyMeleeBoss", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
+
+		// JOBS #18, Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons a frost
+		// wraith and an infantryman (the wraith's cold balls freeze the hero even in god mode) and blinks about the room:
+		// the fight (F2 and F1) walks the hero after him, kills the wraith where it lands, breaks the shield and strikes him
+		// in his shatter stun; his death's cut-scene ends on the open portal and the kill is saved for the run (the moves,
+		// a command each, semicolons for new lines, were found by playing the host step by step)
+		[Fact]
+		public void LomashFallsInHisShatterStunAndOpensThePortal()
+		{
+			string save = SavedRun("Lomash");
+			string fight = string.Concat(new[] {
+				"hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;down D;hold W 0.3;up D;down D;hold W 0.3;",
+				"up D;mouse 997 563;press Space;wait 0.6;mouse 964 546;press Space;wait 0.6;mouse 960 486;press Space;wait 0.6;",
+				"mouse 960 483;press Space;wait 0.6;hold W 0.3;down A;hold W 0.3;up A;hold W 0.3;down A;hold W 0.3;",
+				"up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;",
+				"down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;",
+				"hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;hold A 0.3;hold A 0.3;",
+				"hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;down A;hold W 0.3;up A;down A;hold W 0.3;up A;",
+				"hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;",
+				"hold A 0.3;mouse 914 543;press Space;wait 0.6;mouse 964 493;press Space;wait 0.6;mouse 987 499;press Space;wait 0.6;",
+				"down D;hold S 0.3;up D;mouse 974 473;press Space;wait 0.6;mouse 974 473;press Space;wait 0.6;hold W 0.3;",
+				"hold W 0.3;mouse 984 588;press Space;wait 0.6;down D;hold W 0.6;up D;hold D 0.8;down D;hold W 0.4;",
+				"up D;hold D 0.4;mouse 1072 596;press Space;wait 0.4;mouse 1072 596;press Space;wait 0.4;down A;hold S 0.3;",
+				"up A;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;down A;hold S 0.3;up A;",
+				"hold A 0.3;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;",
+				"down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;",
+				"hold S 0.3;up D;mouse 1017 503;press Space;wait 0.4;mouse 1018 493;press Space;wait 0.4;down D;hold S 0.3;",
+				"up D;hold S 0.3;mouse 969 462;press Space;wait 0.4;mouse 979 437;press Space;wait 0.4;mouse 999 406;press Space;",
+				"wait 0.4;hold S 0.3;mouse 1032 422;press Space;wait 0.4;" }).Replace(';', '\n');
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\npress F1\nwait 0.1\n" + fight
+				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
+
+			string entry = run.After("show Boss");
+			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"Lomash\"", entry);
+			Assert.Contains("UI Root/HUD/BossBar (0.0, 420.0, 0.0) value 1.00", entry);
+			string fought = run.Output.Substring(run.Output.LastIndexOf("> show Boss"));
+			Assert.DoesNotContain("HUD/BossBar (", fought);
+			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
+			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
+			Assert.Contains("CurrentBossKilledList\t:Lomash", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
+		}
 	}
 }
