@@ -65,10 +65,13 @@ namespace Tests
 			}
 		}
 
-		// the text that "show" printed after the given command
-		public string After(string command)
+		// the text that "show" printed after the given command (its first run, or its last)
+		public string After(string command) { return Shown(command, Output.IndexOf("> " + command + "\n", StringComparison.Ordinal)); }
+
+		public string Last(string command) { return Shown(command, Output.LastIndexOf("> " + command + "\n", StringComparison.Ordinal)); }
+
+		string Shown(string command, int at)
 		{
-			int at = Output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
 			if (at >= 0) at += command.Length + 3;
 			Assert.True(at >= 0, "the script never ran: " + command + "\n" + Output);
 			int end = Output.IndexOf("\n> ", at, StringComparison.Ordinal);

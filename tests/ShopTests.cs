@@ -11,6 +11,10 @@ namespace Tests
 		static readonly string AtTheShop = HostRun.NewCampaign.Replace("click Play", "click Off\nwait 0.1\nclick Play")
 			+ "wait 2\nclick Shop Room\nwait 1\nmouse 960 540\nwait 0.1\npress Mouse1\nwait 0.5\nmouse 560 640\nwait 0.3\n";
 
+		// with the panel's coins, two waters bought (the confirm key twice) and the shop closed
+		static readonly string TwoWatersBought = AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
+			+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\n";
+
 		// JOBS #23: walking up to the keeper and clicking him opens the shop; with no coins the water is refused, with
 		// the profile's coins it is bought: the coins go down by its price and the shop's stock by one
 		[Fact]
@@ -34,8 +38,7 @@ namespace Tests
 		[Fact]
 		public void AnInventoryItemIsUsed()
 		{
-			HostRun run = HostRun.Play(AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
-				+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\npress I\nwait 0.5\nshow InventoryScreen\n"
+			HostRun run = HostRun.Play(TwoWatersBought + "press I\nwait 0.5\nshow InventoryScreen\n"
 				+ "mouse 660 440\nwait 0.3\nshow Icon\npress F\nwait 0.5\nshow Event\nshow icon\n"
 				+ "press I\nwait 0.5\nshow Inventory\n");
 
@@ -56,8 +59,7 @@ namespace Tests
 		[Fact]
 		public void AnInventoryItemIsDroppedAndTheClassWeaponIsNot()
 		{
-			HostRun run = HostRun.Play(AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
-				+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\nshow Label\npress I\nwait 0.5\nshow Key\n"
+			HostRun run = HostRun.Play(TwoWatersBought + "show Label\npress I\nwait 0.5\nshow Key\n"
 				+ "mouse 660 440\nwait 0.3\npress X\nwait 0.5\nshow Event0\nshow Icon\n"
 				+ "mouse 660 640\nwait 0.3\npress X\nwait 2\nshow CannotDrop\nshow icon\npress I\nwait 1\nshow StaticLabel\n");
 
@@ -156,14 +158,6 @@ namespace Tests
 			return Buy("BlackSmith Room", order, "hold A 0.1", script);
 		}
 
-		// what "show" printed after the last one of that command
-		static string Last(HostRun run, string command)
-		{
-			string after = run.Output.Substring(run.Output.LastIndexOf("> " + command + "\n", System.StringComparison.Ordinal) + 1);
-			int end = after.IndexOf("\n> ", System.StringComparison.Ordinal);
-			return end < 0 ? after : after.Substring(0, end);
-		}
-
 		// the hero walks onto what was forged
 		const string ToTheForged = "hold D 0.4\nhold S 0.45\nwait 0.5\n";
 
@@ -184,14 +178,14 @@ namespace Tests
 			Assert.Contains("text \"Gajodhar\"", run.After("show Label"));
 			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"3-4\"", run.After("show melee"));
 			Assert.Contains("ItemDropManager/Drop1 (-196.5, 0.5, 166.0)", run.After("show Drop1"));
-			string near = Last(run, "show Name");
+			string near = run.Last("show Name");
 			Assert.Contains("ItemTab/Name (600.0, -20.0, 0.0) text \"Gajodhar\"", near);
 			Assert.Contains("EquippedTab/Name (600.0, -20.0, 0.0) text \"Warrior's Mace\"", near);
 			Assert.Contains("ItemTab/StatsTab/Stat0/Compare (700.0, -170.0, 0.0) text \"+2\"", run.After("show Compare"));
-			string taken = Last(run, "show Label");
+			string taken = run.Last("show Label");
 			Assert.Contains("text \"Equipped!\"", taken);
 			Assert.DoesNotContain("Gajodhar", taken);
-			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", Last(run, "show melee"));
+			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", run.Last("show melee"));
 		}
 
 		// JOBS #22: a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
@@ -204,7 +198,7 @@ namespace Tests
 				+ "click Continue\nwait 12\nclick PressToStart\nwait 3\npress I\nwait 0.3\nshow Health\nshow icon\n");
 
 			Assert.Contains("text \"Arjun has bought [00FF00]Deva Leg Kavach[-]\"", run.After("show Event0"));
-			Assert.Contains("text \"Equipped!\"", Last(run, "show Label"));
+			Assert.Contains("text \"Equipped!\"", run.Last("show Label"));
 			foreach (string shown in new[] { "show health", "show Health" })
 				Assert.Contains("Stats/health (400.0, 80.0, 0.0) text \"10/11\"", run.After(shown));
 			foreach (string shown in new[] { "show Icon", "show icon" })
@@ -223,7 +217,7 @@ namespace Tests
 			Assert.Contains("ItemTab/Name (550.0, 130.0, 0.0) text \"Quiver\"", run.After("show Name"));
 			Assert.Contains("InventoryScreen/Slot0/Icon (-300.0, -100.0, 0.0) sprite ShopQuiverTex", run.After("show Icon"));
 			Assert.Contains("text \"Quivers are full!\"", run.After("show PlayerLabel"));
-			string used = Last(run, "show Label");
+			string used = run.Last("show Label");
 			Assert.Contains("text \"Arrows restored!\"", used);
 			Assert.DoesNotContain("Quivers are full!", used);
 			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", run.After("show icon"));

@@ -48,6 +48,13 @@ namespace UnityEngine
 				if (!list[i].destroyed) yield return list[i];
 		}
 
+		// the destroyed objects out of the scene's lists
+		static void Sweep()
+		{
+			objects.RemoveAll(go => go.destroyed);
+			solids.RemoveAll(go => go.destroyed);
+		}
+
 		internal static void Solid(GameObject go)
 		{
 			if (go.isAsset || go.solid) return;
@@ -80,8 +87,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.parent == null) DestroyNow(go);
-			objects.RemoveAll(go => go.destroyed);
-			solids.RemoveAll(go => go.destroyed);
+			Sweep();
 			sceneName = name;
 			int first = objects.Count;
 			building = 1;
@@ -339,8 +345,7 @@ namespace UnityEngine
 					doomed.Remove(d);
 					DestroyNow(d.Key);
 				}
-			objects.RemoveAll(go => go.destroyed);
-			solids.RemoveAll(go => go.destroyed);
+			Sweep();
 		}
 	}
 }
