@@ -65,7 +65,12 @@ namespace Host
 			GameObject won = Make("GameWon", screen.transform, false);
 			Set(end, "gameWon", won);
 			Set(end, "runesGameWon", RuneRow("Runes", won.transform, popUp));
-			Set(end, "gameFinished", Make("GameFinished", screen.transform, false));
+			// the first ending's page (the run's map), whose Continue leads on to the "game won" page
+			GameObject finished = Make("GameFinished", screen.transform, false);
+			Set(end, "gameFinished", finished);
+			UILabel onward = Label("VictoryContinue", finished.transform, "Continue", 0f, -250f);
+			onward.gameObject.AddComponent<BoxCollider>();
+			onward.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(end, "VictoryContinue"));
 			Set(end, "unitLabel", killer);
 			Set(end, "unitTex", portraits);
 			Set(end, "buttonList", new List<OgreButton>());

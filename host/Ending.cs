@@ -1,7 +1,8 @@
 // Scene "Asura", what the final boss's death shows: the end dialogue (DialogueManager's game-finish boxes, over
 // Hasirama's head and the hero's, typed out and passed on by any key; at the third the boss gets up, at the fifth he
-// points), and the true ending (CutSceneCamera's game end): the ending movie (PlayMovie) that brings up the end
-// screen's "game won" page when it has played or, in hack mode, when Space skips it. The final boss's room holds the
+// points), after which the risen bosses' ultimates fell the hero and the end screen's "game finished" page follows;
+// and the true ending (CutSceneCamera's game end): the ending movie (PlayMovie) that brings up the end screen's "game
+// won" page when it has played or, in hack mode, when Space skips it. The final boss's room holds the
 // first ending's set pieces (FirstEnding): the four bosses the hero beat, who rise as Hasirama gets up and cast their
 // ultimates at the hero when the talk ends.
 using System;
@@ -41,6 +42,28 @@ namespace Host
 			Set(movie, "flash", Fade(Make("Flash", end.transform), 1f, 0f));
 			Set(movie, "audioFile", audio);
 			Set(made[typeof(CutSceneCamera)], "gameEnd", end);
+
+			// the risen bosses' ultimates: each bursts on the hero (a hit of the cut scene, Player.CutSceneHit; the fourth
+			// fells him), and the screen fades to the end screen's "game finished" page a moment after the last
+			TweenAlpha finish = Fade(Make("GameFinishFade", ui), 0f, 1f);
+			finish.duration = 3f;
+			finish.onFinished.Add(new EventDelegate((EndScreenUI)made[typeof(EndScreenUI)], "OpenGameFinished", true));
+			foreach (var ulti in new[] { ObjectPooler.PrefabName.ElephantBossUlti, ObjectPooler.PrefabName.LomashUlti,
+				ObjectPooler.PrefabName.MonkeyBossUlti, ObjectPooler.PrefabName.NagaBossUlti })
+			{
+				string name = ulti.ToString();
+				Prefabs.builders[name] = () =>
+				{
+					GameObject go = new GameObject(name);
+					TweenAlpha burst = Fade(go, 1f, 0f);
+					burst.duration = 1f;
+					burst.enabled = true;
+					burst.onFinished.Add(new EventDelegate(Player.player, "CutSceneHit"));
+					burst.onFinished.Add(new EventDelegate(finish, "ResetToBeginning"));
+					burst.onFinished.Add(new EventDelegate(finish, "PlayForward"));
+					return go;
+				};
+			}
 		}
 
 		// the risen bosses: each his entry (its particle and cry), his stance and his ultimate, whose event casts it

@@ -32,14 +32,16 @@ namespace Tests
 
 		// the first completion: Hasirama falls, kneels and talks (the end dialogue: at the third box he gets up and the
 		// four bosses the hero beat rise in his room, at the fifth he points), then the camera turns to the room's finish
-		// point and the risen bosses cast their ultimates; the profile saves the completion, the mode finished and the
-		// true ending opened, and the run is over
+		// point and the risen bosses cast their ultimates, whose hits fell the hero; the "game finished" page comes up,
+		// its Continue leads to the "game won" page and that back to the menu; the profile saves the completion, the mode
+		// finished and the true ending opened, and the run is over
 		[Fact]
 		public void TheFinalBossFallsAndTheFirstCompletionIsSaved()
 		{
 			string save = SavedRun();
 			HostRun run = HostRun.Play(ToTheFight + HostRun.Swings(1) + "wait 4\nshow Hasirama\n" + TwoBoxes + "show Hasiram\nwait 0.5\nshow ElephantBoss\n"
-				+ TwoBoxes + "show Hasira\n" + TwoBoxes + "wait 3\nshow Game\nshow Ulti\n", save);
+				+ TwoBoxes + "show Hasira\n" + TwoBoxes + "wait 3\nshow Game\nshow Ulti\nshow Asura\nwait 5.5\nshow GameFinished\n"
+				+ "click VictoryContinue\nwait 1\nshow GameWon\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
 
 			string entry = run.After("show Boss");
 			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"Hasirama\"", entry);
@@ -57,6 +59,10 @@ namespace Tests
 			string ultis = run.After("show Ulti");
 			Assert.Contains("ObjectPooler/ElephantBossUlti (220.0, 0.0, 85.0)", ultis);
 			Assert.Contains("ObjectPooler/NagaBossUlti (220.0, 0.0, 55.0)", ultis);
+			Assert.Contains("Asura (190.0, 0.6, 70.0) playing FirstDeath", run.After("show Asura"));
+			Assert.Contains("UI Root/EndScreen/GameFinished (0.0, 0.0, 0.0)", run.After("show GameFinished"));
+			Assert.Contains("UI Root/EndScreen/GameWon (0.0, 0.0, 0.0)", run.After("show GameWon"));
+			Assert.Contains("UI Root/MainMenu/PlayModeButtons (0.0, 0.0, 0.0)", run.After("show PlayModeButtons"));
 			string profile = File.ReadAllText(Path.Combine(save, "Profile1.sav"));
 			Assert.Contains("Stats_Completions\t1", profile);
 			Assert.Contains("ModeProgress\tNoobLike", profile);
@@ -66,18 +72,19 @@ namespace Tests
 		}
 
 		// the rule where the ending branches: a profile with the true ending open (a completion before) sees no kneeling
-		// and no talk: the screen fades white and the ending movie plays (in hack mode Space skips it), then the end
-		// screen's "game won" page, whose button leads back to the main menu; the completions count on
+		// and no talk: the screen fades white and the ending movie plays its 77 s, then the end screen's "game won"
+		// page, whose button leads back to the main menu; the completions count on
 		[Fact]
 		public void WithTheTrueEndingOpenTheMoviePlaysThenTheGameIsWon()
 		{
 			string save = SavedRun("TrueEnding\t1\nStats_Completions\t1\n");
 			HostRun run = HostRun.Play(ToTheFight + HostRun.Swings(1) + "wait 4\nshow Ending\nshow Dialog\nwait 5\nshow Movie\n"
-				+ "press Space\nwait 1\nshow GameWon\nshow EndingMovie\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
+				+ "wait 66\nshow Movie\nwait 8\nshow GameWon\nshow EndingMovie\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
 
 			Assert.Contains("UI Root/EndingMovie (0.0, 0.0, 0.0) playing Ending; texture Ending (playing)", run.After("show Ending"));
 			Assert.DoesNotContain("EndDialog0", run.After("show Dialog"));
 			Assert.Contains("UI Root/EndingMovie (0.0, 0.0, 0.0) playing Ending", run.After("show Movie"));
+			Assert.Contains("UI Root/EndingMovie (0.0, 0.0, 0.0) playing Ending", run.Last("show Movie"));
 			Assert.Contains("UI Root/EndScreen/GameWon (0.0, 0.0, 0.0)", run.After("show GameWon"));
 			Assert.DoesNotContain("EndingMovie (", run.After("show EndingMovie"));
 			Assert.Contains("UI Root/MainMenu/PlayModeButtons (0.0, 0.0, 0.0)", run.After("show PlayModeButtons"));
