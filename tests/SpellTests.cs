@@ -113,29 +113,21 @@ namespace Tests
 			return shown.ToString();
 		}
 
-		// area: Bhukampa from the dial. Its slot fills a chakra a kill; short of its five the dial's cast is refused;
-		// full, the stomp stuns the room's creatures, empties the slot so that a second cast is refused until kills
-		// fill it again, and the chakras are saved with the run
+		// area: Bhukampa from the dial. Taken into an empty slot, it comes charged: the stomp stuns the room's creatures
+		// and empties the slot, so that a second cast is refused until kills (a chakra each) fill its five again; the
+		// chakras are saved with the run
 		[Fact]
 		public void TheDialCastsTheStompWhenItsChakrasAreFullAndKillsRefillThem()
 		{
 			Fight(RuneManager.RuneType.GroundStomp);
 			Assert.Contains("HUD/Spells/Spell0 (-135.0, -440.0, 0.0) sprite GroundStompTex", Show("Spell0"));
-			for (int i = 0; i < 3; i++) Kill();
-			Game.Frames(0.2f);
-			Assert.Contains("Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"2\"", Show("ChakraCount"));
+			Assert.Contains("Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"\"", Show("ChakraCount"));
 
 			Game.Press(KeyCode.C, 0.3f);
 			Assert.Contains("HUD/SpellDial (0.0, 0.0, 0.0)\n", Show("SpellDial"));
-			Game.Press(KeyCode.F, 0.3f);
-			Assert.Contains("Spell not ready!", Show("PlayerLabel"));
-			Assert.NotEqual(AsuraMove.CharacterState.Spell3, State());
-
-			for (int i = 0; i < 2; i++) Kill();
-			Game.Frames(0.2f);
 			Foe(0, 2f, -2f);
 			Foe(1, 2f, 2f);
-			CastFromDial(0.2f);
+			Game.Press(KeyCode.F, 0.2f);
 			Assert.Equal(AsuraMove.CharacterState.Spell3, State());
 			Game.Frames(1.5f);
 			string creatures = Show("(Clone)");
@@ -144,12 +136,20 @@ namespace Tests
 			Game.Frames(3f);
 			CastFromDial(0.3f);
 			Assert.NotEqual(AsuraMove.CharacterState.Spell3, State());
+			Assert.Contains("Spell not ready!", Show("PlayerLabel"));
 			Assert.Contains("Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"5\"", Show("ChakraCount"));
+			for (int i = 0; i < 3; i++) Kill();
+			Game.Frames(0.2f);
+			Assert.Contains("Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"2\"", Show("ChakraCount"));
+			CastFromDial(0.3f);
+			Assert.NotEqual(AsuraMove.CharacterState.Spell3, State());
+			GameSave.SaveProgress(false);
+			Assert.Equal("3", GameSave.LoadStrData("ActiveSlotCD0"));
+
 			for (int i = 0; i < 2; i++) Kill();
 			Game.Frames(0.2f);
-			Assert.Contains("Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"3\"", Show("ChakraCount"));
-			GameSave.SaveProgress(false);
-			Assert.Equal("2", GameSave.LoadStrData("ActiveSlotCD0"));
+			CastFromDial(0.2f);
+			Assert.Equal(AsuraMove.CharacterState.Spell3, State());
 		}
 
 		// seeker: Vidyut from its slot's hot key on a pad. The world holds still while the reticle seeks (the spell

@@ -18,7 +18,8 @@ namespace Tests
 			{ "Mantra", "Mantra:" }, { "ActivePassive", "Some runes are spells" }, { "Unlock", "Runes unlock" },
 			{ "Death", "When you die" }, { "SelectVidyut", "Take Vidyut" }, { "VidyutSelected", "Vidyut is yours." },
 			{ "Move2", "Hold M to see the map" }, { "Evasion", "Roll with Left Shift" }, { "EvadeThrice", "Dodge three times." },
-			{ "CastVidyut", "Cast Vidyut" },
+			{ "CastVidyut", "Cast Vidyut" }, { "CastingVidyut", "Aim, and let it strike." },
+			{ "Recharge", "Spells recharge with time." }, { "Move3", "Go on to the next room." },
 		};
 
 		[Fact]
@@ -53,7 +54,16 @@ namespace Tests
 				"hold M 1", "wait 1", "show Lesson", "hold A 10", "hold S 10", "hold D 4.85", "hold W 18", "wait 1", "show Lesson",
 				"press F", "wait 2", "show Lesson",
 				"press LeftShift", "wait 1", "press LeftShift", "wait 1", "press LeftShift", "wait 1", "show TutorialCounter",
-				"wait 1", "show Lesson", ""));
+				"wait 1", "show Lesson",
+				// Vidyut comes charged: a click on its HUD slot casts it (the keyboard has no hot keys, and the dial waits for
+				// a later lesson). Once its lesson is typed, the reticle follows the mouse over the ground and the camera
+				// follows the reticle: the mouse a little above and right of the middle sends it on from before the hero up
+				// the line where the creature came at him and stopped (nearer or further), confirm pressed again and again
+				// picks it as the reticle gets there. The bolt kills it; confirm passes the recharge lesson and, on the
+				// keyboard, the pad's hot key lessons
+				"show ChakraCount", "click Spell0", "mouse 989 555", "wait 1",
+				string.Concat(Enumerable.Repeat("press F\nwait 0.02\n", 50)) + "show Lesson", "show DevaMilitia",
+				"wait 3", "show Lesson", "press F", "wait 2", "show Lesson", ""));
 
 			// the lessons that "show Lesson" showed, one after the other: each in its turn, none left out
 			var seen = Regex.Matches(run.Output, @"UI Root/Tutorial/(\w+)/Lesson \(0\.0, -300\.0, 0\.0\) text ""([^""]*)""")
@@ -73,6 +83,9 @@ namespace Tests
 			// three rolls: none left to do
 			string rolls = run.Output.Substring(run.Output.LastIndexOf("> show TutorialCounter"));
 			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", rolls.Split("\n> ")[0]);
+			// the spell taken charged; the bolt struck the creature that the reticle was steered to
+			Assert.Contains("HUD/Spells/Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"\"", run.After("show ChakraCount"));
+			Assert.Matches(@"DevaMilitia\(Clone\) \(.* playing Electrocute", run.After("show DevaMilitia"));
 		}
 
 		// the menu's ways into the tutorial: Start's prompt declined, then "Sure?" answered yes (ids 21, 26, 25); the

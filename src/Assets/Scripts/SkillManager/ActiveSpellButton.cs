@@ -2,8 +2,9 @@ using UnityEngine;
 
 // A spell slot: on the HUD (cast with its pad hotkey, or a click) and again on the spell dial (picked with the right
 // stick and confirmed, or clicked); PlayerSkills keeps the two sets side by side. Its chakra fills with the kills
-// (not with those of its own spell) until the spell can be cast; the rune data's "chakra" says how many it takes.
-// Casting empties it, and every slot waits a moment after any cast. While its spell lasts, it shows the time left.
+// (not with those of its own spell) until the spell can be cast; the rune data's "chakra" says how many it takes. A
+// spell new to the slot comes charged. Casting empties it, and every slot waits a moment after any cast. While its
+// spell lasts, it shows the time left.
 public class ActiveSpellButton : OgreBehaviour
 {
 	[Header("Spell")]
@@ -56,13 +57,13 @@ public class ActiveSpellButton : OgreBehaviour
 		return activeRune;
 	}
 
+	// a spell taken into an empty slot comes charged; an upgrade keeps the count, and a reloaded run sets its saved one
+	// after (PlayerSkills.LoadChakras)
 	public void SetActiveRune(RuneManager.RuneType rune)
 	{
+		bool wasEmpty = activeRune == RuneManager.RuneType.None;
 		activeRune = rune;
-		if (rune == RuneManager.RuneType.None)
-		{
-			chakraCount = 0;
-		}
+		chakraCount = rune == RuneManager.RuneType.None ? 0 : wasEmpty ? int.MaxValue : chakraCount;
 		RefreshChakras();
 	}
 
