@@ -57,13 +57,14 @@ namespace Tests
 				"wait 1", "show Lesson",
 				// Vidyut comes charged: a click on its HUD slot casts it (the keyboard has no hot keys, and the dial waits for
 				// a later lesson). Once its lesson is typed, the reticle follows the mouse over the ground and the camera
-				// follows the reticle: the mouse a little above and right of the middle sends it on from before the hero up
-				// the line where the creature came at him and stopped (nearer or further), confirm pressed again and again
-				// picks it as the reticle gets there. The bolt kills it; confirm passes the recharge lesson and, on the
-				// keyboard, the pad's hot key lessons
-				"show ChakraCount", "click Spell0", "mouse 989 555", "wait 1",
-				string.Concat(Enumerable.Repeat("press F\nwait 0.02\n", 50)) + "show Lesson", "show DevaMilitia",
-				"wait 3", "show Lesson", "press F", "wait 2", "show Lesson", ""));
+				// follows the reticle (the mouse off the middle steers it that way): right of the middle it goes up to the
+				// line where the creature came down at the hero from its spawn, then a little above the middle it goes up
+				// that line, and confirm pressed again and again picks the creature as the reticle gets there (it stopped
+				// nearer or further as it taunted on the way). The bolt kills it; confirm passes the recharge lesson and,
+				// on the keyboard, the pad's hot key lessons
+				"show ChakraCount", "click Spell0", "mouse 1020 540", "wait 1.48", "mouse 960 550",
+				string.Concat(Enumerable.Repeat("press F\nwait 0.02\n", 60)) + "show Lesson", "show DevaMilitia", "show AsuraVidyut",
+				"wait 5", "show Lesson", "press F", "wait 2", "show Lesson", ""));
 
 			// the lessons that "show Lesson" showed, one after the other: each in its turn, none left out
 			var seen = Regex.Matches(run.Output, @"UI Root/Tutorial/(\w+)/Lesson \(0\.0, -300\.0, 0\.0\) text ""([^""]*)""")
@@ -83,9 +84,13 @@ namespace Tests
 			// three rolls: none left to do
 			string rolls = run.Output.Substring(run.Output.LastIndexOf("> show TutorialCounter"));
 			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", rolls.Split("\n> ")[0]);
-			// the spell taken charged; the bolt struck the creature that the reticle was steered to
+			// the spell taken charged; the bolt came down on the creature that the reticle was steered to, which it shocks
 			Assert.Contains("HUD/Spells/Spell0/ChakraCount (-135.0, -440.0, 0.0) text \"\"", run.After("show ChakraCount"));
-			Assert.Matches(@"DevaMilitia\(Clone\) \(.* playing Electrocute", run.After("show DevaMilitia"));
+			Match foe = Regex.Match(run.After("show DevaMilitia"), @"DevaMilitia\(Clone\) \((\S+), \S+, (\S+)\) playing Electrocute");
+			Match bolt = Regex.Match(run.After("show AsuraVidyut"), @"ObjectPooler/AsuraVidyut \((\S+), \S+, (\S+)\)");
+			Assert.True(foe.Success && bolt.Success, run.After("show DevaMilitia") + run.After("show AsuraVidyut"));
+			for (int i = 1; i <= 2; i++)
+				Assert.InRange(float.Parse(bolt.Groups[i].Value) - float.Parse(foe.Groups[i].Value), -0.5f, 0.5f);
 		}
 
 		// the menu's ways into the tutorial: Start's prompt declined, then "Sure?" answered yes (ids 21, 26, 25); the
