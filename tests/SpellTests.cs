@@ -115,7 +115,7 @@ namespace Tests
 
 		// area: Bhukampa from the dial. Taken into an empty slot, it comes charged: the stomp stuns the room's creatures
 		// and empties the slot, so that a second cast is refused until kills (a chakra each) fill its five again; the
-		// chakras are saved with the run
+		// chakras it still waits for are saved with the run
 		[Fact]
 		public void TheDialCastsTheStompWhenItsChakrasAreFullAndKillsRefillThem()
 		{
@@ -144,7 +144,7 @@ namespace Tests
 			CastFromDial(0.3f);
 			Assert.NotEqual(AsuraMove.CharacterState.Spell3, State());
 			GameSave.SaveProgress(false);
-			Assert.Equal("3", GameSave.LoadStrData("ActiveSlotCD0"));
+			Assert.Equal("2", GameSave.LoadStrData("ActiveSlotCD0"));
 
 			for (int i = 0; i < 2; i++) Kill();
 			Game.Frames(0.2f);

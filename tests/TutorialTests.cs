@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -24,8 +21,31 @@ namespace Tests
 			{ "Death", "When you die" }, { "SelectVidyut", "Take Vidyut" }, { "VidyutSelected", "Vidyut is yours." },
 			{ "Move2", "Hold M to see the map" }, { "Evasion", "Roll with Left Shift" }, { "EvadeThrice", "Dodge three times." },
 			{ "CastVidyut", "Cast Vidyut" }, { "CastingVidyut", "Aim, and let it strike." },
-			{ "Recharge", "Spells recharge with time." }, { "Move3", "Go on to the next room." },
+			{ "Recharge", "Spells recharge with time." }, { "Move3", "Go on to the next room." }, { "SwitchWeapons", "Press R" },
+			{ "RangeAttack", "Shoot the two creatures." }, { "Inspect", "Look at what they left" }, { "Scavenge1", "Scavenge the corpse" },
+			{ "Scavenge2", "Pick up what it dropped." }, { "LowHP", "You are hurt." }, { "Repleninsh", "Open your inventory." },
+			{ "Inventory", "Your items are kept here." }, { "EatMeat", "Eat the meat" }, { "RefillQuiver", "Refill your quiver" },
+			{ "Destiny", "Your destiny" }, { "Quest", "Find the floor's master" },
 		};
+
+		// a small square spiral around the hero, E (scavenge) pressed at each turn
+		static readonly string scavenge = string.Concat(Enumerable.Range(0, 16).Select(i => "hold " + "WDSA"[i % 4] + " 0." + (5 * (i / 2 + 1)).ToString("00") + "\npress E\n"));
+
+		// from the hero in the second room at Move3: to its back left corner, across to the middle and north into the third
+		// room, where its two creatures wait; the bow (R) shoots on the far one's way, north west, and the near one walks into
+		// the shots; to the near corpse and about it, E at each turn; then from the room's back left corner to where the far
+		// one fell and about it; its drops picked up, the hero is hurt (F); I opens the inventory (F), its second slot's meat
+		// is eaten and its first slot's arrows fill the quiver; F, F and the tutorial ends (CloseInventory's pop-up never
+		// shows: the manager closes the inventory itself, which moves on to Destiny; the end shows its note instead)
+		static readonly string toTheEnd = string.Join("\n",
+			"wait 1", "show Lesson", "hold A 10", "hold S 10", "hold D 4.85", "hold W 18", "wait 1", "show Lesson",
+			"press R", "wait 1", "show Lesson", string.Concat(Enumerable.Repeat("mouse 768 770\npress Space\nwait 0.6\n", 30)) + "show Lesson",
+			"show TutorialCounter", "hold W 0.6", "hold A 0.52", "wait 1.5", "show Lesson", scavenge + "wait 1", "show Lesson",
+			"hold A 6", "hold S 2", "hold D 2.52", "hold W 4.69", scavenge + "wait 1.5", "show Lesson",
+			"press F", "wait 0.1", "show Flash", "wait 1.5", "show Lesson", "press I", "wait 1.5", "show Lesson", "show Icon",
+			"press F", "wait 1.5", "show Lesson", "show HP", "mouse 760 440", "wait 0.3", "press F", "wait 1.5", "show Lesson", "show HP",
+			"mouse 660 440", "wait 0.3", "press F", "wait 1.5", "show Lesson", "press F", "wait 1.5", "show Lesson",
+			"press F", "wait 1.5", "show TutorialComplete", "show Portals", "");
 
 		[Fact]
 		public void TheTutorialStartsFromTheMenuAndStepsThroughItsLessons()
@@ -37,6 +57,7 @@ namespace Tests
 			// the lessons that wait for it; the lesson up is shown at each step
 			string search = string.Concat(Enumerable.Range(0, 20).Select(i => "down " + "SDWA"[i % 4] + "\n"
 				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
+			string save = HostRun.NewSaveFolder();
 			HostRun run = HostRun.Play(string.Join("\n",
 				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
 				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
@@ -69,7 +90,7 @@ namespace Tests
 				// on the keyboard, the pad's hot key lessons
 				"show ChakraCount", "click Spell0", "mouse 1020 540", "wait 1.48", "mouse 960 550",
 				string.Concat(Enumerable.Repeat("press F\nwait 0.02\n", 60)) + "show Lesson", "show DevaMilitia", "show AsuraVidyut",
-				"wait 5", "show Lesson", "press F", "wait 2", "show Lesson", ""));
+				"wait 5", "show Lesson", "press F", "wait 2", toTheEnd), save);
 
 			// the lessons that "show Lesson" showed, one after the other: each in its turn, none left out
 			var seen = Regex.Matches(run.Output, @"UI Root/Tutorial/(\w+)/Lesson \(0\.0, -300\.0, 0\.0\) text ""([^""]*)""")
@@ -96,6 +117,19 @@ namespace Tests
 			Assert.True(foe.Success && bolt.Success, run.After("show DevaMilitia") + run.After("show AsuraVidyut"));
 			for (int i = 1; i <= 2; i++)
 				Assert.InRange(float.Parse(bolt.Groups[i].Value) - float.Parse(foe.Groups[i].Value), -0.5f, 0.5f);
+			// both creatures shot; the inventory's button flashes; the corpses' arrows and meat in the first two slots; the
+			// meat heals
+			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", run.Last("show TutorialCounter"));
+			Assert.Matches(@"HotKeys/Inventory/Flash \(680\.0, -440\.0, 0\.0\) alpha 0\.[1-9]", run.After("show Flash"));
+			Assert.Contains("InventoryScreen/Slot0/Icon (-300.0, -100.0, 0.0) sprite Arrows5Tex", run.After("show Icon"));
+			Assert.Contains("InventoryScreen/Slot1/Icon (-200.0, -100.0, 0.0) sprite SmallMeatTex", run.After("show Icon"));
+			Func<string, int> health = shown => int.Parse(Regex.Match(shown, @"HUD/Health/HP \(-700\.0, 420\.0, 0\.0\) text ""(\d+)/").Groups[1].Value);
+			Assert.True(health(run.Last("show HP")) > health(run.After("show HP")), run.After("show HP") + run.Last("show HP"));
+			// the end: its note shows, the last gate is open, the tutorial is saved as done
+			Assert.Contains("UI Root/TutorialComplete (0.0, 200.0, 0.0) text \"Tutorial complete\"", run.After("show TutorialComplete"));
+			Assert.DoesNotContain("TutorialRoom3/Portals", run.After("show Portals"));
+			Assert.Contains("Achievement 'COMPLETE_TUTORIAL' unlocked!", run.Output);
+			Assert.Contains("Tutorial\t1", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
 
 		// the menu's ways into the tutorial: Start's prompt declined, then "Sure?" answered yes (ids 21, 26, 25); the
@@ -122,96 +156,6 @@ namespace Tests
 			Assert.DoesNotContain("/Lesson ", shown[2]);
 			Assert.DoesNotContain("Prompt (", run.After("show Prompt"));
 			Assert.Contains("MainMenu/TutorialStartPrompt (", run.Output.Substring(run.Output.LastIndexOf("> show Prompt")));
-		}
-	}
-
-	// JOBS #9, the lessons after the second room (Move3 to the end). Their script goes on from the hero in the second
-	// room at Move3; in the game's own scene, the tutorial started as the menu starts it, is brought there as the
-	// earlier lessons leave it: the hero in the second room, its creature slain by Vidyut, the recharge lesson passed
-	[Collection("Game")]
-	public class TutorialEndTests
-	{
-		// the lessons in the order they come from Move3, each with the start of its text (CloseInventory's pop-up never
-		// shows: the manager closes the inventory itself, which moves on to Destiny; the end shows its note instead)
-		static readonly string[,] lessons =
-		{
-			{ "Move3", "Go on to the next room." }, { "SwitchWeapons", "Press R" }, { "RangeAttack", "Shoot the two creatures." },
-			{ "Inspect", "Look at what they left" }, { "Scavenge1", "Scavenge the corpse" }, { "Scavenge2", "Pick up what it dropped." },
-			{ "LowHP", "You are hurt." }, { "Repleninsh", "Open your inventory." }, { "Inventory", "Your items are kept here." },
-			{ "EatMeat", "Eat the meat" }, { "RefillQuiver", "Refill your quiver" }, { "Destiny", "Your destiny" }, { "Quest", "Find the floor's master" },
-		};
-
-		// a small square spiral around the hero, E (scavenge) pressed at each turn
-		static readonly string search = string.Concat(Enumerable.Range(0, 16).Select(i => "hold " + "WDSA"[i % 4] + " 0." + (5 * (i / 2 + 1)).ToString("00") + "\npress E\n"));
-
-		// from the hero in the second room at Move3: to its back left corner, across to the middle and north into the third
-		// room, where its two creatures wait; the bow (R) shoots on the far one's way, north west, and the near one walks into
-		// the shots; to the near corpse and about it, E at each turn; then from the room's back left corner to where the far
-		// one fell and about it; its drops picked up, the hero is hurt (F); I opens the inventory (F), its second slot's meat
-		// is eaten and its first slot's arrows fill the quiver; F, F and the tutorial ends
-		public static readonly string Script = string.Join("\n",
-			"wait 1", "show Lesson", "hold A 10", "hold S 10", "hold D 4.85", "hold W 18", "wait 1", "show Lesson",
-			"press R", "wait 1", "show Lesson", string.Concat(Enumerable.Repeat("mouse 768 770\npress Space\nwait 0.6\n", 30)) + "show Lesson",
-			"show TutorialCounter", "hold W 0.6", "hold A 0.52", "wait 1.5", "show Lesson", search + "wait 1", "show Lesson",
-			"hold A 6", "hold S 2", "hold D 2.52", "hold W 4.69", search + "wait 1.5", "show Lesson",
-			"press F", "wait 0.1", "show Flash", "wait 1.5", "show Lesson", "press I", "wait 1.5", "show Lesson", "show Icon",
-			"press F", "wait 1.5", "show Lesson", "mouse 760 440", "wait 0.3", "press F", "wait 1.5", "show Lesson", "show HP",
-			"mouse 660 440", "wait 0.3", "press F", "wait 1.5", "show Lesson", "press F", "wait 1.5", "show Lesson",
-			"press F", "wait 1.5", "show TutorialComplete", "show Portals", "");
-
-		[Fact]
-		public void FromTheSecondRoomTheBowTheLootAndTheInventoryEndTheTutorial()
-		{
-			Game.Asura();
-			GameSave.SaveGameData("Profile1", "Arjun");
-			TutorialManager.tManager.StartTutorial();
-			Game.Frames(10f);
-			LoadManager.manager.FinishLoading();
-			Game.Frames(3f);
-			typeof(TutorialManager).GetField("tState", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TutorialManager.tManager, TutorialManager.TutorialState.ControllerHotKey3);
-			PathNode room = ((List<PathNode>)typeof(TutorialManager).GetField("rooms", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TutorialManager.tManager))[1];
-			Vector3 mid = room.GetMidPoint().position;
-			Player.player.transform.position = new Vector3(mid.x + 7f, 0.6f, mid.z + 4f);
-			GameCam.cam.ReadyCam();
-			Game.Frames(1f);
-			foreach (Enemy e in room.FilteredEnemies().ToList()) e.DeathTrigger(RuneManager.RuneType.None);
-			Game.Frames(1f);
-			TutorialManager.tManager.UpdateState(TutorialManager.TutorialState.Move3);
-
-			// the script through the host's own commands
-			var shown = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(shown);
-			MethodInfo run = typeof(Host.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
-			try
-			{
-				foreach (string line in Script.Split('\n').Where(l => l.Length > 0))
-				{
-					Console.WriteLine("> " + line);
-					Assert.True((bool)run.Invoke(null, new object[] { line }), line);
-				}
-			}
-			finally { Console.SetOut(console); }
-			string output = shown.ToString();
-
-			var seen = Regex.Matches(output, @"UI Root/Tutorial/(\w+)/Lesson \(0\.0, -300\.0, 0\.0\) text ""([^""]*)""").Select(m => m.Groups[1].Value + ": " + m.Groups[2].Value).ToList();
-			var order = seen.Where((s, i) => i == seen.Count - 1 || s.Split(':')[0] != seen[i + 1].Split(':')[0]).ToList();
-			Assert.True(order.Count == lessons.GetLength(0), string.Join("\n", order));
-			for (int i = 0; i < order.Count; i++)
-				Assert.StartsWith(lessons[i, 0] + ": " + lessons[i, 1], order[i]);
-			// both creatures shot; the inventory's button flashes; the corpses' arrows and meat in the first two slots; the
-			// meat heals
-			Assert.Contains("TutorialCounter (700.0, 300.0, 0.0) text \"0\"", output);
-			Assert.Matches(@"HotKeys/Inventory/Flash \(680\.0, -440\.0, 0\.0\) alpha 0\.[1-9]", output);
-			Assert.Contains("InventoryScreen/Slot0/Icon (-300.0, -100.0, 0.0) sprite Arrows5Tex", output);
-			Assert.Contains("InventoryScreen/Slot1/Icon (-200.0, -100.0, 0.0) sprite SmallMeatTex", output);
-			Assert.Contains("HUD/Health/HP (-700.0, 420.0, 0.0) text \"10/10\"", output);
-			// the end: its note shows, the last gate is open, the tutorial is over and saved as done
-			string end = output.Substring(output.LastIndexOf("> show TutorialComplete"));
-			Assert.Contains("UI Root/TutorialComplete (0.0, 200.0, 0.0) text \"Tutorial complete\"\n", end);
-			Assert.DoesNotContain("TutorialRoom3/Portals", end);
-			Assert.False(TutorialManager.tManager.IsTutorial());
-			Assert.Equal(1, GameSave.LoadIntData(GameSave.DataType.Tutorial));
 		}
 	}
 }

@@ -57,8 +57,8 @@ public class ActiveSpellButton : OgreBehaviour
 		return activeRune;
 	}
 
-	// a spell taken into an empty slot comes charged; an upgrade keeps the count, and a reloaded run sets its saved one
-	// after (PlayerSkills.LoadChakras)
+	// a spell taken into an empty slot comes charged; an upgrade keeps the count, and a reloaded run sets what it still
+	// waited for after (PlayerSkills.LoadChakras)
 	public void SetActiveRune(RuneManager.RuneType rune)
 	{
 		bool wasEmpty = activeRune == RuneManager.RuneType.None;
@@ -76,14 +76,16 @@ public class ActiveSpellButton : OgreBehaviour
 
 	#region Chakra
 
+	// the chakras the spell still waits for, which the run saves as the slot's cooldown ("ActiveSlotCD"): 0 is ready,
+	// as a new spell comes and as a death leaves every slot
 	public int GetChakra()
 	{
-		return chakraCount;
+		return chakraNeeded - chakraCount;
 	}
 
 	public void SetChakra(int value)
 	{
-		chakraCount = value;
+		chakraCount = chakraNeeded - value;
 		RefreshChakras();
 	}
 
