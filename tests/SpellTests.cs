@@ -41,7 +41,8 @@ namespace Tests
 			Assert.Matches(@"\nAsura \(.* playing Spell3", run.After("show Asura"));
 		}
 
-		// a new run with the rune taken; the hero stands in the middle of a room of creatures (two or more)
+		// a new run with the rune taken; the hero stands in the middle of a room of creatures (two or more), facing north:
+		// the mouse on the ground there, as he turns to the mouse each frame (else where an earlier test left it)
 		static void Fight(RuneManager.RuneType rune)
 		{
 			Game.NewRun();
@@ -52,6 +53,8 @@ namespace Tests
 			Player.player.transform.position = new Vector3(mid.x, 0.6f, mid.z);
 			Player.player.LookAt(mid + Vector3.forward);
 			GameCam.cam.ReadyCam();
+			Game.Frames(0.02f);
+			Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(mid.x, -0.5f, mid.z + 1f));
 			Game.Frames(1f);
 			StatsScreen.stats.RuneSelected(rune, false, true);
 			Game.Frames(0.5f);
