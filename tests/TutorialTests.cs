@@ -55,7 +55,7 @@ namespace Tests
 				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 10));
 			// a widening square walk around the fight: the window of a corpse on the way comes up, Q absorbs it, F passes
 			// the lessons that wait for it; the lesson up is shown at each step
-			string search = string.Concat(Enumerable.Range(0, 20).Select(i => "down " + "SDWA"[i % 4] + "\n"
+			string search = string.Concat(Enumerable.Range(0, 24).Select(i => "down " + "SDWA"[i % 4] + "\n"
 				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
 			string save = HostRun.NewSaveFolder();
 			HostRun run = HostRun.Play(string.Join("\n",
