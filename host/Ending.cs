@@ -2,9 +2,9 @@
 // Hasirama's head and the hero's, typed out and passed on by any key; at the third the boss gets up, at the fifth he
 // points), after which the risen bosses' ultimates fell the hero and the end screen's "game finished" page follows;
 // and the true ending (CutSceneCamera's game end): the ending movie (PlayMovie) that brings up the end screen's "game
-// won" page when it has played or, in hack mode, when Space skips it. The final boss's room holds the
-// first ending's set pieces (FirstEnding): the four bosses the hero beat, who rise as Hasirama gets up and cast their
-// ultimates at the hero when the talk ends.
+// won" page when it has played or, in hack mode, when Space skips it. The final boss's room holds the first ending's
+// set pieces (FirstEnding): the four bosses the hero beat, who rise as Hasirama gets up and cast their ultimates at the
+// hero when the talk ends.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,7 +44,8 @@ namespace Host
 			Set(made[typeof(CutSceneCamera)], "gameEnd", end);
 
 			// the risen bosses' ultimates: each bursts on the hero (a hit of the cut scene, Player.CutSceneHit; the fourth
-			// fells him), and the screen fades to the end screen's "game finished" page a moment after the last
+			// fells him), and the screen fades to the end screen's "game finished" page a moment after the last (the built
+			// prefab is kept for the program's run, so it calls on the hero and fade of the scene it was first loaded in)
 			TweenAlpha finish = Fade(Make("GameFinishFade", ui), 0f, 1f);
 			finish.duration = 3f;
 			finish.onFinished.Add(new EventDelegate((EndScreenUI)made[typeof(EndScreenUI)], "OpenGameFinished", true));

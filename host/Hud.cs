@@ -432,8 +432,9 @@ namespace Host
 			return hints;
 		}
 
-		// the inventory screen (the hero's slots, what is worn, the stats, the cannot-drop pop-up, the use and drop keys as bound) and the shop screen
-		// (the shop's goods, the blacksmith's orders, the hero's items beside them), the item tabs and the shop prompts
+		// the inventory screen (the hero's slots, what is worn, the stats, the cannot-drop pop-up, the use and drop keys as
+		// bound) and the shop screen (the shop's goods, the blacksmith's orders, the hero's items beside them), the item
+		// tabs and the shop prompts
 		static void Inventory(Transform ui, PlayerInventory inventory, ArmoryUI armory, List<HUDHotKey> stock, List<GameObject> hudObjects)
 		{
 			GameObject screen = Make("InventoryScreen", ui, false);

@@ -9,10 +9,7 @@ namespace Tests
 		[Fact]
 		public void ANewCampaignStartsOnFloorOne()
 		{
-			HostRun run = HostRun.Play(string.Join("\n",
-				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
-				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
-				"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
+			HostRun run = HostRun.Play(HostRun.NewGame + string.Join("\n", "click TutorialPromptNo", "wait 0.5",
 				"click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5", "show WarriorState",
 				"click StartRun", "wait 2", "show LoadingText", "wait 10", "show PressToStart",
 				"click PressToStart", "wait 2", "show Asura", "show Stamina", "show Floor1"));

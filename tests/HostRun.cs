@@ -18,11 +18,14 @@ namespace Tests
 			ExitCode = exitCode;
 		}
 
-		// a new profile, a new NoobLike campaign as the Warrior, the loading screen, and "press to start"
-		public static readonly string NewCampaign = string.Join("\n",
+		// a new profile, then Play and New Game: the tutorial prompt
+		public static readonly string NewGame = string.Join("\n",
 			"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
 			"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
-			"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
+			"click Play", "wait 0.5", "click NewGame", "wait 0.5", "");
+
+		// a new profile, a new NoobLike campaign as the Warrior, the loading screen, and "press to start"
+		public static readonly string NewCampaign = NewGame + string.Join("\n", "click TutorialPromptNo", "wait 0.5",
 			"click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5", "click StartRun", "wait 12",
 			"click PressToStart", "wait 2", "");
 

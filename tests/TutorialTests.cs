@@ -58,10 +58,7 @@ namespace Tests
 			string search = string.Concat(Enumerable.Range(0, 24).Select(i => "down " + "SDWA"[i % 4] + "\n"
 				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
 			string save = HostRun.NewSaveFolder();
-			HostRun run = HostRun.Play(string.Join("\n",
-				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
-				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
-				"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptYes", "wait 12",
+			HostRun run = HostRun.Play(HostRun.NewGame + string.Join("\n", "click TutorialPromptYes", "wait 12",
 				"click PressToStart", "wait 3", "show Lesson",
 				"press F", "wait 2", "show Lesson",
 				"press F", "wait 2", "show Lesson",
@@ -140,10 +137,7 @@ namespace Tests
 		{
 			string quit = "press Escape\nwait 0.5\nclick PauseQuitToMenu\nwait 0.5\nclick QuitPromptYes\nwait 2\n";
 			string start = "wait 12\nclick PressToStart\nwait 3\nshow Lesson\n";
-			HostRun run = HostRun.Play(string.Join("\n",
-				"wait 0.5", "press Space", "wait 1.2", "press Space", "wait 1",
-				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.5", "press Return", "wait 1.5",
-				"click Play", "wait 0.5", "click NewGame", "wait 0.5", "click TutorialPromptNo", "wait 0.5",
+			HostRun run = HostRun.Play(HostRun.NewGame + string.Join("\n", "click TutorialPromptNo", "wait 0.5",
 				"click TutorialConfirmPromptYes", start + quit + "click Tutorial", start + quit + "click NewGame", "wait 0.5",
 				"show Prompt", "click NoobLike", "wait 0.5", "click StartRun", start + "press Escape", "wait 0.5", "click PauseSaveQuit",
 				"wait 0.5", "click SaveQuitPromptYes", "wait 2", "click Tutorial", "wait 0.5", "show Prompt",

@@ -58,12 +58,15 @@ public class ActiveSpellButton : OgreBehaviour
 	}
 
 	// a spell taken into an empty slot comes charged; an upgrade keeps the count, and a reloaded run sets what it still
-	// waited for after (PlayerSkills.LoadChakras)
+	// waited for after (PlayerSkills.LoadChakras). RefreshChakras brings the count within the spell's need, and empties
+	// a slot left without one
 	public void SetActiveRune(RuneManager.RuneType rune)
 	{
-		bool wasEmpty = activeRune == RuneManager.RuneType.None;
+		if (activeRune == RuneManager.RuneType.None)
+		{
+			chakraCount = int.MaxValue;
+		}
 		activeRune = rune;
-		chakraCount = rune == RuneManager.RuneType.None ? 0 : wasEmpty ? int.MaxValue : chakraCount;
 		RefreshChakras();
 	}
 
