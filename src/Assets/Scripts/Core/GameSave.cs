@@ -297,11 +297,12 @@ public class GameSave
 		SaveFile();
 	}
 
-	// a new run: the hero at level 1; NoobLike gives a second life
+	// a new run: the hero at level 1 with the picked class's own weapons; NoobLike gives a second life
 	public static void FreshStart()
 	{
 		Clear(runData);
 		Clear(floorData);
+		ArmoryManager.aManager.ResetEquipment();
 		SaveData(DataType.PlayerLevel, "1");
 		SaveData(DataType.Lives, GameManager.gManager.GetDifficulty() == GameStates.Difficulty.NoobLike ? "2" : "1");
 	}
