@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -22,6 +24,37 @@ namespace Tests
 			string floor = run.After("show Floor1");
 			Assert.Contains("/Floor1Boss (", floor);
 			Assert.Contains("/Floor1CorridorStraight (", floor);
+		}
+
+		// JOBS #7, #13: a profile with the classes unlocked starts a campaign as the Paladin: his own health and his
+		// hammer, not the Warrior's mace; saved and quit, the run's seed set to 10, continued: up the corridor, where
+		// Deva come at him, his hammer's blow lands
+		[Fact]
+		public void AClassStartsWithHisOwnWeaponsAndHisBlowLands()
+		{
+			string save = HostRun.NewSaveFolder();
+			File.WriteAllText(Path.Combine(save, "GameData.sav"), "Profile1\tArjun\nCurrentProfile\tProfile1\n");
+			File.WriteAllText(Path.Combine(save, "Profile1.sav"), "UnlockedSkins\tWarrior:Mage:Ranger:Paladin\n");
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + string.Join("\n", "click Play", "wait 0.5", "click NewGame", "wait 0.5",
+				"click TutorialPromptNo", "wait 0.5", "click TutorialConfirmPromptNo", "wait 0.5", "click NoobLike", "wait 0.5",
+				"click NextCharacter", "wait 0.5", "click NextCharacter", "wait 0.5", "show PaladinState", "click StartRun", "wait 12",
+				"click PressToStart", "wait 2", "show HP", "press Escape", "wait 0.5", "click PauseSaveQuit", "wait 0.5",
+				"click SaveQuitPromptYes", "wait 2", ""), save);
+			string profile = Path.Combine(save, "Profile1.sav");
+			string saved = File.ReadAllText(profile);
+
+			Assert.Contains("PaladinState (0.0, -250.0, 0.0) text \"Start\"", run.After("show PaladinState"));
+			Assert.Contains("Health/HP (-700.0, 420.0, 0.0) text \"14/14\"", run.After("show HP"));
+			Assert.Contains("curWeapon\tW_PaladinHammer\n", saved);
+			Assert.Contains("curRangedWeapon\tRW_Dhanush\n", saved);
+			Assert.DoesNotContain("NonDefaultWeaponPicked", saved);
+
+			File.WriteAllText(profile, Regex.Replace(saved, "\nSeed\t[^\n]*", "\nSeed\t10"));
+			run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n"
+				+ "wait 1.5\nhold W 9\nmouse 960 800\npress Space\nwait 0.3\nshow Asura\nwait 0.3\nshow Damage\n", save);
+
+			Assert.Matches("\nAsura \\(.*\\) playing HammerAttack\n", run.After("show Asura"));
+			Assert.Matches("Labels/EnemyDamage\\d+ \\(.*\\) text \"\\d+\"", run.After("show Damage"));
 		}
 	}
 }
