@@ -27,7 +27,7 @@ namespace Tests
 		}
 
 		// JOBS #7, #13: a profile with the classes unlocked starts a campaign as the Paladin: his own health and his
-		// hammer, not the Warrior's mace; saved and quit, the run's seed set to 10, continued: up the corridor, where
+		// hammer, not the Warrior's mace; saved and quit, the run's seed set to 10, continued as the Paladin: up the corridor, where
 		// Deva come at him, his hammer's blow lands
 		[Fact]
 		public void AClassStartsWithHisOwnWeaponsAndHisBlowLands()
@@ -50,9 +50,11 @@ namespace Tests
 			Assert.DoesNotContain("NonDefaultWeaponPicked", saved);
 
 			File.WriteAllText(profile, Regex.Replace(saved, "\nSeed\t[^\n]*", "\nSeed\t10"));
-			run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n"
-				+ "wait 1.5\nhold W 9\nmouse 960 800\npress Space\nwait 0.3\nshow Asura\nwait 0.3\nshow Damage\n", save);
+			run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\nshow Character\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n"
+				+ "show HP\nwait 1.5\nhold W 9\nmouse 960 800\npress Space\nwait 0.3\nshow Asura\nwait 0.3\nshow Damage\n", save);
 
+			Assert.Contains("text \"Character: Rakshasa Of Bal\"", run.After("show Character"));
+			Assert.Contains("text \"14/14\"", run.After("show HP"));
 			Assert.Matches("\nAsura \\(.*\\) playing HammerAttack\n", run.After("show Asura"));
 			Assert.Matches("Labels/EnemyDamage\\d+ \\(.*\\) text \"\\d+\"", run.After("show Damage"));
 		}

@@ -19,7 +19,7 @@ public class GameSave
 		SFXVolume, BGMVolume, CamShake, Blood, Vibration,
 		ControlType, ControlPreset, ControlScheme, ControlSchemeX360, ControlSchemeXBone, ControlSchemePS3, ControlSchemePS4,
 		// the run
-		Lives, Seed, SavedBossName, BossKilled, CurrentBossKilledList, Date, Time, SessionTime, TutorialMode,
+		Lives, Skin, Seed, SavedBossName, BossKilled, CurrentBossKilledList, Date, Time, SessionTime, TutorialMode,
 		Coins, Keys, CurrentHearts, CurrentArrows, CurrentXP, PlayerLevel, AstraPoints, LevelHealth, LevelDamage, DamageStacked,
 		curWeapon, curRangedWeapon, curArmor, curHandArmor, curLegArmor, InventSlot, RuneSlot, SaveRuneSlot, ActiveSlotCD,
 		RunesPicked, NewRunes, IgnoreItemList, BlackSmithSingleRun, NonDefaultWeaponPicked, Veggie,
@@ -36,7 +36,7 @@ public class GameSave
 	// what a new run starts without; the listed slot data is kept under numbered keys (InventSlot0, RuneSlot1, ...)
 	private static readonly DataType[] runData =
 	{
-		DataType.Seed, DataType.SavedBossName, DataType.BossKilled, DataType.CurrentBossKilledList, DataType.Date, DataType.Time,
+		DataType.Skin, DataType.Seed, DataType.SavedBossName, DataType.BossKilled, DataType.CurrentBossKilledList, DataType.Date, DataType.Time,
 		DataType.SessionTime, DataType.TutorialMode, DataType.Coins, DataType.Keys, DataType.CurrentHearts, DataType.CurrentArrows,
 		DataType.CurrentXP, DataType.PlayerLevel, DataType.AstraPoints, DataType.LevelHealth, DataType.LevelDamage, DataType.DamageStacked,
 		DataType.curWeapon, DataType.curRangedWeapon, DataType.curArmor, DataType.curHandArmor, DataType.curLegArmor,
@@ -139,6 +139,9 @@ public class GameSave
 			SaveFile();
 		GameData()[DataType.CurrentProfile.ToString()] = profile;
 		profileData = Read(profile);
+		// the saved run's class (AsuraStats.SetSkin by name), which the Continue panel names and the run goes on as
+		if (LoadStrData(DataType.Skin) != string.Empty)
+			AsuraStats.stats.SetSkin(LoadStrData(DataType.Skin));
 		// a new profile plays the Warrior (Yodha), the skin the hero starts with; the others unlock with runes
 		if (profileData.Count == 0)
 			profileData[DataType.UnlockedSkins.ToString()] = PlayerEnums.SkinType.Warrior.ToString();
@@ -325,6 +328,7 @@ public class GameSave
 		DateTime now = DateTime.Now;
 		SaveData(DataType.Date, now.ToString("dd/MM/yyyy"));
 		SaveData(DataType.Time, now.ToString("HH:mm"));
+		SaveData(DataType.Skin, AsuraStats.stats.GetSkin().ToString());
 		SaveData(DataType.Seed, GameManager.gManager.GetSeed().ToString());
 		SaveData(DataType.SavedBossName, GameManager.gManager.GetBoss().ToString());
 		SaveData(DataType.BossKilled, LevelManager.levelManager.GetBossesKilled().ToString());
