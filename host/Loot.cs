@@ -197,6 +197,35 @@ namespace Host
 			Set(bossUnlock, "texture", Widget<UITexture>("UnlockPicture", popUp.transform, 0f, 0f, 256, 256));
 			Set(bossUnlock, "tAlpha", Fade(popUp, 0f, 1f));
 			Set(enemies, "bossUnlock", bossUnlock);
+
+			// a champion unlocks when that many of his own kind are killed, counted in the profile under his key
+			var unlockers = new List<ChampUnlocker>();
+			foreach (var (champ, kind, kills) in champKinds)
+			{
+				ChampUnlocker unlocker = Make(champ + "Unlocker", enemies.transform).AddComponent<ChampUnlocker>();
+				Set(unlocker, "champName", champ);
+				Set(unlocker, "unlockRequirement", new List<EnemyEnums.EnemyEnum> { kind });
+				Set(unlocker, "killCount", kills);
+				Set(unlocker, "saveName", Enum.Parse(typeof(GameSave.DataType), champ + "Kills"));
+				Set(unlocker, "champUnlock", bossUnlock);
+				unlockers.Add(unlocker);
+			}
+			Set(enemies, "champUnlockers", unlockers);
 		}
+
+		// each champion, his own kind of creature and its kills that unlock him (the tornado, the elephant infantry's
+		// second champion, after the first)
+		static readonly (EnemyEnums.Champ, EnemyEnums.EnemyEnum, int)[] champKinds =
+		{
+			(EnemyEnums.Champ.DevaGabbarChamp, EnemyEnums.EnemyEnum.DevaInfantry, 5),
+			(EnemyEnums.Champ.DevaArcherChamp, EnemyEnums.EnemyEnum.DevaArcher, 5),
+			(EnemyEnums.Champ.DevaJavelinChamp, EnemyEnums.EnemyEnum.DevaJavelin, 5),
+			(EnemyEnums.Champ.ElephantInfantryChamp, EnemyEnums.EnemyEnum.ElephantInfantry, 5),
+			(EnemyEnums.Champ.ElephantRangedChamp, EnemyEnums.EnemyEnum.ElephantRangedFrost, 5),
+			(EnemyEnums.Champ.ElephantTornadoInfantry, EnemyEnums.EnemyEnum.ElephantInfantry, 10),
+			(EnemyEnums.Champ.MonkeyClawChamp, EnemyEnums.EnemyEnum.MonkeyClaw, 5),
+			(EnemyEnums.Champ.NagaInfantryChamp, EnemyEnums.EnemyEnum.NagaInfantry, 5),
+			(EnemyEnums.Champ.NagaGlaiverChamp, EnemyEnums.EnemyEnum.NagaGlaiver, 5),
+		};
 	}
 }

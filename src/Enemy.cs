@@ -2381,6 +2381,7 @@ public class Enemy : MonoBehaviour
 		LevelManager.levelManager.BossDeafeated();
 		yield return new WaitForSeconds(1f);
 		EnemyManager.eManager.BossKill(this);
+		EnemyManager.eManager.BossUnlock();
 		EnemyManager.eManager.ActivatePortal();
 		FinishHimSooner();
 	}

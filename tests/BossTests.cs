@@ -53,7 +53,8 @@ namespace Tests
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
 		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
 		// RokLar falls to a blow that would have woken his demon form; the Naga's Badra, who keeps away south of the
-		// hero, is met there)
+		// hero, is met there); the floor's first boss, Mahabala, killed the first time unlocks the next: Dhanvira's pop-up
+		// (JOBS #21)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -68,7 +69,7 @@ namespace Tests
 		{
 			string save = SavedRun(boss);
 			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\n" + Swings(swings, aim)
-				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
+				+ "wait 1\nshow Boss\nwait 12\nshow Unlock\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
 			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"" + name + "\"", entry);
@@ -86,6 +87,14 @@ namespace Tests
 			Assert.Contains("Floor1Boss/ExitPortal (327.0, 0.0, 70.0)", run.After("show Exit"));
 			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
 			Assert.Contains("CurrentBossKilledList\t:" + boss, File.ReadAllText(Path.Combine(save, "Profile1.sav")));
+			string unlocked = run.After("show Unlock");
+			if (boss == "InfantryBoss")
+			{
+				Assert.Contains("BossUnlockPopUp/UnlockHeader (0.0, 100.0, 0.0) text \"New Boss Unlocked!\"", unlocked);
+				Assert.Contains("BossUnlockPopUp/UnlockName (0.0, -100.0, 0.0) text \"Dhanvira\"", unlocked);
+			}
+			else
+				Assert.DoesNotContain("BossUnlockPopUp", unlocked);
 		}
 
 		// JOBS #18, the Vanara twins (the saved run's MonkeyMeleeBoss): both enter under one name with a bar each, Yodimba

@@ -107,6 +107,23 @@ namespace Tests
 			Assert.Contains("SkinUnlockPopUp/SkinName (0.0, 0.0, 0.0) text \"Paladin\"", unlocked);
 			Assert.Contains("UnlockedSkins\tWarrior:Paladin", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "Profile1.sav")));
 		}
+
+		// JOBS #21: the Gabbar's count of Deva infantry one kill short: the first room's three struck down, his pop-up shows
+		// once the room is cleared; a key closes it and the run restarted (the pause menu's Restart) has his room
+		[Fact]
+		public void KillsOfAChampionsKindUnlockHimAndALaterFloorHasHisRoom()
+		{
+			string save = Game.SavedRun("4", () => GameSave.SaveData(GameSave.DataType.DevaGabbarChampKills, "4"));
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + "hold A 0.3\nhold W 8\nwait 4\n"
+				+ HostRun.Swings(2) + "wait 1.5\nshow Unlock\nwait 3\npress Return\nwait 1\npress Escape\nwait 0.5\nclick PauseRestart\nwait 12\n"
+				+ "click PressToStart\nwait 2\nshow Champion\n", save);
+
+			string unlocked = run.After("show Unlock");
+			Assert.Contains("BossUnlockPopUp/UnlockHeader (0.0, 100.0, 0.0) text \"New Champion Unlocked!\"", unlocked);
+			Assert.Contains("BossUnlockPopUp/UnlockName (0.0, -100.0, 0.0) text \"Gabbar", unlocked);
+			Assert.Contains("ChampsUnlocked\tDevaGabbarChamp", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "Profile1.sav")));
+			Assert.Contains("/Floor1Champion/ChampionSpawnPoint (", run.After("show Champion"));
+		}
 	}
 }
 

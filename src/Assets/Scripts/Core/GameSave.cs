@@ -30,6 +30,9 @@ public class GameSave
 		Tutorial, TrueEnding, TotalScore, ForceChamp, ChampsUnlocked, UnlockedSkins, BlackSmithPurchases, RuneCodex,
 		WeaponProgress, ArmorProgress, RuneProgress, LevelProgress, ModeProgress,
 		EnemiesKilled, ChampsKilled, BossesKilled,
+		// the kills of each champion's own kind, toward his unlock (ChampUnlocker)
+		DevaGabbarChampKills, DevaArcherChampKills, DevaJavelinChampKills, ElephantInfantryChampKills, ElephantRangedChampKills,
+		ElephantTornadoInfantryKills, MonkeyClawChampKills, NagaInfantryChampKills, NagaGlaiverChampKills,
 		Stats_New, Stats_TotalEnemies, Stats_DeathCount, Stats_Completions, Stats_Deva, Stats_Vanara, Stats_Hathira, Stats_Naga
 	}
 
