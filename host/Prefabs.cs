@@ -399,11 +399,21 @@ namespace Host
 		// each body, which hands them on to the boss, and to the boss's own methods where the body calls them
 		static readonly string[] monkeyBossClips =
 		{
-			"SpawnTaunt 3.0: .8 Land, 1.5 Reinforce, 2.8 Collision", "Attack1 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished",
-			"Attack2 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished", "Throw 1.4: .3 ThrowPrepare, .8 Throw, 1.35 AttackFinished",
-			"BolderShower 2.0: .3 BolderRainStart, .8 BolderRain, 1.9 BolderRainEnd", "Thump 1.2: .5 Reinforce",
-			"Transform 2.5: .8 ScaleUP, 2.4 OverGrowth", "DemonIdle 2 loop", "DemonRun 0.8 loop",
+			"SpawnTaunt 3.0: .8 Land, 1.5 Reinforce, 2.8 Collision", "Throw 1.4: .3 ThrowPrepare, .8 Throw, 1.35 AttackFinished",
+			"BolderShower 2.0: .3 BolderRainStart, .8 BolderRain, 1.9 BolderRainEnd", "Thump 1.2: .5 Reinforce, 1.15 AttackFinished",
+			"Transform 2.5: .1 FogOfWar, .8 ScaleUP, 1.6 TransformHit, 1.6 HitTrans, 2.4 OverGrowth", "DemonIdle 2 loop", "DemonRun 0.8 loop",
 			"DemonDeath 3.0: .5 DeathCharge, 2.5 DeathBlast", "Stun 0.6", "StunLoop 1 loop", "StunEnd 0.6: .55 Reaction",
+		};
+
+		// each body's own swings: the normal body's blows; the demon's meteor slam (Attack1) and two-handed smash
+		static readonly string[] monkeyNormalAttacks =
+		{
+			"Attack1 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished", "Attack2 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished",
+		};
+		static readonly string[] monkeyDemonAttacks =
+		{
+			"Attack1 1.6: .05 AttackStarted, .6 DemonAttack, .6 Slam, 1.55 AttackFinished",
+			"Attack2 1.4: .05 AttackStarted, .5 LeftSlam, .55 DemonAttack, .8 RightSlam, 1.35 AttackFinished",
 		};
 
 		const BindingFlags AnyField = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -856,6 +866,7 @@ namespace Host
 				AddClip(anim, "Idle 2 loop");
 				AddClip(anim, "Run 0.8 loop");
 				foreach (string spec in monkeyBossClips) AddClip(anim, spec);
+				foreach (string spec in body == "monkeyNormal" ? monkeyNormalAttacks : monkeyDemonAttacks) AddClip(anim, spec);
 				MonkeyBossAnimationEvents relay = go.AddComponent<MonkeyBossAnimationEvents>();
 				relay.boss = boss;
 				Set(boss, body, go);

@@ -118,6 +118,25 @@ namespace Tests
 			Assert.Contains("CurrentBossKilledList\t:MonkeyMeleeBoss", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
 
+		// issue #28: RokLar (the Vanara's MonkeyBoss) fought without max power (F1: god mode), swings to the west and east of
+		// the hero in turn: at 60% health he changes form, his demon body thumps the ground for his reinforcements and then
+		// attacks again, until he falls
+		[Fact]
+		public void RokLarChangesFormSummonsAndFightsOnToHisDeath()
+		{
+			string swings = string.Concat(Enumerable.Repeat("mouse 500 505\npress Space\nwait 0.6\nmouse 1400 505\npress Space\nwait 0.6\nshow Monkey\n", 44));
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\npress F1\nwait 0.1\n" + swings + "wait 5\nshow Boss\n", BossTests.SavedRun("MonkeyBoss"));
+
+			string body = "MonkeyBoss\\(Clone\\)/Monkey(Normal|Demon) \\([^)]*\\) playing ";
+			string[] moves = Regex.Matches(run.Output, body + "(.*)").Cast<Match>().Select(m => m.Groups[1].Value + " " + m.Groups[2].Value).ToArray();
+			int transform = Array.FindIndex(moves, m => m.StartsWith("Normal") && m.Contains("Transform"));
+			int thump = Array.FindIndex(moves, m => m == "Demon Thump");
+			Assert.True(transform >= 0 && thump > transform, string.Join("\n", moves));
+			Assert.Contains(moves.Skip(thump + 1), m => m.StartsWith("Demon") && Regex.IsMatch(m, "Attack[12]"));
+			Assert.Contains("Demon DemonDeath", moves.Skip(thump));
+			Assert.DoesNotContain("HUD/BossBar (", run.Last("show Boss"));
+		}
+
 		// JOBS #18, Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons a frost
 		// wraith and an infantryman (the wraith's cold balls freeze the hero even in god mode) and blinks about the room:
 		// the fight (F2 and F1) walks the hero after him, kills the wraith where it lands, breaks the shield and strikes him
