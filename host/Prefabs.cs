@@ -287,17 +287,17 @@ namespace Host
 			// bosses: an entry, their attacks, and a death that charges up and blasts out the experience
 			{ typeof(InfantryBoss), new[] {
 				"SpawnTaunt 2.5", "Cheer 2.0", "Shout 1.5",
-				"Attack 1.2: .05 AttackStarted, .2 AttackGlowParticle1, .55 PlayAttackSound, 1.15 AttackFinished",
-				"Attack2 1.2: .05 AttackStarted, .2 AttackGlowParticle2, .55 PlayAttackSound, 1.15 AttackFinished",
-				"Attack4 1.4: .2 MoveForward, .6 PlaySwordSound, .7 StopMove, 1.35 AttackFinished",
-				"SwordDash 1.4: .2 ChargeDash, .5 SwordDashTrigger, .6 DashForward, 1.35 AttackFinished",
+				"Attack 1.2: .05 AttackStarted, .2 AttackGlowParticle1, .3 BoostSpeed, .55 PlayAttackSound, .7 SlowAnimSpeed, 1.15 AttackFinished",
+				"Attack2 1.2: .05 AttackStarted, .2 AttackGlowParticle2, .3 BoostSpeed, .55 PlayAttackSound, .7 SlowAnimSpeed, 1.15 AttackFinished",
+				"Attack4 1.4: .2 MoveForward, .3 BoostSpeed, .6 PlaySwordSound, .7 StopMove, 1.35 AttackFinished",
+				"SwordDash 1.4: .2 ChargeDash, .5 SwordDashTrigger, .6 DashForward, .9 SlowDashAnimSpeed, 1.35 AttackFinished",
 				"HammerStart 0.8: .3 HammerChargeOn, .7 InitMarker", "HammerLoop 1 loop", "HammerEnd 1.0: .3 HammerThrow, .95 AttackFinished",
 				"Shockwave 1.4: .7 Land, 1.35 AttackFinished",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ArcherBoss), new[] {
 				"SpawnTaunt 2.5: 2.4 OffFogOfWar",
 				"ChargeAttack 1.2: .1 Draw, .3 Pull, .6 PlayAttackSound, 1.15 AttackEnd",
-				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 AttackEnd",
+				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 MutliAttack",
 				"FocusIdle 1.0: .2 InitMarker", "FocusLoop 0.5", "FocusEnd 1.0: .3 PlayAttackSound, .95 AttackEnd",
 				"ArrowRainStart 1.0: .6 ArrowRain", "ArrowRainLoop 1 loop", "ArrowRainEnd 0.8: .75 AttackEnd",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
@@ -358,8 +358,8 @@ namespace Host
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "Death 3.0: .3 DropWeapon, .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ElephantInfantryBoss), new[] {
 				"SpawnTaunt 2.5: .3 SpawnMove, 1.5 StopMove, 2.0 ShoutSFX",
-				"Attack1 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead",
-				"Attack2 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead",
+				"Attack1 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.2 ResetStun, 1.25 MoveAhead, 1.25 AttackFinished",
+				"Attack2 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead, 1.25 AttackFinished",
 				"Attack3 1.3: .5 HighAttack, .55 StunPlayer", "Attack4 1.5: .6 CritSlam",
 				"BossJump 1.8: .2 JumpParticle, .5 MoveForward, 1.2 GroundSlam, 1.75 JumpFinished",
 				"HammerTime 1.6: .3 GroundHitStart, .8 GroundHit", "Tremour 1.6: .3 TremorChargeOn, .9 TremorChargeOff, 1.0 GroundSlam",
@@ -375,7 +375,7 @@ namespace Host
 			{ typeof(NagaSupportBoss), new[] {
 				"Spawn 2.0: .2 SpawnParticle, 1.5 PortalOff", "SpawnTaunt 2.0",
 				"Attack 1.0: .5 PlayAttackSound, .95 TPEnd", "BloodLust 1.2: .6 BloodLustOnOne, 1.15 TPEnd",
-				"IceLust 1.2: 1.15 TPEnd", "Summon 1.5: 1.45 TPEnd", "TP 1.0: .95 TPEnd", "UltiTP 1.0: .5 UltiTeleport",
+				"IceLust 1.2: 1.15 TPEnd", "Summon 1.5: 1.45 TPEnd", "TP 1.0: .95 TPEnd", "UltiTP 1.0: .5 UltiTeleport, .95 LifeLeechBegin",
 				"LifeLeechStart 1.0: .3 HealCharge, .6 StartLeech", "LifeLeechLoop 1 loop", "LifeLeechEnd 0.8: .75 TPEnd",
 				"Reaction 0.6: .55 NagaReact", "Death 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			// the demon monkey's two bodies carry his clips (see MonkeyBossParts)
