@@ -297,7 +297,7 @@ namespace Host
 			{ typeof(ArcherBoss), new[] {
 				"SpawnTaunt 2.5: 2.4 OffFogOfWar",
 				"ChargeAttack 1.2: .1 Draw, .3 Pull, .6 PlayAttackSound, 1.15 AttackEnd",
-				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 MutliAttack",
+				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 AttackEnd",
 				"FocusIdle 1.0: .2 InitMarker", "FocusLoop 0.5", "FocusEnd 1.0: .3 PlayAttackSound, .95 AttackEnd",
 				"ArrowRainStart 1.0: .6 ArrowRain", "ArrowRainLoop 1 loop", "ArrowRainEnd 0.8: .75 AttackEnd",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
