@@ -287,10 +287,10 @@ namespace Host
 			// bosses: an entry, their attacks, and a death that charges up and blasts out the experience
 			{ typeof(InfantryBoss), new[] {
 				"SpawnTaunt 2.5", "Cheer 2.0", "Shout 1.5",
-				"Attack 1.2: .05 AttackStarted, .2 AttackGlowParticle1, .55 PlayAttackSound, 1.15 AttackFinished",
-				"Attack2 1.2: .05 AttackStarted, .2 AttackGlowParticle2, .55 PlayAttackSound, 1.15 AttackFinished",
-				"Attack4 1.4: .2 MoveForward, .6 PlaySwordSound, .7 StopMove, 1.35 AttackFinished",
-				"SwordDash 1.4: .2 ChargeDash, .5 SwordDashTrigger, .6 DashForward, 1.35 AttackFinished",
+				"Attack 1.2: .05 AttackStarted, .2 AttackGlowParticle1, .3 BoostSpeed, .55 PlayAttackSound, .7 SlowAnimSpeed, 1.15 AttackFinished",
+				"Attack2 1.2: .05 AttackStarted, .2 AttackGlowParticle2, .3 BoostSpeed, .55 PlayAttackSound, .7 SlowAnimSpeed, 1.15 AttackFinished",
+				"Attack4 1.4: .2 MoveForward, .3 BoostSpeed, .6 PlaySwordSound, .7 StopMove, 1.35 AttackFinished",
+				"SwordDash 1.4: .2 ChargeDash, .5 SwordDashTrigger, .6 DashForward, .9 SlowDashAnimSpeed, 1.35 AttackFinished",
 				"HammerStart 0.8: .3 HammerChargeOn, .7 InitMarker", "HammerLoop 1 loop", "HammerEnd 1.0: .3 HammerThrow, .95 AttackFinished",
 				"Shockwave 1.4: .7 Land, 1.35 AttackFinished",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
@@ -358,8 +358,8 @@ namespace Host
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "Death 3.0: .3 DropWeapon, .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ElephantInfantryBoss), new[] {
 				"SpawnTaunt 2.5: .3 SpawnMove, 1.5 StopMove, 2.0 ShoutSFX",
-				"Attack1 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead",
-				"Attack2 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead",
+				"Attack1 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.2 ResetStun, 1.25 MoveAhead, 1.25 AttackFinished",
+				"Attack2 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead, 1.25 AttackFinished",
 				"Attack3 1.3: .5 HighAttack, .55 StunPlayer", "Attack4 1.5: .6 CritSlam",
 				"BossJump 1.8: .2 JumpParticle, .5 MoveForward, 1.2 GroundSlam, 1.75 JumpFinished",
 				"HammerTime 1.6: .3 GroundHitStart, .8 GroundHit", "Tremour 1.6: .3 TremorChargeOn, .9 TremorChargeOff, 1.0 GroundSlam",
@@ -375,7 +375,7 @@ namespace Host
 			{ typeof(NagaSupportBoss), new[] {
 				"Spawn 2.0: .2 SpawnParticle, 1.5 PortalOff", "SpawnTaunt 2.0",
 				"Attack 1.0: .5 PlayAttackSound, .95 TPEnd", "BloodLust 1.2: .6 BloodLustOnOne, 1.15 TPEnd",
-				"IceLust 1.2: 1.15 TPEnd", "Summon 1.5: 1.45 TPEnd", "TP 1.0: .95 TPEnd", "UltiTP 1.0: .5 UltiTeleport",
+				"IceLust 1.2: 1.15 TPEnd", "Summon 1.5: 1.45 TPEnd", "TP 1.0: .95 TPEnd", "UltiTP 1.0: .5 UltiTeleport, .95 LifeLeechBegin",
 				"LifeLeechStart 1.0: .3 HealCharge, .6 StartLeech", "LifeLeechLoop 1 loop", "LifeLeechEnd 0.8: .75 TPEnd",
 				"Reaction 0.6: .55 NagaReact", "Death 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			// the demon monkey's two bodies carry his clips (see MonkeyBossParts)
@@ -399,11 +399,21 @@ namespace Host
 		// each body, which hands them on to the boss, and to the boss's own methods where the body calls them
 		static readonly string[] monkeyBossClips =
 		{
-			"SpawnTaunt 3.0: .8 Land, 1.5 Reinforce, 2.8 Collision", "Attack1 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished",
-			"Attack2 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished", "Throw 1.4: .3 ThrowPrepare, .8 Throw, 1.35 AttackFinished",
-			"BolderShower 2.0: .3 BolderRainStart, .8 BolderRain, 1.9 BolderRainEnd", "Thump 1.2: .5 Reinforce",
-			"Transform 2.5: .8 ScaleUP, 2.4 OverGrowth", "DemonIdle 2 loop", "DemonRun 0.8 loop",
+			"SpawnTaunt 3.0: .8 Land, 1.5 Reinforce, 2.8 Collision", "Throw 1.4: .3 ThrowPrepare, .8 Throw, 1.35 AttackFinished",
+			"BolderShower 2.0: .3 BolderRainStart, .8 BolderRain, 1.9 BolderRainEnd", "Thump 1.2: .5 Reinforce, 1.15 AttackFinished",
+			"Transform 2.5: .1 FogOfWar, .8 ScaleUP, 1.6 TransformHit, 1.6 HitTrans, 2.4 OverGrowth", "DemonIdle 2 loop", "DemonRun 0.8 loop",
 			"DemonDeath 3.0: .5 DeathCharge, 2.5 DeathBlast", "Stun 0.6", "StunLoop 1 loop", "StunEnd 0.6: .55 Reaction",
+		};
+
+		// each body's own swings: the normal body's blows; the demon's meteor slam (Attack1) and two-handed smash
+		static readonly string[] monkeyNormalAttacks =
+		{
+			"Attack1 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished", "Attack2 1.2: .05 AttackStarted, .55 Attack, 1.15 AttackFinished",
+		};
+		static readonly string[] monkeyDemonAttacks =
+		{
+			"Attack1 1.6: .05 AttackStarted, .6 DemonAttack, .6 Slam, 1.55 AttackFinished",
+			"Attack2 1.4: .05 AttackStarted, .5 LeftSlam, .55 DemonAttack, .8 RightSlam, 1.35 AttackFinished",
 		};
 
 		const BindingFlags AnyField = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -856,6 +866,7 @@ namespace Host
 				AddClip(anim, "Idle 2 loop");
 				AddClip(anim, "Run 0.8 loop");
 				foreach (string spec in monkeyBossClips) AddClip(anim, spec);
+				foreach (string spec in body == "monkeyNormal" ? monkeyNormalAttacks : monkeyDemonAttacks) AddClip(anim, spec);
 				MonkeyBossAnimationEvents relay = go.AddComponent<MonkeyBossAnimationEvents>();
 				relay.boss = boss;
 				Set(boss, body, go);
