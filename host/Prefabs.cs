@@ -167,7 +167,7 @@ namespace Host
 				"ThrowEnd 0.8: .75 AttackFinished", "Crit 1.2", "Shockwave 1.4",
 				"JumpIn 1.2: .55 Land, .6 ReachedGround", "Taunt 1.5", "Absorb 1.5", "IdleLook 2.5" } },
 			{ typeof(MaceMen), new[] {
-				"Attack1 1.4: .05 AttackStarted, .2 MoveAhead, .6 Stop, .65 PlayAttackSound, .7 Land, 1.35 AttackFinished",
+				"Attack1 1.4: .05 AttackStarted, .15 FreezeSight, .2 MoveAhead, .6 Stop, .65 PlayAttackSound, .7 Land, 1.35 AttackFinished",
 				"Crit 1.2", "JumpIn 1.2: .6 ReachedGround", "Taunt 1.5", "IdleLook 2.5" } },
 			{ typeof(SpearMen), new[] {
 				"SpearStart 0.6: .1 SpearTrailOn, .55 Slide", "SpearRun 0.6 loop", "SpearEnd 0.8: .75 AttackFinished",
@@ -347,7 +347,7 @@ namespace Host
 				"Attack2 1.3: .05 AttackStarted, .3 EnableAxeCollider, .6 PlayAttackSound, .65 HammerSmash, 1.25 CD",
 				"Attack3 1.5: .05 AttackStarted, .3 EnableDash, 1.0 DisableDash, 1.1 StopMove, 1.45 CD",
 				"BossAttackAnticipation 0.8: .1 ChargeParticleGlow", "Shout 1.5: .6 ShoutParticle, 1.45 ShoutEnd",
-				"RatSummon 1.5: 1.45 ShoutEnd", "BossJumpUp 1.0", "BossJumpDown 1.0: .8 Land", "Stop 0.6: .1 StopMove",
+				"RatSummon 1.5: .6 RatSummon, 1.45 ShoutEnd", "BossJumpUp 1.0", "BossJumpDown 1.0: .8 Land", "Stop 0.6: .1 StopMove",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "Death 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ElephantRangedBoss), new[] {
 				"SpawnTaunt 2.5", "RangeAttack2 1.2: .2 ActivateGunCharge, .6 PlayAttackSound, 1.15 AttackFinished",
@@ -532,6 +532,7 @@ namespace Host
 				e.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.5f, 0.4f);
 				e.controller.radius = 0.2f;
 			}
+			RatSpawns(e);
 			if (e is MonkeyBasher) Set(e, "damageRange", 2.5f);
 			// what hurts the Asura that a charge runs into: the spearman's spear, the flying pyro's body, a boss's dash
 			if (e is SpearMen) Set(e, "spearCollider", Hitbox("Spear", e, typeof(DashDamage), true).GetComponent<BoxCollider>());
@@ -540,6 +541,19 @@ namespace Host
 			// a beam: a long trigger in front that burns the Asura once and ends the beam
 			if (e is ElephantBeamer) Set(e, "specialBeamCannon", new List<GameObject> { Beam(e) });
 			if (e is MageBoss) Set(e, "specialBeamCannon", Beam(e));
+		}
+
+		// where the rats that a summoner calls come out (SummonRats: every active point tagged RatSpawn): around
+		// him, as many as he summons (Ganza four, the Hathira champion two)
+		static void RatSpawns(Enemy e)
+		{
+			int count = e is ElephantBoss ? 4 : e is ElephantInfantryChamp ? 2 : 0;
+			for (int i = 0; i < count; i++)
+			{
+				GameObject point = Make("RatSpawn", e.transform);
+				point.tag = Tags.Tag.RatSpawn.ToString();
+				point.transform.localPosition = Quaternion.Euler(0f, 90f + 360f * i / count, 0f) * new Vector3(0f, 0f, 2.5f);
+			}
 		}
 
 		// a trigger in front of the creature that carries the damage script; off (the collider, or the object)

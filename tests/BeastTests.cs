@@ -71,6 +71,38 @@ namespace Tests
 			}
 		}
 
+		static Rat[] ActiveRats()
+		{
+			return Engine.SceneObjects().Select(g => g.GetComponent<Rat>()).Where(r => r != null && r.gameObject.activeInHierarchy && !r.IsHidden()).ToArray();
+		}
+
+		// the Hathira champion, the hero out of his reach, calls out his two rats (when his summon has cooled down
+		// first); each runs at the hero and bursts on him
+		[Fact]
+		public void SummonedRatsRunAtTheHeroAndBurst()
+		{
+			Game.NewRun();
+			Enemy e = Wake("ElephantInfantryChamp", 8f);
+			Rat[] rats = new Rat[0];
+			for (int i = 0; i < 500 && rats.Length == 0; i++)
+			{
+				heroHP.SetValue(Player.player, 10f);
+				// the hero steps back whenever the champion comes close
+				if ((e.transform.position - Player.player.transform.position).magnitude < 5f) Player.player.transform.position += Vector3.back * 6f;
+				Game.Frames(0.05f);
+				rats = ActiveRats();
+			}
+			Assert.Equal(2, rats.Length);
+			var last = rats.ToDictionary(r => r, r => r.transform.position);
+			for (int i = 0; i < 60 && ActiveRats().Length > 0; i++)
+			{
+				foreach (Rat r in ActiveRats()) last[r] = r.transform.position;
+				Game.Frames(0.05f);
+			}
+			Assert.Empty(ActiveRats());
+			foreach (Vector3 at in last.Values) Assert.True((at - Player.player.transform.position).magnitude < 1.5f, "a rat burst at " + at);
+		}
+
 		// JOBS #17: the shield bearer's shield turns a shot back and he takes no harm; blows shatter it (he stumbles), and
 		// then they wound him
 		[Fact]
