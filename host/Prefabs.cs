@@ -297,7 +297,7 @@ namespace Host
 			{ typeof(ArcherBoss), new[] {
 				"SpawnTaunt 2.5: 2.4 OffFogOfWar",
 				"ChargeAttack 1.2: .1 Draw, .3 Pull, .6 PlayAttackSound, 1.15 AttackEnd",
-				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 AttackEnd",
+				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 MutliAttack",
 				"FocusIdle 1.0: .2 InitMarker", "FocusLoop 0.5", "FocusEnd 1.0: .3 PlayAttackSound, .95 AttackEnd",
 				"ArrowRainStart 1.0: .6 ArrowRain", "ArrowRainLoop 1 loop", "ArrowRainEnd 0.8: .75 AttackEnd",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
@@ -343,11 +343,11 @@ namespace Host
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "DeathFall 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ElephantBoss), new[] {
 				"BossEntry 3.0: .5 HathiraEntranceSFX, 2.0 EntryParticle", "BossWalk 1.0 loop",
-				"Attack1 1.3: .05 AttackStarted, .3 EnableAxeCollider, .6 PlayAttackSound, .65 HammerSmash, 1.25 CD",
-				"Attack2 1.3: .05 AttackStarted, .3 EnableAxeCollider, .6 PlayAttackSound, .65 HammerSmash, 1.25 CD",
-				"Attack3 1.5: .05 AttackStarted, .3 EnableDash, 1.0 DisableDash, 1.1 StopMove, 1.45 CD",
+				"Attack1 1.3: .05 AttackStarted, .3 EnableAxeCollider, .6 PlayAttackSound, .65 HammerSmash, 1.2 CD, 1.25 AttackFinished",
+				"Attack2 1.3: .05 AttackStarted, .3 EnableAxeCollider, .6 PlayAttackSound, .65 HammerSmash, 1.2 CD, 1.25 AttackFinished",
+				"Attack3 1.5: .05 AttackStarted, .3 EnableDash, 1.0 DisableDash, 1.1 StopMove, 1.4 CD, 1.45 AttackFinished",
 				"BossAttackAnticipation 0.8: .1 ChargeParticleGlow", "Shout 1.5: .6 ShoutParticle, 1.45 ShoutEnd",
-				"RatSummon 1.5: .6 RatSummon, 1.45 ShoutEnd", "BossJumpUp 1.0", "BossJumpDown 1.0: .8 Land", "Stop 0.6: .1 StopMove",
+				"RatSummon 1.5: .6 RatSummon, 1.45 ShoutEnd", "BossJumpUp 1.0", "BossJumpDown 1.0: .8 Land, .95 AttackFinished", "Stop 0.6: .1 StopMove",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "Death 3.0: .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(ElephantRangedBoss), new[] {
 				"SpawnTaunt 2.5", "RangeAttack2 1.2: .2 ActivateGunCharge, .6 PlayAttackSound, 1.15 AttackFinished",
@@ -360,9 +360,10 @@ namespace Host
 				"SpawnTaunt 2.5: .3 SpawnMove, 1.5 StopMove, 2.0 ShoutSFX",
 				"Attack1 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.2 ResetStun, 1.25 MoveAhead, 1.25 AttackFinished",
 				"Attack2 1.3: .1 BoostSpeed, .55 PlayAttackSound, .6 GroundHit, 1.25 MoveAhead, 1.25 AttackFinished",
-				"Attack3 1.3: .5 HighAttack, .55 StunPlayer", "Attack4 1.5: .6 CritSlam",
+				"Attack3 1.3: .5 HighAttack, .55 StunPlayer, 1.25 AttackFinished", "Attack4 1.5: .6 CritSlam, 1.45 AttackFinished",
 				"BossJump 1.8: .2 JumpParticle, .5 MoveForward, 1.2 GroundSlam, 1.75 JumpFinished",
-				"HammerTime 1.6: .3 GroundHitStart, .8 GroundHit", "Tremour 1.6: .3 TremorChargeOn, .9 TremorChargeOff, 1.0 GroundSlam",
+				"HammerTime 1.6: .2 MoveForward, .3 GroundHitStart, .8 GroundHit, .85 HighAttack, 1.55 JumpFinished",
+				"Tremour 1.6: .3 TremorChargeOn, .9 TremorChargeOff, 1.0 Shockwave, 1.55 AttackFinished",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "DeathLoop 1 loop", "Death 3.0: .3 DropWeapon, .5 DeathCharge, 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(NagaBoss), new[] {
 				"SpawnTaunt2 2.5: .2 SpawnParticle",

@@ -48,7 +48,7 @@ namespace Tests
 		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
 		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
-		// fight (F2: the cheat's max power) until the boss dies; his death's cut-scene ends on the open portal, which
+		// fight (F2: the cheat's max power, and F1: god mode, as Dhanvira's chained shots stun the hero) until the boss dies; his death's cut-scene ends on the open portal, which
 		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
 		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
@@ -68,7 +68,7 @@ namespace Tests
 		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6, string aim = "1400 540")
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\n" + Swings(swings, aim)
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F1\nwait 0.1\npress F2\nwait 0.1\n" + Swings(swings, aim)
 				+ "wait 1\nshow Boss\nwait 12\nshow Unlock\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
