@@ -1,8 +1,9 @@
 // Scene "Asura", what the fights show: the champion's and hero's bar on the HUD with the name, the ring under the
-// nearest corpse; the hero's death: a notice of the lives left (NoobLike) or of the run's end, which fades in and
-// then brings up the end screen (EndScreenUI.YouHaveDied) with the killer's name and picture, the run's runes and
-// the way back to the menu; and the killer's portrait set (EnemyCam), far from the floors: a camera over a pedestal
-// with a blank model of every creature and trap by its name, and the close or wide view each of them is taken with.
+// nearest corpse, the floor's and the arena's titles; the hero's death: a notice of the lives left (NoobLike) or of
+// the run's end, which fades in and then brings up the end screen (EndScreenUI.YouHaveDied) with the killer's name
+// and picture, the run's runes and the way back to the menu; and the killer's portrait set (EnemyCam), far from the
+// floors: a camera over a pedestal with a blank model of every creature and trap by its name, and the close or wide
+// view each of them is taken with.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -27,6 +28,17 @@ namespace Host
 			Set(enemies, "enemyHpBar2", Hidden(Bar("BossBar2", hud.transform, 0f, 390f, 600)));
 			Set(enemies, "bossName2", Label("BossName2", hud.transform, "", 0f, 360f));
 			Set(enemies, "enemyHighlight", Make("CorpseHighlight", null, false));
+			// the floor's title as the hero flies in, and the arena's "Arena" / "Wave N": two lines that fade in and out
+			foreach (int line in new[] { 1, 2 })
+			{
+				UILabel title = Label("EntryText" + line, ui, "", 0f, 260f - 60f * line);
+				title.alpha = 0f;
+				TweenAlpha fade = Fade(title.gameObject, 0f, 1f);
+				fade.duration = 3f;
+				fade.animationCurve = new AnimationCurve(new[] { 0f, 0.2f, 0.8f, 1f }, new[] { 0f, 1f, 1f, 0f });
+				Set(made[typeof(CutSceneCamera)], "entryText" + line, title);
+				Set(made[typeof(CutSceneCamera)], "entryTextTween" + line, fade);
+			}
 			EndScreen(ui, (EndScreenUI)made[typeof(EndScreenUI)], (UIManager)made[typeof(UIManager)], (StatsScreen)made[typeof(StatsScreen)]);
 		}
 

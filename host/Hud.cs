@@ -66,6 +66,12 @@ namespace Host
 				HotKey("RuneScreen", hotKeys.transform, HotKeys.HotKey.RuneScreen, InputSources.Key.RuneSelection, "Rune Screen", 270f, pop),
 			};
 
+			// the arrows left, over the quiver's hot key (PlayerAmmo), and the flash of arrows picked up
+			var ammo = new PlayerAmmo();
+			Set(ammo, "arrowLabels", new List<UILabel> { Label("ArrowCount", hotKeys.transform, "", 90f, 40f) });
+			Set(ammo, "arrowPicked", Make("ArrowsPicked", player.transform).AddComponent<ParticleSystem>());
+			Set(player, "pAmmo", ammo);
+
 			Transform events = EventLog(hud.transform, (EventList)made[typeof(EventList)]);
 			HudUpdate(hud, events);
 

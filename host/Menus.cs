@@ -213,6 +213,8 @@ namespace Host
 		static void Profiles(Transform ui, PlayerProfile profile)
 		{
 			GameObject select = Make("ProfileSelect", ui, false);
+			// in front of the main menu, out of its buttons' plane: the keys move between the slots only
+			select.transform.localPosition = new Vector3(0f, 0f, -1000f);
 			Set(profile, "profileSelect", select);
 			GameObject backdrop = Make("ProfileBackdrop", select.transform);
 			TweenPosition slide = backdrop.AddComponent<TweenPosition>();

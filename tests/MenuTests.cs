@@ -17,13 +17,29 @@ namespace Tests
 				"type Arjun", "wait 0.1", "press Return", "wait 0.5", "show Profile1",
 				"press Return", "wait 1.5", "show ProfileSelect"), save);
 			Assert.Contains("ProfileSelect/NamePrompt (", first.After("show NamePrompt"));
-			Assert.Contains("Profile1 (0.0, 200.0, 0.0) text \"Arjun\"", first.After("show Profile1"));
+			Assert.Contains("Profile1 (0.0, 200.0, -1000.0) text \"Arjun\"", first.After("show Profile1"));
 			Assert.DoesNotContain("ProfileSelect (", first.After("show ProfileSelect"));
 
 			HostRun second = HostRun.Play(Boot + string.Join("\n",
 				"show Profile1", "click Delete1", "wait 0.3", "click DeleteYes", "wait 0.3", "show Profile"), save);
 			Assert.Contains("text \"Arjun\"", second.After("show Profile1"));
-			Assert.Contains("Profile1 (0.0, 200.0, 0.0) text \"Empty Slot\"", second.After("show Profile"));
+			Assert.Contains("Profile1 (0.0, 200.0, -1000.0) text \"Empty Slot\"", second.After("show Profile"));
+		}
+
+		// JOBS #2: the keys move between the slots (not to the main menu's buttons behind them): three profiles made
+		// one below the other, and Return picks the third
+		[Fact]
+		public void TheKeysReachTheThirdProfile()
+		{
+			string save = HostRun.NewSaveFolder();
+			HostRun run = HostRun.Play(Boot + string.Join("\n",
+				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.3",
+				"press DownArrow", "wait 0.2", "press DownArrow", "wait 0.2", "press Return", "wait 0.3", "type Bali", "wait 0.1", "press Return", "wait 0.3",
+				"press DownArrow", "wait 0.2", "show Selection", "press Return", "wait 0.3", "type Kali", "wait 0.1", "press Return", "wait 0.3",
+				"press Return", "wait 1.5", "show ProfileSelect"), save);
+			Assert.Contains("ProfileSelect/Profile3/Selection (", run.After("show Selection"));
+			Assert.DoesNotContain("ProfileSelect (", run.After("show ProfileSelect"));
+			Assert.Contains("CurrentProfile\tProfile3", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "GameData.sav")));
 		}
 
 		// JOBS #3: the keys move between the buttons and confirm, tabs and windows open and close, a link opens its

@@ -58,19 +58,21 @@ namespace Tests
 		}
 
 		// JOBS #13: the attack key swings, and swings the combo's second blow when pressed again as the first ends;
-		// the switch key takes up the bow, whose shot flies on
+		// the switch key takes up the bow, whose shot flies on and leaves one arrow fewer in the HUD's count
 		[Fact]
 		public void ThePlayerSwingsTheComboAndShootsTheBow()
 		{
 			HostRun run = HostRun.Play(HostRun.NewCampaign + string.Join("\n",
 				"wait 2", "press Space", "wait 0.1", "show Asura", "wait 0.55", "press Space", "wait 0.1", "show Asur",
-				"wait 1", "press R", "wait 0.5", "show Asu", "press Space", "wait 0.5", "show AsuraArrow", "wait 0.5",
+				"wait 1", "press R", "wait 0.5", "show Asu", "show ArrowCount", "press Space", "wait 0.5", "show AsuraArrow", "show ArrowCoun", "wait 0.5",
 				"show Arrow"));
 
 			Assert.Contains("playing Attack", run.After("show Asura"));
 			Assert.DoesNotContain("Attack2", run.After("show Asura"));
 			Assert.Contains("playing Attack2", run.After("show Asur"));
 			Assert.Contains("playing BowIdle", run.After("show Asu"));
+			Assert.Contains("HotKeys/ArrowCount (590.0, -400.0, 0.0) text \"3/3\"", run.After("show ArrowCount"));
+			Assert.Contains("HotKeys/ArrowCount (590.0, -400.0, 0.0) text \"2/3\"", run.After("show ArrowCoun"));
 			Vector3 first = Arrow(run.After("show AsuraArrow"));
 			Vector3 later = Arrow(run.After("show Arrow"));
 			Assert.True(Vector3.Distance(first, later) > 3f);
