@@ -415,6 +415,13 @@ namespace Host
 				Unit u = unit;
 				Prefabs.builders[u.name] = () => Creature(u);
 			}
+			// the cheat panel's and the floor data's older name of the claw monkey (no EnemyEnum of its own)
+			Prefabs.builders["MonkeyMelee"] = () =>
+			{
+				GameObject go = Creature(Array.Find(units, x => x.name == "MonkeyClaw"));
+				go.name = "MonkeyMelee";
+				return go;
+			};
 			Prefabs.builders["SelectionRing"] = () => new GameObject("SelectionRing");
 			Prefabs.builders["SpellSelectionRing"] = () => new GameObject("SpellSelectionRing");
 			Prefabs.builders["Auras"] = () => Auras("Auras");

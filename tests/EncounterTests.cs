@@ -38,6 +38,35 @@ namespace Tests
 			Assert.Contains("Achievement 'CLEAR_A_ROOM' unlocked!", run.Output);
 		}
 
+		// JOBS #16: seed 25's arena, west of the first room: the hero in its middle locks it, and its first wave comes
+		// under the title "Arena" / "Wave 1"; each wave struck down brings the next under its title, and the third
+		// struck down opens the room (in the game's scene: the scripted hero's swings can't reach the bowmen and
+		// javelin men, who keep away)
+		[Fact]
+		public void AnArenaBringsThreeWavesUnderTheirTitlesAndOpensAfterTheLast()
+		{
+			Game.NewRun("25", 1f);
+			PathNode arena = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
+				.First(p => p != null && p.IsUsed() && p.GetRoomType() == RoomEnums.RoomType.Arena);
+			Player.player.transform.position = arena.GetMidPoint().position + new Vector3(0f, 0.6f, 0f);
+			UILabel title = GameObject.Find("EntryText1").GetComponent<UILabel>(), wave = GameObject.Find("EntryText2").GetComponent<UILabel>();
+			GameObject portals = arena.transform.Find("Portals").gameObject;
+			for (int n = 1; n <= 3; n++)
+			{
+				Game.Frames(n == 1 ? 1.5f : 3f);
+				Assert.Equal("Arena", title.text);
+				Assert.Equal("Wave " + n, wave.text);
+				Assert.Equal(1f, wave.alpha);
+				Assert.True(portals.activeInHierarchy);
+				Assert.NotEmpty(arena.FilteredEnemies());
+				foreach (Enemy foe in arena.FilteredEnemies())
+					foe.DepleteHP(RuneManager.RuneType.None, Player.DamageType.Physical, 100f, false);
+			}
+			Game.Frames(3f);
+			Assert.False(portals.activeInHierarchy);
+			Assert.Equal("Wave 3", wave.text);
+		}
+
 		// JOBS #14: the hero who stands among them dies; the notice counts his lives down and the end screen names his
 		// killer; continued, he dies again, the run is over and the killer stands in the portrait
 		[Fact]
