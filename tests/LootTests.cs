@@ -124,6 +124,22 @@ namespace Tests
 			Assert.Contains("ChampsUnlocked\tDevaGabbarChamp", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "Profile1.sav")));
 			Assert.Contains("/Floor1Champion/ChampionSpawnPoint (", run.After("show Champion"));
 		}
+
+		// the Gabbar unlocked on floor 1 is forced for the next floor, but floor 2's only champion (the claw monkey's
+		// chief) is locked: a run saved at floor 2's start loads to "press to start", with no champion room
+		[Fact]
+		public void AChampionForcedOnAFloorThatLacksHimLeavesNoEmptyChampionRoom()
+		{
+			string save = Game.SavedRun("4");
+			string file = System.IO.Path.Combine(save, "Profile1.sav");
+			string profile = Regex.Replace(System.IO.File.ReadAllText(file), "^BossKilled\t.*$", "BossKilled\t1", RegexOptions.Multiline);
+			System.IO.File.WriteAllText(file, profile + "ChampsUnlocked\tDevaGabbarChamp\nForceChamp\tDevaGabbarChamp\n");
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + "show Floor2\n", save);
+
+			Assert.DoesNotContain("Exception", run.Output);
+			Assert.Contains("Floor2Boss", run.After("show Floor2"));
+			Assert.DoesNotContain("Floor2Champion", run.After("show Floor2"));
+		}
 	}
 }
 
