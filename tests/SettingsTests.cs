@@ -71,7 +71,7 @@ namespace Tests
 				"click Attack", "wait 0.3", "press J", "wait 0.3", "click LoadScheme", "wait 0.5",
 				"click KeyboardControls", "wait 0.5", "show Attack",
 				"click DefaultScheme", "wait 0.3", "show Key"), save);
-			Assert.Contains("PadHints (0.0, -380.0, 0.0) text \"A: pick\"", second.After("show PadHints"));
+			Assert.Contains("PadHints (0.0, -380.0, -1000.0) text \"A: pick\"", second.After("show PadHints"));
 			Assert.Contains("ControlStatus (0.0, 280.0, 0.0) text \"Keyboard Enabled\"", second.After("show ControlStatus"));
 			Assert.Contains("AttackKey (850.0, 245.0, 0.0) text \"K\"", second.After("show AttackKey"));
 			Assert.Contains("AttackKey (850.0, 245.0, 0.0) text \"K\"", second.After("show Attack"));
