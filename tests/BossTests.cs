@@ -48,8 +48,9 @@ namespace Tests
 		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
 		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
-		// fight (F2: the cheat's max power, and F1: god mode, as Dhanvira's chained shots stun the hero) until the boss dies; his death's cut-scene ends on the open portal, which
-		// leads to the next floor, and the kill is saved for the run; the boss's experience lifts the hero a level, and the
+		// fight (F2: the cheat's max power, and F1: god mode, as Dhanvira's chained shots stun the hero) until the boss
+		// dies; his death's cut-scene ends on the open portal, which leads to the next floor, and the kill is saved for
+		// the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
 		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
 		// RokLar falls to a blow that would have woken his demon form; the Naga's Badra, who keeps away south of the

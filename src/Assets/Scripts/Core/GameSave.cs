@@ -143,8 +143,9 @@ public class GameSave
 		GameData()[DataType.CurrentProfile.ToString()] = profile;
 		profileData = Read(profile);
 		// the saved run's class (AsuraStats.SetSkin by name), which the Continue panel names and the run goes on as
-		if (LoadStrData(DataType.Skin) != string.Empty)
-			AsuraStats.stats.SetSkin(LoadStrData(DataType.Skin));
+		string skin = LoadStrData(DataType.Skin);
+		if (skin != string.Empty)
+			AsuraStats.stats.SetSkin(skin);
 		// a new profile plays the Warrior (Yodha), the skin the hero starts with; the others unlock with runes
 		if (profileData.Count == 0)
 			profileData[DataType.UnlockedSkins.ToString()] = PlayerEnums.SkinType.Warrior.ToString();

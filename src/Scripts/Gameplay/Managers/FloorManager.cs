@@ -276,8 +276,9 @@ public class FloorManager : OgreBehaviour
     {
         int lvl = LevelManager.levelManager.GetLevelNumber();
         List<RoomEnums.RoomType> champRoom = new List<RoomEnums.RoomType>();
-        if ((GetChamp() != EnemyEnums.Champ.None && OgreUltis.OgreRand(floorList[lvl].champRoom)) 
-            || (GameSave.LoadStrData(GameSave.DataType.ForceChamp) != string.Empty && GetChamp() != EnemyEnums.Champ.None)
+        EnemyEnums.Champ champ = GetChamp();
+        if ((champ != EnemyEnums.Champ.None && OgreUltis.OgreRand(floorList[lvl].champRoom)) 
+            || (GameSave.LoadStrData(GameSave.DataType.ForceChamp) != string.Empty && champ != EnemyEnums.Champ.None)
             || HackManager.hack.GetChamp() != EnemyEnums.Champ.None) 
             champRoom.Add(RoomEnums.RoomType.Champion);
         return champRoom;
