@@ -311,11 +311,14 @@ namespace Host
 			MenuButton("NewGame", playMode.transform, 21, "New Game", 130f, menu, all).defaultFocus = true;
 			MenuButton("Tutorial", playMode.transform, 22, "Tutorial", 60f, menu, all);
 			MenuButton("PlayBack", playMode.transform, 23, "Back", -10f, menu, all);
-			Continue continueObj = Make("ContinueInfo", playMode.transform).AddComponent<Continue>();
-			Set(continueObj, "levelLabel", Label("Level", continueObj.transform, "", 300f, 200f));
-			Set(continueObj, "dateLabel", Label("Date", continueObj.transform, "", 300f, 160f));
-			Set(continueObj, "timeLabel", Label("Time", continueObj.transform, "", 300f, 120f));
-			Set(continueObj, "nameLabel", Label("Character", continueObj.transform, "", 300f, 80f));
+			// the Continue panel's labels; what fills them stays on while a run hides the menu, so that it hears the return
+			// to the menu (OgreBehaviour hears it while on) and names the run just saved
+			Transform info = Make("ContinueInfo", playMode.transform).transform;
+			Continue continueObj = Make("SavedRun", ui).AddComponent<Continue>();
+			Set(continueObj, "levelLabel", Label("Level", info, "", 300f, 200f));
+			Set(continueObj, "dateLabel", Label("Date", info, "", 300f, 160f));
+			Set(continueObj, "timeLabel", Label("Time", info, "", 300f, 120f));
+			Set(continueObj, "nameLabel", Label("Character", info, "", 300f, 80f));
 			Set(profile, "continueObj", continueObj);
 
 			UIScreen difficulty = Screen("DifficultyTab", root.transform, false);

@@ -26,17 +26,16 @@ namespace Tests
 			Assert.Contains("Profile1 (0.0, 200.0, -1000.0) text \"Empty Slot\"", second.After("show Profile"));
 		}
 
-		// JOBS #2: the keys move between the slots (not to the main menu's buttons behind them): three profiles made
-		// one below the other, and Return picks the third
+		// JOBS #2: the keys move between the slots (not to the main menu's buttons behind them): a later start with three
+		// profiles, the first of them current; the keys walk down to the third and Return picks it
 		[Fact]
 		public void TheKeysReachTheThirdProfile()
 		{
 			string save = HostRun.NewSaveFolder();
-			HostRun run = HostRun.Play(Boot + string.Join("\n",
-				"press Return", "wait 0.3", "type Arjun", "wait 0.1", "press Return", "wait 0.3",
-				"press DownArrow", "wait 0.2", "press DownArrow", "wait 0.2", "press Return", "wait 0.3", "type Bali", "wait 0.1", "press Return", "wait 0.3",
-				"press DownArrow", "wait 0.2", "show Selection", "press Return", "wait 0.3", "type Kali", "wait 0.1", "press Return", "wait 0.3",
-				"press Return", "wait 1.5", "show ProfileSelect"), save);
+			System.IO.File.WriteAllText(System.IO.Path.Combine(save, "GameData.sav"),
+				"Profile1\tArjun\nProfile2\tBali\nProfile3\tKali\nCurrentProfile\tProfile1\n");
+			HostRun run = HostRun.Play(Boot + string.Join("\n", "press DownArrow", "wait 0.2", "press DownArrow", "wait 0.2",
+				"press DownArrow", "wait 0.2", "show Selection", "press Return", "wait 1.5", "show ProfileSelect"), save);
 			Assert.Contains("ProfileSelect/Profile3/Selection (", run.After("show Selection"));
 			Assert.DoesNotContain("ProfileSelect (", run.After("show ProfileSelect"));
 			Assert.Contains("CurrentProfile\tProfile3", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "GameData.sav")));
