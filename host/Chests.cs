@@ -32,6 +32,18 @@ namespace Host
 			Set(drop, "chestAnim", anim);
 			Set(drop, "dropPos", Make("DropPos", chest.transform).transform);
 			Set(drop, "renderList", new List<Renderer> { chest.AddComponent<Renderer>() });
+			// its marks on the minimap (the key's while a key room is shut, else the chest's), shown once its room is
+			// revealed or peeked; each one's ChestMinimap, handed the room, blinks it while a special room is only peeked
+			var minimaps = new List<ChestMinimap>();
+			foreach (string mark in new[] { "ChestMiniMap", "KeyMiniMap" })
+			{
+				GameObject icon = Make(mark, chest.transform, false);
+				icon.layer = (int)Layers.Layer.MiniMap;
+				icon.AddComponent<Renderer>();
+				minimaps.Add(icon.AddComponent<ChestMinimap>());
+				Set(drop, mark.Substring(0, 1).ToLower() + mark.Substring(1), icon);
+			}
+			Set(drop, "minimaps", minimaps);
 			ChestHover hover = chest.AddComponent<ChestHover>();
 			Set(hover, "chest", drop);
 			Placeholders.FillPrefab(holder);

@@ -4,6 +4,7 @@
 // floor; LootManager's window over a corpse (its name, nickname, decay and the Consume and Scavenge buttons); the
 // xp orbs ("Orb") that fly into the hero, the xp bar and levels; the new-skin pop-up and the boss and champion
 // unlock pop-up with the champions' unlockers; the chests that fall into place (a demon chest drops to its spot).
+// Each floor drop carries its icon on the minimap (ItemMinimap).
 // The art is blank.
 using System;
 using System.Collections.Generic;
@@ -95,6 +96,9 @@ namespace Host
 			GameObject ring = Make("Ring", go.transform, false);
 			GameObject mark = Make("MiniMapMark", go.transform, false);
 			mark.layer = (int)Layers.Layer.MiniMap;
+			// the item's icon, shown as DropBox says; a loot room's item blinks while its room is only peeked (ItemMinimap)
+			mark.AddComponent<Renderer>();
+			mark.AddComponent<ItemMinimap>().scavenge = drop;
 			Set(drop, "rings", new List<GameObject> { ring });
 			Set(drop, "minimap", new List<GameObject> { mark });
 			Set(drop, "dropLabels", new List<GameObject>());

@@ -47,15 +47,22 @@ namespace Tests
 			Assert.True(xp > 2, "the pot's xp was taken: " + xp);
 		}
 
-		// JOBS #20: seed 7's item room, west of the empty first room: the mouse over its chest brings the pop-up up;
-		// opened (the pad's A), it drops an item, as the room's kind says, and gold; A again equips the item (shoulder
-		// armour): its health is the hero's
+		// JOBS #20: seed 7's item room, west of the empty first room: its chest's mark comes up on the minimap as the
+		// room is entered (revealed); the mouse over the chest brings the pop-up up; opened (the pad's A), it drops an
+		// item, as the room's kind says, and gold; A again equips the item (shoulder armour): its health is the hero's.
+		// The loot room north of it holds an item (at its door) whose mark comes up on the minimap as that room is entered
 		[Fact]
 		public void AnItemRoomsChestOpensDropsAnItemThatIsTakenUp()
 		{
-			HostRun run = Play("7", 0f, "hold A 0.3\nhold W 11.9\nhold A 16.3\nmouse 960 520\nwait 0.1\nshow Normal\n"
-				+ "pad Xbox 360 Controller\nwait 1.1\npress JoystickButton0\nwait 3\nshow StaticLabel\npress JoystickButton0\nwait 1\nshow Label\nshow HP\n");
+			HostRun run = Play("7", 0f, "hold A 0.3\nhold W 11.9\nshow ChestMiniMap\nhold A 16.3\nshow ChestMiniMa\nshow MiniMapMark\n"
+				+ "mouse 960 520\nwait 0.1\nshow Normal\npad Xbox 360 Controller\nwait 1.1\npress JoystickButton0\nwait 3\n"
+				+ "show StaticLabel\npress JoystickButton0\nwait 1\nshow Label\nshow HP\nhold W 9\nhold D 0.4\nhold W 5\nshow MiniMapMar\n");
 
+			Assert.DoesNotContain("ChestMiniMap", run.After("show ChestMiniMap"));
+			Assert.Contains("Floor1Item/ChestSpawn/NormalChest(Clone)/Reward_Chest2/ChestMiniMap (-100.0, 0.0, 70.0)", run.After("show ChestMiniMa"));
+			Assert.DoesNotContain("MiniMapMark (-100.0, 0.5, 140.0)", run.After("show MiniMapMark"));
+			Assert.Contains("/MiniMapMark (-100.0, 0.5, 140.0)", run.After("show MiniMapMar"));
+			Assert.DoesNotContain("Exception", run.Output);
 			Assert.Contains("UI Root/ChestPopUp/Normal (0.0, -300.0, 0.0) text \"Open the chest\"", run.After("show Normal"));
 			string drops = run.After("show StaticLabel");
 			Assert.Contains("text \"Dhanushyavan Shoulder\"", drops);
