@@ -10,7 +10,8 @@
 // at). Inside, the room's trigger starts it (WaveTriggerBox) and peeks at its neighbours (RoomPeeked); its tile on the
 // minimap's layer shows once the room is revealed; points tagged FleePoint ring its middle for creatures that back off,
 // and a champion room has the point its champion enters at (CutScenePoint). A boss's room has its spawn and cut-scene
-// points and the exit portal; the other points that the code finds by tag are tagged. The art is blank.
+// points and the exit portal; the other points that the code finds by tag are tagged. A room has towers at its corners
+// and props for each difficulty. The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -160,6 +161,8 @@ namespace Host
 			if (size == RoomEnums.RoomSize.Champion) Point("CutScenePoint", room.transform, 0f, h + 15f, Vector3.back);
 			Set(node, "roomPresets", RoomPresets(room.transform, node, size));
 			Set(node, "emptyRoomPresets", new List<GameObject> { Make("EmptyPreset", room.transform, false) });
+			Towers(room.transform, node);
+			Props(room.transform);
 			Placeholders.FillPrefab(room);
 			return room;
 		}
@@ -202,6 +205,43 @@ namespace Host
 			Set(node, "toggleMeshes", new List<GameObject> { interior });
 			Set(node, "fleePointParents", new List<GameObject> { points });
 			Set(node, "distanceToRender", 70f);
+		}
+
+		// the towers at the room's outer corners, 10 out on each axis, 24 wide, that PathNode.ResetNode switches on: rooms
+		// on the grid put the facing towers of neighbours over each other, and a tower switches itself off where it
+		// overlaps another room or the tower of a room laid out later (FloorTower, a trigger with a kinematic body). On
+		// "Ignore Raycast" (2), out of the rays' way
+		static void Towers(Transform room, PathNode node)
+		{
+			var towers = new List<FloorTower>();
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject go = Point("Tower" + i, room, i % 2 == 0 ? -RoomWidth / 2f - 10f : RoomWidth / 2f + 10f, i < 2 ? -10f : RoomWidth + 10f, Vector3.forward);
+				go.tag = Tags.Tag.Tower.ToString();
+				go.layer = 2;
+				BoxCollider box = go.AddComponent<BoxCollider>();
+				box.center = new Vector3(0f, 5f, 0f);
+				box.size = new Vector3(24f, 10f, 24f);
+				box.isTrigger = true;
+				go.AddComponent<Rigidbody>().isKinematic = true;
+				towers.Add(go.AddComponent<FloorTower>());
+				towers[i].path = node;
+			}
+			Set(node, "towers", towers);
+		}
+
+		// the room's props, of which DifficultyObjects shows one of the run's difficulty when the room comes on; blank art
+		static void Props(Transform room)
+		{
+			DifficultyObjects props = Make("Props", room).AddComponent<DifficultyObjects>();
+			string[] lists = { "nooblike", "rogueLike", "demonLike" };
+			for (int d = 0; d < lists.Length; d++)
+			{
+				var list = new List<GameObject>();
+				for (int i = 0; i < 2; i++)
+					list.Add(Point((GameStates.Difficulty)d + "Prop" + i, props.transform, i == 0 ? -20f : 20f, RoomWidth / 2f, Vector3.forward, false));
+				Set(props, lists[d], list);
+			}
 		}
 
 		// the room's tile as the minimap's camera sees it, hidden until the room is revealed or peeked

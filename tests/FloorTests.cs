@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -49,6 +50,15 @@ namespace Tests
 			Assert.All(nodes.Where(n => !n.IsRoom()), c => Assert.Equal(2, c.GetNeighbours().Count));
 			Assert.All(rooms, r => Assert.All(r.GetNeighbours(), n => Assert.Contains(r, n.GetNeighbours())));
 			Assert.Equal(rooms.Count, rooms.Select(r => r.transform.position + r.transform.forward).Distinct().Count());
+
+			// a room's towers are on but where they overlap the tower of a room laid out later, which stays on
+			var towers = rooms.SelectMany(r => r.transform.Cast<Transform>().Select(t => t.GetComponent<FloorTower>()).Where(t => t != null)).ToList();
+			Func<FloorTower, FloorTower, bool> overlap = (a, b) => a.path != b.path
+				&& Math.Abs(a.transform.position.x - b.transform.position.x) < 24f && Math.Abs(a.transform.position.z - b.transform.position.z) < 24f;
+			Assert.All(towers, t => Assert.Equal(!towers.Any(o => overlap(t, o) && o.GetRoomNumber() > t.GetRoomNumber()), t.gameObject.activeSelf));
+			Assert.Contains(towers, t => !t.gameObject.activeSelf);
+			// each room shows one of its props, of the run's difficulty
+			Assert.All(rooms, r => Assert.Single(r.transform.Find("Props").Cast<Transform>(), p => p.gameObject.activeSelf && p.name.StartsWith("NoobLike")));
 		}
 	}
 }
