@@ -11,7 +11,7 @@
 // minimap's layer shows once the room is revealed; points tagged FleePoint ring its middle for creatures that back off,
 // and a champion room has the point its champion enters at (CutScenePoint). A boss's room has its spawn and cut-scene
 // points and the exit portal; the other points that the code finds by tag are tagged. A room has towers at its corners
-// and props for each difficulty. The art is blank.
+// and props for each difficulty; a corridor has its trap layouts (Traps.cs). The art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -277,6 +277,7 @@ namespace Host
 			Wall(Point("LeftWall", corridor.transform, -5f, CorridorLength / 2f, Vector3.left).transform, CorridorLength, false);
 			Wall(Point("RightWall", corridor.transform, 5f, CorridorLength / 2f, Vector3.right).transform, CorridorLength, false);
 			Set(node, "sides", new List<GameObject> { Point("End", corridor.transform, 0f, CorridorLength, Vector3.forward) });
+			CorridorPatterns(corridor.transform, node);
 			Placeholders.FillPrefab(corridor);
 			return corridor;
 		}

@@ -1,10 +1,11 @@
-// Scene "Asura"'s traps, as the room prefabs hold them. A room where creatures fight (small, medium, big) has layouts
-// (presets), of which the level generator shows one: none; a spike pattern (spikes that their clip's events raise and
-// lower, static spikes, a spike floor, a sliding blade, a chopper, a water pit that slows); three totems (fire, cold,
-// spread); a turret and a cannon; the buff totems (damage, heal). The room lists its totems, turrets and cannon
+// Scene "Asura"'s traps, as the room and corridor prefabs hold them. A room where creatures fight (small, medium, big)
+// has layouts (presets), of which the level generator shows one: none; a spike pattern (spikes that their clip's events
+// raise and lower, static spikes, a spike floor, a sliding blade, a chopper, a water pit that slows); three totems (fire,
+// cold, spread); a turret and a cannon; the buff totems (damage, heal). The room lists its totems, turrets and cannon
 // (turrets) and its patterns (trapPatterns), which its fight sets going; its trap points take the floor's bonfires
-// (Pools.cs). A totem or cannon is a lock-on target (tagged Trap) with the trap itself on its child "Object". Beside
-// them: the HUD's trap bar with the trap's name, and the traps' names on the run-over screen. The art is blank.
+// (Pools.cs). A corridor lists two patterns by its walls. A totem or cannon is a lock-on target (tagged Trap) with the
+// trap itself on its child "Object". Beside them: the HUD's trap bar with the trap's name, and the traps' names on the
+// run-over screen. The art is blank.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -63,6 +64,17 @@ namespace Host
 			Set(node, "turrets", turrets);
 			Set(node, "trapPatterns", patterns);
 			return presets;
+		}
+
+		// a corridor's layouts, of which it shows one half the time (PathNode.CorridorTraps): spikes that their clip raises
+		// by one wall and static spikes by the other, or a chopper by each wall; the corridor's middle stays free
+		static void CorridorPatterns(Transform corridor, PathNode node)
+		{
+			GameObject spikes = Make("SpikePattern", corridor, false), choppers = Make("ChopperPattern", corridor, false);
+			var patterns = new List<TrapPattern> { spikes.AddComponent<TrapPattern>(), choppers.AddComponent<TrapPattern>() };
+			Set(patterns[0], "traps", new List<TrapBase> { Spikes(spikes.transform, node, -4.5f, 12f), StaticSpikes(spikes.transform, node, 4.5f, 28f) });
+			Set(patterns[1], "traps", new List<TrapBase> { Chopper(choppers.transform, node, -4f, 12f), Chopper(choppers.transform, node, 4f, 28f) });
+			Set(node, "trapPatterns", patterns);
 		}
 
 		// the parts every trap has: its box, its place, its name and hit points, the room it stands in

@@ -51,6 +51,12 @@ namespace Tests
 			Assert.All(rooms, r => Assert.All(r.GetNeighbours(), n => Assert.Contains(r, n.GetNeighbours())));
 			Assert.Equal(rooms.Count, rooms.Select(r => r.transform.position + r.transform.forward).Distinct().Count());
 
+			// a corridor shows one of its trap layouts, its traps going, or none, each half the time
+			var shown = nodes.Where(n => !n.IsRoom()).Select(c => new[] { "SpikePattern", "ChopperPattern" }.Select(c.transform.Find).Where(p => p.gameObject.activeSelf).ToList()).ToList();
+			Assert.All(shown, s => Assert.True(s.Count <= 1));
+			Assert.Contains(shown, s => s.Count == 0);
+			Assert.All(shown.SelectMany(s => s).SelectMany(p => p.Cast<Transform>()), t => Assert.True(t.GetComponent<TrapBase>().IsCurrentTrapActive()));
+			Assert.Contains(shown, s => s.Count == 1);
 			// a room's towers are on but where they overlap the tower of a room laid out later, which stays on
 			var towers = rooms.SelectMany(r => r.transform.Cast<Transform>().Select(t => t.GetComponent<FloorTower>()).Where(t => t != null)).ToList();
 			Func<FloorTower, FloorTower, bool> overlap = (a, b) => a.path != b.path

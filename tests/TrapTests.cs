@@ -5,9 +5,10 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #25 through the host, on a NoobLike run saved at floor 1's start from seed 5, whose first room (straight ahead)
-	// shows the spike pattern: walking in, the sliding blade cuts the hero, the water pit slows him, the spikes that
-	// their clip raises hurt him and the static spikes kill him; the end screen names them
+	// JOBS #25 through the host, on a NoobLike run saved at floor 1's start from seed 5, whose corridor straight ahead
+	// shows its choppers by the walls and whose first room shows the spike pattern: walking in by the corridor's middle,
+	// the sliding blade cuts the hero, the water pit slows him, the spikes that their clip raises hurt him and the static
+	// spikes kill him; the end screen names them
 	[Collection("Game")]
 	public class TrapRunTests
 	{
@@ -15,9 +16,10 @@ namespace Tests
 		public void TheSpikeRoomCutsSlowsAndKillsTheHero()
 		{
 			HostRun run = HostRun.Play(HostRun.ToTheMenu + string.Join("\n", "click Play", "wait 0.5", "click Continue", "wait 10", "click PressToStart", "wait 3",
-				"hold A 0.3", "hold W 10", "show HP", "hold W 0.7", "show Slow", "hold W 1.2", "show Slow", "hold A 1.4", "wait 3",
+				"show Chopper", "hold A 0.3", "hold W 10", "show HP", "hold W 0.7", "show Slow", "hold W 1.2", "show Slow", "hold A 1.4", "wait 3",
 				"show HP", "show Spikes", "hold D 12", "show Killer", ""), Game.SavedRun("5"));
 
+			Assert.Contains("Floor1CorridorStraight/ChopperPattern/Chopper (-4.0, 0.0, 12.0)", run.After("show Chopper"));
 			Assert.Contains("text \"8/10\"", run.After("show HP"));
 			Assert.Contains("Asura/coldSlowEffect (", run.After("show Slow"));
 			string later = run.Output.Substring(run.Output.IndexOf("> hold W 1.2", StringComparison.Ordinal));

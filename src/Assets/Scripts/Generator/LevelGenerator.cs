@@ -556,6 +556,9 @@ public class LevelGenerator : MonoBehaviour {
       allNode4.LoadPots();
       allNode4.LoadTraps();
     }
+    foreach (PathNode allCorridor in allCorridors) {
+      allCorridor.CorridorTraps();
+    }
     parentBase.SetActive(false);
     parentBase.SetActive(true);
     foreach (PathNode allNode5 in allNodes) {
