@@ -53,11 +53,17 @@ namespace Host
 		}
 
 		// a box over its speaker's head: its label typed out when it shows
-		static DialogBox Dialog(string name, Transform parent, string text, bool hero)
+		static DialogBox Dialog(string name, Transform parent, string text, bool hero, GameObject background = null)
 		{
 			UILabel label = Label(name, parent, text);
 			label.gameObject.SetActive(false);
-			DialogBox box = label.gameObject.AddComponent<DialogBox>();
+			DialogBox box = background == null ? label.gameObject.AddComponent<DialogBox>() : label.gameObject.AddComponent<BossEndDialogBox>();
+			// the end dialogue's box for Hasirama shows its background with it and hides it as the talk moves on
+			if (background != null)
+			{
+				Set(box, "dialogBG", background);
+				Set(box, "disableBG", background);
+			}
 			Set(box, "textLabel", label);
 			Set(box, "typeWriter", label.gameObject.AddComponent<TypewriterEffect>());
 			Set(box, "isPlayer", hero);

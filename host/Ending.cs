@@ -1,10 +1,10 @@
 // Scene "Asura", what the final boss's death shows: the end dialogue (DialogueManager's game-finish boxes, over
-// Hasirama's head and the hero's, typed out and passed on by any key; at the third the boss gets up, at the fifth he
-// points), after which the risen bosses' ultimates fell the hero and the end screen's "game finished" page follows;
-// and the true ending (CutSceneCamera's game end): the ending movie (PlayMovie) that brings up the end screen's "game
-// won" page when it has played or, in hack mode, when Space skips it. The final boss's room holds the first ending's
-// set pieces (FirstEnding): the four bosses the hero beat, who rise as Hasirama gets up and cast their ultimates at the
-// hero when the talk ends.
+// Hasirama's head on his background (BossEndDialogBox) and the hero's, typed out and passed on by any key; at the third
+// the boss gets up, at the fifth he points), after which the risen bosses' ultimates fell the hero and the end screen's
+// "game finished" page follows; and the true ending (CutSceneCamera's game end): the ending movie (PlayMovie) that
+// brings up the end screen's "game won" page when it has played or, in hack mode, when Space skips it. The final boss's
+// room holds the first ending's set pieces (FirstEnding): the four bosses the hero beat, who rise as Hasirama gets up
+// and cast their ultimates at the hero when the talk ends.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,9 +27,11 @@ namespace Host
 		static void Ending(Transform ui, Dictionary<Type, Component> made)
 		{
 			Transform boxes = Make("EndDialogues", ui).transform;
+			GameObject background = Widget<UISprite>("HasiramaEndDialogBackground", boxes, 0f, 0f, 700, 120).gameObject;
+			background.SetActive(false);
 			var dialogs = new List<DialogBox>();
 			for (int i = 0; i < endLines.Length; i++)
-				dialogs.Add(Dialog(i % 2 == 0 ? "HasiramaEndDialog" + i : "HeroEndDialog" + i, boxes, endLines[i], i % 2 == 1));
+				dialogs.Add(i % 2 == 0 ? Dialog("HasiramaEndDialog" + i, boxes, endLines[i], false, background) : Dialog("HeroEndDialog" + i, boxes, endLines[i], true));
 			Set(made[typeof(DialogueManager)], "gameFinishDialogs", dialogs);
 
 			GameObject end = Make("EndingMovie", ui, false);

@@ -61,6 +61,8 @@ namespace Host
 		static void Cursor(OgreCursor cursor)
 		{
 			Set(cursor, "click", Make("ClickMark", cursor.transform).AddComponent<ParticleSystem>());
+			Set(cursor, "cursorTexture", new Texture2D { name = "Cursor" });
+			Set(cursor, "cursorHighlightTexture", new Texture2D { name = "CursorHighlight" });
 			LayerMask clickable = (1 << (int)Layers.Layer.Chest) | (1 << (int)Layers.Layer.Enemy) | (1 << (int)Layers.Layer.Dropling);
 			Set(cursor, "cursorMask", clickable);
 			Set(cursor, "hoverMask", clickable);

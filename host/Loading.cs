@@ -1,7 +1,7 @@
-// Scene "Asura", the loading screen: the progress bar, the level map with the hero's marker, a screen per floor,
-// "Loading..." and then "Press to start" (wired to LoadManager.FinishLoading, as the scene wires its button). The
-// exit portal's pop-up (on to the next floor, or stay), and the level-end screen between floors, whose "Next floor"
-// loads the next one (GameSetUp.StartCampaignSetUp for the next level, as the scene wires its button).
+// Scene "Asura", the loading screen: the progress bar, the level map with the hero's marker, a screen per floor, a tip
+// (RandLoading), "Loading..." and then "Press to start" (wired to LoadManager.FinishLoading, as the scene wires its
+// button). The exit portal's pop-up (on to the next floor, or stay), and the level-end screen between floors, whose
+// "Next floor" loads the next one (GameSetUp.StartCampaignSetUp for the next level, as the scene wires its button).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,11 +9,21 @@ namespace Host
 {
 	static partial class Scenes
 	{
+		// the tips the loading screen draws from (RandLoading's lines, a label each)
+		static readonly string[] loadingTips =
+		{
+			"Consume a corpse to heal, or scavenge it for loot.",
+			"A champion comes to the floors once enough of his kind have fallen.",
+			"Escape pauses the game; save and quit keeps the run for later.",
+			"Each floor ends with its boss, whose exit portal leads down to the next.",
+		};
+
 		static void LoadingScreen(Transform ui, LoadManager load, GameSetUp setUp)
 		{
 			GameObject screen = Make("LoadingScreen", ui, false);
 			Set(load, "loadingScreen", screen);
-			Set(load, "loading", Make("Loading", screen.transform, false));
+			GameObject loading = Make("Loading", screen.transform, false);
+			Set(load, "loading", loading);
 			GameObject end = Make("LevelEndScreen", ui, false);
 			Set(load, "levelEndScreen", end);
 			Set(load, "noobLike", Make("NoobLikeEnd", ui, false));
@@ -29,6 +39,13 @@ namespace Host
 			start.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(load, "FinishLoading"));
 			start.gameObject.SetActive(false);
 			Set(load, "finishedLoadingText", start.gameObject);
+
+			// the tips: one of them, drawn at random, each time a load switches the screen's loading part on (RandLoading)
+			GameObject tips = Make("LoadingTips", loading.transform);
+			var tipLines = new List<GameObject>();
+			for (int i = 0; i < loadingTips.Length; i++)
+				tipLines.Add(Label("LoadingTip" + i, tips.transform, loadingTips[i], 0f, -450f).gameObject);
+			Set(tips.AddComponent<RandLoading>(), "loadTextStr", tipLines);
 
 			var map = new List<Vector3>();
 			var screens = new List<GameObject>();

@@ -109,9 +109,10 @@ namespace Host
 		static void Show(string text)
 		{
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "-- scene {0}, {1:0.00} s", Engine.sceneName, Time.realtimeSinceStartup));
-			// the display and the quality it renders at, under the names the game sets them by
+			// the display, the quality it renders at and the cursor, under the names the game sets them by
 			if ("Screen".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("Screen " + Screen.Describe());
 			if ("QualitySettings".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("QualitySettings " + QualitySettings.Describe());
+			if ("Cursor".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) Console.WriteLine("Cursor " + Cursor.Describe());
 			// the debug panel's controls (IMGUI), as its last OnGUI pass drew them
 			if ("GUILayout".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
 				foreach (GUIControl control in GUILayout.controls) Console.WriteLine("GUILayout " + control);

@@ -27,21 +27,22 @@ namespace Tests
 			+ "click PressToStart\nwait 3\nclick Boss Room\nwait 1\nshow Boss\nwait 3\npress F\nwait 0.5\npress F\nwait 3\npress F\nwait 1\n"
 			+ "press F1\nwait 0.1\npress F2\nwait 0.1\n";
 
-		// two dialogue boxes typed out and passed on
-		static readonly string TwoBoxes = string.Concat(Enumerable.Repeat("wait 3\npress F\nwait 0.3\npress F\nwait 0.5\n", 2));
+		// one dialogue box typed out and passed on, and two
+		const string OneBox = "wait 3\npress F\nwait 0.3\npress F\nwait 0.5\n";
+		const string TwoBoxes = OneBox + OneBox;
 
-		// the first completion: Hasirama falls, kneels and talks (the end dialogue: at the third box he gets up and the
-		// four bosses the hero beat rise in his room, at the fifth he points), then the camera turns to the room's finish
-		// point and the risen bosses cast their ultimates, whose hits fell the hero; the "game finished" page comes up,
-		// its Continue leads to the "game won" page and that back to the menu; the profile saves the completion, the mode
-		// finished and the true ending opened, and the run is over
+		// the first completion: Hasirama falls, kneels and talks (the end dialogue, his lines on their background and the
+		// hero's without: at the third box he gets up and the four bosses the hero beat rise in his room, at the fifth he
+		// points), then the camera turns to the room's finish point and the risen bosses cast their ultimates, whose hits
+		// fell the hero; the "game finished" page comes up, its Continue leads to the "game won" page and that back to the
+		// menu; the profile saves the completion, the mode finished and the true ending opened, and the run is over
 		[Fact]
 		public void TheFinalBossFallsAndTheFirstCompletionIsSaved()
 		{
 			string save = SavedRun();
-			HostRun run = HostRun.Play(ToTheFight + HostRun.Swings(1) + "wait 4\nshow Hasirama\n" + TwoBoxes + "show Hasiram\nwait 0.5\nshow ElephantBoss\n"
-				+ TwoBoxes + "show Hasira\n" + TwoBoxes + "wait 3\nshow Game\nshow Ulti\nshow Asura\nwait 5.5\nshow GameFinished\n"
-				+ "click VictoryContinue\nwait 1\nshow GameWon\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
+			HostRun run = HostRun.Play(ToTheFight + HostRun.Swings(1) + "wait 4\nshow Hasirama\n" + OneBox + "show EndDialog\n" + OneBox
+				+ "show Hasiram\nwait 0.5\nshow ElephantBoss\n" + TwoBoxes + "show Hasira\n" + TwoBoxes
+				+ "wait 3\nshow Game\nshow Ulti\nshow Asura\nwait 5.5\nshow GameFinished\n" + "click VictoryContinue\nwait 1\nshow GameWon\nclick EndScreenMenu\nwait 3\nshow PlayModeButtons\n", save);
 
 			string entry = run.After("show Boss");
 			Assert.Contains("UI Root/BossIntro (0.0, 300.0, 0.0) text \"Hasirama\"", entry);
@@ -49,8 +50,13 @@ namespace Tests
 			string fallen = run.After("show Hasirama");
 			Assert.Contains("EnemyPoolManager/Hasirama(Clone) (210.0, 0.0, 70.0) playing KneelLoop", fallen);
 			Assert.Contains("UI Root/EndDialogues/HasiramaEndDialog0 (-0.0, -187.1, 0.0) text \"Enough... the demon has won.\"", fallen);
+			Assert.Contains("UI Root/EndDialogues/HasiramaEndDialogBackground (-0.0, -187.1, 0.0)", fallen);
+			string answer = run.After("show EndDialog");
+			Assert.Contains("UI Root/EndDialogues/HeroEndDialog1 (", answer);
+			Assert.DoesNotContain("HasiramaEndDialog", answer);
 			string up = run.After("show Hasiram");
 			Assert.Contains("HasiramaEndDialog2 (-0.0, -187.1, 0.0) text \"Gone? Rise, fallen ones. Rise and end him.\"", up);
+			Assert.Contains("HasiramaEndDialogBackground (-0.0, -187.1, 0.0)", up);
 			Assert.Contains("Hasirama(Clone) (210.0, 0.0, 70.0) playing GetBackUp", up);
 			Assert.Contains("FirstEnding/ElephantBoss (220.0, 0.0, 85.0) playing SpawnTaunt", run.After("show ElephantBoss"));
 			Assert.Contains("Hasirama(Clone) (210.0, 0.0, 70.0) playing Point", run.After("show Hasira"));

@@ -9,11 +9,14 @@ namespace Tests
 	public class RunTests
 	{
 		// the boss's death opens the exit portal; walking in brings up the pop-up, "yes" ends the floor (the level-end
-		// screen), "next floor" loads the next one, and "press to start" stands the hero at its start
+		// screen), "next floor" loads the next one, with another of the loading tips than the new run's, and "press to
+		// start" stands the hero at its start
 		[Fact]
 		public void TheBossExitLeadsToTheNextFloor()
 		{
 			Game.NewRun();
+			Transform tips = Engine.SceneObjects().First(g => g.name == "LoadingTips").transform;
+			Transform tip = Enumerable.Range(0, tips.childCount).Select(tips.GetChild).Single(t => t.gameObject.activeSelf);
 			PathNode room = Engine.SceneObjects().Select(g => g.GetComponent<PathNode>())
 				.First(p => p != null && p.IsUsed() && p.GetRoomSize() == RoomEnums.RoomSize.Boss);
 			Player.player.transform.position = room.transform.position + room.transform.forward * 10f + new Vector3(0f, 0.6f, 0f);
@@ -34,6 +37,9 @@ namespace Tests
 
 			UICamera.Click("NextFloor");
 			Game.Frames(12f);
+			Transform next = Enumerable.Range(0, tips.childCount).Select(tips.GetChild).Single(t => t.gameObject.activeSelf);
+			Assert.True(next.gameObject.activeInHierarchy);
+			Assert.NotEqual(tip.name, next.name);
 			LoadManager.manager.FinishLoading();
 			Game.Frames(2f);
 			Assert.Equal(GameStates.GameState.Running, GameManager.gManager.GetGameState());

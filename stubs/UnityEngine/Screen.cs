@@ -70,5 +70,11 @@ namespace UnityEngine
 			texture = tex;
 			hotspot = hotSpot;
 		}
+
+		// the cursor's texture (the system's own while none is set) and hot spot, for the host's "show"
+		internal static string Describe()
+		{
+			return (texture != null ? texture.name : "system") + ", hot spot " + hotspot;
+		}
 	}
 }
