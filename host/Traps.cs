@@ -72,9 +72,16 @@ namespace Host
 		{
 			GameObject spikes = Make("SpikePattern", corridor, false), choppers = Make("ChopperPattern", corridor, false);
 			var patterns = new List<TrapPattern> { spikes.AddComponent<TrapPattern>(), choppers.AddComponent<TrapPattern>() };
-			Set(patterns[0], "traps", new List<TrapBase> { Spikes(spikes.transform, node, -4.5f, 12f), StaticSpikes(spikes.transform, node, 4.5f, 28f) });
-			Set(patterns[1], "traps", new List<TrapBase> { Chopper(choppers.transform, node, -4f, 12f), Chopper(choppers.transform, node, 4f, 28f) });
+			Set(patterns[0], "traps", new List<TrapBase> { ByWall(Spikes(spikes.transform, node, -4.5f, 12f)), ByWall(StaticSpikes(spikes.transform, node, 4.5f, 28f)) });
+			Set(patterns[1], "traps", new List<TrapBase> { ByWall(Chopper(choppers.transform, node, -4.5f, 12f)), ByWall(Chopper(choppers.transform, node, 4.5f, 28f)) });
 			Set(node, "trapPatterns", patterns);
+		}
+
+		// a corridor's trap takes a strip a unit wide along its wall, so that the corridor's middle stays free to walk
+		static TrapBase ByWall(TrapBase trap)
+		{
+			trap.bCollider.size = new Vector3(1f, trap.bCollider.size.y, trap.bCollider.size.z);
+			return trap;
 		}
 
 		// the parts every trap has: its box, its place, its name and hit points, the room it stands in

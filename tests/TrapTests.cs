@@ -19,7 +19,7 @@ namespace Tests
 				"show Chopper", "hold A 0.3", "hold W 10", "show HP", "hold W 0.7", "show Slow", "hold W 1.2", "show Slow", "hold A 1.4", "wait 3",
 				"show HP", "show Spikes", "hold D 12", "show Killer", ""), Game.SavedRun("5"));
 
-			Assert.Contains("Floor1CorridorStraight/ChopperPattern/Chopper (-4.0, 0.0, 12.0)", run.After("show Chopper"));
+			Assert.Contains("Floor1CorridorStraight/ChopperPattern/Chopper (-4.5, 0.0, 12.0)", run.After("show Chopper"));
 			Assert.Contains("text \"8/10\"", run.After("show HP"));
 			Assert.Contains("Asura/coldSlowEffect (", run.After("show Slow"));
 			string later = run.Output.Substring(run.Output.IndexOf("> hold W 1.2", StringComparison.Ordinal));
