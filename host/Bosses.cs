@@ -52,7 +52,7 @@ namespace Host
 			Set(dialogue, "bossIntros", intros);
 		}
 
-		// a box over its speaker's head: its label typed out when it shows
+		// a box over its speaker's head: its label typed out each time it shows
 		static DialogBox Dialog(string name, Transform parent, string text, bool hero)
 		{
 			UILabel label = Label(name, parent, text);
@@ -60,6 +60,7 @@ namespace Host
 			DialogBox box = label.gameObject.AddComponent<DialogBox>();
 			Set(box, "textLabel", label);
 			Set(box, "typeWriter", label.gameObject.AddComponent<TypewriterEffect>());
+			label.gameObject.AddComponent<ResetTypeWritter>();
 			Set(box, "isPlayer", hero);
 			return box;
 		}

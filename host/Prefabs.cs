@@ -596,6 +596,7 @@ namespace Host
 			box.center = new Vector3(0f, 1f, 10f);
 			box.size = new Vector3(0.8f, 1f, 20f);
 			Set(go.AddComponent<Kamehameha>(), "parent", e);
+			go.AddComponent<LineBeam>().beamLine = go.AddComponent<LineRenderer>();
 			return go;
 		}
 

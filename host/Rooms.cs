@@ -77,6 +77,12 @@ namespace Host
 			box.center = center;
 			box.size = size;
 			box.isTrigger = trigger;
+			// a wall turns see-through while the camera's collider passes it
+			if (layer == Layers.Layer.Wall)
+			{
+				go.AddComponent<Renderer>();
+				go.AddComponent<SetMaterial>();
+			}
 			return box;
 		}
 
