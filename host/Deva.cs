@@ -20,8 +20,8 @@ namespace Host
 		};
 
 		// the Deva shots as their prefabs hold them: the mages' balls carry their kind; the javelin that falls on
-		// the marked spot and the electric mage's ball that drops on the hero are rigid bodies that fall (the
-		// ball pointing down, the way its FireRain pushes it)
+		// the marked spot and the electric mage's ball that drops on the hero (a FireRain: a rigid body that falls)
+		// fall (the ball pointing down, the way its FireRain pushes it)
 		static void DevaShot(P name, GameObject go)
 		{
 			Enemy.SpecialAttack kind;
@@ -29,8 +29,6 @@ namespace Host
 			if (name == P.SpearDown) go.GetComponent<Rigidbody>().useGravity = true;
 			if (name != P.ElectricBall) return;
 			go.GetComponent<FireRain>().isElectric = true;
-			go.GetComponent<Rigidbody>().isKinematic = false;
-			go.GetComponent<Rigidbody>().useGravity = true;
 			go.transform.rotation = Quaternion.LookRotation(Vector3.down);
 		}
 

@@ -155,6 +155,13 @@ namespace Host
 					((IceRain)c).isFreeze = name != P.FireMineDown;
 					body.useGravity = true;
 				}
+				// a rain is a rigid body that falls, its top turned to the ground, the way its FireRain pushes it
+				if (c is FireRain)
+				{
+					body.isKinematic = false;
+					body.useGravity = true;
+					go.transform.rotation = Quaternion.Euler(180f, 0f, 0f);
+				}
 			}
 			DevaShot(name, go);
 			if (name == P.Arrow || name == P.ChampArrow || name == P.BossArrow || name == P.MonkeyBossArrow || name == P.TrapArrow)

@@ -316,7 +316,7 @@ namespace Host
 				"MageAttack 1.2: .2 SlowCharge, .25 ChargeShot, .6 NormalCharge, .65 PlayAttackSound, 1.15 AttackEnd",
 				"MageAttack2 1.2: .2 SlowCharge, .25 ChargeShot, .6 NormalCharge, .65 PlayAttackSound, 1.15 AttackEnd",
 				"MageAttack1 1.2", "MageAttack3 1.2", "BlinkStrike 1.2: .5 PlayAttackSound, 1.15 AttackEnd", "Back 0.8: .2 MoveAhead",
-				"FireRain 1.5: .7 MeteorRain, 1.45 AttackEnd", "Meteor 1.5: .7 MeteorRain, 1.45 AttackEnd",
+				"FireRain 1.5: .7 FireRain, 1.45 AttackEnd", "Meteor 1.5: .7 MeteorRain, 1.45 AttackEnd",
 				"TwinFlareStart 1.0: .2 LeftCharge, .4 RightCharge", "TwinFlareLoop 1 loop", "TwinFlareEnd 1.0: .95 AttackEnd",
 				"BeamCannonStart 1.0: .95 Kamehamehaaaaa", "BeamCannonLoop 1 loop", "BeamCannonEnd 1.0: .95 AttackEnd",
 				"Death 3.0: 1.0 DeathSFX, 2.0 DeathParticle, 2.8 Deactivate" } },
@@ -559,6 +559,26 @@ namespace Host
 			// a beam: a long trigger in front that burns the Asura once and ends the beam
 			if (e is ElephantBeamer) Set(e, "specialBeamCannon", new List<GameObject> { Beam(e) });
 			if (e is MageBoss) Set(e, "specialBeamCannon", Beam(e));
+			// Hasirama's meteor shower: the ways its two waves spread from the boss's spawn point, farther each round
+			// (the first along the room's axes, the second across them)
+			if (e is MageBoss) Set(e, "pattern1", new List<Vector3> { new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, -1f), new Vector3(-1f, 0f, 0f) });
+			if (e is MageBoss) Set(e, "pattern2", new List<Vector3> { new Vector3(0.7f, 0f, 0.7f), new Vector3(0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, 0.7f) });
+			if (e is ArcherBoss) Set(e, "arrowRainSummon", ArrowRainSpots(e));
+		}
+
+		// where Dhanvira's arrow rain falls (ArrowRain: every active point tagged ArrowSummon), switched on while he
+		// calls it: a field of points before him, 1.5 apart, five across and five deep
+		static GameObject ArrowRainSpots(Enemy e)
+		{
+			GameObject summon = Make("ArrowRainSummon", e.transform, false);
+			for (int across = -2; across <= 2; across++)
+				for (int deep = 1; deep <= 5; deep++)
+				{
+					GameObject point = Make("ArrowSummon", summon.transform);
+					point.tag = Tags.Tag.ArrowSummon.ToString();
+					point.transform.localPosition = new Vector3(across * 1.5f, 0f, deep * 1.5f);
+				}
+			return summon;
 		}
 
 		// where the rats that a summoner calls come out (SummonRats: every active point tagged RatSpawn): around

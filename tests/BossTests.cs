@@ -130,12 +130,20 @@ namespace Tests
 
 		// issue #28: RokLar (the Vanara's MonkeyBoss) fought without max power (F1: god mode), swings to the west and east of
 		// the hero in turn: at 60% health he changes form, his demon body thumps the ground for his reinforcements and then
-		// attacks again, until he falls
+		// attacks again, until he falls; issue #34: before god mode, the boulder of his first shower falls from high over
+		// the hero's spot and strikes him there (his HP drops)
 		[Fact]
 		public void RokLarChangesFormSummonsAndFightsOnToHisDeath()
 		{
 			string swings = string.Concat(Enumerable.Repeat("mouse 500 505\npress Space\nwait 0.6\nmouse 1400 505\npress Space\nwait 0.6\nshow Monkey\n", 44));
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\npress F1\nwait 0.1\n" + swings + "wait 5\nshow Boss\n", BossTests.SavedRun("MonkeyBoss"));
+			string rain = "wait 0.9\nshow BolderRain\nwait 0.9\nshow BolderRain\nwait 0.1\nshow BolderRain\nshow HP\nshow FireGroundHit\n";
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\n" + rain + "press F1\nwait 0.1\n" + swings + "wait 5\nshow Boss\n", BossTests.SavedRun("MonkeyBoss"));
+
+			Assert.Contains("ObjectPooler/BolderRain (310.1, 14.1, 70.0)", run.After("show BolderRain"));
+			Assert.Contains("ObjectPooler/BolderRain (310.1, 2.2, 70.0)", run.Output.Substring(run.Output.IndexOf("(310.1, 14.1, 70.0)")));
+			Assert.DoesNotContain("BolderRain (", run.Last("show BolderRain"));
+			Assert.Contains("HUD/Health/HP (-700.0, 420.0, 0.0) text \"7/10\"", run.After("show HP"));
+			Assert.Contains("ParticlePooler/MonkeyBossFireGroundHit (310.1, 0.6, 70.0)", run.After("show FireGroundHit"));
 
 			string body = "MonkeyBoss\\(Clone\\)/Monkey(Normal|Demon) \\([^)]*\\) playing ";
 			string[] moves = Regex.Matches(run.Output, body + "(.*)").Cast<Match>().Select(m => m.Groups[1].Value + " " + m.Groups[2].Value).ToArray();
