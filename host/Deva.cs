@@ -20,8 +20,8 @@ namespace Host
 		};
 
 		// the Deva shots as their prefabs hold them: the mages' balls carry their kind; the javelin that falls on
-		// the marked spot and the electric mage's ball that drops on the hero (a FireRain: a rigid body that falls)
-		// fall (the ball pointing down, the way its FireRain pushes it)
+		// the marked spot falls, and the electric mage's ball that drops on the hero (a rain, a body that falls: see
+		// Shot) points down, the way its FireRain pushes it
 		static void DevaShot(P name, GameObject go)
 		{
 			Enemy.SpecialAttack kind;
