@@ -30,7 +30,7 @@ namespace Tests
 		public void ACorpseIsConsumedForXpAnotherScavengedAndItsLootPickedUp()
 		{
 			HostRun run = Play("4", 0f, FirstRoomFight + "show CorpseName\npress Q\nwait 3\nshow XP\nhold D 0.3\nwait 0.5\npress E\nwait 3\n"
-				+ "show StaticLabel\nhold D 0.2\nhold W 0.2\nwait 1\nshow Label\nhold S 1.4\nhold A 4.2\nmouse 960 800\npress Space\nwait 2\n"
+				+ "show StaticLabel\nhold D 0.2\nhold W 0.2\nwait 1\nshow Label\nhold S 1.4\nhold A 4.2\nwait 0.5\nmouse 960 800\npress Space\nwait 2\n"
 				+ "show Floor1Pot\nshow PotBreak\nshow XP\n");
 
 			Assert.Contains("DeathWindow/CorpseName (0.0, -140.0, 0.0) text \"Deva Infantry\"", run.After("show CorpseName"));
@@ -65,10 +65,10 @@ namespace Tests
 			Assert.DoesNotContain("Exception", run.Output);
 			Assert.Contains("UI Root/ChestPopUp/Normal (0.0, -300.0, 0.0) text \"Open the chest\"", run.After("show Normal"));
 			string drops = run.After("show StaticLabel");
-			Assert.Contains("text \"Dhanushyavan Shoulder\"", drops);
-			Assert.Contains("text \"Gold Coin\"", drops);
+			Assert.Contains("text \"Iron Shoulders\"", drops);
+			Assert.Contains("text \"Gold Coins\"", drops);
 			string taken = run.After("show Label");
-			Assert.DoesNotContain("Dhanushyavan Shoulder", taken);
+			Assert.DoesNotContain("Iron Shoulders", taken);
 			Assert.Contains("text \"Equipped!\"", taken);
 			Assert.Contains("Health/HP (-700.0, 420.0, 0.0) text \"10/11\"", run.After("show HP"));
 		}
@@ -121,8 +121,8 @@ namespace Tests
 		public void KillsOfAChampionsKindUnlockHimAndALaterFloorHasHisRoom()
 		{
 			string save = Game.SavedRun("4", () => GameSave.SaveData(GameSave.DataType.DevaGabbarChampKills, "4"));
-			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + "hold A 0.3\nhold W 8\nwait 4\n"
-				+ HostRun.Swings(2) + "wait 1.5\nshow Unlock\nwait 3\npress Return\nwait 1\npress Escape\nwait 0.5\nclick PauseRestart\nwait 12\n"
+			HostRun run = HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + FirstRoomFight
+				+ "show Unlock\nwait 3\npress Return\nwait 1\npress Escape\nwait 0.5\nclick PauseRestart\nwait 12\n"
 				+ "click PressToStart\nwait 2\nshow Champion\n", save);
 
 			string unlocked = run.After("show Unlock");

@@ -197,12 +197,12 @@ namespace Tests
 				+ "press I\nwait 0.3\npress Escape\nwait 0.5\nclick PauseSaveQuit\nwait 0.5\nclick SaveQuitPromptYes\nwait 2\n"
 				+ "click Continue\nwait 12\nclick PressToStart\nwait 3\npress I\nwait 0.3\nshow Health\nshow icon\n");
 
-			Assert.Contains("text \"Arjun has bought [00FF00]Deva Leg Kavach[-]\"", run.After("show Event0"));
+			Assert.Contains("text \"Arjun has bought [00FF00]Siphai Leg Kavach[-]\"", run.After("show Event0"));
 			Assert.Contains("text \"Equipped!\"", run.Last("show Label"));
 			foreach (string shown in new[] { "show health", "show Health" })
 				Assert.Contains("Stats/health (400.0, 80.0, 0.0) text \"10/11\"", run.After(shown));
 			foreach (string shown in new[] { "show Icon", "show icon" })
-				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_DevaLegKavachTex", run.After(shown));
+				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_SiphaiLegKavachTex", run.After(shown));
 		}
 
 		// JOBS #24: a quiver bought at the shop waits in the inventory; the quick-quiver key with the quivers full says so
