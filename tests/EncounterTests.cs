@@ -72,7 +72,7 @@ namespace Tests
 		[Fact]
 		public void TheHeroDiesTheEndScreenNamesTheKillerAndTheLastDeathEndsTheRun()
 		{
-			HostRun run = Play(IntoTheRoom + "wait 14\nshow Lives\nshow Killer\n"
+			HostRun run = Play(IntoTheRoom + "wait 16\nshow Lives\nshow Killer\n"
 				+ "click EndScreenMenu\nwait 2\n" + Continue + IntoTheRoom + "wait 14\nshow RunOver\nshow Killer\nshow DevaInfantry\n");
 
 			string lives = run.After("show Lives");
