@@ -52,24 +52,25 @@ namespace Tests
 		// dies; his death's cut-scene ends on the open portal, which leads to the next floor, and the kill is saved for
 		// the run; the boss's experience lifts the hero a level, and the
 		// rune web that opens is closed before the walk (the Hathira's Ghorayak and the Vanara's Zelnad, met at range,
-		// come up to the hero too; the Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's
-		// RokLar falls to a blow that would have woken his demon form; the Naga's Badra, who keeps away south of the
-		// hero, is met there); the floor's first boss, Mahabala, killed the first time unlocks the next: Dhanvira's pop-up
-		// (JOBS #21)
+		// come up to the hero too: Ghorayak's first shot stuns the hero at his side, who steps back west to swing; the
+		// Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's RokLar falls to a blow that
+		// would have woken his demon form; the Naga's Badra, who keeps away north of the hero, is met there); the floor's
+		// first boss, Mahabala, killed the first time unlocks the next: Dhanvira's pop-up (JOBS #21)
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
 		[InlineData("NagaBoss", "Jagdamba")]
 		[InlineData("ElephantBoss", "Ganza")]
-		[InlineData("ElephantRangedBoss", "Ghorayak")]
+		[InlineData("ElephantRangedBoss", "Ghorayak", 6, "1400 540", true)]
 		[InlineData("MonkeyRangeBoss", "Zelnad")]
 		[InlineData("ArcherBoss", "Dhanvira", 10)]
 		[InlineData("MonkeyBoss", "RokLar")]
-		[InlineData("NagaSupportBoss", "Badra", 6, "960 280")]
-		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6, string aim = "1400 540")
+		[InlineData("NagaSupportBoss", "Badra", 6, "960 800")]
+		public void TheBossIntroducesHimselfFightsDiesAndOpensThePortal(string boss, string name, int swings = 6, string aim = "1400 540", bool stepBack = false)
 		{
 			string save = SavedRun(boss);
-			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F1\nwait 0.1\npress F2\nwait 0.1\n" + Swings(swings, aim)
+			HostRun run = HostRun.Play(ToTheBoss + Intro + (stepBack ? "hold A 0.3\nwait 0.7\n" : "wait 1\n")
+				+ "show Boss\npress F1\nwait 0.1\npress F2\nwait 0.1\n" + Swings(swings, aim)
 				+ "wait 1\nshow Boss\nwait 12\nshow Unlock\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
 			string entry = run.After("show Boss");
@@ -135,7 +136,7 @@ namespace Tests
 		[Fact]
 		public void RokLarChangesFormSummonsAndFightsOnToHisDeath()
 		{
-			string swings = string.Concat(Enumerable.Repeat("mouse 500 505\npress Space\nwait 0.6\nmouse 1400 505\npress Space\nwait 0.6\nshow Monkey\n", 44));
+			string swings = string.Concat(Enumerable.Repeat("mouse 500 505\npress Space\nwait 0.5\nmouse 1400 505\npress Space\nwait 0.5\nshow Monkey\n", 52));
 			string rain = "wait 0.9\nshow BolderRain\nwait 0.9\nshow BolderRain\nwait 0.1\nshow BolderRain\nshow HP\nshow FireGroundHit\n";
 			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\n" + rain + "press F1\nwait 0.1\n" + swings + "wait 5\nshow Boss\n", BossTests.SavedRun("MonkeyBoss"));
 
@@ -155,34 +156,28 @@ namespace Tests
 			Assert.DoesNotContain("HUD/BossBar (", run.Last("show Boss"));
 		}
 
-		// JOBS #18, Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons a frost
-		// wraith and an infantryman (the wraith's cold balls freeze the hero even in god mode) and blinks about the room:
-		// the fight (F2 and F1) walks the hero after him, kills the wraith where it lands, breaks the shield and strikes him
-		// in his shatter stun; his death's cut-scene ends on the open portal and the kill is saved for the run (the moves,
-		// a command each, semicolons for new lines, were found by playing the host step by step)
+		// JOBS #18, Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons Deva
+		// to his side and blinks about the room: the fight (F2 and F1) walks the hero after him, breaks the shield and
+		// strikes him in his shatter stun; his death's cut-scene ends on the open portal and the kill is saved for the run
+		// (the moves, a command each, semicolons for new lines, were found by playing the host step by step: each step
+		// walks toward him or swings at him where he stands on the screen)
 		[Fact]
 		public void LomashFallsInHisShatterStunAndOpensThePortal()
 		{
 			string save = SavedRun("Lomash");
 			string fight = string.Concat(new[] {
-				"hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;down D;hold W 0.3;up D;down D;hold W 0.3;",
-				"up D;mouse 997 563;press Space;wait 0.6;mouse 964 546;press Space;wait 0.6;mouse 960 486;press Space;wait 0.6;",
-				"mouse 960 483;press Space;wait 0.6;hold W 0.3;down A;hold W 0.3;up A;hold W 0.3;down A;hold W 0.3;",
-				"up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;",
-				"down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;down A;",
-				"hold W 0.3;up A;down A;hold W 0.3;up A;down A;hold W 0.3;up A;hold A 0.3;hold A 0.3;",
-				"hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;down A;hold W 0.3;up A;down A;hold W 0.3;up A;",
-				"hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;",
-				"hold A 0.3;mouse 914 543;press Space;wait 0.6;mouse 964 493;press Space;wait 0.6;mouse 987 499;press Space;wait 0.6;",
-				"down D;hold S 0.3;up D;mouse 974 473;press Space;wait 0.6;mouse 974 473;press Space;wait 0.6;hold W 0.3;",
-				"hold W 0.3;mouse 984 588;press Space;wait 0.6;down D;hold W 0.6;up D;hold D 0.8;down D;hold W 0.4;",
-				"up D;hold D 0.4;mouse 1072 596;press Space;wait 0.4;mouse 1072 596;press Space;wait 0.4;down A;hold S 0.3;",
-				"up A;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;hold A 0.3;down A;hold S 0.3;up A;",
-				"hold A 0.3;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;",
-				"down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;",
-				"hold S 0.3;up D;mouse 1017 503;press Space;wait 0.4;mouse 1018 493;press Space;wait 0.4;down D;hold S 0.3;",
-				"up D;hold S 0.3;mouse 969 462;press Space;wait 0.4;mouse 979 437;press Space;wait 0.4;mouse 999 406;press Space;",
-				"wait 0.4;hold S 0.3;mouse 1032 422;press Space;wait 0.4;" }).Replace(';', '\n');
+				"hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;hold D 0.3;down D;hold W 0.3;up D;down D;hold W 0.3;up D;",
+				"mouse 1018 588;press Space;wait 0.6;mouse 1018 588;press Space;wait 0.6;mouse 1017 587;press Space;wait 0.6;",
+				"mouse 1020 583;press Space;wait 0.6;down D;hold W 0.3;up D;down D;hold W 0.3;up D;down D;hold W 0.3;up D;down D;",
+				"hold W 0.3;up D;hold W 0.3;hold W 0.3;mouse 956 600;press Space;wait 0.6;mouse 954 578;press Space;wait 0.6;",
+				"down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;down D;hold S 0.3;",
+				"up D;down D;hold S 0.3;up D;down D;hold S 0.3;up D;hold S 0.3;hold S 0.3;mouse 936 439;press Space;wait 0.6;",
+				"mouse 934 464;press Space;wait 0.6;mouse 938 463;press Space;wait 0.6;mouse 936 467;press Space;wait 0.6;",
+				"mouse 936 467;press Space;wait 0.6;mouse 936 467;press Space;wait 0.6;mouse 936 467;press Space;wait 0.6;",
+				"mouse 937 464;press Space;wait 0.6;down A;hold S 0.3;up A;down A;hold S 0.3;up A;down A;hold S 0.3;up A;down A;",
+				"hold S 0.3;up A;down A;hold S 0.3;up A;down A;hold S 0.3;up A;down A;hold S 0.3;up A;hold S 0.3;hold S 0.3;",
+				"hold S 0.3;hold S 0.3;hold S 0.3;hold S 0.3;hold S 0.3;hold S 0.3;down A;hold S 0.3;up A;down A;hold S 0.3;up A;",
+				"hold S 0.3;mouse 923 475;press Space;wait 0.6;mouse 902 473;press Space;wait 0.6;" }).Replace(';', '\n');
 			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\nshow Boss\npress F2\nwait 0.1\npress F1\nwait 0.1\n" + fight
 				+ "wait 1\nshow Boss\nwait 12\nclick CloseRuneWeb\nwait 2\n" + ToThePortal, save);
 
