@@ -123,7 +123,8 @@ namespace Tests
 		}
 
 		// a swing in a started room wounds the creature before the hero (DepleteHP); each ranged weapon's shot flies
-		// to a creature and wounds it (a creature may evade: up to three swings or shots each)
+		// to a creature and wounds it (a creature may evade: up to three swings or shots each, the quiver filled for
+		// each weapon's three)
 		[Fact]
 		public void BlowsAndShotsWoundACreature()
 		{
@@ -144,6 +145,7 @@ namespace Tests
 			{
 				ArmoryManager.aManager.EquipRangedWeapon((ArmoryEnums.WeaponType)System.Enum.Parse(typeof(ArmoryEnums.WeaponType), weapon), true);
 				Player.player.SetBaseAttributes();
+				Player.player.GetPlayerAmmo().ArrowPickUp(3, true);
 				foe = room.FilteredEnemies().FirstOrDefault(e => !(e is Healer));
 				if (foe == null) break;
 				float hp = foe.GetHPValue();
