@@ -558,11 +558,14 @@ namespace Host
 			if (e is ElephantBoss || e is MonkeyMeleeBoss) Set(e, "dash", Hitbox("Dash", e, typeof(DashDamage), false));
 			// a beam: a long trigger in front that burns the Asura once and ends the beam
 			if (e is ElephantBeamer) Set(e, "specialBeamCannon", new List<GameObject> { Beam(e) });
-			if (e is MageBoss) Set(e, "specialBeamCannon", Beam(e));
-			// Hasirama's meteor shower: the ways its two waves spread from the boss's spawn point, farther each round
-			// (the first along the room's axes, the second across them)
-			if (e is MageBoss) Set(e, "pattern1", new List<Vector3> { new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, -1f), new Vector3(-1f, 0f, 0f) });
-			if (e is MageBoss) Set(e, "pattern2", new List<Vector3> { new Vector3(0.7f, 0f, 0.7f), new Vector3(0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, 0.7f) });
+			if (e is MageBoss)
+			{
+				Set(e, "specialBeamCannon", Beam(e));
+				// Hasirama's meteor shower: the ways its two waves spread from the boss's spawn point, farther each round
+				// (the first along the room's axes, the second across them)
+				Set(e, "pattern1", new List<Vector3> { new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, -1f), new Vector3(-1f, 0f, 0f) });
+				Set(e, "pattern2", new List<Vector3> { new Vector3(0.7f, 0f, 0.7f), new Vector3(0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, -0.7f), new Vector3(-0.7f, 0f, 0.7f) });
+			}
 			if (e is ArcherBoss) Set(e, "arrowRainSummon", ArrowRainSpots(e));
 		}
 
