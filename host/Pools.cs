@@ -155,12 +155,14 @@ namespace Host
 					((IceRain)c).isFreeze = name != P.FireMineDown;
 					body.useGravity = true;
 				}
-				// a rain is a rigid body that falls, its top turned to the ground, the way its FireRain pushes it
+				// a rain is a rigid body that falls, its top turned to the ground, the way its FireRain pushes it; Dhanvira's
+				// Arrowrain lands as an arrow
 				if (c is FireRain)
 				{
 					body.isKinematic = false;
 					body.useGravity = true;
 					go.transform.rotation = Quaternion.Euler(180f, 0f, 0f);
+					((FireRain)c).isArrow = name == P.Arrowrain;
 				}
 			}
 			DevaShot(name, go);

@@ -299,7 +299,7 @@ namespace Host
 				"ChargeAttack 1.2: .1 Draw, .3 Pull, .6 PlayAttackSound, 1.15 AttackEnd",
 				"ChargeAttack2 1.2: .1 SwitchOnCharge, .3 MoveBehind, .6 PlayAttackSound, .8 DisableController, 1.15 MutliAttack",
 				"FocusIdle 1.0: .2 InitMarker", "FocusLoop 0.5", "FocusEnd 1.0: .3 PlayAttackSound, .95 AttackEnd",
-				"ArrowRainStart 1.0: .6 ArrowRain", "ArrowRainLoop 1 loop", "ArrowRainEnd 0.8: .75 AttackEnd",
+				"ArrowRainStart 1.0: .6 ArrowRain, .7 InitMarker", "ArrowRainLoop 1 loop", "ArrowRainEnd 0.8: .75 AttackEnd",
 				"DeathReaction 1.0: .2 DeathAnticipationSFX", "Death 3.0: 2.0 DeathSFX, 2.5 DeathBlast" } },
 			{ typeof(GrandMagi), new[] {
 				"SpawnTaunt 2.5", "HoverIdle 2 loop", "ShieldCast 1.2",

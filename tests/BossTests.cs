@@ -190,5 +190,28 @@ namespace Tests
 			Assert.Contains("LevelPopUp/LevelPopUpText (0.0, 100.0, 0.0) text \"Descend to the next floor?\"", run.After("show LevelPopUp"));
 			Assert.Contains("CurrentBossKilledList\t:Lomash", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
+
+		// issue #37: Dhanvira (the Deva's ArcherBoss), struck below half health (F1, no max power: each swing aimed where
+		// he stood on the screen, found by playing the host step by step; +: another swing at the same point), casts his
+		// arrow rain: the arrows drop from high over his summon points and each lands as an arrow; the marker he sends
+		// out as he casts locks onto the hero and ends his rain's loop, and he runs on and shoots again
+		[Fact]
+		public void DhanvirasArrowRainLandsAsArrowsAndEnds()
+		{
+			string swings = string.Concat(("1260 540;1260 540;1260 540;1258 515;1256 501;1252 483;+;661 560;+;1220 415;+;816 759;828 764;"
+				+ "805 754;+;691 651;+;793 748;+;1030 297;1019 295;1018 294;1018 294;684 440;667 483").Split(';')
+				.Select(at => (at == "+" ? "" : "mouse " + at + "\n") + "press Space\nwait 0.6\n"));
+			HostRun run = HostRun.Play(ToTheBoss + Intro + "wait 1\npress F1\nwait 0.1\n" + swings + "show ArcherBoss(Clone)\nwait 1.2\n"
+				+ "show ArcherBoss\nshow Arrowrain\nwait 1.2\nshow ArrowGround\nshow GroundHitFire\nwait 2\nshow ArcherBoss(Clone)\n",
+				SavedRun("ArcherBoss"));
+
+			Assert.Matches("ArcherBoss\\(Clone\\) \\(.*playing .*ArrowRainStart$", run.After("show ArcherBoss(Clone)"));
+			Assert.Matches("ArcherBoss\\(Clone\\) \\(.*playing ArrowRainEnd$", run.After("show ArcherBoss"));
+			Assert.DoesNotContain("ArrowRainSummon (", run.After("show ArcherBoss"));
+			Assert.Matches("ObjectPooler/Arrowrain \\([\\d.]+, 1[45]\\.\\d, [\\d.]+\\)", run.After("show Arrowrain"));
+			Assert.Matches("ParticlePooler/ArrowGround \\([\\d.]+, 0.6, [\\d.]+\\) particles playing", run.After("show ArrowGround"));
+			Assert.DoesNotContain("GroundHitFire", run.After("show GroundHitFire"));
+			Assert.Matches("ArcherBoss\\(Clone\\) \\(.*playing .*(Run|ChargeAttack)", run.Last("show ArcherBoss(Clone)"));
+		}
 	}
 }
