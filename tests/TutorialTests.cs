@@ -53,10 +53,11 @@ namespace Tests
 			// swings all around, as the first room's two creatures come at the hero
 			string swings = string.Concat(Enumerable.Repeat("mouse 960 800\npress Space\nwait 0.6\nmouse 1400 540\npress Space\nwait 0.6\n"
 				+ "mouse 960 280\npress Space\nwait 0.6\nmouse 500 540\npress Space\nwait 0.6\n", 10));
-			// a widening square walk around the fight: the window of a corpse on the way comes up, Q absorbs it, F passes
-			// the lessons that wait for it; the lesson up is shown at each step
+			// a widening square walk around the fight, its rings closer than twice the 2 units at which a corpse's window
+			// comes up (wider ones missed a corpse inside the first ring for some seeds): Q absorbs it, F passes the lessons
+			// that wait for it; the lesson up is shown at each step
 			string search = string.Concat(Enumerable.Range(0, 24).Select(i => "down " + "SDWA"[i % 4] + "\n"
-				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 3)) + "up " + "SDWA"[i % 4] + "\n"));
+				+ string.Concat(Enumerable.Repeat("wait 0.1\npress Q\npress F\nshow Lesson\n", (i / 2 + 1) * 2)) + "up " + "SDWA"[i % 4] + "\n"));
 			string save = HostRun.NewSaveFolder();
 			HostRun run = HostRun.Play(HostRun.NewGame + string.Join("\n", "click TutorialPromptYes", "wait 12",
 				"click PressToStart", "wait 3", "show Lesson",
