@@ -89,7 +89,7 @@ namespace Host
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				if (type.IsAbstract || depth == 0) return null;
+				if (type.IsAbstract || depth <= 0) return null;
 				Component manager = Singleton(type);
 				if (manager != null) return manager;
 				// one blank per game script type and pass (the game's scripts reach far: a blank of each would
@@ -107,7 +107,7 @@ namespace Host
 				&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object o = Activator.CreateInstance(type);
-				FillFields(o, owner, depth - 1);
+				if (depth > 0) FillFields(o, owner, depth - 1);
 				return o;
 			}
 			return null;
