@@ -248,6 +248,7 @@ namespace Host
 		{
 			Vector3 mid = (to - from) * 0.5f;
 			UISprite line = Widget<UISprite>("Line", rt.transform, mid.x, mid.y, (int)(to - from).magnitude, 6);
+			line.transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg);
 			Set(rt, "line", line);
 		}
 
