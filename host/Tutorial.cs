@@ -132,7 +132,7 @@ namespace Host
 				room.transform.Find("Portals").gameObject.tag = Tags.Tag.RoomWall.ToString();
 				// the way on: the front's door instead of its wall
 				foreach (string part in new[] { "Walls", "Doors" })
-					foreach (Transform side in room.transform.Find(part).children)
+					foreach (Transform side in room.transform.Find(part))
 						if (side.name == "Front") side.gameObject.SetActive(part == "Doors");
 				rooms.Add(node);
 			}
