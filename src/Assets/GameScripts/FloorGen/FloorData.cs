@@ -257,7 +257,7 @@ public class FloorData : OgreBehaviour
         List<GameStates.BossType> availableBosses = new List<GameStates.BossType>();
         for (int i = 0; i < bossList.Count - 1; i++)
         {
-            if ( i == 0 || GameSave.Exists(bossList[0].ToString(), GameSave.DataType.BossesKilled))
+            if ( i == 0 || GameSave.Exists(bossList[i - 1].ToString(), GameSave.DataType.BossesKilled))
             {
                 availableBosses.Add(bossList[i]);
             }
