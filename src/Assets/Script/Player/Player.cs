@@ -1304,14 +1304,14 @@ public class Player : MonoBehaviour
 			if (weaponClass == ArmoryEnums.ItemClass.Mage.ToString() || isMage) {
 				dmg = OgreUltis.SystemRandValue(GetAttribute().MageDmgRange, GetAttribute().MageDamage);
 				if (GetAttribute().MaxDmg) {
-					dmg = flatVal + GetAttribute().MageDamage;
+					dmg = GetAttribute().MageDamage;
 				}
 			}
 			else {
 				flatVal += EnemyManager.eManager.BountyDamage();
 				dmg = OgreUltis.SystemRandValue(GetAttribute().RangeDmgRange, GetAttribute().RangeDamage);
 				if (GetAttribute().MaxDmg) {
-					dmg = flatVal + GetAttribute().RangeDamage;
+					dmg = GetAttribute().RangeDamage;
 				}
 			}
 			
