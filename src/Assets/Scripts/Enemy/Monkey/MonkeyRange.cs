@@ -442,13 +442,6 @@ public class MonkeyRange : Enemy
         if (!DestroyShield())
             return;
 
-        if (!IsSpecialBuff(rune) && !Player.player.GetSpell().IsTrueStrike() && 
-            dType == Player.DamageType.Physical && !isRange && GetEStats().EvadeChance())
-        {
-            ShowMiss();
-            return;
-        }
-
         //Add effects at side of enemy
         Reaction(rune, knockBack);
         if (knockBack)
