@@ -198,7 +198,7 @@ public class ConsumableBuff : OgreBehaviour
 		var separator = new char[] {':'};
 		var value = buff.Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
 		string st = value [0]; 
-		float amount = float.Parse (value [1]);
+		float amount = float.Parse (value [1], System.Globalization.CultureInfo.InvariantCulture);
 		
 		if (st.Equals (BuffNames.BuffName.Heal.ToString ())) 
 		{
@@ -311,7 +311,7 @@ public class ConsumableBuff : OgreBehaviour
 
 	IEnumerator XPBoost(float dur, int value)
 	{
-		Player.player.GetAttribute().XpBoost = value;
+		Player.player.GetAttribute().XpBoost += value;
 		yield return StartCoroutine (WaitForSecondsPausable (dur));
 		Player.player.GetAttribute().XpBoost -= value;
 	}
