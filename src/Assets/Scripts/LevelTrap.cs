@@ -276,7 +276,8 @@ public class LevelTrap : TrapBase
     }
     public override void OnTriggerEnter(Collider other)
     {
-        if (ArmoryManager.aManager.GetTrapEscape() > 0)
+        if (ArmoryManager.aManager.GetTrapEscape() > 0
+            && other.gameObject.tag == Tag.Player.ToString())
         {
             return;
         }
