@@ -30,6 +30,11 @@ public class BossEndDialogBox : DialogBox {
             }
         }
 
+        if (dialogBG != null)
+        {
+            dialogBG.SetActive(false);
+        }
+
         base.DeactivateDialog();
     }
 
