@@ -21,7 +21,7 @@ public class CountStat
 		}
 		else
 		{
-			trigger = OgreUltis.SystemRandValueMaxInclusive (min, max);
+			trigger = Mathf.Max (1, OgreUltis.SystemRandValueMaxInclusive (min, max));
 		}
 
 		if (accountForAnimation)
@@ -43,7 +43,7 @@ public class CountStat
 			attackCounter += 1;
 			if ((attackCounter % trigger) == 0) 
 			{
-				trigger = OgreUltis.SystemRandValueMaxInclusive (min, max);
+				trigger = Mathf.Max (1, OgreUltis.SystemRandValueMaxInclusive (min, max));
 				attackCounter = 0;
 				return true;
 			}
