@@ -88,6 +88,7 @@ public class PlayerAuras : OgreBehaviour {
     }
 
     public void RemoveBuff(RuneManager.RuneType rune) {
+        rune = RuneManager.rManager.GetUpgrade().DefaultRune(rune);
         GameObject _obj = null;
         foreach (var _buff in buffList) {
             if (_buff.name == rune.ToString()) {
