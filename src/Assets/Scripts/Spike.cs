@@ -8,6 +8,7 @@ public class Spike : TrapBase
     private bool isPlayerInside = false;
     public TweenColor dangerTween;
     private bool enemyKB = false;
+    private Coroutine damageRoutine;
     public Enemy.SpecialAttack specialAttack = Enemy.SpecialAttack.None;
     public override void Start()
     {
@@ -71,7 +72,7 @@ public class Spike : TrapBase
                     Player.player.transform.forward, 5, 1);
                 EndScreenUI.endScreen.KilledUnit(this);
                 yield return StartCoroutine(WaitForSecondsPausable(1));
-                StartCoroutine(DelayDamage());
+                damageRoutine = StartCoroutine(DelayDamage());
             }
         }
     }
@@ -88,7 +89,11 @@ public class Spike : TrapBase
                         if (!isPlayerInside)
                         {
                             isPlayerInside = true;
-                            StartCoroutine(DelayDamage());
+                            if (damageRoutine != null)
+                            {
+                                StopCoroutine(damageRoutine);
+                            }
+                            damageRoutine = StartCoroutine(DelayDamage());
                         }
                     }
                 }
