@@ -6,6 +6,7 @@ public class SpikeTrap : TrapBase
 {
     private float minMax = 0;
     private bool isPlayerInside = false;
+    private Coroutine damageRoutine;
     public TweenColor dangerTween;
 
     private void Start()
@@ -62,7 +63,7 @@ public class SpikeTrap : TrapBase
                     Player.player.transform.forward, 5, 1);
                 EndScreenUI.endScreen.KilledUnit(this);
                 yield return StartCoroutine(WaitForSecondsPausable(1));
-                StartCoroutine(DelayDamage());
+                damageRoutine = StartCoroutine(DelayDamage());
             }
         }
     }
@@ -83,7 +84,11 @@ public class SpikeTrap : TrapBase
                     if (!isPlayerInside)
                     {
                         isPlayerInside = true;
-                        StartCoroutine(DelayDamage());
+                        if (damageRoutine != null)
+                        {
+                            StopCoroutine(damageRoutine);
+                        }
+                        damageRoutine = StartCoroutine(DelayDamage());
                     }
                 }
             }
