@@ -117,12 +117,11 @@ public class EnemyPoolManager : OgreBehaviour {
 		
 		//Otherwise just make a new one
 		if(specialLoad) {
-			LoadEnemy(Vector3.zero, name, null, true);
+			return LoadEnemy(Vector3.zero, name, null, true);
 		}
 		else {
-			LoadEnemy(pos, name, p, disableUnit);
+			return LoadEnemy(pos, name, p, disableUnit);
 		}
-		return null;	
 	}
 	
 	private Enemy ReturnFetchPooled(Vector3 pos, string name, PathNode p = null) {
