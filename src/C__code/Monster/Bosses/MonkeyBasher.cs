@@ -66,7 +66,7 @@ public class MonkeyBasher : Enemy
     }
 	public override IEnumerator DelayChasePlayer()
 	{
-		if(GetEnemyState() != EnemyState.Chase || GetEnemyState() != EnemyState.Attacking)
+		if(GetEnemyState() != EnemyState.Chase && GetEnemyState() != EnemyState.Attacking)
 		{
 			StateChanger(EnemyState.Idle);
 			StunEffect(false);
