@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class RuneAnim
@@ -905,9 +906,9 @@ public class StatsScreen : OgreBehaviour
 
             Player.player.GetAttribute().InitRandMagic(int.Parse(info[0]), int.Parse(info[1]));
 
-            Player.player.GetAttribute().RandomLightningDmg = float.Parse(info[2]);
-            Player.player.GetAttribute().RandomMeteorDmg = float.Parse(info[3]);
-            Player.player.GetAttribute().RandomTwisterDmg = float.Parse(info[4]);
+            Player.player.GetAttribute().RandomLightningDmg = float.Parse(info[2], CultureInfo.InvariantCulture);
+            Player.player.GetAttribute().RandomMeteorDmg = float.Parse(info[3], CultureInfo.InvariantCulture);
+            Player.player.GetAttribute().RandomTwisterDmg = float.Parse(info[4], CultureInfo.InvariantCulture);
         }
     }
 }
