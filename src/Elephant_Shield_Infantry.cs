@@ -13,6 +13,7 @@ public class ElephantShieldInfantry : Enemy {
     public Renderer elephantShield;
 
     private IEnumerator coroutine;
+    private Material shieldOriginalMat;
     public override void PoolIt() {
         base.PoolIt();
     }
@@ -96,7 +97,9 @@ public class ElephantShieldInfantry : Enemy {
 
         tempMat.mainTexture = freezeTexture;
         tempMat.SetFloat("_Outline", 0);
-        Material previousMat = elephantShield.material;
+        if (shieldOriginalMat == null)
+            shieldOriginalMat = elephantShield.material;
+        Material previousMat = shieldOriginalMat;
 
         for (int i = 0; i < 2; ++i) {
             elephantShield.material = tempMat;
