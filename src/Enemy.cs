@@ -4326,7 +4326,7 @@ public class Enemy : MonoBehaviour
 		{
 			return;
 		}
-		if (buffType != null && buffType.GetBuffType() == TrapBase.BuffType.HealthBuff)
+		if (attributes.hpTotemHpBuff && (buffType == null || buffType.GetBuffType() != TrapBase.BuffType.HealthBuff))
 		{
 			if (attributes.hpTotemHpBuff)
 			{
