@@ -106,12 +106,15 @@ public class ElephantBeamer : Enemy
 
         yield return StartCoroutine(WaitForSecondsPausable(4.1f));
 
-        if (ValidAttack() && savedAttackCounter == attackCounter)
+        if (savedAttackCounter == attackCounter)
         {
-            PlayAnimation("BeamEnd");
-        }
+            if (ValidAttack())
+            {
+                PlayAnimation("BeamEnd");
+            }
 
-        DisableAllParticles();
+            DisableAllParticles();
+        }
     }
 
     public override void BeamHit()
