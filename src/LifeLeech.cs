@@ -35,5 +35,6 @@ public class LifeLeech : MonoBehaviour {
     }
     void OnDisable() {
         StopAllCoroutines();
+        doDamage = false;
     }
 }
