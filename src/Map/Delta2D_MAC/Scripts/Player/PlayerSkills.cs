@@ -196,6 +196,21 @@ public class PlayerSkills : MonoBehaviour
         return GetPosition(pos);
     }
 
+    Vector3 GetNextPos(ActiveBuffUI self)
+    {
+        int pos = 0;
+        foreach (ActiveBuffUI item in buffList)
+        {
+            if (item == self)
+            {
+                if (item.GetRune() != RuneManager.RuneType.None) break;
+                continue;
+            }
+            if (item.GetRune() != RuneManager.RuneType.None) pos++;
+        }
+        return GetPosition(pos);
+    }
+
     ///////////////////
     ///BUFFS
 
@@ -208,7 +223,7 @@ public class PlayerSkills : MonoBehaviour
             {
                 if (item.GetRune() == rType || item.GetRune() == RuneManager.RuneType.None || item.GetRune() == RuneManager.rManager.GetUpgrade().DefaultRune(rType))
                 {
-                    item.Load(GetNextPos(), rType, duration, isPassive, spellPaused);
+                    item.Load(GetNextPos(item), rType, duration, isPassive, spellPaused);
                     break;
                 }
             }
@@ -238,7 +253,7 @@ public class PlayerSkills : MonoBehaviour
         {
             if (item.GetRune() == rType || item.GetRune() == RuneManager.rManager.GetUpgrade().DefaultRune(rType))
             {
-                item.Load(GetNextPos(), rType, duration, false, spellPaused);
+                item.Load(GetNextPos(item), rType, duration, false, spellPaused);
                 return;
             }
         }
