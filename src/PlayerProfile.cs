@@ -58,6 +58,7 @@ public class PlayerProfile : OgreBehaviour
     private float showTimer;
     [SerializeField]
     private float currentLevelTimer;
+    private float levelStartTime;
     [SerializeField]
     private List<UILabel> sessionTimeLabels;
     [SerializeField]
@@ -144,6 +145,7 @@ public class PlayerProfile : OgreBehaviour
         UpdateKeys(0);
         sessionTimer = -1;
         currentLevelTimer = 0;
+        levelStartTime = 0;
         showTimer = 0;
         showSessionTimer = 0;
     }
@@ -496,7 +498,8 @@ public class PlayerProfile : OgreBehaviour
     {
         Score score = DesignCommander.dCommander.GetScore();
         roomPercent = FloorManager.fManager.GetExploredPercent();
-        currentLevelTimer = sessionTimer - currentLevelTimer;
+        currentLevelTimer = sessionTimer - levelStartTime;
+        levelStartTime = sessionTimer;
         targetScore.scorePerMin = score.maxDurationScore - (int)(currentLevelTimer * score.scorePerSec);
         if (targetScore.scorePerMin < score.minDurationScore)
         {
@@ -665,6 +668,7 @@ public class PlayerProfile : OgreBehaviour
     {
         sessionTimer = GameSave.LoadFloatData(GameSave.DataType.SessionTime);
         currentLevelTimer = GameSave.LoadFloatData(GameSave.DataType.CurLevelTime);
+        levelStartTime = sessionTimer;
     }
 
     public float GetSessionTimer()
