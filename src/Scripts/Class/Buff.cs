@@ -26,7 +26,7 @@ public struct Buff
             string[] words = buff.Split(new char[] { ':' }, System.StringSplitOptions.RemoveEmptyEntries);
             buffName = words[0];
             for (int i = 1; i < words.Length; i++)
-                buffVal.Add(float.Parse(words[i]));
+                buffVal.Add(float.Parse(words[i], System.Globalization.CultureInfo.InvariantCulture));
 
             if(System.Enum.IsDefined(typeof(RuneManager.RuneType), buffName))
             {
