@@ -548,7 +548,7 @@ public class MonkeySpear : Enemy
 	public override void ChaseExhaust()
 	{
 		chaseTimer++;
-		if (chaseTimer % eStamina == 0)
+		if (chaseTimer >= eStamina)
 		{
 			eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
 			StartCoroutine(Exhausted());
