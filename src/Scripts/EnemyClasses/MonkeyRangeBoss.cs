@@ -106,15 +106,12 @@ public class MonkeyRangeBoss : Enemy
 
         yield return StartCoroutine(WaitForSecondsPausable(0.3f));
 
-        if (ValidAttack())
+        foreach (AnimationState state in enemyAnim)
         {
-            foreach (AnimationState state in enemyAnim)
-            {
-                state.speed = 1;
-            }
-
-            SetAnims();
+            state.speed = 1;
         }
+
+        SetAnims();
     }
 
     IEnumerator BoomerangCD()
