@@ -8,7 +8,7 @@ public class PosReset : MonoBehaviour
 
 	void OnEnable () 
 	{
-		pos = transform.position;
+		pos = local ? transform.localPosition : transform.position;
 	}
 	
 	void Update () 
