@@ -824,6 +824,10 @@ public class ElephantRanged : Enemy {
 				
 				
 			}
+			if(fleeValid)
+			{
+				tempFleePoint.Add(fleePointList[i]);
+			}
 		}
 
 		List<GameObject> tempList = new List<GameObject>(tempFleePoint);
