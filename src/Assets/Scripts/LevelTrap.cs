@@ -9,6 +9,7 @@ public class LevelTrap : TrapBase
     private float minMax = 0;
     public Transform shootPos = null;
     private bool isPlayerInside = false;
+    private Coroutine damageRoutine;
 
     [Header("Blade")]
     public Spin spinBlade = null;
@@ -270,7 +271,7 @@ public class LevelTrap : TrapBase
                     Player.player.transform.forward, 5, 1);
                 EndScreenUI.endScreen.KilledUnit(this);
                 yield return StartCoroutine(WaitForSecondsPausable(1));
-                StartCoroutine(DelayDamage());
+                damageRoutine = StartCoroutine(DelayDamage());
             }
         }
     }
@@ -292,7 +293,11 @@ public class LevelTrap : TrapBase
                     if (!isPlayerInside)
                     {
                         isPlayerInside = true;
-                        StartCoroutine(DelayDamage());
+                        if (damageRoutine != null)
+                        {
+                            StopCoroutine(damageRoutine);
+                        }
+                        damageRoutine = StartCoroutine(DelayDamage());
                     }
                 }
             }
