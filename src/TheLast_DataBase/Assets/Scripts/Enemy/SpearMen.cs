@@ -448,7 +448,7 @@ public class SpearMen : Enemy
 
     public override IEnumerator DelayChasePlayer()
     {
-        if (GetEnemyState() != EnemyState.Chase || GetEnemyState() != EnemyState.Attacking)
+        if (GetEnemyState() != EnemyState.Chase && GetEnemyState() != EnemyState.Attacking)
         {
             StateChanger(EnemyState.Idle);
             StunEffect(false);
