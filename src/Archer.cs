@@ -556,7 +556,7 @@ public class Archer : Enemy
 	{
 		chaseTimer++;
 		
-		if(chaseTimer % eStamina == 0)
+		if(chaseTimer >= eStamina)
 		{
 			eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
 			StartCoroutine(Exhausted());

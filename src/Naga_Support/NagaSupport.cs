@@ -515,7 +515,7 @@ public class NagaSupport : Enemy
 	public override void ChaseExhaust()
 	{
 		chaseTimer++;
-		if(chaseTimer % eStamina == 0)
+		if(chaseTimer >= eStamina)
 		{
 			eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
 			StartCoroutine(Exhausted());

@@ -480,7 +480,7 @@ public class NagaGlaiver : Enemy
 	{
 		chaseTimer++;
 		
-		if (chaseTimer % eStamina == 0 && !IsChamp())
+		if (chaseTimer >= eStamina && !IsChamp())
 		{
 			eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
 			StartCoroutine(Exhausted());

@@ -297,7 +297,7 @@ public class CrossBow : Enemy {
     }
     public override void ChaseExhaust() {
         chaseTimer++;
-        if (chaseTimer % eStamina == 0f) {
+        if (chaseTimer >= eStamina) {
             eStamina = TelriTor.ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
             base.StartCoroutine(Exhausted());
         }

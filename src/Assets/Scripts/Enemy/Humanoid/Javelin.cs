@@ -451,7 +451,7 @@ public class Javelin : Enemy
     public override void ChaseExhaust()
     {
         chaseTimer += 1f;
-        if (chaseTimer % eStamina == 0f)
+        if (chaseTimer >= eStamina)
         {
             eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
             StartCoroutine(Exhausted());

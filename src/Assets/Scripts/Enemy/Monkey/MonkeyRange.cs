@@ -672,7 +672,7 @@ public class MonkeyRange : Enemy
         if (!shootNow)
         {
             chaseTimer++;
-            if ((chaseTimer % eStamina) == 0)
+            if (chaseTimer >= eStamina)
             {
                 eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
                 StartCoroutine(Exhausted());
