@@ -31,6 +31,8 @@ public class GameBoot : MonoBehaviour
 
 	public void Awake()
 	{
+		// the game's data and saves write numbers with a dot, whatever the system's language
+		System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		StartCoroutine(OpenLogo());
 	}
 
