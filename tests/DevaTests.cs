@@ -69,6 +69,20 @@ namespace Tests
 			}
 		}
 
+		// an archer tires once its shots reach its stamina (drawn between its class's bounds, a fraction): it stops
+		// and catches its breath (Exhausted, which an archer plays as its taunt)
+		[Fact]
+		public void AnArcherTiresAfterAFewShots()
+		{
+			Game.NewRun("4", 2f);
+			Player.player.transform.position = new Vector3(0f, 0.6f, 0f);
+			Game.Frames(0.5f);
+			Enemy archer = Ready("DevaArcher");
+			Animation clips = archer.GetComponent<Animation>();
+			Run(60f, () => clips.IsPlaying("Taunt"));
+			Assert.True(clips.IsPlaying("Taunt"), "the archer tired");
+		}
+
 		// the frames of that many seconds, the hero kept standing (as the cheat panel's heal would)
 		static void Run(float seconds, Func<bool> until = null)
 		{

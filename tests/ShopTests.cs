@@ -97,6 +97,38 @@ namespace Tests
 			Assert.Equal(PlayerEnums.HeroType.Melee, Player.player.GetSwap().GetHeroType());
 		}
 
+		// an ankh of Deva makes every hit its highest: beside an ankh of Hathira's bonus, a shot does the bow's top damage
+		// and the bonus once; two mastikshs of Hathira eaten in turn add up their xp a kill while both run, and leave
+		// none once both have ended
+		[Fact]
+		public void AnAnkhsTopShotAddsTheBonusOnceAndTwoMastikshsAddUp()
+		{
+			Game.NewRun();
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.AnkhOfDeva, 1);
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.AnkhOfHathira, 1);
+			PlayerInventory.inventory.AddItemToInvent(ItemEnums.ItemName.MastikshOfHathira, 2);
+			Use(660f, 760f, 860f);
+			Assert.Equal(2f + Player.player.GetAttribute().RangeDamage, Player.player.GetDamage(true));
+			Game.Frames(5f);
+			Use(860f);
+			Assert.Equal(2, Player.player.GetAttribute().XpBoost);
+			Game.Frames(21f);
+			Assert.Equal(0, Player.player.GetAttribute().XpBoost);
+		}
+
+		// the inventory opened, the mouse on each slot (its x on the screen) and the confirm key, then closed
+		static void Use(params float[] slots)
+		{
+			Game.Press(KeyCode.I, 0.2f);
+			foreach (float x in slots)
+			{
+				Input.mousePosition = new Vector3(x, 440f, 0f);
+				Game.Frames(0.3f);
+				Game.Press(KeyCode.F, 0.2f);
+			}
+			Game.Press(KeyCode.I, 0.2f);
+		}
+
 		static string Melee()
 		{
 			Game.Press(KeyCode.I, 0.2f);
