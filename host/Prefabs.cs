@@ -56,7 +56,7 @@ namespace Host
 		// the pyro and frost shooters; MonkeyRange: the elite and poison ranged; ElephantInfantry: the tornado);
 		// a name that names a class runs on it (NagaGlaiver, ElephantWarrior, MonkeyBasher, ...); the champions on
 		// their champion classes; Lomash is GrandMagi (his shield and spells) and Hasirama MageBoss (his beam,
-		// flares and fire rain); the others by their family (JOBS #17): spearmen on SpearMen, maces on MaceMen,
+		// flares and fire rain); the others by their family: spearmen on SpearMen, maces on MaceMen,
 		// crossbows on CrossBow, claws on MonkeyMelee, the demon monkey on MonkeyMage. Health and damage are the
 		// first floor's; later floors scale them (FloorStats). Heroes fight as their race's plain class.
 		static readonly Unit[] units =

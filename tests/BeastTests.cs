@@ -8,13 +8,13 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #17, the Hathira and the Naga: each creature out of the pool beside the hero, woken as its room wakes it
+	// the Hathira and the Naga: each creature out of the pool beside the hero, woken as its room wakes it
 	[Collection("Game")]
 	public class BeastTests
 	{
 		static readonly FieldInfo heroHP = typeof(Player).GetField("currentHP", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		// JOBS #17, #31: the developers' panel puts a glaive thrower, a rapid shooter and a Hathira warrior on the
+		// the developers' panel puts a glaive thrower, a rapid shooter and a Hathira warrior on the
 		// floor's list (the seed draws the list's third for each of the room's three places); the saved run continued,
 		// the warriors spawn in the room ahead, run at the hero and hurt him; with the panel's god mode and weapon
 		// power his blows kill them, and they lie dead
@@ -103,7 +103,7 @@ namespace Tests
 			foreach (Vector3 at in last.Values) Assert.True((at - Player.player.transform.position).magnitude < 1.5f, "a rat burst at " + at);
 		}
 
-		// JOBS #17: the shield bearer's shield turns a shot back and he takes no harm; blows shatter it (he stumbles), and
+		// the shield bearer's shield turns a shot back and he takes no harm; blows shatter it (he stumbles), and
 		// then they wound him
 		[Fact]
 		public void TheShieldTurnsShotsBackUntilBlowsShatterIt()
@@ -130,7 +130,7 @@ namespace Tests
 			Assert.True(e.GetHp() < whole);
 		}
 
-		// JOBS #17: a Naga support that the hero walks up to in its room teleports away
+		// a Naga support that the hero walks up to in its room teleports away
 		[Fact]
 		public void ANagaSupportTeleportsAwayFromTheHero()
 		{

@@ -4,7 +4,7 @@ namespace Tests
 {
 	public class BootTests
 	{
-		// JOBS #1: the logo shows (with the game's cursor, set at start), a key fades it, the movie plays, a key skips it
+		// the logo shows (with the game's cursor, set at start), a key fades it, the movie plays, a key skips it
 		// and scene "Asura" is activated
 		[Fact]
 		public void KeysFadeTheLogoThenSkipTheMovieIntoTheGame()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #18, played through the host on a run saved from a known seed (floor 1 of seed 4: the boss's room lies due
+	// played through the host on a run saved from a known seed (floor 1 of seed 4: the boss's room lies due
 	// east of the first room, three rooms on), its rooms on the way cleared, with the boss the test names
 	[Collection("Game")]
 	public class BossTests
@@ -45,7 +45,7 @@ namespace Tests
 		// swings at the boss, toward the mouse at that point of the screen (the boss comes from the right, east)
 		static string Swings(int count, string aim) { return "mouse " + aim + "\n" + string.Concat(Enumerable.Repeat("press Space\nwait 0.6\n", count)); }
 
-		// JOBS #18, the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
+		// the bosses who meet the hero up close (the Deva's Mahabala, the Hathira's Heramba and Ganza, the
 		// Naga's Jagdamba; the saved run names the boss, as the cheat panel's boss hack would): the hero enters, the
 		// boss's name shows and the hero's bars give way to the dialogue; the boss's line and the hero's answer; the
 		// fight (F2: the cheat's max power, and F1: god mode, as Dhanvira's chained shots stun the hero) until the boss
@@ -55,7 +55,7 @@ namespace Tests
 		// come up to the hero too: Ghorayak's first shot stuns the hero at his side, who steps back west to swing; the
 		// Deva's Dhanvira, who shoots and backs off, is met with more swings; the Vanara's RokLar falls to a blow that
 		// would have woken his demon form; the Naga's Badra, who keeps away north of the hero, is met there); the floor's
-		// first boss, Mahabala, killed the first time unlocks the next: Dhanvira's pop-up (JOBS #21)
+		// first boss, Mahabala, killed the first time unlocks the next: Dhanvira's pop-up
 		[Theory]
 		[InlineData("InfantryBoss", "Mahabala")]
 		[InlineData("ElephantInfantryBoss", "Heramba")]
@@ -99,7 +99,7 @@ namespace Tests
 				Assert.DoesNotContain("BossUnlockPopUp", unlocked);
 		}
 
-		// JOBS #18, the Vanara twins (the saved run's MonkeyMeleeBoss): both enter under one name with a bar each, Yodimba
+		// the Vanara twins (the saved run's MonkeyMeleeBoss): both enter under one name with a bar each, Yodimba
 		// speaks; the fight (F2, and F1: the cheat's god mode, as the two press the hero hard) swings at the nearer twin
 		// each time: Yodimba, who stands on the hero, falls first, then Kodimba, who falls last; his death's cut-scene
 		// ends on the open portal and the twins' kill is saved for the run
@@ -129,9 +129,9 @@ namespace Tests
 			Assert.Contains("CurrentBossKilledList\t:MonkeyMeleeBoss", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
 
-		// issue #28: RokLar (the Vanara's MonkeyBoss) fought without max power (F1: god mode), swings to the west and east of
+		// RokLar (the Vanara's MonkeyBoss) fought without max power (F1: god mode), swings to the west and east of
 		// the hero in turn: at 60% health he changes form, his demon body thumps the ground for his reinforcements and then
-		// attacks again, until he falls; issue #34: before god mode, the boulder of his first shower falls from high over
+		// attacks again, until he falls; before god mode, the boulder of his first shower falls from high over
 		// the hero's spot and strikes him there (his HP drops)
 		[Fact]
 		public void RokLarChangesFormSummonsAndFightsOnToHisDeath()
@@ -156,7 +156,7 @@ namespace Tests
 			Assert.DoesNotContain("HUD/BossBar (", run.Last("show Boss"));
 		}
 
-		// JOBS #18, Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons Deva
+		// Lomash (the Deva's GrandMagi), who casts from afar behind a shield that five blows break, summons Deva
 		// to his side and blinks about the room: the fight (F2 and F1) walks the hero after him, breaks the shield and
 		// strikes him in his shatter stun; his death's cut-scene ends on the open portal and the kill is saved for the run
 		// (the moves, a command each, semicolons for new lines, were found by playing the host step by step: each step
@@ -191,7 +191,7 @@ namespace Tests
 			Assert.Contains("CurrentBossKilledList\t:Lomash", File.ReadAllText(Path.Combine(save, "Profile1.sav")));
 		}
 
-		// issue #37: Dhanvira (the Deva's ArcherBoss), struck below half health (F1, no max power: each swing aimed where
+		// Dhanvira (the Deva's ArcherBoss), struck below half health (F1, no max power: each swing aimed where
 		// he stood on the screen, found by playing the host step by step; +: another swing at the same point), casts his
 		// arrow rain: the arrows drop from high over his summon points and each lands as an arrow; the marker he sends
 		// out as he casts locks onto the hero and ends his rain's loop, and he runs on and shoots again

@@ -6,7 +6,7 @@ namespace Tests
 {
 	public class CampaignTests
 	{
-		// JOBS #7: Start → no tutorial → NoobLike → the Warrior → the loading screen → press to start, and the hero
+		// Start → no tutorial → NoobLike → the Warrior → the loading screen → press to start, and the hero
 		// stands at the floor's start with the HUD up and the floor's rooms built around
 		[Fact]
 		public void ANewCampaignStartsOnFloorOne()
@@ -26,7 +26,7 @@ namespace Tests
 			Assert.Contains("/Floor1CorridorStraight (", floor);
 		}
 
-		// JOBS #7, #8, #13: a profile with the classes unlocked and an old Mage save starts a campaign as the Paladin: his
+		// a profile with the classes unlocked and an old Mage save starts a campaign as the Paladin: his
 		// own health and his hammer, not the Warrior's mace; saved and quit, the menu's Continue panel names him and the
 		// save's time; the run's seed set to 10, continued as the Paladin: up the corridor, where Deva come at him, his
 		// hammer's blow lands

@@ -10,7 +10,7 @@ namespace Tests
 		const string ToCharacterScreen = "click Play\nwait 0.5\nclick NewGame\nwait 0.5\nclick TutorialPromptNo\nwait 0.5\n"
 			+ "click TutorialConfirmPromptNo\nwait 0.5\nclick NoobLike\nwait 0.5\n";
 
-		// JOBS #31: hack mode is off and its keys do nothing until the debug panel's button switches it on; then the
+		// hack mode is off and its keys do nothing until the debug panel's button switches it on; then the
 		// panel forces the floor's boss, F3 heals the hero in the run, and the panel drops the picked item's chest
 		// before the hero (and hides)
 		[Fact]
@@ -36,7 +36,7 @@ namespace Tests
 			Assert.DoesNotContain("HackPanel", run.After("show AsuraHack"));
 		}
 
-		// JOBS #32: the diagnostics log the CPU and frame rate, a key plays the test particle, the mouse starts and
+		// the diagnostics log the CPU and frame rate, a key plays the test particle, the mouse starts and
 		// stops the logging coroutine, the menu-shot camera flies on; on the character screen Q turns the model (its
 		// shadow stays put) and circles the screen's camera; Space then D moves the level camera
 		[Fact]

@@ -7,7 +7,7 @@ namespace Tests
 	[Collection("Game")]
 	public class CodexTests
 	{
-		// JOBS #6: after a run that killed enemies and found an item and a rune, Shastra shows the rune, Aukaad the
+		// after a run that killed enemies and found an item and a rune, Shastra shows the rune, Aukaad the
 		// profile's statistics, the enemies and the item, each marked new until its window has been seen. The hero
 		// can't fight in the host yet, so the run is played in-process up to the game's own calls that record what
 		// it found (an enemy's death, an item equipped, a rune picked on the web); then the player starts the game.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #17, the Deva: each type, readied beside the hero as its room readies it, sees him and strikes him with its
+	// the Deva: each type, readied beside the hero as its room readies it, sees him and strikes him with its
 	// own move (a blow through its clip's events, a shot, a falling javelin, a spell), and dies under blows
 	[Collection("Game")]
 	public class DevaTests
@@ -133,7 +133,7 @@ namespace Tests
 		}
 	}
 
-	// JOBS #17 through the host: the cheat panel names the Deva spawns (the mace, hammer and spear men), so the first
+	// through the host: the cheat panel names the Deva spawns (the mace, hammer and spear men), so the first
 	// room of the run saved from seed 4 holds them; they spawn as the hero walks in, strike him, and fall to his
 	// swings (F3, the panel's heal, keeps him standing)
 	[Collection("Game")]

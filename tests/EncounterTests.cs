@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #16, #17 (the Deva infantry, floor 1's first creature) and #14, played through the host on a run saved
+	// the Deva infantry (floor 1's first creature), played through the host on a run saved
 	// from a known seed: a new run takes its seed from the clock, so the room ahead of a new run's start differs
 	[Collection("Game")]
 	public class EncounterTests
@@ -21,7 +21,7 @@ namespace Tests
 			return HostRun.Play(HostRun.ToTheMenu + "click Play\nwait 0.5\n" + Continue + script, Game.SavedRun());
 		}
 
-		// JOBS #16, #17: walking in locks the room; its infantry run at the hero and strike him; struck down (the hero
+		// walking in locks the room; its infantry run at the hero and strike him; struck down (the hero
 		// swings all around) they lie dead, and the room opens
 		[Fact]
 		public void TheFirstRoomLocksItsInfantryFightAndItOpensWhenTheyDie()
@@ -38,7 +38,7 @@ namespace Tests
 			Assert.Contains("Achievement 'CLEAR_A_ROOM' unlocked!", run.Output);
 		}
 
-		// JOBS #16: seed 25's arena, west of the first room: the hero in its middle locks it, and its first wave comes
+		// seed 25's arena, west of the first room: the hero in its middle locks it, and its first wave comes
 		// under the title "Arena" / "Wave 1"; each wave struck down brings the next under its title, and the third
 		// struck down opens the room (in the game's scene: the scripted hero's swings can't reach the bowmen and
 		// javelin men, who keep away)
@@ -67,7 +67,7 @@ namespace Tests
 			Assert.Equal("Wave 3", wave.text);
 		}
 
-		// JOBS #14: the hero who stands among them dies; the notice counts his lives down and the end screen names his
+		// the hero who stands among them dies; the notice counts his lives down and the end screen names his
 		// killer; continued, he dies again, the run is over and the killer stands in the portrait
 		[Fact]
 		public void TheHeroDiesTheEndScreenNamesTheKillerAndTheLastDeathEndsTheRun()
@@ -101,7 +101,7 @@ namespace Tests
 			return EnemyPoolManager.poolManager.LoadUnitReturn(name, Player.player.transform.position + Vector3.forward * 2f, null);
 		}
 
-		// JOBS #17: armour takes its share off the kind of blow it stands against (plate a swing, a shield a shot, a
+		// armour takes its share off the kind of blow it stands against (plate a swing, a shield a shot, a
 		// mage's ward a spell); another kind of blow passes whole
 		[Fact]
 		public void ArmourTakesItsShareOffTheBlowItStandsAgainst()
@@ -116,7 +116,7 @@ namespace Tests
 			Assert.Equal(5f, pyro.ResistanceReduction(5f, false, false));
 		}
 
-		// JOBS #14: a blow takes its damage off the hero's health, shown on the HUD, and leaves him untouchable a
+		// a blow takes its damage off the hero's health, shown on the HUD, and leaves him untouchable a
 		// moment; a blow he dodges does nothing, but a shot can't be dodged
 		[Fact]
 		public void ABlowHurtsUnlessTheHeroWasJustHitOrDodgesIt()
@@ -137,7 +137,7 @@ namespace Tests
 			Assert.Equal(6f, Player.player.GetHP());
 		}
 
-		// JOBS #14: a venom blow poisons the hero and a flame blow sets him burning, each for its unit's time
+		// a venom blow poisons the hero and a flame blow sets him burning, each for its unit's time
 		[Fact]
 		public void AVenomBlowPoisonsAndAFlameBlowBurnsForAWhile()
 		{
@@ -156,7 +156,7 @@ namespace Tests
 			Assert.False(effects.IsBurning());
 		}
 
-		// JOBS #14: a deadly blow with a Nakshatra in the bag costs the Nakshatra instead of a life: the hero falls,
+		// a deadly blow with a Nakshatra in the bag costs the Nakshatra instead of a life: the hero falls,
 		// rises whole, and no end screen comes
 		[Fact]
 		public void ANakshatraInTheBagBringsTheHeroBack()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #26, the run's end: the final boss, Hasirama, on floor 5 (after four bosses), fought on a run saved from a
+	// the run's end: the final boss, Hasirama, on floor 5 (after four bosses), fought on a run saved from a
 	// known seed as a developer sets it up: the save names him and counts four bosses killed, and the cheat panel (hack
 	// mode on, "Level 5") plays the fifth floor; "Boss Room" takes the hero to him; F1 and F2 (god mode, max power)
 	[Collection("Game")]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #10: the level generator lays out a floor from the floor's data and the run's seed
+	// the level generator lays out a floor from the floor's data and the run's seed
 	[Collection("Game")]
 	public class FloorTests
 	{

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #28 and #29 through the host, on a run saved from a known seed (a new run takes its seed from the clock)
+	// through the host, on a run saved from a known seed (a new run takes its seed from the clock)
 	public class HudTests
 	{
 		// a NoobLike campaign saved and quit at floor 1's start, its seed set to 10: up the corridor ahead of the start
@@ -32,7 +32,7 @@ namespace Tests
 		const string Continue = "click Play\nwait 0.5\nclick Continue\nwait 12\nclick PressToStart\nwait 2\n";
 		const string IntoTheRoom = "wait 1.5\nhold W 11\nmouse 960 380\n";
 
-		// JOBS #28: a fight in the first room floats the damage numbers over the creatures and the hero, the status
+		// a fight in the first room floats the damage numbers over the creatures and the hero, the status
 		// words over the hero, the name over the dead; the hero's health bar and count and the stamina bar fall, the
 		// event log tells the blows; the hot keys show their keys and stock, and the mouse over one pops up its name
 		[Fact]
@@ -55,7 +55,7 @@ namespace Tests
 			Assert.Matches("Events/Event\\d \\(.*\\) text \"[^\"]*dealt \\[FF0000\\]\\d+\\[-\\] damage", run.Output);
 		}
 
-		// JOBS #29: the menu's music; the sound effects' volume lowered in the settings; the floor's music and the
+		// the menu's music; the sound effects' volume lowered in the settings; the floor's music and the
 		// temple's ambience; in the fight the creatures' sounds where they are, the swings' whooshes and the hero's
 		// voice, each at that volume times its own
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #19, #20, #21 played through the host on NoobLike runs saved at floor 1's start from known seeds
+	// played through the host on NoobLike runs saved at floor 1's start from known seeds
 	[Collection("Game")]
 	public class LootTests
 	{
@@ -23,7 +23,7 @@ namespace Tests
 		// empty, and the room west of it holds an item chest), and its three infantry struck down (the hero swings all around)
 		static readonly string FirstRoomFight = "hold A 0.3\nhold W 8\nwait 4\n" + HostRun.Swings(3) + "wait 2\n";
 
-		// JOBS #19: the window over the corpse at hand names it; Q consumes it (its orbs fly in: xp), E scavenges the
+		// the window over the corpse at hand names it; Q consumes it (its orbs fly in: xp), E scavenges the
 		// next one (a step away): its loot falls with its names over it, and walking over it picks it up; a pot struck
 		// breaks and lets its xp out
 		[Fact]
@@ -47,7 +47,7 @@ namespace Tests
 			Assert.True(xp > 2, "the pot's xp was taken: " + xp);
 		}
 
-		// JOBS #20: seed 7's item room, west of the empty first room: its chest's mark comes up on the minimap as the
+		// seed 7's item room, west of the empty first room: its chest's mark comes up on the minimap as the
 		// room is entered (revealed); the mouse over the chest brings the pop-up up; opened (the pad's A), it drops an
 		// item, as the room's kind says, and gold; A again equips the item (shoulder armour): its health is the hero's.
 		// The loot room north of it holds an item (at its door) whose mark comes up on the minimap as that room is entered
@@ -73,7 +73,7 @@ namespace Tests
 			Assert.Contains("Health/HP (-700.0, 420.0, 0.0) text \"10/11\"", run.After("show HP"));
 		}
 
-		// JOBS #21: the corpse's xp brings the level up: the rune web opens with an astra point; a Paladin's rune taken
+		// the corpse's xp brings the level up: the rune web opens with an astra point; a Paladin's rune taken
 		// raises the hero's health; a continued run keeps it, and the loot left on the floor
 		[Fact]
 		public void ALevelUpOpensTheRuneWebAndThePickedRuneRaisesAStatThatTheSaveKeeps()
@@ -98,7 +98,7 @@ namespace Tests
 			Assert.Contains("text \"Gold Coin\"", run.After("show StaticLabel"));
 		}
 
-		// JOBS #21: five level-ups (the cheat panel's button) and the Paladin's four runes picked in the rune web: the
+		// five level-ups (the cheat panel's button) and the Paladin's four runes picked in the rune web: the
 		// fourth unlocks the Paladin's skin, its pop-up names it and the profile keeps it
 		[Fact]
 		public void EveryRuneOfAClassPickedUnlocksItsSkin()
@@ -115,7 +115,7 @@ namespace Tests
 			Assert.Contains("UnlockedSkins\tWarrior:Paladin", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "Profile1.sav")));
 		}
 
-		// JOBS #21: the Gabbar's count of Deva infantry one kill short: the first room's three struck down, his pop-up shows
+		// the Gabbar's count of Deva infantry one kill short: the first room's three struck down, his pop-up shows
 		// once the room is cleared; a key closes it and the run restarted (the pause menu's Restart) has his room
 		[Fact]
 		public void KillsOfAChampionsKindUnlockHimAndALaterFloorHasHisRoom()
@@ -168,7 +168,7 @@ namespace Tests
 			return Engine.SceneObjects().Select(go => go.GetComponent<ScavengeDrop>()).Where(d => d != null && d.gameObject.activeInHierarchy).ToList();
 		}
 
-		// JOBS #19, #20: an item chest's roll skips the kinds of item (melee, ranged, mage weapon, hand, leg, shoulder
+		// an item chest's roll skips the kinds of item (melee, ranged, mage weapon, hand, leg, shoulder
 		// armour) that already dropped this run; once every kind has dropped, the record clears and the roll starts over
 		[Fact]
 		public void ChestItemsSkipTheKindsThatAlreadyDroppedThenStartOver()
@@ -196,7 +196,7 @@ namespace Tests
 			return holder.transform.Find("Reward_Chest2").GetComponent<ChestDrop>();
 		}
 
-		// JOBS #20: a demon chest takes a point of health as it opens and won't open on the hero's last point
+		// a demon chest takes a point of health as it opens and won't open on the hero's last point
 		[Fact]
 		public void ADemonChestCostsAHealthPointAndWontOpenOnTheLast()
 		{
@@ -221,7 +221,7 @@ namespace Tests
 			Assert.True(chest.transform.parent.gameObject.activeSelf);
 		}
 
-		// JOBS #20: seed 15's guardian room (the second up the corridor): its chest stays locked while the room's
+		// seed 15's guardian room (the second up the corridor): its chest stays locked while the room's
 		// guardians live; once they all lie dead (and two seconds more) it opens and drops its loot
 		[Fact]
 		public void AGuardianChestStaysLockedWhileItsGuardiansLive()
@@ -258,7 +258,7 @@ namespace Tests
 			Assert.True(Drops().Count > lying);
 		}
 
-		// JOBS #21: a class's rune gives the hero that class's stat (a Paladin's health, a Warrior's damage: two for the
+		// a class's rune gives the hero that class's stat (a Paladin's health, a Warrior's damage: two for the
 		// Warrior himself) besides its own; its upgrade adds no class stat
 		[Fact]
 		public void AClassRuneAddsItsClassStatAndItsUpgradeDoesNot()

@@ -6,7 +6,7 @@ namespace Tests
 	{
 		const string Boot = "wait 0.5\npress Space\nwait 1.2\npress Space\nwait 1\n";
 
-		// JOBS #2: a slot takes a typed name (an empty one is refused), picking it closes the picker, the next start
+		// a slot takes a typed name (an empty one is refused), picking it closes the picker, the next start
 		// of the program finds it, and the delete pop-up empties it
 		[Fact]
 		public void AProfileIsCreatedKeptAndDeleted()
@@ -26,7 +26,7 @@ namespace Tests
 			Assert.Contains("Profile1 (0.0, 200.0, -1000.0) text \"Empty Slot\"", second.After("show Profile"));
 		}
 
-		// JOBS #2: the keys move between the slots (not to the main menu's buttons behind them): a later start with three
+		// the keys move between the slots (not to the main menu's buttons behind them): a later start with three
 		// profiles, the first of them current; the keys walk down to the third and Return picks it
 		[Fact]
 		public void TheKeysReachTheThirdProfile()
@@ -41,7 +41,7 @@ namespace Tests
 			Assert.Contains("CurrentProfile\tProfile3", System.IO.File.ReadAllText(System.IO.Path.Combine(save, "GameData.sav")));
 		}
 
-		// JOBS #3: the keys move between the buttons and confirm, tabs and windows open and close, a link opens its
+		// the keys move between the buttons and confirm, tabs and windows open and close, a link opens its
 		// address and Quit ends the program
 		[Fact]
 		public void TheMainMenuOpensItsTabsAndQuits()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #17, the Vanara and the rat: each creature, out of the pool beside the hero and readied as its room readies
+	// the Vanara and the rat: each creature, out of the pool beside the hero and readied as its room readies
 	// it, goes at him with its own moves until his health falls, then dies of a blow
 	[Collection("Game")]
 	public class MonkeyTests
@@ -59,7 +59,7 @@ namespace Tests
 			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
-		// JOBS #17, #31: the cheat panel's spawn list (three demon monkeys) fills the first room; walking in wakes its demon
+		// the cheat panel's spawn list (three demon monkeys) fills the first room; walking in wakes its demon
 		// monkeys, who run at the hero, step out through a portal, come in at a flee point and their fire balls hurt him
 		[Fact]
 		public void TheDemonMonkeysOfTheRoomPortInAndBurnTheHero()

@@ -8,7 +8,7 @@ namespace Tests
 {
 	public class PauseTests
 	{
-		// JOBS #27: the pause key stops the run and brings up the pause menu over the fog, and takes it away; its
+		// the pause key stops the run and brings up the pause menu over the fog, and takes it away; its
 		// settings page; quit to the menu abandons the run (nothing left to continue) and clears the floor away, and a
 		// new run starts on a floor of its own; quit to desktop ends the program
 		[Fact]
@@ -37,7 +37,7 @@ namespace Tests
 			Assert.EndsWith("Application.Quit\n", run.Output);
 		}
 
-		// JOBS #8: save & quit keeps the run; a new start of the program shows it on the main menu (floor, date, time,
+		// save & quit keeps the run; a new start of the program shows it on the main menu (floor, date, time,
 		// lives, character) and Continue loads it on the floor it was saved on, from the same seed
 		[Fact]
 		public void ASavedRunContinuesInANewRunOfTheProgram()

@@ -17,7 +17,7 @@ namespace Tests
 			return new Vector3(v[0], v[1], v[2]);
 		}
 
-		// JOBS #12: the keys run the hero up the first corridor, the roll key rolls him, a click on the floor sends him
+		// the keys run the hero up the first corridor, the roll key rolls him, a click on the floor sends him
 		// to the cursor, and a pad's stick steers him once the pad is taken up
 		[Fact]
 		public void ThePlayerMovesByKeysClickAndPadAndRolls()
@@ -39,7 +39,7 @@ namespace Tests
 			Assert.True(padded.x < clicked.x - 2f, run.After("show sur"));
 		}
 
-		// JOBS #11: the minimap shows the corridor walked, then the room entered; the map key holds up the big map,
+		// the minimap shows the corridor walked, then the room entered; the map key holds up the big map,
 		// the mouse wheel zooms it
 		[Fact]
 		public void TheMinimapRevealsTheRoomEnteredAndTheBigMapZooms()
@@ -57,7 +57,7 @@ namespace Tests
 			Assert.DoesNotContain("MiniMapBig", run.After("show MiniMapB"));
 		}
 
-		// JOBS #13: the attack key swings, and swings the combo's second blow when pressed again as the first ends;
+		// the attack key swings, and swings the combo's second blow when pressed again as the first ends;
 		// the switch key takes up the bow, whose shot flies on and leaves one arrow fewer in the HUD's count
 		[Fact]
 		public void ThePlayerSwingsTheComboAndShootsTheBow()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #26: the run goes on from floor to floor
+	// the run goes on from floor to floor
 	[Collection("Game")]
 	public class RunTests
 	{

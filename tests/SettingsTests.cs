@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #4 and #5 through the host, and the rule the controls rest on (in this process, on the game's own code)
+	// through the host, and the rule the controls rest on (in this process, on the game's own code)
 	[Collection("Game")]
 	public class SettingsTests
 	{
@@ -14,7 +14,7 @@ namespace Tests
 
 		static string Lines(params string[] lines) { return string.Join("\n", lines) + "\n"; }
 
-		// JOBS #4: the window mode, resolution, shadows and music volume changed in the tabs are applied to the screen,
+		// the window mode, resolution, shadows and music volume changed in the tabs are applied to the screen,
 		// the quality and the music, saved, and applied again when the next start picks the profile
 		[Fact]
 		public void SettingsAreAppliedSavedAndAppliedAgainAtTheNextStart()
@@ -40,7 +40,7 @@ namespace Tests
 			Assert.Contains("playing MainMenuTheme at volume 0.40", second.After("show Music"));
 		}
 
-		// JOBS #5: the attack key is rebound, a key that another action holds swaps the two, the scheme is saved and
+		// the attack key is rebound, a key that another action holds swaps the two, the scheme is saved and
 		// found at the next start, where an unsaved change is dropped by "load" and "default" restores the preset;
 		// a pad plugged in and pressed is detected, and the pad scheme is what the next start begins with
 		[Fact]

@@ -15,7 +15,7 @@ namespace Tests
 		static readonly string TwoWatersBought = AtTheShop.Replace("click Shop Room", "click Keys & Coins\nclick Shop Room")
 			+ "press F\nwait 0.3\npress F\nwait 0.5\nclick CloseShop\nwait 0.5\n";
 
-		// JOBS #23: walking up to the keeper and clicking him opens the shop; with no coins the water is refused, with
+		// walking up to the keeper and clicking him opens the shop; with no coins the water is refused, with
 		// the profile's coins it is bought: the coins go down by its price and the shop's stock by one
 		[Fact]
 		public void TheShopSellsForTheProfilesCoinsAndRefusesWhenShort()
@@ -33,7 +33,7 @@ namespace Tests
 			Assert.Contains("Shop1/Goods5/Count (-375.0, 75.0, 0.0) text \"1\"", run.After("show Count"));
 		}
 
-		// JOBS #24: what is bought fills the inventory's slots; the inventory key opens the inventory, the mouse on a slot
+		// what is bought fills the inventory's slots; the inventory key opens the inventory, the mouse on a slot
 		// and the confirm key use its item (the log tells, the slot empties), the inventory key closes it
 		[Fact]
 		public void AnInventoryItemIsUsed()
@@ -53,7 +53,7 @@ namespace Tests
 			Assert.DoesNotContain("InventoryScreen (", run.After("show Inventory"));
 		}
 
-		// JOBS #24: the drop key (X, as bound) on an inventory slot throws its item beside the hero: the log tells, the slot
+		// the drop key (X, as bound) on an inventory slot throws its item beside the hero: the log tells, the slot
 		// empties, and with the inventory closed the item lies on the floor under its name; on the class's own weapon the
 		// key is refused by the cannot-drop pop-up. The game has no other way to be rid of an item (nothing destroys one)
 		[Fact]
@@ -193,7 +193,7 @@ namespace Tests
 		// the hero walks onto what was forged
 		const string ToTheForged = "hold D 0.4\nhold S 0.45\nwait 0.5\n";
 
-		// JOBS #23, #22: the forge's order is paid in coins; the smith's weapon lands on the floor before him (its name over
+		// the forge's order is paid in coins; the smith's weapon lands on the floor before him (its name over
 		// it); the hero walks onto it: its tab and the equipped weapon's are shown side by side, the confirm key equips
 		// it and the melee damage grows
 		[Fact]
@@ -220,7 +220,7 @@ namespace Tests
 			Assert.Contains("Stats/melee (400.0, 200.0, 0.0) text \"4-6\"", run.Last("show melee"));
 		}
 
-		// JOBS #22: a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
+		// a forged leg armour taken up from the floor is worn (its slot shows it) and its health is the hero's;
 		// save & quit and Continue keep both
 		[Fact]
 		public void AForgedArmourIsWornAndKeptBySaveAndContinue()
@@ -237,7 +237,7 @@ namespace Tests
 				Assert.Contains("InventoryScreen/Leg/Icon (100.0, 100.0, 0.0) sprite F_SiphaiLegKavachTex", run.After(shown));
 		}
 
-		// JOBS #24: a quiver bought at the shop waits in the inventory; the quick-quiver key with the quivers full says so
+		// a quiver bought at the shop waits in the inventory; the quick-quiver key with the quivers full says so
 		// and keeps it; two arrows shot, the key uses it: the arrows come back and its slot empties
 		[Fact]
 		public void TheQuickQuiverKeyRefillsTheArrowsFromTheInventory()

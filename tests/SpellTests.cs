@@ -1,4 +1,4 @@
-// JOBS #15: the spells. Through the host: a script takes a spell's rune on the rune web (the developers' panel sets the
+// the spells. Through the host: a script takes a spell's rune on the rune web (the developers' panel sets the
 // rune its Mage nodes offer and levels the hero up) and casts it from the dial on a room's creatures. Then in the game's
 // own scene, one spell of each kind: a run starts as "press to start" starts it; the rune that grants the
 // spell is taken in-process through the rune screen's own code (StatsScreen.RuneSelected), as picking it does. Then

@@ -7,7 +7,7 @@ namespace Tests
 {
 	public class SteamTests
 	{
-		// JOBS #30: the game asks Steam for the user's stats at the start, the leaderboards open from the main menu
+		// the game asks Steam for the user's stats at the start, the leaderboards open from the main menu
 		// (Leaderboards → Level Score, Escape shuts the board, Back), and the gold of the campaign start is stored
 		[Fact]
 		public void StatsAreReceivedAndStoredAndTheBoardsOpenFromTheMenu()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #25 through the host, on a NoobLike run saved at floor 1's start from seed 5, whose corridor straight ahead
+	// through the host, on a NoobLike run saved at floor 1's start from seed 5, whose corridor straight ahead
 	// shows its choppers by the walls and whose first room shows the spike pattern: walking in by the corridor's middle,
 	// the sliding blade cuts the hero, the water pit slows him, the spikes that their clip raises hurt him and the static
 	// spikes kill him; the end screen names them

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	// JOBS #9: the tutorial run from the main menu, each lesson's pop-up as the player does what it asks
+	// the tutorial run from the main menu, each lesson's pop-up as the player does what it asks
 	public class TutorialTests
 	{
 		// the lessons in the order they come, each with the start of its text
