@@ -36,7 +36,7 @@ public class MonkeyMelee : Enemy
 
     public override void IdleLook(){
         if(!enemyAnim.IsPlaying("IdleLook1") && !enemyAnim.IsPlaying("IdleLook2") && !enemyAnim.IsPlaying("IdleLook3") && !enemyAnim.IsPlaying("IdleLook4")){
-            int lookChosen = ElroVex.SystemRandValueMaxInclusive(1,4);
+            int lookChosen = OgreUltis.SystemRandValueMaxInclusive(1,4);
             if(lookChosen == 1)
                 PlayAnimation("IdleLook1");
             else if(lookChosen == 2)
@@ -88,7 +88,7 @@ public class MonkeyMelee : Enemy
 
 	public override void Init(){
         base.Init();
-        eStamina = ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
+        eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
         enemyTrans = transform;
 		playerTrans = Player.player.transform;
 		enemyAnim = GetComponent<Animation>();
@@ -211,7 +211,7 @@ public class MonkeyMelee : Enemy
             enemyAnim.enabled = true;
             enemyAnim["Death1"].speed = 1;
             enemyAnim["Death2"].speed = 1;
-            if(ElroVex.SystemRand(50)) {
+            if(OgreUltis.SystemRand(50)) {
                 enemyAnim.CrossFade("Death1");
             }
             else {
@@ -260,7 +260,7 @@ public class MonkeyMelee : Enemy
             enemyAnim.CrossFade("IdleLook4");
         }
         else if(animName == "Exhausted"){
-            if(ElroVex.SystemRand(50)) {
+            if(OgreUltis.SystemRand(50)) {
                 enemyAnim.CrossFade("Taunt1");
                 enemyAnim.CrossFadeQueued("Idle");
             }
@@ -459,7 +459,7 @@ public override bool CanDamagePlayer(){
         if(chaseTimer >= 0 && eState == EnemyState.Chase && sState == SpecialState.None && !IsChamp()){
             chaseTimer += Time.deltaTime;
             if(chaseTimer > eStamina) {
-                eStamina = ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
+                eStamina = OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
                 StartCoroutine(Exhausted());
             }
         }

@@ -323,7 +323,7 @@ public class ArcherBoss : Enemy {
             base.StartCoroutine(ArrowRainCD());
             PlayAnimation("ArrowRainStart", false);
             arrowRainSummon.SetActive(true);
-        } else if (TelriTor.ElroVex.SystemRand(50)) {
+        } else if (TelriTor.OgreUltis.SystemRand(50)) {
             PlayAnimation("ChargeAttack2", false);
         } else {
             PlayAnimation("ChargeAttack", false);

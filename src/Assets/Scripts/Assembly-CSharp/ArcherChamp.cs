@@ -13,8 +13,8 @@ public class ArcherChamp : Archer {
     }
     public override void MarkReady() {
         base.MarkReady();
-        runCounter = TelriTor.ElroVex.SystemRandValueMaxInclusive(3, 4);
-        eStamina = TelriTor.ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
+        runCounter = TelriTor.OgreUltis.SystemRandValueMaxInclusive(3, 4);
+        eStamina = TelriTor.OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
         if (Player.player.GetHeroStats() != null) {
             champName = Player.player.GetHeroStats().buffType;
         }

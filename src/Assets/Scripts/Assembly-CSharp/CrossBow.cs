@@ -11,7 +11,7 @@ public class CrossBow : Enemy {
     }
     public override void MarkReady() {
         base.MarkReady();
-        eStamina = TelriTor.ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
+        eStamina = TelriTor.OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
         if (EnemyManager.eManager.IsReinforcement() || EnemyManager.eManager.IsArena()) {
             Collisions(false);
             PlayAnimation("JumpIn", false);
@@ -298,7 +298,7 @@ public class CrossBow : Enemy {
     public override void ChaseExhaust() {
         chaseTimer++;
         if (chaseTimer >= eStamina) {
-            eStamina = TelriTor.ElroVex.SystemRandValue(eStats.stamina, eStats.staminaMax);
+            eStamina = TelriTor.OgreUltis.SystemRandValue(eStats.stamina, eStats.staminaMax);
             base.StartCoroutine(Exhausted());
         }
     }

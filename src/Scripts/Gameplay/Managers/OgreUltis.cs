@@ -106,14 +106,6 @@ namespace TelriTor
 			return result.ToString();
 		}
 	}
-
-	// the same helpers under an older name
-	public static class ElroVex
-	{
-		public static bool SystemRand(int chance) { return OgreUltis.SystemRand(chance); }
-		public static float SystemRandValue(float min, float max) { return OgreUltis.SystemRandValue(min, max); }
-		public static int SystemRandValueMaxInclusive(int min, int max) { return OgreUltis.SystemRandValueMaxInclusive(min, max); }
-	}
 }
 
 namespace MiteToStudio
