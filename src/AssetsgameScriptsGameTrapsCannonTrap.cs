@@ -84,7 +84,7 @@ public class CannonTrap : TrapBase {
 		if (InputManager.input.IsKeyboard ()) {
 			// Mouse Input
 			if (Camera.main != null) {
-				int layerMask = 1 << 0;
+				int layerMask = 1 << (int)Layers.Layer.Default;
 
 				RaycastHit hit;
 				Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);

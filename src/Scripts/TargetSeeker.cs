@@ -95,7 +95,7 @@ public class TargetSeeker : OgreBehaviour
 		{
 			return;
 		}
-		int ground = 1 << 16;
+		int ground = 1 << (int)Layers.Layer.Floor;
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
 		if (Physics.Raycast(ray, out hit, 1000f, ground))

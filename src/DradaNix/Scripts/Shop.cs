@@ -115,7 +115,7 @@ public class Shop : OgreBehaviour
     {
         if (InputManager.input.IsKeyboard() && GameManager.gManager.GetGameState() == GameStates.GameState.Running)
         {
-            int layerM = 1 << 24;
+            int layerM = 1 << (int)Layers.Layer.Chest;
 
             Ray ray = GameCam.cam.GetMainCam().ScreenPointToRay(Input.mousePosition);
             RaycastHit hitMain;
@@ -195,7 +195,7 @@ public class Shop : OgreBehaviour
             {
                 if (shopOpened == false && InputManager.input.GetProcess().IsRightClick(true) && Vector3.Distance(shopTrans.position, playerTrans.position) < 2f)
                 {
-                    int layerM = 1 << 24;
+                    int layerM = 1 << (int)Layers.Layer.Chest;
 
                     Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.mousePosition);
                     RaycastHit hitMain;

@@ -194,7 +194,7 @@ public class PlayerInput {
 			&& !LoadManager.manager.IsLoading () //no loading shenanigans
 			&& Player.player.GetAsuraMove ().RotateLook () //player state allows look rot
 			&& Camera.main != null) {
-			int accessLayers = 1 << 16;
+			int accessLayers = 1 << (int)Layers.Layer.Floor;
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
 			if (Physics.Raycast (ray, out hit, 1000f, accessLayers)) {
@@ -209,7 +209,7 @@ public class PlayerInput {
 			return;
 
 		if (InputManager.input.GetProcess().IsLeftClick(false)) {
-			int accessLayers = 1 << 16; //ground
+			int accessLayers = 1 << (int)Layers.Layer.Floor; //ground
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
 			if (Physics.Raycast (ray, out hit, 1000f, accessLayers)) {
@@ -220,12 +220,12 @@ public class PlayerInput {
 			}
 		} if(InputManager.input.GetProcess().IsAttacking()) { //Right Mouse Hold
 			PressAndHold (false);
-			int accessEnemies = 1 << 24; // enemy
-			int accessItems = 1 << 26; // item
-			int accessLayers = 1 << 16; //ground
+			int accessChests = 1 << (int)Layers.Layer.Chest; // chest
+			int accessItems = 1 << (int)Layers.Layer.Dropling; // item
+			int accessLayers = 1 << (int)Layers.Layer.Floor; //ground
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
-			if (Physics.Raycast (ray, out hit, 1000f, accessEnemies)) {
+			if (Physics.Raycast (ray, out hit, 1000f, accessChests)) {
 				target = hit.transform;
 				tempPos = new Vector3 (hit.point.x, groundHeight, hit.point.z);
 				SetClick (InputSources.Click.Chest); 
@@ -255,7 +255,7 @@ public class PlayerInput {
 		if (InputManager.input.IsKeyboard ()) {
 			if (click == InputSources.Click.Ground || click == InputSources.Click.None) {
 				if (!InputManager.input.GetProcess().IsLeftClick (false) && Player.player.GetAsuraMove ().GetCharState () == AsuraMove.CharacterState.Running) {
-					int accessLayers = (1 << 23) | (1 << 24) | (1 << 18) | (1 << 9);
+					int accessLayers = (1 << (int)Layers.Layer.Wall) | (1 << (int)Layers.Layer.Chest) | (1 << (int)Layers.Layer.CollisionCheck) | (1 << (int)Layers.Layer.Enemy);
 					Vector3 playerCenter = Player.player.transform.position + new Vector3 (0, 0.2f, 0);
 					RaycastHit hit;
 					if (Physics.Raycast (playerCenter, Player.player.transform.forward, out hit, (0.5f * 1.5f), accessLayers)) {

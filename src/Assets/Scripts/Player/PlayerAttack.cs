@@ -141,7 +141,7 @@ public class PlayerAttack : OgreBehaviour
     {
         if (InputManager.input.IsKeyboard())
         {
-            int layermask = 1 << 16;
+            int layermask = 1 << (int)Layers.Layer.Floor;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 1000f, layermask))

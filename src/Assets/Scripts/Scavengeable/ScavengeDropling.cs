@@ -63,7 +63,7 @@ public class ScavengeDropling : OgreBehaviour
 		reachedGround = false;
 		targetPos = trans.position + trans.forward * 1f;
 		RaycastHit boxHit = new RaycastHit();
-		int mask = 1 << 16;
+		int mask = 1 << (int)Layers.Layer.Floor;
 
 		if(Physics.Raycast(targetPos, -trans.up, out boxHit, 1000f, mask))
 		{

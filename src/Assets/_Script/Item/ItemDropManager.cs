@@ -172,7 +172,7 @@ public class ItemDropManager : OgreBehaviour {
     {
         if (GameManager.gManager.GetGameState() == GameStates.GameState.Running && !StatsScreen.stats.IsRuneScreenOpen() && !LoadManager.manager.IsLoading())
         {
-            int layerMask = 1 << 26;
+            int layerMask = 1 << (int)Layers.Layer.Dropling;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
             if (InputManager.input.IsKeyboard() && Physics.Raycast(ray, out hit, 1000, layerMask))

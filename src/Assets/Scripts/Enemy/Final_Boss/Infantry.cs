@@ -891,7 +891,7 @@ public class InfantryBoss : Enemy {
 		if (GetEnemyState() == EnemyState.Attacking && enemyAnim.IsPlaying("SwordDash")) {
 			Vector3 up = enemyTrans.position + new Vector3(0, 0.5f, 0);
 			RaycastHit hit;
-			int mask = 1 << 23;
+			int mask = 1 << (int)Layers.Layer.Wall;
 			if (Physics.Raycast(up, enemyTrans.forward, out hit, 1.8f, mask)) {
 				if (hit.transform != transform) {
 					if (hit.transform.tag == Tag.Wall.ToString() || hit.transform.tag == Tag.Collision.ToString()) {

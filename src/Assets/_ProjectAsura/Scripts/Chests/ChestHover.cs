@@ -22,7 +22,7 @@ public class ChestHover : OgreBehaviour
         {
             if ((highLight != null) && Camera.main != null)
             {
-                int layerMask = 1 << 24;
+                int layerMask = 1 << (int)Layers.Layer.Chest;
                 Ray cameraRay = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
                 if (Physics.Raycast(cameraRay, out hit, 1000, layerMask))

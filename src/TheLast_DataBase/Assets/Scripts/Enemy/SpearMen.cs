@@ -413,8 +413,8 @@ public class SpearMen : Enemy
         {
             Vector3 origin = enemyTrans.position + new Vector3(0f, 0.5f, 0f);
             RaycastHit hit;
-            int firstLayerMask = 1 << 23;
-            int secondLayerMask = 1 << 18;
+            int firstLayerMask = 1 << (int)Layers.Layer.Wall;
+            int secondLayerMask = 1 << (int)Layers.Layer.CollisionCheck;
             int mask = firstLayerMask | secondLayerMask;
 
             if (Physics.Raycast(origin, enemyTrans.forward, out hit, 2.5f, mask))

@@ -319,7 +319,7 @@ public class ElectricMagi : Enemy {
             Vector3 pos3 = enemyTrans.position + new Vector3(0, 0.2f, 0);
             
             targetInSight = false;
-            int layerMask = (1 << 10 | 1 << (int)Layers.Layer.AirWall);
+            int layerMask = (1 << (int)Layers.Layer.Player | 1 << (int)Layers.Layer.AirWall);
             
             if(Physics.Raycast(pos3, enemyTrans.TransformDirection(Vector3.forward), out hit, distance, layerMask)
             && hit.transform != transform) {

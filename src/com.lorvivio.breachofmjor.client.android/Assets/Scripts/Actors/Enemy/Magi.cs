@@ -364,8 +364,8 @@ public class Magi : Enemy
             Vector3 sightEnd = enemyTrans.position + new Vector3(0f, 0.2f, 0f) + enemyTrans.right * 0.4f;
             Vector3 sightCenter = enemyTrans.position + new Vector3(0f, 0.2f, 0f);
             targetInSight = false;
-            int mask1 = 1 << 10;
-            int mask2 = 1 << 23;
+            int mask1 = 1 << (int)Layers.Layer.Player;
+            int mask2 = 1 << (int)Layers.Layer.Wall;
             int finalmask = mask1 | mask2;
 
             if (Physics.Raycast(sightCenter, enemyTrans.TransformDirection(Vector3.forward), out hit, distance, finalmask))
@@ -716,7 +716,7 @@ public class Magi : Enemy
         if (GetEnemyState() == EnemyState.Attacking) {
             Vector3 startTrans = enemyTrans.position + new Vector3(0f, 0.5f, 0f);
             RaycastHit hit;
-            int mask = 1 << 23;
+            int mask = 1 << (int)Layers.Layer.Wall;
 
             if (Physics.Raycast(startTrans, enemyTrans.forward, out hit, 1.8f, mask))
             { 

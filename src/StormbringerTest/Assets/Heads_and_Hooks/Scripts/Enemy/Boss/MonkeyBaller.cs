@@ -374,7 +374,7 @@ public class MonkeyBaller : Enemy {
             Vector3 center = enemyTrans.position + new Vector3(0, 0.5f, 0);
             RaycastHit hit;
             int mask = 0;
-            mask |= 1 << 23;      // WALLS
+            mask |= 1 << (int)Layers.Layer.Wall;      // WALLS
             Debug.DrawRay(center , enemyTrans.forward * 1.8f, Color.red);
             if (Physics.Raycast(center, enemyTrans.forward, out hit, 1.8f, mask) && hit.transform != transform) {
                 if (hit.transform.tag == Tags.Tag.Wall.ToString() ||
