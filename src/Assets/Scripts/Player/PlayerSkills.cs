@@ -182,32 +182,21 @@ public class PlayerSkills : MonoBehaviour
         return buffPositions[index];
     }
 
-    Vector3 GetNextPos()
+    Vector3 GetNextPos(ActiveBuffUI self)
     {
         int pos = 0;
         foreach (ActiveBuffUI item in buffList)
         {
             if (item.GetRune() != RuneManager.RuneType.None)
             {
+                if (item == self)
+                {
+                    break;
+                }
                 pos++;
             }
         }
 
-        return GetPosition(pos);
-    }
-
-    Vector3 GetNextPos(ActiveBuffUI self)
-    {
-        int pos = 0;
-        foreach (ActiveBuffUI item in buffList)
-        {
-            if (item == self)
-            {
-                if (item.GetRune() != RuneManager.RuneType.None) break;
-                continue;
-            }
-            if (item.GetRune() != RuneManager.RuneType.None) pos++;
-        }
         return GetPosition(pos);
     }
 
@@ -262,7 +251,7 @@ public class PlayerSkills : MonoBehaviour
         {
             if (item.GetRune() == RuneManager.RuneType.None)
             {
-                item.Load(GetNextPos(), rType, duration, false, spellPaused);
+                item.Load(GetNextPos(item), rType, duration, false, spellPaused);
                 return;
             }
         }
