@@ -4328,13 +4328,10 @@ public class Enemy : MonoBehaviour
 		}
 		if (attributes.hpTotemHpBuff && (buffType == null || buffType.GetBuffType() != TrapBase.BuffType.HealthBuff))
 		{
-			if (attributes.hpTotemHpBuff)
-			{
-				attributes.hpTotemHpBuff = false;
-				float num = attributes.health / attributes.maxHealth;
-				attributes.maxHealth = GetFloorBasedHP();
-				attributes.health = attributes.maxHealth * num;
-			}
+			attributes.hpTotemHpBuff = false;
+			float num = attributes.health / attributes.maxHealth;
+			attributes.maxHealth = GetFloorBasedHP();
+			attributes.health = attributes.maxHealth * num;
 			enemyParticles.ResetBuff();
 		}
 		if (Player.player.GetAttribute().DecreasesEnemyHpPassive > 0f)
