@@ -193,8 +193,8 @@ public class ElephantWarrior : Enemy {
         weapon2.parent = null;
     }
     public void Death() {
-        eState = EnemyState.Dead;
         DepleteHP(RuneManager.RuneType.None, Player.DamageType.None, 1, true, false, false, Player.Hand.None);
+        eState = EnemyState.Dead;
     }
     void RageMode() {
         StopAllCoroutines();

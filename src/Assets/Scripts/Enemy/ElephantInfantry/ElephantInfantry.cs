@@ -437,8 +437,8 @@ public class ElephantInfantry : Enemy{
 	}
 
 	public void Death (){
-		eState = EnemyState.Dead;
 		DepleteHP(RuneManager.RuneType.None, Player.DamageType.None, 1f);
+		eState = EnemyState.Dead;
 	}
 
 	void RageMode () {
