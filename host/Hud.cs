@@ -394,10 +394,14 @@ namespace Host
 			Set(caption, "assignedKey", key);
 		}
 
-		// the event log at the top left: six lines, the newest first
+		// the event log at the left, under the hero's rows: six lines, the newest first. HUDUpdate puts it at
+		// (-1050, 760) for the keys and (-1050, 650) for a pad, in a holder that halves and lowers those onto the screen
 		static Transform EventLog(Transform hud, EventList log)
 		{
-			Transform events = Make("Events", hud).transform;
+			Transform holder = Make("EventLog", hud).transform;
+			holder.localPosition = new Vector3(0f, -200f, 0f);
+			holder.localScale = new Vector3(0.5f, 0.5f, 1f);
+			Transform events = Make("Events", holder).transform;
 			events.localPosition = new Vector3(-1050f, 760f, 0f);
 			var lines = new List<EventRegister>();
 			for (int i = 0; i < 6; i++)

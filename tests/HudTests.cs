@@ -34,7 +34,8 @@ namespace Tests
 
 		// a fight in the first room floats the damage numbers over the creatures and the hero, the status
 		// words over the hero, the name over the dead; the hero's health bar and count and the stamina bar fall, the
-		// event log tells the blows; the hot keys show their keys and stock, and the mouse over one pops up its name
+		// event log, on the screen, tells the blows; the hot keys show their keys and stock, and the mouse over one
+		// pops up its name
 		[Fact]
 		public void AFightShowsTheNumbersWordsBarsAndTheLog()
 		{
@@ -52,7 +53,7 @@ namespace Tests
 			Assert.Matches("Health/HealthBar \\(.*\\) value 0\\.[0-8]", run.Output);
 			Assert.Matches("Health/HP \\(.*\\) text \"[1-8]/10\"", run.Output);
 			Assert.Matches("Stamina/StaminaBar \\(.*\\) value 0\\.[0-5]", run.Output);
-			Assert.Matches("Events/Event\\d \\(.*\\) text \"[^\"]*dealt \\[FF0000\\]\\d+\\[-\\] damage", run.Output);
+			Assert.Matches("Events/Event\\d \\(-525\\.0, 1\\d\\d\\.0, 0\\.0\\) text \"[^\"]*dealt \\[FF0000\\]\\d+\\[-\\] damage", run.Output);
 		}
 
 		// the menu's music; the sound effects' volume lowered in the settings; the floor's music and the

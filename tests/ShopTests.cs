@@ -46,7 +46,7 @@ namespace Tests
 			string bought = run.After("show Icon");
 			Assert.Contains("Slot0/Icon (-300.0, -100.0, 0.0) sprite WaterTex", bought);
 			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", bought);
-			Assert.Contains("Events/Event0 (-1050.0, 760.0, 0.0) text \"Arjun has [00FF00]put out the flames[-] from Water\"", run.After("show Event"));
+			Assert.Contains("Events/Event0 (-525.0, 180.0, 0.0) text \"Arjun has [00FF00]put out the flames[-] from Water\"", run.After("show Event"));
 			string used = run.After("show icon");
 			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", used);
 			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", used);
@@ -64,7 +64,7 @@ namespace Tests
 				+ "mouse 660 640\nwait 0.3\npress X\nwait 2\nshow CannotDrop\nshow icon\npress I\nwait 1\nshow StaticLabel\n");
 
 			Assert.Contains("KeyboardActions/Key (150.0, -400.0, 0.0) text \"X\"", run.After("show Key"));
-			Assert.Contains("Event0 (-1050.0, 760.0, 0.0) text \"Arjun has dropped [00FF00]Water[-]\"", run.After("show Event0"));
+			Assert.Contains("Event0 (-525.0, 180.0, 0.0) text \"Arjun has dropped [00FF00]Water[-]\"", run.After("show Event0"));
 			string dropped = run.After("show Icon");
 			Assert.DoesNotContain("Slot0/Icon (-300.0, -100.0, 0.0) sprite", dropped);
 			Assert.Contains("Slot1/Icon (-200.0, -100.0, 0.0) sprite WaterTex", dropped);
